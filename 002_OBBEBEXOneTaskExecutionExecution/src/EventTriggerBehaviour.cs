@@ -1,0 +1,7 @@
+namespace OBBEBEX.One.TaskExecution.ExecutionModel
+{
+    public enum EventTriggerBehaviour{
+        TriggerAll,
+        TriggerRoot,
+    }
+}

@@ -1,0 +1,7 @@
+namespace OBBEBEX.One.Compute.StorageLibrary.ConnectionResolver
+{
+    public interface IStorageConnectionStringResolver
+    {
+        string ResolveStorageConnectionString();
+    }
+}

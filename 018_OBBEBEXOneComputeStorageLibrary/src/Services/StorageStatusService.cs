@@ -1,0 +1,6 @@
+namespace OBBEBEX.One.Compute.StorageLibrary.Services
+{
+    public abstract class StorageStatusService
+    {
+    }
+}

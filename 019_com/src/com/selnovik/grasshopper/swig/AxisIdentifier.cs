@@ -1,0 +1,11 @@
+namespace com.selnovik.grasshopper.swig {
+
+ /// <summary>
+ /// Tells which of two chart axes is meant.
+ /// </summary>
+ public enum AxisIdentifier {
+  PrimaryAxis,
+  SecondaryAxis
+ }
+
+}

@@ -1,0 +1,12 @@
+namespace com.selnovik.grasshopper.swig {
+
+ /// <summary>
+ /// The kind of values an axis shows.
+ /// </summary>
+ public enum AxisType {
+  Interval,
+  LabelledValue,
+  LabelledString
+ }
+
+}

@@ -1,0 +1,9 @@
+namespace GALDALOR.Sesam.Commons.ElementModel
+{
+    /// <summary>
+    /// 2-node mass element.
+    ///  </summary>
+    public class TwoNodedMassElement: MassElement
+    {  
+    }
+}
