@@ -53,14 +53,14 @@ namespace Reflection.Marshalling.Core
             return obj;
         }
 
-        public static T TryDowncast(long handle, bool performUpcasting)
+        public static T TryDowncast(long handle, bool performUpcast)
         {
             T obj = default(T);
             // Downcasts run in registration order and the first non-null result wins, so earlier
             // registrations take priority.
             foreach(Func<long, bool, T> downcast in downcastList)
             {
-                obj = downcast(handle, performUpcasting);
+                obj = downcast(handle, performUpcast);
                 if (obj != null)
                     break;
             }
@@ -68,7 +68,7 @@ namespace Reflection.Marshalling.Core
             if (obj == null && constructorFromHandle != null)
                 obj = constructorFromHandle(handle);
             // The upcaster result is ignored; a failed upcast still returns the object.
-            if (obj != null && performUpcasting)
+            if (obj != null && performUpcast)
                 TryUpcast(obj, handle);
             return obj;
         }
