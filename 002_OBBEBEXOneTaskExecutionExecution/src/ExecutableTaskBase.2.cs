@@ -4,8 +4,8 @@ namespace OBBEBEX.One.TaskExecution.ExecutionModel
     using System.Threading.Tasks;
 
     using Weldetec.TaskExecution;
-    using Weldetec.TaskExecution.Exceptions;
     using Log = Weldetec.TaskExecution.Log;
+    using Task = System.Threading.Tasks.Task;
 
 
     public abstract class ExecutableTaskBase<TData> : ExecutableTaskBase, IExecutableTask<TData>

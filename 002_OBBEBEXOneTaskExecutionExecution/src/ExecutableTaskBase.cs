@@ -9,10 +9,10 @@ namespace OBBEBEX.One.TaskExecution.ExecutionModel
     using System.Xml.Serialization;
 
     using Weldetec.TaskExecution;
-    using Weldetec.TaskExecution.Exceptions;
 
     using ITaskContextCoordination = Weldetec.TaskExecution.ITaskContextCoordination;
     using Log = Weldetec.TaskExecution.Log;
+    using Task = System.Threading.Tasks.Task;
 
     /// <summary>
     /// Base for every task: gives identity, a parent link, capability matching, progress callbacks,
@@ -286,7 +286,7 @@ namespace OBBEBEX.One.TaskExecution.ExecutionModel
         /// Abort is checked before suspend, so an aborted job never waits. If the scope doesn't
         /// implement coordination, the scope's own check is used.
         /// </summary>
-        public void CheckIfSuspendOrAbort(Weldetec.TaskExecution.IScope context)
+        public void CheckIfSuspendOrAbort(IScope context)
         {
             var jobCoordination = context as ITaskContextCoordination;
             if (jobCoordination != null)

@@ -265,7 +265,7 @@ namespace OBBEBEX.One.TaskExecution.ExecutionModel
             RootScope.AggregateProgress();
 
             // if root visibility LOW then only set value on decendents
-            if (EventBehaviour == EventTriggerBehaviour.LowScopeOriginatesEvents)
+            if (EventBehaviour == EventTriggerBehaviour.TriggerAll)
             {
                 // update all scopes from this to the root
                 foreach (var scope in ScopeChain)

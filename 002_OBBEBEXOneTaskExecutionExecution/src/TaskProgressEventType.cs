@@ -12,6 +12,7 @@ namespace OBBEBEX.One.TaskExecution.ExecutionModel
         TaskSuspended = 4,
         TaskResumed   = 5,
         TaskBreaked   = 6,
-        TaskFaulted   = 7
+        TaskFaulted   = 7,
+        Canceled      = 8
     }
 }

@@ -15,7 +15,8 @@ public enum AnalysisState
 	Pending,
 
 	/// <remarks />
-	Executing,
+	[System.Xml.Serialization.XmlEnumAttribute("Executing")]
+	Processing,
 
 	/// <remarks />
 	Suspended,
@@ -69,10 +70,12 @@ public enum CoupledAnalysisType
 public enum StructureType
 {
 	/// <remarks/>
-	FixedOWT,
+	[System.Xml.Serialization.XmlEnumAttribute("FixedOWT")]
+	Fixed,
 
 	/// <remarks/>
-	FloatingOWT,
+	[System.Xml.Serialization.XmlEnumAttribute("FloatingOWT")]
+	Floating,
 }
 
 /// <remarks/>

@@ -740,6 +740,8 @@ public class SesamWindExtensionSetUpWaveWindCombination : System.ComponentModel.
     private string bladedOutputFilesNameField;
     private string simaOutputFilesFolderField;
     private string simaOutputFilesNameField;
+    private bool bladedOutputFilesFolderEnabledField;
+    private bool simaOutputFilesFolderEnabledField;
 
     /// <remarks/>
     [System.Xml.Serialization.XmlElementAttribute(Form = System.Xml.Schema.XmlSchemaForm.Unqualified)]
@@ -1368,6 +1370,36 @@ public class SesamWindExtensionSetUpWaveWindCombination : System.ComponentModel.
         {
             this.simaOutputFilesNameField = value;
             this.RaisePropertyChanged("SimaOutputFilesName");
+        }
+    }
+
+    /// <remarks/>
+    [System.Xml.Serialization.XmlElementAttribute(Form = System.Xml.Schema.XmlSchemaForm.Unqualified)]
+    public bool BladedOutputFilesFolderEnabled
+    {
+        get
+        {
+            return this.bladedOutputFilesFolderEnabledField;
+        }
+        set
+        {
+            this.bladedOutputFilesFolderEnabledField = value;
+            this.RaisePropertyChanged("BladedOutputFilesFolderEnabled");
+        }
+    }
+
+    /// <remarks/>
+    [System.Xml.Serialization.XmlElementAttribute(Form = System.Xml.Schema.XmlSchemaForm.Unqualified)]
+    public bool SimaOutputFilesFolderEnabled
+    {
+        get
+        {
+            return this.simaOutputFilesFolderEnabledField;
+        }
+        set
+        {
+            this.simaOutputFilesFolderEnabledField = value;
+            this.RaisePropertyChanged("SimaOutputFilesFolderEnabled");
         }
     }
 

@@ -154,6 +154,22 @@ public class SesamWindExtensionSetUpProjectSettings : INotifyPropertyChanged
 
     private int numberOfAdditionalFrameworkFilesField;
 
+    private bool codeCheckWithSesamCoreField;
+
+    private int numberOfAdditionalSesamCoreFilesField;
+
+    private InputFileSpecification[] sesamCoreFilesField;
+
+    private string waveElevationsFileMainWaveField;
+
+    private string[] waveElevationsFileAdditionalWavesField;
+
+    private string waveSpectraFileMainWaveField;
+
+    private string[] waveSpectraFileAdditionalWavesField;
+
+    private double? maximumFrequencyField;
+
     private InputFileSpecification[] frameworkFilesField;
 
     private StructureType structureTypeField;
@@ -182,7 +198,7 @@ public class SesamWindExtensionSetUpProjectSettings : INotifyPropertyChanged
 
     public SesamWindExtensionSetUpProjectSettings()
     {
-        this.structureTypeField = StructureType.FixedOWT;
+        this.structureTypeField = StructureType.Fixed;
         this.workflowTypeField = WorkflowType.Undefined;
         this.coupledAnalysisTypeField = CoupledAnalysisType.Undefined;
         this.workspaceTypeField = WorkspaceType.Default;
@@ -1153,6 +1169,121 @@ public class SesamWindExtensionSetUpProjectSettings : INotifyPropertyChanged
         {
             this.frameworkFilesField = value;
             this.RaisePropertyChanged("FrameworkFiles");
+        }
+    }
+
+    [XmlElement(Form = System.Xml.Schema.XmlSchemaForm.Unqualified)]
+    public bool CodeCheckWithSesamCore
+    {
+        get
+        {
+            return this.codeCheckWithSesamCoreField;
+        }
+        set
+        {
+            this.codeCheckWithSesamCoreField = value;
+            this.RaisePropertyChanged("CodeCheckWithSesamCore");
+        }
+    }
+
+    [XmlElement(Form = System.Xml.Schema.XmlSchemaForm.Unqualified)]
+    public int NumberOfAdditionalSesamCoreFiles
+    {
+        get
+        {
+            return this.numberOfAdditionalSesamCoreFilesField;
+        }
+        set
+        {
+            this.numberOfAdditionalSesamCoreFilesField = value;
+            this.RaisePropertyChanged("NumberOfAdditionalSesamCoreFiles");
+        }
+    }
+
+    [XmlArray(Form = System.Xml.Schema.XmlSchemaForm.Unqualified)]
+    [XmlArrayItem("SesamCoreFileSpecification", Form = System.Xml.Schema.XmlSchemaForm.Unqualified, IsNullable = false)]
+    public InputFileSpecification[] SesamCoreFiles
+    {
+        get
+        {
+            return this.sesamCoreFilesField;
+        }
+        set
+        {
+            this.sesamCoreFilesField = value;
+            this.RaisePropertyChanged("SesamCoreFiles");
+        }
+    }
+
+    [XmlElement(Form = System.Xml.Schema.XmlSchemaForm.Unqualified)]
+    public string WaveElevationsFileMainWave
+    {
+        get
+        {
+            return this.waveElevationsFileMainWaveField;
+        }
+        set
+        {
+            this.waveElevationsFileMainWaveField = value;
+            this.RaisePropertyChanged("WaveElevationsFileMainWave");
+        }
+    }
+
+    [XmlArray(Form = System.Xml.Schema.XmlSchemaForm.Unqualified)]
+    [XmlArrayItem("File", Form = System.Xml.Schema.XmlSchemaForm.Unqualified, IsNullable = false)]
+    public string[] WaveElevationsFileAdditionalWaves
+    {
+        get
+        {
+            return this.waveElevationsFileAdditionalWavesField;
+        }
+        set
+        {
+            this.waveElevationsFileAdditionalWavesField = value;
+            this.RaisePropertyChanged("WaveElevationsFileAdditionalWaves");
+        }
+    }
+
+    [XmlElement(Form = System.Xml.Schema.XmlSchemaForm.Unqualified)]
+    public string WaveSpectraFileMainWave
+    {
+        get
+        {
+            return this.waveSpectraFileMainWaveField;
+        }
+        set
+        {
+            this.waveSpectraFileMainWaveField = value;
+            this.RaisePropertyChanged("WaveSpectraFileMainWave");
+        }
+    }
+
+    [XmlArray(Form = System.Xml.Schema.XmlSchemaForm.Unqualified)]
+    [XmlArrayItem("File", Form = System.Xml.Schema.XmlSchemaForm.Unqualified, IsNullable = false)]
+    public string[] WaveSpectraFileAdditionalWaves
+    {
+        get
+        {
+            return this.waveSpectraFileAdditionalWavesField;
+        }
+        set
+        {
+            this.waveSpectraFileAdditionalWavesField = value;
+            this.RaisePropertyChanged("WaveSpectraFileAdditionalWaves");
+        }
+    }
+
+    [XmlElement(Form = System.Xml.Schema.XmlSchemaForm.Unqualified)]
+    public double? MaximumFrequency
+    {
+        get
+        {
+            return this.maximumFrequencyField;
+        }
+        set
+        {
+            this.maximumFrequencyField = value;
+            this.RaisePropertyChanged("MaximumFrequency");
         }
     }
 

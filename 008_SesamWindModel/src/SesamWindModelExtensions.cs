@@ -45,7 +45,7 @@ public static class SesamWindModelExtensions
 
         // Floating structures with Response Reconstruction always take the per-combination length,
         // ignoring UseSimulationLengthPerLoadCase.
-        if (projectSettings.StructureType == StructureType.FloatingOWT && (projectSettings.AnalysisMethod?.ResponseReconstruction ?? false))
+        if (projectSettings.StructureType == StructureType.Floating && (projectSettings.AnalysisMethod?.ResponseReconstruction ?? false))
         {
             return combination.SeastatsSimulationLength;
         }
@@ -74,5 +74,16 @@ public static class SesamWindModelExtensions
         {
             combination.UniqueId = Guid.NewGuid().ToString();
         }
+    }
+
+    /// <summary>
+    /// The number of additional post-processing files: the Sesam Core files when the code check
+    /// runs with Sesam Core, otherwise the Framework files.
+    /// </summary>
+    public static int GetNumberOfAdditionalPostProcessingFiles(this SesamWindExtensionSetUpProjectSettings projectSettings)
+    {
+        return projectSettings.CodeCheckWithSesamCore
+            ? projectSettings.NumberOfAdditionalSesamCoreFiles
+            : projectSettings.NumberOfAdditionalFrameworkFiles;
     }
 }

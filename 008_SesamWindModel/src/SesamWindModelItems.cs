@@ -144,20 +144,20 @@ namespace SesamWindModel {
     [System.Xml.Serialization.XmlTypeAttribute(AnonymousType=true)]
     public class SesamWindExtensionSetUpProjectSettingsResponseReconstructionExplicitData : object, System.ComponentModel.INotifyPropertyChanged {
         
-        private double dxField;
+        private double? dxField;
         
-        private double dyField;
+        private double? dyField;
         
-        private double dzField;
+        private double? dzField;
         
-        private double heelField;
+        private double? heelField;
         
-        private double trimField;
+        private double? trimField;
         
-        private double rotZField;
+        private double? rotZField;
 
         [System.Xml.Serialization.XmlElementAttribute(Form=System.Xml.Schema.XmlSchemaForm.Unqualified)]
-        public double Dx {
+        public double? Dx {
             get {
                 return dxField;
             }
@@ -168,7 +168,7 @@ namespace SesamWindModel {
         }
         
         [System.Xml.Serialization.XmlElementAttribute(Form=System.Xml.Schema.XmlSchemaForm.Unqualified)]
-        public double Dy {
+        public double? Dy {
             get {
                 return dyField;
             }
@@ -179,7 +179,7 @@ namespace SesamWindModel {
         }
         
         [System.Xml.Serialization.XmlElementAttribute(Form=System.Xml.Schema.XmlSchemaForm.Unqualified)]
-        public double Dz {
+        public double? Dz {
             get {
                 return dzField;
             }
@@ -190,7 +190,7 @@ namespace SesamWindModel {
         }
         
         [System.Xml.Serialization.XmlElementAttribute(Form=System.Xml.Schema.XmlSchemaForm.Unqualified)]
-        public double Heel {
+        public double? Heel {
             get {
                 return heelField;
             }
@@ -201,7 +201,7 @@ namespace SesamWindModel {
         }
         
         [System.Xml.Serialization.XmlElementAttribute(Form=System.Xml.Schema.XmlSchemaForm.Unqualified)]
-        public double Trim {
+        public double? Trim {
             get {
                 return trimField;
             }
@@ -212,7 +212,7 @@ namespace SesamWindModel {
         }
         
         [System.Xml.Serialization.XmlElementAttribute(Form=System.Xml.Schema.XmlSchemaForm.Unqualified)]
-        public double RotZ {
+        public double? RotZ {
             get {
                 return rotZField;
             }

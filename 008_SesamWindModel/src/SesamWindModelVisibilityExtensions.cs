@@ -101,7 +101,7 @@ public static class SesamWindModelVisibilityExtensions
 	{
 		// The model itself must not be null, because only ProjectSettings is null-guarded. Missing
 		// settings yield false, not the true fallback the visibility methods use.
-		return model.ProjectSettings?.StructureType == StructureType.FixedOWT;
+		return model.ProjectSettings?.StructureType == StructureType.Fixed;
 	}
 
 	/// <summary>
@@ -110,7 +110,7 @@ public static class SesamWindModelVisibilityExtensions
 	public static bool FloatingOwtStructureType(this SesamWindExtensionSetUp model)
 	{
 		// Unlike FixedOwtStructureType, this also tolerates a null model and returns false.
-		return model?.ProjectSettings?.StructureType == StructureType.FloatingOWT;
+		return model?.ProjectSettings?.StructureType == StructureType.Floating;
 	}
 
 	/// <summary>
@@ -373,7 +373,7 @@ public static class SesamWindModelVisibilityExtensions
 
 		// Floating structures ignore UseSimulationLengthPerLoadCase. They show the section only
 		// when response reconstruction is on, and a null AnalysisMethod counts as off.
-		if (model.ProjectSettings.StructureType == StructureType.FloatingOWT)
+		if (model.ProjectSettings.StructureType == StructureType.Floating)
 		{
 			return model.ProjectSettings.AnalysisMethod?.ResponseReconstruction ?? false;
 		}

@@ -182,7 +182,7 @@ namespace GALDALOR.Commons.Mathematics
                 // Any method other than Linear is mapped to the library's cubic spline.
                 Weldetec.Mathlib.InterpolationMethod meth = m == InterpolationMethod.Linear ?
                     Weldetec.Mathlib.InterpolationMethod.Linear :
-                    Weldetec.Mathlib.InterpolationMethod.CubicSpline;
+                    Weldetec.Mathlib.InterpolationMethod.Cubic;
                 // The spline keeps the same arrays the object stores, so they are not copied here.
                 _spline = new Spline(_xValues, _yValues, meth);
                 _functionOptimizer = new FunctionOptimization();

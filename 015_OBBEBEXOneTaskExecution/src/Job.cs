@@ -328,7 +328,7 @@ namespace OBBEBEX.One.TaskExecution
                 if (ExecutableTask != null && ExecutionContext != null)
                 {
                     var trigger = EventFilterCriteria == TaskEventFilterCriteria.PassRootTaskEvents ?
-                        EventTriggerBehaviour.RootTaskEvents : EventTriggerBehaviour.AllTaskEvents;
+                        EventTriggerBehaviour.TriggerRoot : EventTriggerBehaviour.TriggerAll;
                     _scope = new Scope(ExecutionContext)
                     {
                         Task = ExecutableTask,
@@ -581,13 +581,13 @@ namespace OBBEBEX.One.TaskExecution
                     {
                         e.TaskStatusEvent = new TaskStatus
                         {
-                            EventType = eventType,
+                            EventType = (TaskProgressEventType)eventType,
                             TaskId = task.Oid,
                             Event = new TaskStatusEvent
                             {
                                 Context = context,
                                 Task = task,
-                                EventType = eventType,
+                                EventType = (TaskProgressEventType)eventType,
                                 Message = message,
                                 Progress = progress
                             }
@@ -613,13 +613,13 @@ namespace OBBEBEX.One.TaskExecution
                             Progress = progress,
                             TaskStatusEvent = new TaskStatus
                             {
-                                EventType = eventType,
+                                EventType = (TaskProgressEventType)eventType,
                                 TaskId = task.Oid,
                                 Event = new TaskStatusEvent
                                 {
                                     Context = context,
                                     Task = task,
-                                    EventType = eventType,
+                                    EventType = (TaskProgressEventType)eventType,
                                     Message = message,
                                     Progress = progress
                                 }
@@ -647,7 +647,7 @@ namespace OBBEBEX.One.TaskExecution
                         return;
                 }
                 
-                var taskStatusEventType = eventType == TaskProgressEventType.Progress
+                var taskStatusEventType = eventType == TaskProgressEventType.TaskProgress
                     ? TaskExecutionEventType.Progress
                     : TaskExecutionEventType.TaskStatus;
                 var e = new TaskExecutionEvent()

@@ -11,7 +11,7 @@ namespace OBBEBEX.One.TaskExecution
         /// Zero is the default value, so an event with no type set reads as StateChange.
         /// </summary>
         StateChange = 0,
-        Info,
+        Message,
         Warning,
         Error,
         Progress,

@@ -55,5 +55,10 @@ namespace OBBEBEX.One.TaskExecution
         /// Job is aborted
         /// </summary>
         Aborted,
+
+        /// <summary>
+        /// Job is in a state that cannot be run or recovered
+        /// </summary>
+        Invalid,
     }
 }

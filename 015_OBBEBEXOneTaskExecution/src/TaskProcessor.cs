@@ -161,7 +161,7 @@ namespace OBBEBEX.One.TaskExecution
             List<TaskProcessor> toBeRemoved = new List<TaskProcessor>();
             foreach (TaskProcessor p in _processors)
             {
-                if (p.State == ProcessorState.Idle || p.State == ProcessorState.Dormant)
+                if (p.State == ProcessorState.Idle || p.State == ProcessorState.Ready)
                 {
                     p.StopProcessing();
                     m++;
@@ -256,7 +256,7 @@ namespace OBBEBEX.One.TaskExecution
             {
                 // Only Dormant processors are started here; the ones already running keep their
                 // thread.
-                if (p.State == ProcessorState.Dormant)
+                if (p.State == ProcessorState.Ready)
                 {
                     p.StartProcessing();
                     ++started;

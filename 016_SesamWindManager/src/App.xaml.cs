@@ -923,7 +923,7 @@ namespace SesamWindManager
 
                 // Superelement export is allowed only for the fixed workflow. Other workflows are
                 // logged and skipped.
-                if (viewModel.Model.ProjectSettings.WorkflowType != WorkflowType.Fixed)
+                if (viewModel.Model.ProjectSettings.WorkflowType != WorkflowType.SuperelementSequential)
                 {
                     LogInvalidAnalysisCmdLineArgsError(viewModel.Model.ProjectSettings.WorkflowType);
                     return;
@@ -969,7 +969,7 @@ namespace SesamWindManager
                     return;
                 }
 
-                if (viewModel.Model.ProjectSettings.WorkflowType != WorkflowType.Fixed)
+                if (viewModel.Model.ProjectSettings.WorkflowType != WorkflowType.SuperelementSequential)
                 {
                     LogInvalidAnalysisCmdLineArgsError(viewModel.Model.ProjectSettings.WorkflowType);
                     return;
@@ -1008,7 +1008,7 @@ namespace SesamWindManager
                     return;
                 }
 
-                if (viewModel.Model.ProjectSettings.WorkflowType != WorkflowType.Fixed)
+                if (viewModel.Model.ProjectSettings.WorkflowType != WorkflowType.SuperelementSequential)
                 {
                     LogInvalidAnalysisCmdLineArgsError(viewModel.Model.ProjectSettings.WorkflowType);
                     return;
@@ -1220,12 +1220,12 @@ namespace SesamWindManager
             bool isInvalid;
             switch (viewModel.Model.ProjectSettings.WorkflowType)
             {
-                case WorkflowType.Fixed:
+                case WorkflowType.SuperelementSequential:
                     isInvalid = anyFloatingStep;
                     break;
                 // Direct-results workflows allow only post-processing. Any Wajac, merger, Sestra
                 // or floating step makes the run invalid.
-                case WorkflowType.DirectResults:
+                case WorkflowType.IntegratedDirectResults:
                     isInvalid = viewModel.ShallRunWajac || viewModel.ShallRunMerger || viewModel.ShallRunSestra ||
                                 anyFloatingStep;
                     break;

@@ -17,7 +17,6 @@ using MELVENIX.Sesam.Wind.Helpers.File;
 using MELVENIX.Sesam.Wind.Helpers.Windows;
 using MELVENIX.Sesam.Wind.Helpers.Windows.MessageWindow;
 using MELVENIX.Sesam.Wind.Helpers.Windows.Xaml;
-using MELVENIX.Sesam.Wind.Helpers.Windows.Xaml.CommandLine;
 using MELVENIX.Sesam.Wind.InputCreator;
 using MELVENIX.Sesam.Wind.Logger;
 using SesamWindManager.Controls;
@@ -350,7 +349,7 @@ namespace SesamWindManager
                         // exists; the dialog reports it.
                         if (!string.IsNullOrEmpty(pasteFileResult))
                         {
-                            var messageWindow = new MessageWindow("Cannot paste cells", "File exists", MessageBoxButton.OK, windowScaleMultiplier: viewModel.WindowScaleFactor);
+                            var messageWindow = new MessageWindow("Cannot paste cells", "File exists", MessageBoxButton.OK, scaleFactor: viewModel.WindowScaleFactor);
                             messageWindow.ShowDialog();
                         }
                     }
@@ -929,9 +928,9 @@ namespace SesamWindManager
 
             // Fixed structures without extra parts use tab 2, response reconstruction uses tab 3,
             // floating structures use tab 4.
-            if ((viewModel.Model.ProjectSettings.StructureType == StructureType.Fixed) && (viewModel.Model.ProjectSettings.WorkspaceType == WorkspaceType.NoAdditionalParts) && index >= 2)
+            if ((viewModel.Model.ProjectSettings.StructureType == StructureType.Fixed) && (viewModel.Model.ProjectSettings.WorkspaceType == WorkspaceType.Default) && index >= 2)
                 this.MainTabControl.SelectedIndex = 2;
-            else if ((viewModel.Model.ProjectSettings.StructureType == StructureType.Fixed) && (viewModel.Model.ProjectSettings.WorkspaceType == WorkspaceType.ResponseReconstruction) && index >= 2)
+            else if ((viewModel.Model.ProjectSettings.StructureType == StructureType.Fixed) && (viewModel.Model.ProjectSettings.WorkspaceType == WorkspaceType.FLS) && index >= 2)
                 this.MainTabControl.SelectedIndex = 3;
             else if (viewModel.Model.ProjectSettings.StructureType == StructureType.Floating && index >= 2)
                 this.MainTabControl.SelectedIndex = 4;

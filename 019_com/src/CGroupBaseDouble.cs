@@ -147,31 +147,31 @@ public class CGroupBaseDouble : IGroup {
   /// The native value comes back as an int and is cast without a range check. An int that matches
   /// no DataType member still yields a value, just an unnamed one.
   /// </summary>
-  public override IGroup.DataType GetOutputType() {
+  public override DataType GetOutputType() {
     int ret = GHSwigDllWrapperPINVOKE.CGroupBaseDouble_GetOutputType(swigCPtr);
     if (GHSwigDllWrapperPINVOKE.SWIGPendingException.Pending) throw GHSwigDllWrapperPINVOKE.SWIGPendingException.Retrieve();
-    return (IGroup.DataType)ret;
+    return (DataType)ret;
   }
 
   /// <summary>
   /// The enum is passed as its int value, so DataType members must keep the same numbering as the
   /// native enumeration.
   /// </summary>
-  public override void SetOutputType(IGroup.DataType outputType) {
+  public override void SetOutputType(DataType outputType) {
     GHSwigDllWrapperPINVOKE.CGroupBaseDouble_SetOutputType(swigCPtr, (int)outputType);
     if (GHSwigDllWrapperPINVOKE.SWIGPendingException.Pending) throw GHSwigDllWrapperPINVOKE.SWIGPendingException.Retrieve();
   }
 
-  public override IGroup.DataType GetPersistedType() {
+  public override DataType GetPersistedType() {
     int ret = GHSwigDllWrapperPINVOKE.CGroupBaseDouble_GetPersistedType(swigCPtr);
     if (GHSwigDllWrapperPINVOKE.SWIGPendingException.Pending) throw GHSwigDllWrapperPINVOKE.SWIGPendingException.Retrieve();
-    return (IGroup.DataType)ret;
+    return (DataType)ret;
   }
 
-  public override IGroup.DataType GetDataType() {
+  public override DataType GetDataType() {
     int ret = GHSwigDllWrapperPINVOKE.CGroupBaseDouble_GetDataType(swigCPtr);
     if (GHSwigDllWrapperPINVOKE.SWIGPendingException.Pending) throw GHSwigDllWrapperPINVOKE.SWIGPendingException.Retrieve();
-    return (IGroup.DataType)ret;
+    return (DataType)ret;
   }
 
   public override uint GetWordLength() {
@@ -208,13 +208,13 @@ public class CGroupBaseDouble : IGroup {
     return ret;
   }
 
-  public override IGroup.GroupContent GetContent() {
+  public override GroupContent GetContent() {
     int ret = GHSwigDllWrapperPINVOKE.CGroupBaseDouble_GetContent(swigCPtr);
     if (GHSwigDllWrapperPINVOKE.SWIGPendingException.Pending) throw GHSwigDllWrapperPINVOKE.SWIGPendingException.Retrieve();
-    return (IGroup.GroupContent)ret;
+    return (GroupContent)ret;
   }
 
-  public override bool IsLabelledAxis(IGroup.AxisIdentifier identifier) {
+  public override bool IsLabelledAxis(AxisIdentifier identifier) {
     bool ret = GHSwigDllWrapperPINVOKE.CGroupBaseDouble_IsLabelledAxis(swigCPtr, (int)identifier);
     if (GHSwigDllWrapperPINVOKE.SWIGPendingException.Pending) throw GHSwigDllWrapperPINVOKE.SWIGPendingException.Retrieve();
     return ret;
@@ -230,7 +230,7 @@ public class CGroupBaseDouble : IGroup {
   /// A zero pointer is turned into null instead of an exception. With throwIfNotFound set to false,
   /// callers should expect null for an axis that is absent.
   /// </summary>
-  public override CAxisBase GetAxis(IGroup.AxisIdentifier identifier, bool throwIfNotFound) {
+  public override CAxisBase GetAxis(AxisIdentifier identifier, bool throwIfNotFound) {
     IntPtr cPtr = GHSwigDllWrapperPINVOKE.CGroupBaseDouble_GetAxis__SWIG_0(swigCPtr, (int)identifier, throwIfNotFound);
     // The wrapper takes ownership of the returned axis, so each call gives back a separate object
     // that the caller must dispose.
@@ -243,7 +243,7 @@ public class CGroupBaseDouble : IGroup {
   /// This overload leaves the not-found behaviour to the native default instead of passing it
   /// explicitly.
   /// </summary>
-  public override CAxisBase GetAxis(IGroup.AxisIdentifier identifier) {
+  public override CAxisBase GetAxis(AxisIdentifier identifier) {
     IntPtr cPtr = GHSwigDllWrapperPINVOKE.CGroupBaseDouble_GetAxis__SWIG_1(swigCPtr, (int)identifier);
     CAxisBase ret = (cPtr == IntPtr.Zero) ? null : new CAxisBase(cPtr, true);
     if (GHSwigDllWrapperPINVOKE.SWIGPendingException.Pending) throw GHSwigDllWrapperPINVOKE.SWIGPendingException.Retrieve();
@@ -256,7 +256,7 @@ public class CGroupBaseDouble : IGroup {
     return ret;
   }
 
-  public override uint GetAxisValueCount(IGroup.AxisIdentifier identifier) {
+  public override uint GetAxisValueCount(AxisIdentifier identifier) {
     uint ret = GHSwigDllWrapperPINVOKE.CGroupBaseDouble_GetAxisValueCount(swigCPtr, (int)identifier);
     if (GHSwigDllWrapperPINVOKE.SWIGPendingException.Pending) throw GHSwigDllWrapperPINVOKE.SWIGPendingException.Retrieve();
     return ret;
@@ -266,42 +266,42 @@ public class CGroupBaseDouble : IGroup {
   /// Same null-on-zero and ownership rules as GetAxis. It returns null when the axis exists but is
   /// of another kind only if native code returns zero for that case.
   /// </summary>
-  public override CLabelledStringAxis GetLabelledStringAxis(IGroup.AxisIdentifier identifier, bool throwIfNotFound) {
+  public override CLabelledStringAxis GetLabelledStringAxis(AxisIdentifier identifier, bool throwIfNotFound) {
     IntPtr cPtr = GHSwigDllWrapperPINVOKE.CGroupBaseDouble_GetLabelledStringAxis__SWIG_0(swigCPtr, (int)identifier, throwIfNotFound);
     CLabelledStringAxis ret = (cPtr == IntPtr.Zero) ? null : new CLabelledStringAxis(cPtr, true);
     if (GHSwigDllWrapperPINVOKE.SWIGPendingException.Pending) throw GHSwigDllWrapperPINVOKE.SWIGPendingException.Retrieve();
     return ret;
   }
 
-  public override CLabelledStringAxis GetLabelledStringAxis(IGroup.AxisIdentifier identifier) {
+  public override CLabelledStringAxis GetLabelledStringAxis(AxisIdentifier identifier) {
     IntPtr cPtr = GHSwigDllWrapperPINVOKE.CGroupBaseDouble_GetLabelledStringAxis__SWIG_1(swigCPtr, (int)identifier);
     CLabelledStringAxis ret = (cPtr == IntPtr.Zero) ? null : new CLabelledStringAxis(cPtr, true);
     if (GHSwigDllWrapperPINVOKE.SWIGPendingException.Pending) throw GHSwigDllWrapperPINVOKE.SWIGPendingException.Retrieve();
     return ret;
   }
 
-  public override CLabelledValueAxis GetLabelledValueAxis(IGroup.AxisIdentifier identifier, bool throwIfNotFound) {
+  public override CLabelledValueAxis GetLabelledValueAxis(AxisIdentifier identifier, bool throwIfNotFound) {
     IntPtr cPtr = GHSwigDllWrapperPINVOKE.CGroupBaseDouble_GetLabelledValueAxis__SWIG_0(swigCPtr, (int)identifier, throwIfNotFound);
     CLabelledValueAxis ret = (cPtr == IntPtr.Zero) ? null : new CLabelledValueAxis(cPtr, true);
     if (GHSwigDllWrapperPINVOKE.SWIGPendingException.Pending) throw GHSwigDllWrapperPINVOKE.SWIGPendingException.Retrieve();
     return ret;
   }
 
-  public override CLabelledValueAxis GetLabelledValueAxis(IGroup.AxisIdentifier identifier) {
+  public override CLabelledValueAxis GetLabelledValueAxis(AxisIdentifier identifier) {
     IntPtr cPtr = GHSwigDllWrapperPINVOKE.CGroupBaseDouble_GetLabelledValueAxis__SWIG_1(swigCPtr, (int)identifier);
     CLabelledValueAxis ret = (cPtr == IntPtr.Zero) ? null : new CLabelledValueAxis(cPtr, true);
     if (GHSwigDllWrapperPINVOKE.SWIGPendingException.Pending) throw GHSwigDllWrapperPINVOKE.SWIGPendingException.Retrieve();
     return ret;
   }
 
-  public override CIntervalAxis GetIntervalAxis(IGroup.AxisIdentifier identifier, bool throwIfNotFound) {
+  public override CIntervalAxis GetIntervalAxis(AxisIdentifier identifier, bool throwIfNotFound) {
     IntPtr cPtr = GHSwigDllWrapperPINVOKE.CGroupBaseDouble_GetIntervalAxis__SWIG_0(swigCPtr, (int)identifier, throwIfNotFound);
     CIntervalAxis ret = (cPtr == IntPtr.Zero) ? null : new CIntervalAxis(cPtr, true);
     if (GHSwigDllWrapperPINVOKE.SWIGPendingException.Pending) throw GHSwigDllWrapperPINVOKE.SWIGPendingException.Retrieve();
     return ret;
   }
 
-  public override CIntervalAxis GetIntervalAxis(IGroup.AxisIdentifier identifier) {
+  public override CIntervalAxis GetIntervalAxis(AxisIdentifier identifier) {
     IntPtr cPtr = GHSwigDllWrapperPINVOKE.CGroupBaseDouble_GetIntervalAxis__SWIG_1(swigCPtr, (int)identifier);
     CIntervalAxis ret = (cPtr == IntPtr.Zero) ? null : new CIntervalAxis(cPtr, true);
     if (GHSwigDllWrapperPINVOKE.SWIGPendingException.Pending) throw GHSwigDllWrapperPINVOKE.SWIGPendingException.Retrieve();
@@ -312,25 +312,25 @@ public class CGroupBaseDouble : IGroup {
   /// There are two overloads for labels, a double one and a string one. They go to separate native
   /// entry points, so picking the wrong label type is not converted here.
   /// </summary>
-  public override uint GetAxisIndexForLabel(IGroup.AxisIdentifier identifier, double label) {
+  public override uint GetAxisIndexForLabel(AxisIdentifier identifier, double label) {
     uint ret = GHSwigDllWrapperPINVOKE.CGroupBaseDouble_GetAxisIndexForLabel__SWIG_0(swigCPtr, (int)identifier, label);
     if (GHSwigDllWrapperPINVOKE.SWIGPendingException.Pending) throw GHSwigDllWrapperPINVOKE.SWIGPendingException.Retrieve();
     return ret;
   }
 
-  public override uint GetAxisIndexForLabel(IGroup.AxisIdentifier identifier, string label) {
+  public override uint GetAxisIndexForLabel(AxisIdentifier identifier, string label) {
     uint ret = GHSwigDllWrapperPINVOKE.CGroupBaseDouble_GetAxisIndexForLabel__SWIG_1(swigCPtr, (int)identifier, label);
     if (GHSwigDllWrapperPINVOKE.SWIGPendingException.Pending) throw GHSwigDllWrapperPINVOKE.SWIGPendingException.Retrieve();
     return ret;
   }
 
-  public override VectorOfDouble GetValueAxisLabels(IGroup.AxisIdentifier identifier) {
+  public override VectorOfDouble GetValueAxisLabels(AxisIdentifier identifier) {
     VectorOfDouble ret = new VectorOfDouble(GHSwigDllWrapperPINVOKE.CGroupBaseDouble_GetValueAxisLabels(swigCPtr, (int)identifier), true);
     if (GHSwigDllWrapperPINVOKE.SWIGPendingException.Pending) throw GHSwigDllWrapperPINVOKE.SWIGPendingException.Retrieve();
     return ret;
   }
 
-  public override VectorOfString GetStringAxisLabels(IGroup.AxisIdentifier identifier) {
+  public override VectorOfString GetStringAxisLabels(AxisIdentifier identifier) {
     VectorOfString ret = new VectorOfString(GHSwigDllWrapperPINVOKE.CGroupBaseDouble_GetStringAxisLabels(swigCPtr, (int)identifier), true);
     if (GHSwigDllWrapperPINVOKE.SWIGPendingException.Pending) throw GHSwigDllWrapperPINVOKE.SWIGPendingException.Retrieve();
     return ret;
@@ -442,10 +442,10 @@ public class CGroupBaseDouble : IGroup {
     return ret;
   }
 
-  public override IGroup.PersistedDataState GetPersistedDataState() {
+  public override PersistedDataState GetPersistedDataState() {
     int ret = GHSwigDllWrapperPINVOKE.CGroupBaseDouble_GetPersistedDataState(swigCPtr);
     if (GHSwigDllWrapperPINVOKE.SWIGPendingException.Pending) throw GHSwigDllWrapperPINVOKE.SWIGPendingException.Retrieve();
-    return (IGroup.PersistedDataState)ret;
+    return (PersistedDataState)ret;
   }
 
   /// <summary>

@@ -41,32 +41,6 @@ namespace Weldetec.TaskExecution
     }
 
     /// <summary>
-    /// Log event args notification delegate declaration 
-    /// </summary>
-    public delegate void LogEvent(object eventSource, LogEventArgs eventInfo);
-
-    public enum LogEventTypes
-    {
-        OtherEvent,
-        TaskEvent,          // task
-        ActivityEvent,      // activity
-        ApplicationEvent    // application
-    }
-
-    /// <summary>
-    /// Ordered from most to least verbose; Off is last so that a threshold comparison can silence
-    /// everything.
-    /// </summary>
-    public enum LogLevel
-    {
-        Verbose,            // Most verbose
-        Info,               // **
-        Warning,            // ***
-        Error,              // ****
-        Off,
-    };
-
-    /// <summary>
     /// Scoped execution in context
     /// </summary>
     public delegate void RunInContext(IExecutionContext context);

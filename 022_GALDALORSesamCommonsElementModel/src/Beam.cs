@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using OBBEBEX.One.Geometry;
-using GALDALOR.Sesam.Commons.Data;
 using GALDALOR.Sesam.Commons.Geometry.Evaluation;
 using Vector3D = OBBEBEX.One.Geometry.Vector3D;
 

@@ -1,6 +1,5 @@
 using System.Collections.Generic;
 using OBBEBEX.One.Geometry;
-using GALDALOR.Sesam.Commons.Data;
 using GALDALOR.Sesam.Commons.Geometry.Evaluation;
 
 namespace GALDALOR.Sesam.Commons.ElementModel

@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 using OBBEBEX.One.Geometry;
-using GALDALOR.Sesam.Commons.Data;
 
 namespace GALDALOR.Sesam.Commons.ElementModel
 {

@@ -1,5 +1,4 @@
 using OBBEBEX.One.Geometry;
-using GALDALOR.Sesam.Commons.Data;
 
 namespace GALDALOR.Sesam.Commons.ElementModel
 {

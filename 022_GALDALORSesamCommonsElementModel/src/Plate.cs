@@ -3,8 +3,6 @@ using System.Collections.Generic;
 using System.Linq;
 using OBBEBEX.One.Geometry;
 using GALDALOR.Sesam.Commons.Geometry.Evaluation;
-using GALDALOR.Sesam.Commons.Materials;
-using GALDALOR.Sesam.Commons.RawModel;
 namespace GALDALOR.Sesam.Commons.ElementModel
 {
     /// <summary>

@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using System.Linq;
 using OBBEBEX.One.Geometry;
 using GALDALOR.Sesam.Commons.IO;
+using Complex = System.Numerics.Complex;
 
 namespace GALDALOR.Sesam.Commons.ElementModel
 {

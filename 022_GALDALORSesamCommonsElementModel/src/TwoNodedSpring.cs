@@ -1,3 +1,5 @@
+using System;
+using System.Collections.Generic;
 using OBBEBEX.One.Geometry;
 
 namespace GALDALOR.Sesam.Commons.ElementModel
@@ -21,6 +23,16 @@ namespace GALDALOR.Sesam.Commons.ElementModel
         public override MassMatrix GetMassMatrix(SuperElement parent, Plane? crossSection, double? inputDensity = null)
         {
             return new MassMatrix();
+        }
+
+        public override IEnumerable<LabelPosition> GetLabelPositions(SuperElement parent, int loadCase)
+        {
+            throw new NotSupportedException();
+        }
+
+        public override bool IsContainedInLoadCase(int llc)
+        {
+            throw new NotSupportedException();
         }
 
         internal override void SetReferences(ElementDataReference elref, SuperElementLoader temporaryData)

@@ -138,7 +138,7 @@ namespace OBBEBEX.One.Compute.StorageLibrary.Azure.Factory
         public IMessageQueue<T> CreateMessageQueue<T>(string messageQueue, bool createIfNotExists = true, bool willReceiveMessages = true) where T : class
         {
             var azureStorageAccount = this.storageConnectionString ?? throw new ArgumentNullException(nameof(messageQueue), "A storage connection string is needed to create a message queue.");
-            return new AzureMessageQueue<T>(azureStorageAccount, messageQueue, this.Logger, messageRetentionEnabled: true, willReceiveMessages, createIfNotExists);
+            return new AzureMessageQueue<T>(azureStorageAccount, messageQueue, this.Logger, logFailedMessages: true, willReceiveMessages, createIfNotExists);
         }
 
         public void DeleteMessageQueue(string messageQueue)
@@ -148,7 +148,7 @@ namespace OBBEBEX.One.Compute.StorageLibrary.Azure.Factory
 
             // Opened without creating the queue and without receiving, so deleting a queue never
             // creates one first.
-            var messageQueueInstance = new AzureMessageQueue<object>(azureStorageAccount, messageQueue, this.Logger, messageRetentionEnabled: true, willReceiveMessages: false, createIfNotExists: false);
+            var messageQueueInstance = new AzureMessageQueue<object>(azureStorageAccount, messageQueue, this.Logger, logFailedMessages: true, willReceiveMessages: false, createIfNotExists: false);
             messageQueueInstance.DeleteQueue();
         }
     }

@@ -12,7 +12,7 @@ namespace OBBEBEX.One.Compute.StorageLibrary.Azure.Table
     /// <summary>
     /// Provides methods and properties to access an Azure Table 
     /// </summary>
-    public class AzureStorageTableHelper<TData> : ITableHelper<TData> where TData : class, ITableEntity, new()
+    public class AzureStorageTableHelper<TData> : ITableHelper<TData>, IDataTable<TData> where TData : class, ITableEntity, new()
     {
         /// <summary>
         /// Used when PageSize is left unchanged; one paged query returns at most this many entities

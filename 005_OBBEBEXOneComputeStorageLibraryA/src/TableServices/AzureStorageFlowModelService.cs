@@ -11,7 +11,6 @@ using OBBEBEX.One.Compute.StorageLibrary.Azure.Account;
 using OBBEBEX.One.Compute.StorageLibrary.Azure.Table;
 using OBBEBEX.One.Compute.StorageLibrary.Azure.TableEntityAdapters;
 using OBBEBEX.One.Compute.StorageLibrary.Entities;
-using OBBEBEX.One.Compute.StorageLibrary.Extensions;
 using OBBEBEX.One.Compute.StorageLibrary.Services;
 
 namespace OBBEBEX.One.Compute.StorageLibrary.Azure.TableServices

@@ -1,5 +1,6 @@
 using OBBEBEX.One.Compute.Core.FlowModel;
 using OBBEBEX.One.Compute.Core.JobProperties;
+using JobProperties = OBBEBEX.One.Compute.Core.JobProperties;
 using OBBEBEX.One.Compute.StorageLibrary.Azure.Account;
 using OBBEBEX.One.Compute.StorageLibrary.Azure.Table;
 using OBBEBEX.One.Compute.StorageLibrary.Azure.TableEntityAdapters;

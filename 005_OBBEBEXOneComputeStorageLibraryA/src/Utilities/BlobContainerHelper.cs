@@ -99,9 +99,9 @@ namespace OBBEBEX.One.Compute.StorageLibrary.Azure.Utilities
             {
                 // With a delimiter, only direct children come back: blobs as items and deeper
                 // folders as single prefix entries, not their contents.
-                var pages = BlobContainerClient.GetBlobsByHierarchyAsync(
-                    prefix: directoryPath,
-                    delimiter: PathSegmentDelimiter).AsPages();
+                var pages = BlobContainerClient.GetBlobsByHierarchyAsync(new GetBlobsByHierarchyOptions {
+                    Prefix = directoryPath,
+                    Delimiter = PathSegmentDelimiter }).AsPages();
                 await foreach (var page in pages)
                 {
                     blobItems.AddRange(page.Values);
@@ -125,7 +125,7 @@ namespace OBBEBEX.One.Compute.StorageLibrary.Azure.Utilities
                 // A plain prefix match with no delimiter, so every blob under the prefix at any
                 // depth is returned, and "a" also matches "ab/..."; a null prefix returns every
                 // blob in the container.
-                var pages = BlobContainerClient.GetBlobsAsync(prefix: blobName).AsPages();
+                var pages = BlobContainerClient.GetBlobsAsync(new GetBlobsOptions { Prefix = blobName }).AsPages();
                 await foreach (var page in pages)
                 {
                     // Every blob is treated as a block blob whatever its real type, since only
@@ -165,7 +165,7 @@ namespace OBBEBEX.One.Compute.StorageLibrary.Azure.Utilities
             {
                 long totalBlobSize = 0;
 
-                var pages = BlobContainerClient.GetBlobsAsync(prefix: directory).AsPages();
+                var pages = BlobContainerClient.GetBlobsAsync(new GetBlobsOptions { Prefix = directory }).AsPages();
                 await foreach (var page in pages)
                 {
                     IReadOnlyList<BlobItem> blobItemsInPage = page.Values;

@@ -397,7 +397,7 @@ namespace GALDALOR.Sesam.ExecutionModel
                 // The runtime estimate is computed only for bottom-supported structures with the
                 // prediction feature on. Otherwise zero is passed, which NotAvailableWhenZero
                 // records as not available.
-                if (lc.Model.ProjectSettings.StructureType == SesamWindModel.StructureType.BottomSupportedStructure && Features.ShowRuntimePredictionEstimates)
+                if (lc.Model.ProjectSettings.StructureType == SesamWindModel.StructureType.Fixed && Features.ShowRuntimePredictionEstimates)
                 {
                     minTime = EstimateRuntimePerLoadCase(lc).minTime;
                 }
@@ -758,7 +758,7 @@ namespace GALDALOR.Sesam.ExecutionModel
                 }
                 catch (Exception e)
                 {
-                    scope.State = TaskProgressEventType.Error;
+                    scope.State = TaskProgressEventType.TaskFaulted;
                     scope.Update();
                     LogAndThrowException(e, initialWorkingDirectory, GetDisplayApplicationName());
                 }
@@ -816,7 +816,7 @@ namespace GALDALOR.Sesam.ExecutionModel
                 catch (Exception)
                 {
                     ProcessUtilities.KillRecursively(process);
-                    scope.State = TaskProgressEventType.Aborted;
+                    scope.State = TaskProgressEventType.TaskAborted;
                     scope.Status = "Application task was aborted by the client";
                     scope.Update();
                     throw;

@@ -2,7 +2,6 @@ using System.Collections.Generic;
 using MELVENIX.Sesam.Wind.Common;
 using MELVENIX.Sesam.Wind.Helpers;
 using OBBEBEX.One.TaskExecution.ExecutionModel;
-using OBBEBEX.One.TaskExecution.TaskProcessing;
 using GALDALOR.Sesam.Wind.ExecutionModel;
 
 namespace GALDALOR.Sesam.ExecutionModel

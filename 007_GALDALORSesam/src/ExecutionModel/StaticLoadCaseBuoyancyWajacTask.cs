@@ -113,7 +113,7 @@ namespace GALDALOR.Sesam.ExecutionModel
                     // A pure buoyancy run uses the fixed WAJAC_CalmSea.INP template with the
                     // buoyancy Wajac version; every other setting uses the numbered sea-state
                     // input file.
-                    if (buoyancyAndMarineGrowth == BuoyancyAndMarineGrowthType.Buoyancy)
+                    if (buoyancyAndMarineGrowth == BuoyancyAndMarineGrowthType.CalmSea)
                     {
                         // This is already a full path, so the Path.Combine below keeps it
                         // unchanged as it is rooted.
@@ -197,7 +197,7 @@ namespace GALDALOR.Sesam.ExecutionModel
 
             // The load-case count is only checked when marine growth is included; a pure buoyancy
             // run skips it.
-            if (buoyancyAndMarineGrowth != BuoyancyAndMarineGrowthType.Buoyancy)
+            if (buoyancyAndMarineGrowth != BuoyancyAndMarineGrowthType.CalmSea)
             {
                 WajacTaskBase.MakeSureThatWajacCreatedTheExpectedAmountOfLoadcases(lc, true);
             }

@@ -4,19 +4,6 @@ using System.Collections.Generic;
 namespace Weldetec.Mathlib
 {
     /// <summary>
-    /// A parametric resultset consists of a number of parameters and a data point, followed
-    /// by a reduce step for different results. This interface specifes a number of utility
-    /// functions for this case.
-    /// </summary>
-    public interface IParametricResultset<T>
-    {
-        int Length { get; }
-        double[][] Parameters { get; }
-        T[] Data { get; }
-
-    }
-
-    /// <summary>
     /// Results are stored as added. Parameter arrays are kept by reference, so callers must not
     /// reuse an array they pass in.
     /// </summary>

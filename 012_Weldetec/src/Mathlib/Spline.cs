@@ -381,7 +381,7 @@ namespace Weldetec.Mathlib
                         // Trapezoid minus delta^3*(dy2 sum)/24 matches the exact integral of a
                         // cubic spline over a whole interval; for partial intervals it is an
                         // approximation.
-                        integral = 0.5 * delta * (fa + fb - delta * delta * h / 24.0);
+                        integral = 0.5 * delta * (fa + fb - delta * delta * h / 12.0);
                     }
                 }
                 else
@@ -406,17 +406,17 @@ namespace Weldetec.Mathlib
                     else
                     {
                         double h = (_dy2[apos] + _dy2[bpos]) * delta0 / (_x[bpos] - _x[apos]);
-                        integral = 0.5 * delta0 * (fa + _y[bpos] - delta0 * delta0 * h / 24.0);
+                        integral = 0.5 * delta0 * (fa + _y[bpos] - delta0 * delta0 * h / 12.0);
                         // then integrate between fully bracketing index bins
                         for (int i = bpos; i < klo_b; i++)
                         {
                             delta0 = _x[i + 1] - _x[i];
-                            integral = integral + 0.5 * delta0 * (_y[i] + _y[i + 1]-delta0*delta0*(_dy2[i]+_dy2[i+1])/24.0);
+                            integral = integral + 0.5 * delta0 * (_y[i] + _y[i + 1]-delta0*delta0*(_dy2[i]+_dy2[i+1])/12.0);
                         }
                         // and finally calculate contribution from bins containing b
                         delta0 = b - _x[klo_b];
                         h = (_dy2[klo_b] + _dy2[khi_b]) * delta0/(_x[khi_b]-_x[klo_b]);
-                        integral = integral + 0.5 * delta0 * (_y[klo_b] + fb - delta0 * delta0 * h / 24.0);
+                        integral = integral + 0.5 * delta0 * (_y[klo_b] + fb - delta0 * delta0 * h / 12.0);
                     }
 
                 }
@@ -477,7 +477,7 @@ namespace Weldetec.Mathlib
                     else
                     {
                         double h = (_dy2[apos] + _dy2[bpos]) * delta / (_x[bpos] - _x[apos]);
-                        integral = 0.5 * delta * (fa + fb - delta * delta * h / 24.0) * fmid;
+                        integral = 0.5 * delta * (fa + fb - delta * delta * h / 12.0) * fmid;
                     }
                 }
                 else
@@ -506,21 +506,21 @@ namespace Weldetec.Mathlib
                     else
                     {
                         double h = (_dy2[apos] + _dy2[bpos]) * delta0 / (_x[bpos] - _x[apos]);
-                        integral = 0.5 * delta0 * (fa + _y[bpos] - delta0 * delta0 * h / 24.0) * fmid;
+                        integral = 0.5 * delta0 * (fa + _y[bpos] - delta0 * delta0 * h / 12.0) * fmid;
                         // then integrate between fully bracketing index bins
                         for (int i = bpos; i < klo_b; i++)
                         {
                             delta0 = _x[i + 1] - _x[i];
                             xmid = 0.5 * (_x[i] + _x[i + 1]);
                             fmid = f.Invoke(xmid);
-                            integral = integral + 0.5 * delta0 * (_y[i] + _y[i + 1] - delta0 * delta0 * (_dy2[i] + _dy2[i + 1]) / 24.0) * fmid;
+                            integral = integral + 0.5 * delta0 * (_y[i] + _y[i + 1] - delta0 * delta0 * (_dy2[i] + _dy2[i + 1]) / 12.0) * fmid;
                         }
                         // and finally calculate contribution from bins containing b
                         delta0 = b - _x[klo_b];
                         xmid = 0.5 * (_x[klo_b] + b);
                         fmid = f.Invoke(xmid);
                         h = (_dy2[klo_b] + _dy2[khi_b]) * delta0 / (_x[khi_b] - _x[klo_b]);
-                        integral = integral + 0.5 * delta0 * (_y[klo_b] + fb - delta0 * delta0 * h / 24.0) * fmid;
+                        integral = integral + 0.5 * delta0 * (_y[klo_b] + fb - delta0 * delta0 * h / 12.0) * fmid;
                     }
 
                 }

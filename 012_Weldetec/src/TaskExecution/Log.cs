@@ -31,6 +31,18 @@ namespace Weldetec.TaskExecution
             _Log(message, eventSource, eventType, LogLevel.Error);
         }
 
+
+        public static void Error(string message, Object eventSource)
+        {
+            _Log(message, eventSource, LogEventTypes.OtherEvent, LogLevel.Error);
+        }
+
+
+        public static void Error(string message)
+        {
+            _Log(message, null, LogEventTypes.OtherEvent, LogLevel.Error);
+        }
+
         /// <summary>
         /// The event is fired before the level switch, so all levels including Off are raised; the
         /// switch changes nothing.

@@ -23,7 +23,17 @@ namespace Weldetec.TaskExecution
         /// <summary>
         /// Application level event
         /// </summary>
-        ApplicationEvent = 3
+        ApplicationEvent = 3,
+
+        /// <summary>
+        /// A task was given an invalid argument, scope or data
+        /// </summary>
+        ArgumentException = 4,
+
+        /// <summary>
+        /// Related to a compute task run by the task processor
+        /// </summary>
+        ComputeTask = 5
 
     };
 

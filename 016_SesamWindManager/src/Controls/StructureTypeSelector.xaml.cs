@@ -11,7 +11,7 @@ namespace SesamWindManager.Controls
         /// Bound changes reach the callback, which checks the matching flag so the two flags follow
         /// the bound value.
         /// </summary>
-        public static readonly DependencyProperty SelectedStructureTypeProperty = DependencyProperty.Register("SelectedStructureType", typeof(StructureType), typeof(StructureTypeSelector), new FrameworkPropertyMetadata(StructureType.FixedOffshoreWindTurbine, FrameworkPropertyMetadataOptions.BindsTwoWayByDefault, new PropertyChangedCallback((o, args) => (o as StructureTypeSelector)?.SelectStructureType((StructureType)args.NewValue))));
+        public static readonly DependencyProperty SelectedStructureTypeProperty = DependencyProperty.Register("SelectedStructureType", typeof(StructureType), typeof(StructureTypeSelector), new FrameworkPropertyMetadata(StructureType.Fixed, FrameworkPropertyMetadataOptions.BindsTwoWayByDefault, new PropertyChangedCallback((o, args) => (o as StructureTypeSelector)?.SelectStructureType((StructureType)args.NewValue))));
 
         private bool isFixedOwtChecked = true;
         private bool isFloatingOwtChecked;
@@ -25,7 +25,7 @@ namespace SesamWindManager.Controls
         /// </summary>
         public void SelectStructureType(StructureType value)
         {
-            if (value == StructureType.FixedOffshoreWindTurbine)
+            if (value == StructureType.Fixed)
             {
                 IsFixedOwtChecked = true;
             }
@@ -67,7 +67,7 @@ namespace SesamWindManager.Controls
                 // type unchanged.
                 if (value)
                 {
-                    SelectedStructureType = StructureType.FixedOffshoreWindTurbine;
+                    SelectedStructureType = StructureType.Fixed;
                     // The other flag is cleared after the type is set, keeping exactly one flag
                     // checked.
                     IsFloatingOwtChecked = false;
@@ -89,7 +89,7 @@ namespace SesamWindManager.Controls
                 isFloatingOwtChecked = value;
                 if (value)
                 {
-                    SelectedStructureType = StructureType.FloatingOffshoreWindTurbine;
+                    SelectedStructureType = StructureType.Floating;
                     IsFixedOwtChecked = false;
                 }
                 OnPropertyChanged(nameof(IsFloatingOwtChecked));

@@ -58,9 +58,9 @@ public partial class WorkspaceTypeSelector : UserControl, INotifyPropertyChanged
     /// </summary>
     public void SelectWorkspaceType(WorkspaceType value)
     {
-        if (value == WorkspaceType.Fls)
+        if (value == WorkspaceType.FLS)
             IsFlsChecked = true;
-        else if (value == WorkspaceType.Uls)
+        else if (value == WorkspaceType.ULS)
             IsUlsChecked = true;
         else
             IsDefaultChecked = true;
@@ -146,7 +146,7 @@ public partial class WorkspaceTypeSelector : UserControl, INotifyPropertyChanged
 
             if (value)
             {
-                SelectedWorkspaceType = WorkspaceType.Uls;
+                SelectedWorkspaceType = WorkspaceType.ULS;
                 IsDefaultChecked = false;
                 IsFlsChecked = false;
             }
@@ -168,7 +168,7 @@ public partial class WorkspaceTypeSelector : UserControl, INotifyPropertyChanged
             isFlsChecked = value;
             if (value)
             {
-                SelectedWorkspaceType = WorkspaceType.Fls;
+                SelectedWorkspaceType = WorkspaceType.FLS;
                 IsDefaultChecked = false;
                 IsUlsChecked = false;
             }

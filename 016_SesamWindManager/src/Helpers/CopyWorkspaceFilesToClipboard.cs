@@ -52,9 +52,9 @@ namespace SesamWindManager.Helpers
                         // The null-conditional here is too late to protect against a null model or
                         // settings, because the two calls above already dereference
                         // model.ProjectSettings.
-                        if (model?.ProjectSettings?.StructureType == StructureType.FIXED)
+                        if (model?.ProjectSettings?.StructureType == StructureType.Fixed)
                         {
-                            if(model.ProjectSettings.WorkflowType == WorkflowType.COMBINED) 
+                            if(model.ProjectSettings.WorkflowType == WorkflowType.SuperelementSequential) 
                             {
                                 // Add files for Seismic 
                                 AddPathsToWajacRelatedFiles(workspaceFolder, model, paths);
@@ -122,7 +122,7 @@ namespace SesamWindManager.Helpers
             {
                 await Task.Run(() =>
                     {
-                        if (model.ProjectSettings?.StructureType == StructureType.FLOATING)
+                        if (model.ProjectSettings?.StructureType == StructureType.Floating)
                         {
                             FloatingCheckAndUpdateInputFiles.CheckFloatingOwtFiles(
                                 model, workspaceFolder, projectFile,

@@ -147,11 +147,11 @@ namespace SesamWindManager.Validation
 			return ValidationResult.Passed();
 		}
 
-		public static ValidationResult ValidateStructureModelFile(string projectPath, string structureModelFileName, StructureType structureType, WorkflowType workflowType = WorkflowType.SoilResponse)
+		public static ValidationResult ValidateStructureModelFile(string projectPath, string structureModelFileName, StructureType structureType, WorkflowType workflowType = WorkflowType.SuperelementSequential)
 		{
 			// In the degradation workflow the structure file is optional; a name that is given is
 			// still checked in full.
-			if (workflowType == WorkflowType.Degradation && string.IsNullOrEmpty(structureModelFileName))
+			if (workflowType == WorkflowType.SuperelementSequential && string.IsNullOrEmpty(structureModelFileName))
 			{
 				return ValidationResult.Passed();
 			}
@@ -174,7 +174,7 @@ namespace SesamWindManager.Validation
 
 			// A jacket structure must be superelement 1, which the message gives as the '_T1.FEM'
 			// suffix.
-			if (structureType == StructureType.Jacket && superelementNumber != 1)
+			if (structureType == StructureType.Fixed && superelementNumber != 1)
 			{
 				return ValidationResult.Failed("The filename must end with '_T1.FEM'", $"Structural model filename '{structureModelFileName}' must end with '_T1.FEM'.");
 			}
@@ -195,7 +195,7 @@ namespace SesamWindManager.Validation
 
 			// Load cards give a warning, not a failure: the result still passes with a message,
 			// and the SI unit check below is skipped for that file.
-			if (structureType == StructureType.Jacket)
+			if (structureType == StructureType.Fixed)
 			{
 				(bool found, List<string> cardIDs) findings = Cards.HasCards(cards, CardNamesThatShouldNotBeInAStructureFile);
 				if (findings.found)

@@ -80,9 +80,9 @@ namespace SesamWindManager.View
                 // workspace selectors to FLS; workflow choice is hidden.
                 viewModel.WorkflowTypeVisibility = Visibility.Collapsed;
                 viewModel.CoupledAnalysisTypeVisibility = Visibility.Visible;
-                viewModel.SelectedWorkflowType = WorkflowType.CoupledAnalysis;
-                viewModel.SelectedCoupledAnalysisType = CoupledAnalysisType.FloatingOwt;
-                viewModel.SelectedWorkspaceType = WorkspaceType.Loadcases;
+                viewModel.SelectedWorkflowType = WorkflowType.IntegratedDirectResults;
+                viewModel.SelectedCoupledAnalysisType = CoupledAnalysisType.Sima;
+                viewModel.SelectedWorkspaceType = WorkspaceType.Default;
                 viewModel.VisibleWorkspaceTypeSelectors = WorkspaceTypeSelector.WorkspaceTypeVisibleSelectors.FLS;
             }
             else
@@ -91,9 +91,9 @@ namespace SesamWindManager.View
                 // choices each time the selector raises a change.
                 viewModel.WorkflowTypeVisibility = Visibility.Visible;
                 viewModel.CoupledAnalysisTypeVisibility = Visibility.Collapsed;
-                viewModel.SelectedWorkflowType = WorkflowType.Standalone;
-                viewModel.SelectedCoupledAnalysisType = CoupledAnalysisType.TowerLCsDLC;
-                viewModel.SelectedWorkspaceType = WorkspaceType.Loadcases;
+                viewModel.SelectedWorkflowType = WorkflowType.SuperelementSequential;
+                viewModel.SelectedCoupledAnalysisType = CoupledAnalysisType.Bladed;
+                viewModel.SelectedWorkspaceType = WorkspaceType.Default;
                 viewModel.VisibleWorkspaceTypeSelectors = WorkspaceTypeSelector.WorkspaceTypeVisibleSelectors.AllSelectors;
             }
         }

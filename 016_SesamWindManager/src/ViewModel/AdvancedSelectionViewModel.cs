@@ -108,7 +108,7 @@ namespace SesamWindManager.ViewModel
             // interface loads column is shown when there are no settings, or for force-controlled
             // turbine workflows.
             SeastateSimLengthVisibility = projectSettings == null || projectSettings.UseSimulationLengthGlobal ? Visibility.Hidden : Visibility.Visible;
-            InterfaceLoadsFilesVisibility = projectSettings == null || (projectSettings.ForceControlledAnalysis && projectSettings.WorkflowType == WorkflowType.Turbine)
+            InterfaceLoadsFilesVisibility = projectSettings == null || (projectSettings.ForceControlledAnalysis && projectSettings.WorkflowType == WorkflowType.SuperelementSequential)
                 ? Visibility.Visible
                 : Visibility.Hidden;
             // ColumnTypesInfo is static, so it is shared by every filter definition in the

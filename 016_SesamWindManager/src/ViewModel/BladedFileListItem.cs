@@ -5,7 +5,7 @@ using System.Linq;
 using SesamWindManager.Telemetry;
 using MELVENIX.Sesam.Wind.Helpers.Feature;
 using MELVENIX.Sesam.Wind.Helpers.File;
-using MELVENIX.Sesam.Wind.Helpers.Windows;
+using OneDesign = MELVENIX.Sesam.Wind.Helpers.Windows.OneDesign;
 using MELVENIX.Sesam.Wind.Bladed.LoadFileConverter;
 using OBBEBEX.One.TaskExecution;
 

@@ -280,7 +280,7 @@ public class ConvertSesamToBladedWindowViewModel : ScalableBaseViewModel
     }
 
     public ValidationResult StructureModelFileValidationResult
-        => ValidateStructureModelFile(Path.GetDirectoryName(SesamFemFile), Path.GetFileName(SesamFemFile), StructureType.SESAM, WorkflowType.ExtremeLoad);
+        => ValidateStructureModelFile(Path.GetDirectoryName(SesamFemFile), Path.GetFileName(SesamFemFile), StructureType.Fixed, WorkflowType.SuperelementSequential);
 
     /// <summary>
     /// An invalid model uses Hidden instead of Collapsed, so the box keeps its layout space.

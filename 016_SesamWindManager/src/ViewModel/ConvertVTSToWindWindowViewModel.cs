@@ -17,7 +17,6 @@ using GALDALOR.Sesam.Wind.ExecutionModel;
 using GALDALOR.Sesam.Wind.ExecutionModel.Contexts;
 using OBBEBEX.One.TaskExecution;
 using OBBEBEX.One.TaskExecution.ExecutionModel;
-using OBBEBEX.One.TaskExecution.TaskProcessing;
 using SesamWindManager.Mvvm;
 using SesamWindManager.Models;
 using SesamWindManager.Properties;

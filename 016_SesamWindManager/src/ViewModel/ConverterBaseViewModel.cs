@@ -204,30 +204,30 @@ namespace SesamWindManager.ViewModel
 
             switch (taskExecutionEvent.TaskStatusEvent.EventType)
             {
-                case ExecutionModel.TaskProgressEventType.Started:
+                case ExecutionModel.TaskProgressEventType.TaskStarted:
 
                     statusText += "started";
                     break;
 
-                case ExecutionModel.TaskProgressEventType.Failed:
+                case ExecutionModel.TaskProgressEventType.TaskFaulted:
 
                     statusText += "failed";
                     NumberOfFilesConverted++;
                     break;
 
-                case ExecutionModel.TaskProgressEventType.Completed:
+                case ExecutionModel.TaskProgressEventType.TaskCompleted:
 
                     statusText += "completed";
                     NumberOfFilesConverted++;
                     break;
 
-                case ExecutionModel.TaskProgressEventType.Aborted:
+                case ExecutionModel.TaskProgressEventType.TaskAborted:
 
                     statusText += "aborted";
                     NumberOfFilesConverted++;
                     break;
 
-                case ExecutionModel.TaskProgressEventType.Suspended:
+                case ExecutionModel.TaskProgressEventType.TaskSuspended:
 
                     statusText += "suspended";
                     NumberOfFilesConverted++;
@@ -281,7 +281,7 @@ namespace SesamWindManager.ViewModel
                     statusText = "Conversion " + statusText + ": " + extraText;
 
                     //if this is a failure message, overwrite statusText with more detailed information
-                    if (taskExecutionEvent.TaskStatusEvent?.EventType == ExecutionModel.TaskProgressEventType.Failed)
+                    if (taskExecutionEvent.TaskStatusEvent?.EventType == ExecutionModel.TaskProgressEventType.TaskFaulted)
                     {
                         statusText = job.Combination.JobStatus;
                     }

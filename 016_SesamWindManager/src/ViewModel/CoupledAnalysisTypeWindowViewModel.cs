@@ -10,5 +10,5 @@ public class CoupledAnalysisTypeWindowViewModel : ScalableBaseViewModel
     /// <summary>
     /// Defaults to OnlyHull until the user chooses otherwise.
     /// </summary>
-    public CoupledAnalysisType CoupledAnalysisType { get; set; } = CoupledAnalysisType.OnlyHull;
+    public CoupledAnalysisType CoupledAnalysisType { get; set; } = CoupledAnalysisType.Undefined;
 }

@@ -433,12 +433,12 @@ public class DetailedDamageInfoWindowViewModel : ScalableBaseViewModel
                 return true;
             }
 
-            if (this.model.ProjectSettings.StructureType == StructureType.FlexibleJacket)
+            if (this.model.ProjectSettings.StructureType == StructureType.Fixed)
             {
                 // For a flexible jacket, the environment section is shown for Assessment, or for
                 // Both unless the workspace is Calm. Every other structure type shows it.
-                return this.model.ProjectSettings.WorkflowType == WorkflowType.Assessment || 
-                       (this.model.ProjectSettings.WorkflowType == WorkflowType.Both && this.model.ProjectSettings.WorkspaceType != WorkspaceType.Calm);
+                return this.model.ProjectSettings.WorkflowType == WorkflowType.SuperelementSequential || 
+                       (this.model.ProjectSettings.WorkflowType == WorkflowType.IntegratedDirectResults && this.model.ProjectSettings.WorkspaceType != WorkspaceType.Default);
             }
 
             return true;
@@ -461,9 +461,9 @@ public class DetailedDamageInfoWindowViewModel : ScalableBaseViewModel
                 return true;
             }
 
-            if (this.model.ProjectSettings.StructureType == StructureType.FlexibleJacket)
+            if (this.model.ProjectSettings.StructureType == StructureType.Fixed)
             {
-                return this.model.ProjectSettings.WorkflowType == WorkflowType.Assessment;
+                return this.model.ProjectSettings.WorkflowType == WorkflowType.SuperelementSequential;
             }
 
             return true;
@@ -492,10 +492,10 @@ public class DetailedDamageInfoWindowViewModel : ScalableBaseViewModel
 
             switch (this.model.ProjectSettings.StructureType)
             {
-                case StructureType.FlexibleJacket:
-                    return this.model.ProjectSettings.WorkflowType == WorkflowType.Assessment;
+                case StructureType.Fixed:
+                    return this.model.ProjectSettings.WorkflowType == WorkflowType.SuperelementSequential;
 
-                case StructureType.Jacktype:
+                case StructureType.Floating:
                     return true;
             }
 
@@ -516,14 +516,14 @@ public class DetailedDamageInfoWindowViewModel : ScalableBaseViewModel
                 return true;
             }
 
-            if (this.model.ProjectSettings.StructureType == StructureType.FlexibleJacket)
+            if (this.model.ProjectSettings.StructureType == StructureType.Fixed)
             {
-                if (this.model.ProjectSettings.WorkflowType != WorkflowType.Assessment)
+                if (this.model.ProjectSettings.WorkflowType != WorkflowType.SuperelementSequential)
                 {
                     return false;
                 }
 
-                return this.model.ProjectSettings == null || (this.model.ProjectSettings.WorkspaceType == WorkspaceType.Definition || this.model.ProjectSettings.WorkspaceType == WorkspaceType.Postprocessing);
+                return this.model.ProjectSettings == null || (this.model.ProjectSettings.WorkspaceType == WorkspaceType.Default || this.model.ProjectSettings.WorkspaceType == WorkspaceType.FLS);
             }
 
             return true;
@@ -546,10 +546,10 @@ public class DetailedDamageInfoWindowViewModel : ScalableBaseViewModel
 
             switch (this.model.ProjectSettings.StructureType)
             {
-                case StructureType.FlexibleJacket:
-                    return this.model.ProjectSettings.WorkflowType == WorkflowType.Assessment;
+                case StructureType.Fixed:
+                    return this.model.ProjectSettings.WorkflowType == WorkflowType.SuperelementSequential;
 
-                case StructureType.Jacktype:
+                case StructureType.Floating:
                     return true;
             }
             return true;
@@ -571,10 +571,10 @@ public class DetailedDamageInfoWindowViewModel : ScalableBaseViewModel
 
             switch (structureType)
             {
-                case StructureType.FlexibleJacket:
-                    return this.model.ProjectSettings.WorkflowType == WorkflowType.Assessment;
+                case StructureType.Fixed:
+                    return this.model.ProjectSettings.WorkflowType == WorkflowType.SuperelementSequential;
 
-                case StructureType.Jacktype:
+                case StructureType.Floating:
                     // A Jacktype structure hides Sestra files when response reconstruction is on.
                     // A missing AnalysisMethod counts as off.
                     return !(this.model?.ProjectSettings?.AnalysisMethod?.ResponseReconstruction ?? false);
@@ -618,12 +618,12 @@ public class DetailedDamageInfoWindowViewModel : ScalableBaseViewModel
                 return true;
             }
 
-            if (this.model.ProjectSettings.StructureType == StructureType.Jacktype)
+            if (this.model.ProjectSettings.StructureType == StructureType.Floating)
             {
                 return true;
             }
 
-            return (this.model.ProjectSettings.WorkflowType == WorkflowType.Assessment);
+            return (this.model.ProjectSettings.WorkflowType == WorkflowType.SuperelementSequential);
         }
 
         set
@@ -640,22 +640,22 @@ public class DetailedDamageInfoWindowViewModel : ScalableBaseViewModel
                 return true;
             }
 
-            if (this.model.ProjectSettings.StructureType == StructureType.Jacktype)
+            if (this.model.ProjectSettings.StructureType == StructureType.Floating)
             {
                 return true;
             }
 
             // For the Both workflow, the label shows only in the Postprocessing or Definition
             // workspace. Otherwise it falls through to the Assessment test.
-            if (this.model.ProjectSettings.WorkflowType == WorkflowType.Both)
+            if (this.model.ProjectSettings.WorkflowType == WorkflowType.IntegratedDirectResults)
             {
-                if (this.model.ProjectSettings.WorkspaceType == WorkspaceType.Postprocessing || this.model.ProjectSettings.WorkspaceType == WorkspaceType.Definition)
+                if (this.model.ProjectSettings.WorkspaceType == WorkspaceType.FLS || this.model.ProjectSettings.WorkspaceType == WorkspaceType.Default)
                 {
                     return true;
                 }
             }
 
-            return (this.model.ProjectSettings.WorkflowType == WorkflowType.Assessment);
+            return (this.model.ProjectSettings.WorkflowType == WorkflowType.SuperelementSequential);
         }
 
         set
@@ -672,20 +672,20 @@ public class DetailedDamageInfoWindowViewModel : ScalableBaseViewModel
                 return true;
             }
 
-            if (this.model.ProjectSettings.StructureType == StructureType.Jacktype)
+            if (this.model.ProjectSettings.StructureType == StructureType.Floating)
             {
                 return true;
             }
 
-            if (this.model.ProjectSettings.WorkflowType == WorkflowType.Both)
+            if (this.model.ProjectSettings.WorkflowType == WorkflowType.IntegratedDirectResults)
             {
-                if (this.model.ProjectSettings.WorkspaceType == WorkspaceType.Postprocessing || this.model.ProjectSettings.WorkspaceType == WorkspaceType.Definition)
+                if (this.model.ProjectSettings.WorkspaceType == WorkspaceType.FLS || this.model.ProjectSettings.WorkspaceType == WorkspaceType.Default)
                 {
                     return true;
                 }
             }
 
-            return (this.model.ProjectSettings.WorkflowType == WorkflowType.Assessment);
+            return (this.model.ProjectSettings.WorkflowType == WorkflowType.SuperelementSequential);
         }
 
         set
@@ -702,12 +702,12 @@ public class DetailedDamageInfoWindowViewModel : ScalableBaseViewModel
                 return true;
             }
 
-            if (this.model.ProjectSettings.StructureType == StructureType.Jacktype)
+            if (this.model.ProjectSettings.StructureType == StructureType.Floating)
             {
                 return !(this.model?.ProjectSettings?.AnalysisMethod?.ResponseReconstruction ?? false);
             }
 
-            return (this.model.ProjectSettings.WorkflowType == WorkflowType.Assessment);
+            return (this.model.ProjectSettings.WorkflowType == WorkflowType.SuperelementSequential);
         }
 
         set
@@ -724,12 +724,12 @@ public class DetailedDamageInfoWindowViewModel : ScalableBaseViewModel
                 return true;
             }
 
-            if (this.model.ProjectSettings.StructureType == StructureType.Jacktype)
+            if (this.model.ProjectSettings.StructureType == StructureType.Floating)
             {
                 return true;
             }
 
-            return (this.model.ProjectSettings.WorkflowType == WorkflowType.Assessment);
+            return (this.model.ProjectSettings.WorkflowType == WorkflowType.SuperelementSequential);
         }
 
         set
@@ -960,7 +960,7 @@ public class DetailedDamageInfoWindowViewModel : ScalableBaseViewModel
 
             // Column headers are dropped for the Postprocessing workspace and when there are no
             // settings.
-            if (this.model.ProjectSettings.WorkspaceType == WorkspaceType.Postprocessing)
+            if (this.model.ProjectSettings.WorkspaceType == WorkspaceType.FLS)
             {
                 return DataGridHeadersVisibility.None;
             }

@@ -25,7 +25,7 @@ namespace SesamWindManager.ViewModel
         {
             // For the offshore wind workflow no template is created, whatever the superelement
             // type.
-            if (Model.ProjectSettings.WorkflowType == WorkflowType.forOffshoreWind)
+            if (Model.ProjectSettings.WorkflowType == WorkflowType.IntegratedDirectResults)
             {
                 //Nothing is generated for Offshore Wind workflow
                 return;
@@ -81,8 +81,8 @@ namespace SesamWindManager.ViewModel
         {
             // Superelement templates are only made for cmp structures in the oil workflow. Any
             // other combination leaves the folder untouched.
-            if (Model.ProjectSettings.StructureType != StructureType.cmp
-                || Model.ProjectSettings.WorkflowType != WorkflowType.forOil)
+            if (Model.ProjectSettings.StructureType != StructureType.Fixed
+                || Model.ProjectSettings.WorkflowType != WorkflowType.SuperelementSequential)
             {
                 return;
             }
@@ -355,7 +355,7 @@ namespace SesamWindManager.ViewModel
                     // cmp structures. For example, 600 s at 0.5 s gives 1200, or 1201 for cmp. A
                     // zero step returns 0 first, so the division never divides by zero.
                     return (SeastateSimlength / TimeIncrement).ToInt()
-                        + (Model.ProjectSettings.StructureType == StructureType.cmp ? 1 : 0);
+                        + (Model.ProjectSettings.StructureType == StructureType.Fixed ? 1 : 0);
                 }
                 catch (Exception ex)
                 {
@@ -375,7 +375,7 @@ namespace SesamWindManager.ViewModel
                     // Same rule as NumberOfLoadCases but uses the post-processing output step. For
                     // example, 600 s at 1 s gives 600, or 601 for cmp.
                     return (SeastateSimlength / OutputPostProcessingTimeIncrement).ToInt()
-                        + (Model.ProjectSettings.StructureType == StructureType.cmp ? 1 : 0);
+                        + (Model.ProjectSettings.StructureType == StructureType.Fixed ? 1 : 0);
                 }
                 catch (Exception ex)
                 {

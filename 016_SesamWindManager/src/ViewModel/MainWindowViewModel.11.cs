@@ -32,11 +32,7 @@ using MELVENIX.Sesam.Wind.Helpers.Core;
 using MELVENIX.Sesam.Wind.Helpers.File;
 using MELVENIX.Sesam.Wind.Helpers.Log;
 using MELVENIX.Sesam.Wind.Helpers.Modifiers;
-using MELVENIX.Sesam.Wind.Helpers.Windows.Charting;
 using MELVENIX.Sesam.Wind.Helpers.Windows.MessageWindow;
-using MELVENIX.Sesam.Wind.Helpers.Windows.ProgressViewModel;
-using MELVENIX.Sesam.Wind.Helpers.Windows.Time;
-using MELVENIX.Sesam.Wind.Helpers.Windows.ViewModels;
 using MELVENIX.Sesam.Wind.Helpers.XmlUtilities;
 using MELVENIX.Sesam.Wind.InputCreator;
 using MELVENIX.Sesam.Wind.Logger;
@@ -46,15 +42,12 @@ using MELVENIX.Sesam.Wind.Workflow.Models;
 using MELVENIX.Sesam.Wind.Workflow.Models.Jobs.Floating.WasimRun;
 using GALDALOR.Sesam.Wind.ExecutionModel.Contexts;
 using OBBEBEX.One.TaskExecution.ExecutionModel;
-using OBBEBEX.One.TaskExecution.TaskProcessing;
 using JetBrains.Annotations;
 using SesamWindManager.Models;
 using SesamWindManager.Modifiers;
 using SesamWindManager.Properties;
 using SesamWindManager.ViewModel.WajacModel;
 using SesamWindModel;
-using SesamWindModel.ChangeTracking;
-using SesamWindModel.Validation;
 using SesamWindResultModel;
 using SIGraph.Core;
 using static MELVENIX.Sesam.Wind.Helpers.String.Formatting;
@@ -73,7 +66,6 @@ using static MELVENIX.Sesam.Wind.Helpers.File.FindFile;
 using static MELVENIX.Sesam.Wind.Helpers.Windows.File.WindowsFileUtils;
 using static SesamWindManager.Properties.Settings;
 using static SesamWindManager.ViewModel.WindowManager;
-using static OBBEBEX.One.TaskExecution.ExecutionModel.TaskExecutionStatus;
 using static SesamWindManager.Modifiers.AnnotationInfo;
 using Severity = MELVENIX.Sesam.Wind.Logger.Severity;
 using DataGrid = System.Windows.Controls.DataGrid;
@@ -516,7 +508,7 @@ namespace SesamWindManager.ViewModel
                 $"'{projectFilePath}.error'.";
             MessageWindow messageWindow = new(messageBoxString, "Error when opening the workspace file",
                 MessageBoxButton.OKCancel,
-                windowScaleFactor: Settings.Default.WindowScaleFactor);
+                scaleFactor: Settings.Default.WindowScaleFactor);
             messageWindow.ShowDialog();
             // Only OK counts as consent. Closing the window or choosing Cancel returns false.
             bool userWantRepair = messageWindow.Result == MessageBoxResult.OK;
@@ -990,10 +982,10 @@ namespace SesamWindManager.ViewModel
             bool seismicTypesHaveBeenInitialized = XmlFileContainsSeismicTypes(projectFile);
 
             //Make sure that wajac/merger/sestra only is run for regular wind models
-            if (Model?.ProjectSettings?.StructureType == StructureType.Land)
+            if (Model?.ProjectSettings?.StructureType == StructureType.Fixed)
             {
                 //Don't do coupled analysis, in which case floating Wasim should also not be ran
-                Model.ProjectSettings.CoupledAnalysisType = CoupledAnalysisType.None;
+                Model.ProjectSettings.CoupledAnalysisType = CoupledAnalysisType.Undefined;
                 Model.General.ShallRunFloatingWasimSolve = false;
                 Model.General.ShallRunFloatingWasimStru = false;
                 Model.General.ShallRunFloatingWasimSnapshots = false;
@@ -1002,7 +994,7 @@ namespace SesamWindManager.ViewModel
             else
             {
                 //If a fixed offshore structure, make sure that Wajac/Merger/Sestra E and F file and lece loads are not run.
-                Model.ProjectSettings.WorkflowType = WorkflowType.ResultsOnly;
+                Model.ProjectSettings.WorkflowType = WorkflowType.IntegratedDirectResults;
                 Model.General.ShallAddWaveLoads = false;
                 Model.General.ShallAddInterfaceLoads = false;
             }

@@ -56,10 +56,10 @@ namespace SesamWindManager.ViewModel
                     RunSplice = false,
 
                     StructureType = selectedStructureType,
-                    WorkspaceType = selectedStructureType == StructureType.Fixed ? selectedWorkspaceType : WorkspaceType.WaveWind,
+                    WorkspaceType = selectedStructureType == StructureType.Fixed ? selectedWorkspaceType : WorkspaceType.Default,
                     WorkflowType = selectedWorkflowType,
 
-                    CoupledAnalysisType = selectedStructureType == StructureType.Floating ? selectedCoupledAnalysisType : CoupledAnalysisType.DesktopKick,
+                    CoupledAnalysisType = selectedStructureType == StructureType.Floating ? selectedCoupledAnalysisType : CoupledAnalysisType.Undefined,
                     
                 };
 
@@ -393,7 +393,7 @@ namespace SesamWindManager.ViewModel
                 combination.JobStatus = SesamWindManager.Properties.Resources.Scheduling;
                 WriteJobInfo(combination);
 
-                var ulsStaticLoadCaseRun = combination.IsThisAnUlsStaticLoadCase(Model.ProjectSettings.WorkspaceType);
+                var ulsStaticLoadCaseRun = Utils.IsThisAnUlsStaticLoadCase(combination, Model.ProjectSettings.WorkspaceType);
 
                 // The Wajac file check only applies where DesignLoadCaseUtils.NeedToCheckForOpt15
                 // asks for it; the second call also sets the progress and state of a rejected
@@ -477,7 +477,7 @@ namespace SesamWindManager.ViewModel
             // Zero wave periods are rejected only outside the superelement workflow and only when
             // Wajac runs; every enabled period field is checked and all messages are joined before
             // the case is marked faulted.
-            if (Model.ProjectSettings.WorkflowType != WorkflowType.Superelement)
+            if (Model.ProjectSettings.WorkflowType != WorkflowType.SuperelementSequential)
             {
                 if (ShallRunWajac)
                 {
@@ -737,7 +737,7 @@ namespace SesamWindManager.ViewModel
                 return TaskRepository.GetTaskDefinition("WaveWindLoadCasePileSoilAnalysisTask");
             }
 
-            if (combination.IsThisAnUlsStaticLoadCase(loadCase.Model.ProjectSettings.WorkspaceType))
+            if (Utils.IsThisAnUlsStaticLoadCase(combination, loadCase.Model.ProjectSettings.WorkspaceType))
             {
                 return TaskRepository.GetTaskDefinition("WaveWindLoadCaseLoadFactorsAnalysisTask", loadCase.Model.ProjectSettings.GetNumberOfAdditionalPostProcessingFiles());
             }

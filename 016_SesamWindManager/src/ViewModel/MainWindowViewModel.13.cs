@@ -152,8 +152,8 @@ namespace SesamWindManager.ViewModel
             // Splice, Gensod, pile-soil, Wajac and Merger need both SESTRA structure type and the
             // SESTRA-WAJAC workflow. Floating runs reach Sestra only through the
             // FloatingWorkflowOn branch of RunSestra.
-            bool executeSestraWajacSplice = projectSettings.StructureType == StructureType.SESTRA
-                && projectSettings.WorkflowType == WorkflowType.SESTRAWAJAC;
+            bool executeSestraWajacSplice = projectSettings.StructureType == StructureType.Fixed
+                && projectSettings.WorkflowType == WorkflowType.SuperelementSequential;
 
             string wajacFileNamePatternMatched = InputFileNameUtil.GenerateInputFileNameWithNumber(
                 "WAJAC.INP", combination.SeaStateFileNumber
@@ -296,7 +296,7 @@ namespace SesamWindManager.ViewModel
             // Multiple load files are used only for SESTRA structures without pile-soil, and then
             // only when impact loads are requested or the feature switch is on. For example,
             // impact loads on a pile-soil run give false.
-            return structureType == StructureType.SESTRA && 
+            return structureType == StructureType.Fixed && 
                    !runPileSoil &&
                    (isImpactLoadsRequested || multipleLoadFilesFeatureEnabled);
         }
@@ -335,7 +335,7 @@ namespace SesamWindManager.ViewModel
             // Floating runs never use a seismic merge. Otherwise at least one seismic application
             // mode must be chosen in the project settings, and at least one of the two seismic
             // files must be named.
-            if (projectSettings.WorkflowType == WorkflowType.FLOATING)
+            if (projectSettings.WorkflowType == WorkflowType.IntegratedDirectResults)
                 return false;
             
             if (!projectSettings.UseDifferentSeismicTypePerPrescribedNode
@@ -392,10 +392,10 @@ namespace SesamWindManager.ViewModel
 
         private void HandleInitialFilterStateTransition(SesamWindExtensionCombination combination)
         {
-            var priorState = combination.AnalysisState == AnalysisState.Unknown
+            var priorState = combination.AnalysisState == AnalysisState.None
                 ? (AnalysisState?)null
                 : combination.AnalysisState;
-            combination.AnalysisState = AnalysisState.Scheduled;
+            combination.AnalysisState = AnalysisState.Pending;
             FilterAnalysisState.StateHasChanged(priorState, combination.AnalysisState);
         }
 

@@ -392,7 +392,7 @@ public partial class MainWindowViewModel : ScalableBaseViewModel
         var loadCasesWithInputDataErrors = new List<SesamWindExtensionSetUpWaveWindCombination>();
         GetSimulationLengthMessagesAndSetDlcStatusAndProgress(superelementFormatType, ref message, ref loadCasesWithInputDataErrors, Model);
 
-        if (Model.ProjectSettings?.WorkflowType == WorkflowType.BladedNacelleBuildingBlock && Model.General.ShallAddWaveLoads)
+        if (Model.ProjectSettings?.WorkflowType == WorkflowType.SuperelementSequential && Model.General.ShallAddWaveLoads)
         {
             CheckWajacFilesAndInputs(ref message, ref loadCasesWithInputDataErrors);
         }
@@ -517,13 +517,13 @@ public partial class MainWindowViewModel : ScalableBaseViewModel
                 // Semi-submersible and TLP fill slots 18-20, spar types fill only 18-19, and the
                 // standard branch fills 18-22; anything not assigned keeps whatever the copy at
                 // index 18 put there.
-                if (Model?.ProjectSettings?.StructureType == StructureType.SemiSubmersible || Model?.ProjectSettings?.StructureType == StructureType.TLP)
+                if (Model?.ProjectSettings?.StructureType == StructureType.Floating || Model?.ProjectSettings?.StructureType == StructureType.Floating)
                 {
                     alwaysRequiredFilesAlso[18] = "BSD15_GENSOD.BAT";
                     alwaysRequiredFilesAlso[19] = "BSD16_GENSOD.BAT";
                     alwaysRequiredFilesAlso[20] = "BSD17_GENSOD.BAT";
                 }
-                else if (Model?.ProjectSettings?.StructureType == StructureType.SparMooredFpso || Model?.ProjectSettings?.StructureType == StructureType.SparBuoy)
+                else if (Model?.ProjectSettings?.StructureType == StructureType.Floating || Model?.ProjectSettings?.StructureType == StructureType.Floating)
                 {
                     alwaysRequiredFilesAlso[18] = "BSD20_GENSOD.BAT";
                     alwaysRequiredFilesAlso[19] = "BSD21_GENSOD.BAT";
@@ -548,7 +548,7 @@ public partial class MainWindowViewModel : ScalableBaseViewModel
                 // are then present only where they landed in the array.
                 if (selectedOnly)
                 {
-                    if (SelectedWaveWindCombinations.Any(c => c.TimeSeriesFilename.EndsWith("_ReconstructionOutput.SIN", StringComparison.OrdinalIgnoreCase)))
+                    if (SelectedWaveWindCombinations.Any(c => c.WindInputFile.EndsWith("_ReconstructionOutput.SIN", StringComparison.OrdinalIgnoreCase)))
                     {
                         requiredInputFile = new List<string>(alwaysRequiredFilesAlso);
                     }
@@ -560,7 +560,7 @@ public partial class MainWindowViewModel : ScalableBaseViewModel
                 }
                 // Wave elevation, spectra and extraction files are added unless a selected
                 // combination already reads a reconstruction output time series.
-                if (!selectedOnly || !SelectedWaveWindCombinations.Any(c => c.TimeSeriesFilename.EndsWith("_ReconstructionOutput.SIN", StringComparison.OrdinalIgnoreCase)))
+                if (!selectedOnly || !SelectedWaveWindCombinations.Any(c => c.WindInputFile.EndsWith("_ReconstructionOutput.SIN", StringComparison.OrdinalIgnoreCase)))
                 {
 
                     //FS files input

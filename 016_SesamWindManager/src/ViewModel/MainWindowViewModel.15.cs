@@ -207,7 +207,7 @@ public partial class MainWindowViewModel : ScalableBaseViewModel
                 foreach(var record in TasksInExecution.Values.ToArray()) // TasksInExecution.Values will notify the collection change while iterating, so save it to a variable before iteration
                 {
                     record.StatusMessage = "Error in upload. Most likely reason: User authentication failed.";
-                    record.JobState = OBBEBEX.One.TaskExecution.TaskExecutionJobState.Failed;
+                    record.JobState = OBBEBEX.One.TaskExecution.TaskExecutionJobState.Faulted;
                 }
                 
                 // After a failed upload the job list is emptied, so none of these failed jobs
@@ -338,7 +338,7 @@ public partial class MainWindowViewModel : ScalableBaseViewModel
                 combination.JobStatus = jobStatus;
                 
                 var workingDirectory = GeneratePathForWaveWindCombinationOrTakeExistingIfExists(ProjectFolderPath, combination, directoriesInProjectFolder, "");
-                var ulsStaticLoadCaseRun = combination.IsThisAnUlsStaticLoadCase(Model.ProjectSettings.WorkspaceType);
+                var ulsStaticLoadCaseRun = Utils.IsThisAnUlsStaticLoadCase(combination, Model.ProjectSettings.WorkspaceType);
 
                 var analysisInput = CreateExecutionModelCombination(Model.ProjectSettings, combination, workingDirectory, i, ulsStaticLoadCaseRun, CleanUpLocation.Cloud);
                 
@@ -464,8 +464,8 @@ public partial class MainWindowViewModel : ScalableBaseViewModel
         {
             // Floating FLS report types apply only to wind turbine structures in fatigue
             // workspaces. Anywhere else this returns null regardless of the stored value.
-            var support = Model.ProjectSettings.StructureType == StructureType.windTurbine && 
-                          Model.ProjectSettings.WorkspaceType is WorkspaceType.FatigueAndUls or WorkspaceType.Fatigue;
+            var support = Model.ProjectSettings.StructureType == StructureType.Floating && 
+                          Model.ProjectSettings.WorkspaceType is WorkspaceType.Default or WorkspaceType.FLS;
  
             if (!support) return null;
             

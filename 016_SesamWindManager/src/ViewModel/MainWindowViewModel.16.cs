@@ -96,7 +96,7 @@ public partial class MainWindowViewModel : ScalableBaseViewModel
     {
         // Simulation lengths are only refreshed for coupled analyses that use response
         // reconstruction; otherwise each combination keeps whatever length it already has.
-        if (this.Model.ProjectSettings.StructureType is SesamWindModel.StructureType.CoupledAnalysis &&
+        if (this.Model.ProjectSettings.StructureType is SesamWindModel.StructureType.Floating &&
             (this.Model.ProjectSettings.AnalysisMethod?.ResponseReconstruction ?? false))
         {
             foreach (var waveWindCombination in this.Model.WaveWindCombination)
@@ -271,7 +271,7 @@ public partial class MainWindowViewModel : ScalableBaseViewModel
             // key makes this getter throw.
             result.Append(this.workspaceEnumsToDescriptions[this.Model.ProjectSettings.StructureType.ToString()]);
             result.Append(", ");
-            result.Append(this.Model.ProjectSettings.StructureType == SesamWindModel.StructureType.CoupledAnalysis
+            result.Append(this.Model.ProjectSettings.StructureType == SesamWindModel.StructureType.Floating
                 ? this.workspaceEnumsToDescriptions[this.Model.ProjectSettings.CoupledAnalysisType.ToString()]
                 : this.workspaceEnumsToDescriptions[this.Model.ProjectSettings.WorkflowType.ToString()]);
             result.Append(", ");

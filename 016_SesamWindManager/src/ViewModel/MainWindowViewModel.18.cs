@@ -174,7 +174,7 @@ namespace SesamWindManager.ViewModel
         public bool ShowResponseReconstructionWorkflow
         {
             get => Model?.ProjectSettings?.AnalysisMethod?.ResponseReconstruction == true
-                && Model.ProjectSettings.StructureType == StructureType.Floater;
+                && Model.ProjectSettings.StructureType == StructureType.Floating;
             set
             {
                 // Missing settings objects are created here, so this setter, unlike the others,
@@ -508,7 +508,7 @@ namespace SesamWindManager.ViewModel
         }
         public bool InstantaneousSurfaceElevation
         {
-            get => Model.ProjectSettings.BuoyancyAndMarineGrowth == BuoyancyAndMarineGrowthType.Instantaneous;
+            get => Model.ProjectSettings.BuoyancyAndMarineGrowth == BuoyancyAndMarineGrowthType.InstantaneousSurfaceElevation;
             set
             {
                 // Only a true value changes the setting. A radio-style false from the UI leaves it
@@ -516,7 +516,7 @@ namespace SesamWindManager.ViewModel
                 // they stay in step.
                 if (value)
                 {
-                    Model.ProjectSettings.BuoyancyAndMarineGrowth = BuoyancyAndMarineGrowthType.Instantaneous;
+                    Model.ProjectSettings.BuoyancyAndMarineGrowth = BuoyancyAndMarineGrowthType.InstantaneousSurfaceElevation;
                 }
                 OnPropertyChanged(() => InstantaneousSurfaceElevation);
                 OnPropertyChanged(() => CalmSea);

@@ -445,7 +445,7 @@ namespace SesamWindManager.ViewModel
                     return DataGridHeadersVisibility.None;
 
                 // Hide headers for LoadSynthesis mode
-                return Model.ProjectSettings.WorkspaceType != WorkspaceType.LoadSynthesis ? DataGridHeadersVisibility.Column : DataGridHeadersVisibility.None;
+                return Model.ProjectSettings.WorkspaceType != WorkspaceType.ULS ? DataGridHeadersVisibility.Column : DataGridHeadersVisibility.None;
             }
         }
 
@@ -667,7 +667,7 @@ namespace SesamWindManager.ViewModel
             TimingStatusSimulationLengthText = "The simulation length specified for a load case will be checked as part of the analysis.";
             // Marine integrated workflows use their own rules and texts, and they return early so
             // the generic texts built below never overwrite them.
-            if (Model?.ProjectSettings != null && Model.ProjectSettings.StructureType == StructureType.Marine && Model.ProjectSettings.WorkflowType == WorkflowType.Integrated)
+            if (Model?.ProjectSettings != null && Model.ProjectSettings.StructureType == StructureType.Fixed && Model.ProjectSettings.WorkflowType == WorkflowType.IntegratedDirectResults)
             {
                 IsThereErrorInTimingFixedIntegratedDirect(simulationLength);
                 return;
@@ -787,8 +787,8 @@ namespace SesamWindManager.ViewModel
             }
             // Only these two workspace types check the output step; for any other type only the
             // length can produce an error.
-            var directOrIntegrated = workspaceType == WorkspaceType.LocalLoadsSynthesis ||
-                                     workspaceType == WorkspaceType.LoadSynthesis;
+            var directOrIntegrated = workspaceType == WorkspaceType.FLS ||
+                                     workspaceType == WorkspaceType.ULS;
             if (!directOrIntegrated)
             {
                 return timingError;
@@ -810,8 +810,8 @@ namespace SesamWindManager.ViewModel
         private void BuildTimingStatusTextsFixedIntegratedDirect(double simulationLength)
         {
             var ps = Model.ProjectSettings;
-            var directOrIntegrated = Model.ProjectSettings.WorkspaceType == WorkspaceType.LocalLoadsSynthesis ||
-                                     Model.ProjectSettings.WorkspaceType == WorkspaceType.LoadSynthesis;
+            var directOrIntegrated = Model.ProjectSettings.WorkspaceType == WorkspaceType.FLS ||
+                                     Model.ProjectSettings.WorkspaceType == WorkspaceType.ULS;
             if (directOrIntegrated)
             {
                 // The sentence ends without a period so the length in seconds can be added when a

@@ -18,7 +18,6 @@ using MELVENIX.Sesam.Wind.Converters.BHawCToWind;
 using MELVENIX.Sesam.Wind.Entitlement.LisenseProvider;
 using MELVENIX.Sesam.Wind.Entitlement.MissingLicenseHandling;
 using MELVENIX.Sesam.Wind.Helpers.Windows.Collection;
-using MELVENIX.Sesam.Wind.Helpers.Windows.Extensions;
 using MELVENIX.Sesam.Wind.InputCreator;
 using MELVENIX.Sesam.Wind.Logger;
 using MELVENIX.Sesam.Wind.StructureCompute;
@@ -108,9 +107,9 @@ namespace SesamWindManager.ViewModel
             OpenRecentProjectCommand = new DelegateCommand(OpenRecentProject, CanOpenRecentProject);
             // One upload routine serves all three buttons. Each lambda fixes the structure type
             // and the workspace type for its button.
-            UploadFlsToSesamInsightCommand = new DelegateCommand(() => OpenUploaderToSesamInsight(SesamWindModel.StructureType.Fixed, SesamWindModel.WorkspaceType.Fls), CanUploadFlsResults);
-            UploadUlsToSesamInsightCommand = new DelegateCommand(() => OpenUploaderToSesamInsight(SesamWindModel.StructureType.Fixed, SesamWindModel.WorkspaceType.Uls), CanUploadUlsResults);
-            UploadFloatingFlsToSesamInsightCommand = new DelegateCommand(() => OpenUploaderToSesamInsight(SesamWindModel.StructureType.Floating, SesamWindModel.WorkspaceType.Fls), CanUploadFloatingFlsResults);
+            UploadFlsToSesamInsightCommand = new DelegateCommand(() => OpenUploaderToSesamInsight(SesamWindModel.StructureType.Fixed, SesamWindModel.WorkspaceType.FLS), CanUploadFlsResults);
+            UploadUlsToSesamInsightCommand = new DelegateCommand(() => OpenUploaderToSesamInsight(SesamWindModel.StructureType.Fixed, SesamWindModel.WorkspaceType.ULS), CanUploadUlsResults);
+            UploadFloatingFlsToSesamInsightCommand = new DelegateCommand(() => OpenUploaderToSesamInsight(SesamWindModel.StructureType.Floating, SesamWindModel.WorkspaceType.FLS), CanUploadFloatingFlsResults);
             OpenWaveWindCombinationFolderCommand = new DelegateCommand(OpenWaveWindCombinationFolder, CanOpenWaveWindCombinationFolder);
             PasteFromClipboardToWaveWindCombinationGridCommand = new DelegateCommand(PasteFromClipboardToWaveWindCombinationGrid, CanPasteFromClipboardToWaveWindCombinationGrid);
             ResetFilterAnalysisStateCommand = new DelegateCommand<bool>(ResetFilterAnalysisState, CanResetFilterAnalysisState);

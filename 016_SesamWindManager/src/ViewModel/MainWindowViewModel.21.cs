@@ -512,7 +512,7 @@ namespace SesamWindManager.ViewModel
                 // reordering SuperelementFormatType changes which check runs.
                 if (superelementFormatType <= SuperelementFormatType.ExcelFile)
                 {
-                    if (model.ProjectSettings.WorkflowType == WorkflowType.Sequential)
+                    if (model.ProjectSettings.WorkflowType == WorkflowType.SuperelementSequential)
                     {
                         errorStatus = SimulationLengthMessageAndSetDlcStatusAndProgressForOneDlcForSuperelementSequential(lc, model, loadCasesWithWithIllegalTimeSteps);
                     }
@@ -594,8 +594,8 @@ namespace SesamWindManager.ViewModel
             // Multiple-complete workspaces only need the length to divide by the output increment,
             // and a Single workspace only needs a non-zero length; any other workspace type adds
             // no timing error.
-            if (model.ProjectSettings.WorkspaceType == WorkspaceType.MultipleComplete ||
-                model.ProjectSettings.WorkspaceType == WorkspaceType.MultipleCompleteAndCrossSections)
+            if (model.ProjectSettings.WorkspaceType == WorkspaceType.FLS ||
+                model.ProjectSettings.WorkspaceType == WorkspaceType.ULS)
             {
                 if (isSimulationLengthNotAMultipleOfTimeStep3 || isSimulationLengthZeroOrNegative)
                 {
@@ -603,7 +603,7 @@ namespace SesamWindManager.ViewModel
                     return string.Format(CultureInfo.InvariantCulture, "The simulation length ({0} s) should be greater than zero and a multiple of the result output time step ({1} s)", lc.SeastatsSimulationLength, model.ProjectSettings.OutputPostProcessingTimeIncrement);
                 }
             }
-            else if (model.ProjectSettings.WorkspaceType == WorkspaceType.Single)
+            else if (model.ProjectSettings.WorkspaceType == WorkspaceType.Default)
             {
                 if (isSimulationLengthZeroOrNegative)
                 {
@@ -721,7 +721,7 @@ namespace SesamWindManager.ViewModel
                                         ? textToDisplayForJob + ". " + jobEvent.Job.ExecutableContext.CompletionMessage
                                         : textToDisplayForJob + ".");
 
-                    combination.AnalysisState = AnalysisState.Finalized;
+                    combination.AnalysisState = AnalysisState.Completed;
                 }
 
                 LogExecutionStatusListOutput();

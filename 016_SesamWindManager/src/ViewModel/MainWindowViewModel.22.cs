@@ -372,7 +372,7 @@ public partial class MainWindowViewModel : ScalableBaseViewModel
         // Direct layout applies when the combination has no direct result input or the project
         // uses direct coding. For OWT workspaces it is switched off below.
         bool isDirectRun = combination.HasNoDirectResultInputFile()
-                           || Model?.ProjectSettings?.WorkflowType == WorkflowType.DirectCoding;
+                           || Model?.ProjectSettings?.WorkflowType == WorkflowType.IntegratedDirectResults;
 
         var summary = Model?.ProjectSettings;
         // maxSub counts additional files, so index 0 plus maxSub extra folders are scanned. For
@@ -383,10 +383,10 @@ public partial class MainWindowViewModel : ScalableBaseViewModel
         {
             // combination.LoadFactorEnvironment is set to zero when load case is not per spectrum
 
-            double lfe = Model.ProjectSettings.WorkspaceType == WorkspaceType.OWT ? 1 : combination.LoadFactorEnvironment;
+            double lfe = Model.ProjectSettings.WorkspaceType == WorkspaceType.Default ? 1 : combination.LoadFactorEnvironment;
 
             var s = FindFolder.GetListOfPostProcessingSubFolders(isDirectRun
-                                                                 && (Model.ProjectSettings.WorkspaceType != WorkspaceType.OWT),
+                                                                 && (Model.ProjectSettings.WorkspaceType != WorkspaceType.Default),
                                                                  lfe,
                                                                  combination.LoadFactorGravity,
                                                                  combination.LoadFactorBuoyancy,
@@ -410,7 +410,7 @@ public partial class MainWindowViewModel : ScalableBaseViewModel
 
     private static bool WorkFlowTypesDoNotMatch(WorkflowType workflowType, WorkflowType? type)
     {
-        if (workflowType != WorkflowType.NotDefined)
+        if (workflowType != WorkflowType.Undefined)
         {
             return workflowType != type;
         }

@@ -299,9 +299,9 @@ namespace SesamWindManager.ViewModel
 					case StructureType.Fixed:
 						// For fixed structures the section shows in direct workflows and in
 						// integrated workflows, except the fatigue workspace.
-						return Model.ProjectSettings.WorkflowType == WorkflowType.SesamDirect ||
-						       (Model.ProjectSettings.WorkflowType == WorkflowType.Integrated &&
-						        Model.ProjectSettings.WorkspaceType != WorkspaceType.FatigueSesam);
+						return Model.ProjectSettings.WorkflowType == WorkflowType.IntegratedDirectResults ||
+						       (Model.ProjectSettings.WorkflowType == WorkflowType.IntegratedDirectResults &&
+						        Model.ProjectSettings.WorkspaceType != WorkspaceType.FLS);
 					case StructureType.Floating:
 						return true;
 					default:
@@ -317,7 +317,7 @@ namespace SesamWindManager.ViewModel
 				switch (Model.ProjectSettings.StructureType)
 				{
 					case StructureType.Fixed:
-						return Model.ProjectSettings.WorkflowType == WorkflowType.SesamDirect;
+						return Model.ProjectSettings.WorkflowType == WorkflowType.IntegratedDirectResults;
 					case StructureType.Floating:
 						return false;
 					default:
@@ -336,7 +336,7 @@ namespace SesamWindManager.ViewModel
 				switch (Model.ProjectSettings.StructureType)
 				{
 					case StructureType.Fixed:
-						return Model.ProjectSettings.WorkflowType == WorkflowType.SesamDirect;
+						return Model.ProjectSettings.WorkflowType == WorkflowType.IntegratedDirectResults;
 					case StructureType.Floating:
 						return false;
 					default:
@@ -351,13 +351,13 @@ namespace SesamWindManager.ViewModel
 			   if (StandardReturnWhenNothingIsSetup()) return true;
 				if (Model.ProjectSettings.StructureType == StructureType.Fixed)
 				{
-					if (Model.ProjectSettings.WorkflowType != WorkflowType.SesamDirect) return false;
+					if (Model.ProjectSettings.WorkflowType != WorkflowType.IntegratedDirectResults) return false;
 					// ProjectSettings was already dereferenced above, so the null check here never
 					// succeeds. Only the direct workspace and the code-check workspace show
 					// calm-sea files.
 					return Model.ProjectSettings == null ||
-					       Model.ProjectSettings.WorkspaceType == WorkspaceType.SesamDirect ||
-					       Model.ProjectSettings.WorkspaceType == WorkspaceType.CodeCheck;
+					       Model.ProjectSettings.WorkspaceType == WorkspaceType.FLS ||
+					       Model.ProjectSettings.WorkspaceType == WorkspaceType.ULS;
 				}
 				switch (Model.ProjectSettings.StructureType)
 				{
@@ -375,7 +375,7 @@ namespace SesamWindManager.ViewModel
 				if (StandardReturnWhenNothingIsSetup()) return false;
 				// Sesam Core files show only for non-floating code checks with Sesam Core enabled
 				// and at least one file present.
-				if (!(Model.ProjectSettings.CodeCheckWithSesamCore && Model.ProjectSettings.WorkspaceType == WorkspaceType.CodeCheck && Model.ProjectSettings.StructureType != StructureType.Floating && SesamCoreFiles != null && SesamCoreFiles.Any())) return false;
+				if (!(Model.ProjectSettings.CodeCheckWithSesamCore && Model.ProjectSettings.WorkspaceType == WorkspaceType.ULS && Model.ProjectSettings.StructureType != StructureType.Floating && SesamCoreFiles != null && SesamCoreFiles.Any())) return false;
 				return true;
 
 			}
@@ -389,7 +389,7 @@ namespace SesamWindManager.ViewModel
 				switch (Model.ProjectSettings.StructureType)
 				{
 					case StructureType.Fixed:
-						return Model.ProjectSettings.WorkflowType == WorkflowType.SesamDirect;
+						return Model.ProjectSettings.WorkflowType == WorkflowType.IntegratedDirectResults;
 					case StructureType.Floating:
 						return false;
 					default:
@@ -405,7 +405,7 @@ namespace SesamWindManager.ViewModel
 				switch (Model.ProjectSettings.StructureType)
 				{
 					case StructureType.Fixed:
-						return Model.ProjectSettings.WorkflowType == WorkflowType.SesamDirect;
+						return Model.ProjectSettings.WorkflowType == WorkflowType.IntegratedDirectResults;
 					case StructureType.Floating:
                         // For floating structures the Sestra files are hidden only under response
                         // reconstruction.
@@ -447,7 +447,7 @@ namespace SesamWindManager.ViewModel
 			{
 			   if (StandardReturnWhenNothingIsSetup()) return true;
 				if (Model.ProjectSettings.StructureType == StructureType.Floating) return true;
-				return Model.ProjectSettings.WorkflowType == WorkflowType.SesamDirect;
+				return Model.ProjectSettings.WorkflowType == WorkflowType.IntegratedDirectResults;
 			}
 		}
 		public bool WhenIntegratedAndUlsThenNotVisible
@@ -458,10 +458,10 @@ namespace SesamWindManager.ViewModel
 				if (Model.ProjectSettings.StructureType == StructureType.Floating) return false;
 				// Integrated code-check and direct workspaces hide this field. Other integrated
 				// workspaces fall through to the workflow test, which is also false for them.
-				if (Model.ProjectSettings.WorkflowType == WorkflowType.Integrated 
-				    && (Model.ProjectSettings.WorkspaceType == WorkspaceType.CodeCheck 
-				     || Model.ProjectSettings.WorkspaceType == WorkspaceType.SesamDirect)) return false;
-				return Model.ProjectSettings.WorkflowType == WorkflowType.SesamDirect;
+				if (Model.ProjectSettings.WorkflowType == WorkflowType.IntegratedDirectResults 
+				    && (Model.ProjectSettings.WorkspaceType == WorkspaceType.ULS 
+				     || Model.ProjectSettings.WorkspaceType == WorkspaceType.FLS)) return false;
+				return Model.ProjectSettings.WorkflowType == WorkflowType.IntegratedDirectResults;
 			}
 		}
 		public bool IntegratedAndFlsThenVisible
@@ -470,8 +470,8 @@ namespace SesamWindManager.ViewModel
 			{
 			   if (StandardReturnWhenNothingIsSetup()) return false;
 				return Model.ProjectSettings.StructureType == StructureType.Fixed &&
-				       Model.ProjectSettings.WorkflowType == WorkflowType.Integrated &&
-				       Model.ProjectSettings.WorkspaceType == WorkspaceType.FatigueSesam;
+				       Model.ProjectSettings.WorkflowType == WorkflowType.IntegratedDirectResults &&
+				       Model.ProjectSettings.WorkspaceType == WorkspaceType.FLS;
 			}
 		}
 		public bool SimulationTimingVisible
@@ -494,10 +494,10 @@ namespace SesamWindManager.ViewModel
 			{
 			   if (StandardReturnWhenNothingIsSetup()) return true;
 				if (Model.ProjectSettings.StructureType == StructureType.Floating) return true;
-				if (Model.ProjectSettings.WorkflowType == WorkflowType.Integrated 
-				    && (Model.ProjectSettings.WorkspaceType == WorkspaceType.CodeCheck
-				     || Model.ProjectSettings.WorkspaceType == WorkspaceType.SesamDirect)) return true;
-				return Model.ProjectSettings.WorkflowType == WorkflowType.SesamDirect;
+				if (Model.ProjectSettings.WorkflowType == WorkflowType.IntegratedDirectResults 
+				    && (Model.ProjectSettings.WorkspaceType == WorkspaceType.ULS
+				     || Model.ProjectSettings.WorkspaceType == WorkspaceType.FLS)) return true;
+				return Model.ProjectSettings.WorkflowType == WorkflowType.IntegratedDirectResults;
 			}
 		}
 		public bool ResultOutputTimeStepsVisible
@@ -506,10 +506,10 @@ namespace SesamWindManager.ViewModel
 			{
 			   if (StandardReturnWhenNothingIsSetup()) return true;
 				if (Model.ProjectSettings.StructureType == StructureType.Floating) return true;
-				if (Model.ProjectSettings.WorkflowType == WorkflowType.Integrated 
-				    && (Model.ProjectSettings.WorkspaceType == WorkspaceType.CodeCheck
-				     || Model.ProjectSettings.WorkspaceType == WorkspaceType.SesamDirect)) return true;
-				return Model.ProjectSettings.WorkflowType == WorkflowType.SesamDirect;
+				if (Model.ProjectSettings.WorkflowType == WorkflowType.IntegratedDirectResults 
+				    && (Model.ProjectSettings.WorkspaceType == WorkspaceType.ULS
+				     || Model.ProjectSettings.WorkspaceType == WorkspaceType.FLS)) return true;
+				return Model.ProjectSettings.WorkflowType == WorkflowType.IntegratedDirectResults;
 
 			}
 		}
@@ -520,7 +520,7 @@ namespace SesamWindManager.ViewModel
 				// This has no "nothing set up" guard, so it needs non-null ProjectSettings even
 				// before a project exists.
 				return Model.ProjectSettings.StructureType != StructureType.Floating 
-				&&!(Model.ProjectSettings.WorkflowType == WorkflowType.Integrated); 
+				&&!(Model.ProjectSettings.WorkflowType == WorkflowType.IntegratedDirectResults); 
 			}
 		}
 		public bool InitialConditionVisible
@@ -536,7 +536,7 @@ namespace SesamWindManager.ViewModel
                         return true;
                 }
                     
-				return Model.ProjectSettings.WorkflowType == WorkflowType.SesamDirect;
+				return Model.ProjectSettings.WorkflowType == WorkflowType.IntegratedDirectResults;
 			}
 		}
 		public Visibility ShowStructureLoadsColumn
@@ -545,7 +545,7 @@ namespace SesamWindManager.ViewModel
 			{
 			   // The structure loads column is collapsed only for a set-up fixed project whose
 			   // workflow is neither direct nor wave-wind fatigue.
-			   if (StandardReturnWhenNothingIsSetup() == false && Model.ProjectSettings.StructureType != StructureType.Floating && Model.ProjectSettings.WorkflowType != WorkflowType.SesamDirect && Model.ProjectSettings.WorkflowType != WorkflowType.WaveWindFatigue)
+			   if (StandardReturnWhenNothingIsSetup() == false && Model.ProjectSettings.StructureType != StructureType.Floating && Model.ProjectSettings.WorkflowType != WorkflowType.IntegratedDirectResults && Model.ProjectSettings.WorkflowType != WorkflowType.SuperelementSequential)
 				   return Visibility.Collapsed;
 			   else
 				   return Visibility.Visible;
@@ -630,7 +630,7 @@ namespace SesamWindManager.ViewModel
 			get
 			{
                 if (StandardReturnWhenNothingIsSetup() == false)
-					return BooleanToVisibility(Model.ProjectSettings.WorkflowType != WorkflowType.Integrated && !FloatingWorkflowOn );
+					return BooleanToVisibility(Model.ProjectSettings.WorkflowType != WorkflowType.IntegratedDirectResults && !FloatingWorkflowOn );
 				return BooleanToVisibility(true);
 			}
 		}
@@ -640,7 +640,7 @@ namespace SesamWindManager.ViewModel
 			get
 			{
 				if (StandardReturnWhenNothingIsSetup() == false)
-					return BooleanToVisibility(Model.ProjectSettings.WorkflowType != WorkflowType.Integrated && !FloatingWorkflowOn );
+					return BooleanToVisibility(Model.ProjectSettings.WorkflowType != WorkflowType.IntegratedDirectResults && !FloatingWorkflowOn );
 				return BooleanToVisibility(true);
 			}
 		}
@@ -747,7 +747,7 @@ namespace SesamWindManager.ViewModel
 						return Visibility.Collapsed;
 				}
 				if (StandardReturnWhenNothingIsSetup() == false)
-					return BooleanToVisibility(Model.ProjectSettings.WorkflowType != WorkflowType.Integrated);
+					return BooleanToVisibility(Model.ProjectSettings.WorkflowType != WorkflowType.IntegratedDirectResults);
 				return BooleanToVisibility(true);
 			}
 		}
@@ -782,7 +782,7 @@ namespace SesamWindManager.ViewModel
                 if (FloatingWorkflowOn)
                     return "3. Post-Processing";
                 if (Model.ProjectSettings.StructureType == StructureType.Fixed)
-                    if (Model.ProjectSettings.WorkflowType != WorkflowType.SesamDirect)
+                    if (Model.ProjectSettings.WorkflowType != WorkflowType.IntegratedDirectResults)
                         return "Post-Processing";
                     else
                         return "4. Post-Processing";

@@ -17,7 +17,6 @@ using MELVENIX.Sesam.Wind.Helpers.Windows.File;
 using MELVENIX.Sesam.Wind.Helpers.Windows.MessageWindow;
 using MELVENIX.Sesam.Wind.Logger;
 using MELVENIX.Sesam.Wind.Workflow;
-using OBBEBEX.One.TaskExecution.TaskProcessing;
 using GALDALOR.Sesam.Wind.ExecutionModel;
 using SesamWindManager.Model;
 using SesamWindManager.Properties;

@@ -431,7 +431,7 @@ namespace SesamWindManager.ViewModel
         /// </summary>
         internal bool CanSelectWithInterfaceDisplacementFile()
         {
-            return Model?.ProjectSettings != null && Model.ProjectSettings.DisplacementControlledAnalysis && Model.ProjectSettings.StructureType == StructureType.Monopile;
+            return Model?.ProjectSettings != null && Model.ProjectSettings.DisplacementControlledAnalysis && Model.ProjectSettings.StructureType == StructureType.Fixed;
         }
         private void SelectWithInterfaceDisplacementFile()
         {
@@ -449,7 +449,7 @@ namespace SesamWindManager.ViewModel
         /// </summary>
         internal bool CanSelectWithInterfaceLoadFile()
         {
-            return Model?.ProjectSettings != null && Model.ProjectSettings.ForceControlledAnalysis && Model.ProjectSettings.StructureType == StructureType.Monopile;
+            return Model?.ProjectSettings != null && Model.ProjectSettings.ForceControlledAnalysis && Model.ProjectSettings.StructureType == StructureType.Fixed;
         }
 
         private void SelectWithInterfaceLoadFile()
@@ -523,7 +523,7 @@ namespace SesamWindManager.ViewModel
         /// </summary>
         private void ResetWaveWindCombinationsExecutionStatusCaches(SesamWindExtensionSetUpWaveWindCombination wwc)
         {
-            wwc.AnalysisState = AnalysisState.Unknown;
+            wwc.AnalysisState = AnalysisState.None;
             wwc.Progress = 0;
             wwc.JobStatus = string.Empty;
         }

@@ -17,7 +17,6 @@ using MELVENIX.Sesam.Wind.Helpers.Resource;
 using MELVENIX.Sesam.Wind.Helpers.Web;
 using MELVENIX.Sesam.Wind.Helpers.Windows.File;
 using MELVENIX.Sesam.Wind.Helpers.Windows.MessageWindow;
-using MELVENIX.Sesam.Wind.Helpers.Windows.ViewModel;
 using MELVENIX.Sesam.Wind.InputCreator;
 using MELVENIX.Sesam.Wind.Logger;
 using SesamWindManager.Properties;
@@ -539,11 +538,11 @@ namespace SesamWindManager.ViewModel
                                     switch (coupledAnalysisType)
                                     {
                                         case CoupledAnalysisType.Bladed:
-                                            loadCase.BladedLoadCaseFile = file.fileName;
+                                            loadCase.BladedOutputFilesName = file.fileName;
                                             loadCase.BladedOutputFilesFolderEnabled = false;
                                             break;
                                         case CoupledAnalysisType.Sima:
-                                            loadCase.SimaLoadCaseFile = file.fileName;
+                                            loadCase.SimaOutputFilesName = file.fileName;
                                             loadCase.SimaOutputFilesFolderEnabled = false;
                                             break;
                                     }
@@ -559,12 +558,12 @@ namespace SesamWindManager.ViewModel
                                     {
                                         case CoupledAnalysisType.Bladed:
                                             loadCase.BladedOutputFilesFolderEnabled = true;
-                                            loadCase.BladedLoadCaseFile = file.fileName;
+                                            loadCase.BladedOutputFilesName = file.fileName;
                                             loadCase.BladedOutputFilesFolder = file.folderName;
                                             break;
                                         case CoupledAnalysisType.Sima:
                                             loadCase.SimaOutputFilesFolderEnabled = true;
-                                            loadCase.SimaLoadCaseFile = file.fileName;
+                                            loadCase.SimaOutputFilesName = file.fileName;
                                             loadCase.SimaOutputFilesFolder = file.folderName;
                                             break;
                                     };
@@ -685,8 +684,8 @@ namespace SesamWindManager.ViewModel
         {
             if (Model?.ProjectSettings != null)
             {
-                Model.ProjectSettings.WorkflowType = WorkflowType.SimaDif;
-                Model.ProjectSettings.WorkspaceType = WorkspaceType.Normal;
+                Model.ProjectSettings.WorkflowType = WorkflowType.IntegratedDirectResults;
+                Model.ProjectSettings.WorkspaceType = WorkspaceType.Default;
                 RefreshNotificationWorkflowSettings();
             }
         }

@@ -685,7 +685,7 @@ namespace SesamWindManager.ViewModel
                         // second assignment then wins and the workflow becomes Superelement.
                         if (Model.WaveWindCombination.All(x => SesamWindModelExtensions.HasDirectResultInputFile(x)))
                         {
-                            Model.ProjectSettings.WorkflowType = WorkflowType.IntegratedWithDirectResults;
+                            Model.ProjectSettings.WorkflowType = WorkflowType.IntegratedDirectResults;
                             workflowTypeDetected = true;
                         }
 
@@ -694,7 +694,7 @@ namespace SesamWindManager.ViewModel
                         // direct result files matches neither check, and the user is then asked.
                         if (Model.WaveWindCombination.All(x => SesamWindModelExtensions.HasNoDirectResultInputFile(x)))
                         {
-                            Model.ProjectSettings.WorkflowType = WorkflowType.Superelement;
+                            Model.ProjectSettings.WorkflowType = WorkflowType.SuperelementSequential;
                             workflowTypeDetected = true;
                         }
 
@@ -726,7 +726,7 @@ namespace SesamWindManager.ViewModel
                         // not the coupled analysis type was already known.
                         if (Model.ProjectSettings.CoupledAnalysisType != CoupledAnalysisType.Undefined)
                         {
-                            Model.ProjectSettings.WorkspaceType = WorkspaceType.FatigueLimitState;
+                            Model.ProjectSettings.WorkspaceType = WorkspaceType.FLS;
                             break;
                         }
 
@@ -739,7 +739,7 @@ namespace SesamWindManager.ViewModel
                         // In batch mode this stores the view model's initial CoupledAnalysisType,
                         // because no dialog is shown.
                         Model.ProjectSettings.CoupledAnalysisType = coupledAnalysisTypeWindowViewModel.CoupledAnalysisType;
-                        Model.ProjectSettings.WorkspaceType = WorkspaceType.FatigueLimitState;
+                        Model.ProjectSettings.WorkspaceType = WorkspaceType.FLS;
                         break;
                     }
             }
@@ -817,13 +817,13 @@ namespace SesamWindManager.ViewModel
             { SesamWindModel.StructureType.Fixed.ToString(), "Fixed OWT" },
             { SesamWindModel.StructureType.Floating.ToString(), "Floating OWT" },
             { WorkflowType.Undefined.ToString(), "Undefined" },
-            { WorkflowType.Superelement.ToString(), "Superelement / Sequential" },
-            { WorkflowType.IntegratedWithDirectResults.ToString(), "Integrated with Direct Results" },
+            { WorkflowType.SuperelementSequential.ToString(), "Superelement / Sequential" },
+            { WorkflowType.IntegratedDirectResults.ToString(), "Integrated with Direct Results" },
             { CoupledAnalysisType.Bladed.ToString(), "Bladed" },
             { CoupledAnalysisType.Sima.ToString(), "Sima" },
-            { WorkspaceType.All.ToString(), "All" },
-            { WorkspaceType.UltimateLimitState.ToString(), "ULS" },
-            { WorkspaceType.FatigueLimitState.ToString(), "FLS" }
+            { WorkspaceType.Default.ToString(), "All" },
+            { WorkspaceType.ULS.ToString(), "ULS" },
+            { WorkspaceType.FLS.ToString(), "FLS" }
         };
 
         private Visibility structureFileErrorBoxVisible = Visibility.Collapsed;

@@ -230,7 +230,7 @@ public partial class MainWindowViewModel : ScalableBaseViewModel
         if (!createNew) return projectFile;
 
         CreateNewProjectFolder(projectFolder);
-        CreateEmptySetupFile(System.IO.Path.Combine(projectFolder, projectFile), SesamWindModel.WorkspaceType.GlobalLocal, SesamWindModel.StructureType.ThreeDimensionalModel, SesamWindModel.WorkflowType.StructureIntegrated, SesamWindModel.CoupledAnalysisType.FullFrequencyDomain);
+        CreateEmptySetupFile(System.IO.Path.Combine(projectFolder, projectFile), SesamWindModel.WorkspaceType.Default, SesamWindModel.StructureType.Fixed, SesamWindModel.WorkflowType.IntegratedDirectResults, SesamWindModel.CoupledAnalysisType.Undefined);
         // The project folder is created both before and after the setup file is written; the
         // helper is expected to tolerate an existing folder.
         CreateNewProjectFolder(projectFolder);
@@ -474,8 +474,8 @@ public partial class MainWindowViewModel : ScalableBaseViewModel
 
             // Min and max Z are read for every structure type; node numbers are resolved only for
             // 3D integrated workflows.
-            if (Model?.ProjectSettings?.StructureType != SesamWindModel.StructureType.ThreeDimensionalModel ||
-                Model?.ProjectSettings?.WorkflowType != SesamWindModel.WorkflowType.StructureIntegrated)
+            if (Model?.ProjectSettings?.StructureType != SesamWindModel.StructureType.Fixed ||
+                Model?.ProjectSettings?.WorkflowType != SesamWindModel.WorkflowType.IntegratedDirectResults)
             {
                 return;
             }

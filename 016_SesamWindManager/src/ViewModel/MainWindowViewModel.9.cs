@@ -49,8 +49,6 @@ using MELVENIX.Sesam.Wind.Helpers.AVM;
 using MELVENIX.Sesam.Wind.Helpers.File;
 using MELVENIX.Sesam.Wind.Helpers.License;
 using MELVENIX.Sesam.Wind.Helpers.String;
-using MELVENIX.Sesam.Wind.Helpers.Windows.FileDialog;
-using MELVENIX.Sesam.Wind.Helpers.Windows.Tooltip;
 using MELVENIX.Sesam.Wind.Helpers.Windows.Xaml;
 using MELVENIX.Sesam.Wind.InputCreator;
 using MELVENIX.Sesam.Wind.Logger;
@@ -101,7 +99,6 @@ using SesamWindManager.ViewModel.MatrixItems;
 using MELVENIX.Sesam.Wind.WaveStatistics.Spectrum;
 using MELVENIX.Sesam.Wind.Helpers.Request;
 using MELVENIX.Sesam.Wind.Helpers.Script.PowerShellAdapter;
-using MELVENIX.Sesam.Wind.Helpers.Windows.Grid;
 using MELVENIX.Sesam.Wind.Helpers.Windows.MessageWindow;
 using SesamWindManager.Helpers.ComponentPlot;
 using SesamWindManager.Helpers.GridContextMenu;
@@ -119,14 +116,12 @@ using MELVENIX.Sesam.Wind.Workflow.Workflows.LoadTimeHistories;
 using System.ComponentModel.Composition.Hosting;
 using MELVENIX.Sesam.Wind.Common.Extensions;
 using SesamWindManager.ViewModel.Extensions;
-using MELVENIX.Sesam.Wind.Helpers.Windows.WindChecker;
 using SesamWindManager.Common.Extensions;
 using MELVENIX.Sesam.Entitlement.Adapter.LicenseRetaurts.Model;
 using MELVENIX.Sesam.Wind.Fatigue.Summary;
 using MELVENIX.Sesam.Wind.Bladed.BladedToSesamBackgroundWorkers.NodalForcesMoments;
 using MELVENIX.Sesam.Wind.TaskExecution.BackgroundWorkers.NacellePlatformTilt;
 using SesamWindManager.ViewModel.Converters;
-using SesamWindModel.Extensions;
 using SesamWindManager.ViewModel.SwiftBridgeExtensions;
 using Force.DeepCloner;
 using SesamWindManager.ViewModel.CloudExtensions;
@@ -601,7 +596,7 @@ public partial class MainWindowViewModel : ScalableBaseViewModel
             StructureFile = string.Empty;
         }
 
-        if (Model?.ProjectSettings?.StructureType == StructureType.Fixed && Model?.ProjectSettings?.WorkflowType == WorkflowType.StructureWithResults)
+        if (Model?.ProjectSettings?.StructureType == StructureType.Fixed && Model?.ProjectSettings?.WorkflowType == WorkflowType.IntegratedDirectResults)
         {
             WindForceNode = 0;
             WindForceNodeCoordinates = string.Empty;
@@ -774,7 +769,7 @@ public partial class MainWindowViewModel : ScalableBaseViewModel
     {
         if (DoQuasiStaticAnalysis && !IsDosMode && !DoNotUseSeismic)
         {
-            if (Model is { ProjectSettings.WorkflowType: WorkflowType.StructureWithResults })
+            if (Model is { ProjectSettings.WorkflowType: WorkflowType.IntegratedDirectResults })
             {
                 // This reads the model array, not the grid, so it relies on the model having been
                 // updated from the grid first.
@@ -827,7 +822,7 @@ public partial class MainWindowViewModel : ScalableBaseViewModel
     {
         if (Model.ProjectSettings.StructureType != StructureType.Fixed)
             return false;
-        if (Model.ProjectSettings.WorkflowType != WorkflowType.StructureWithResults)
+        if (Model.ProjectSettings.WorkflowType != WorkflowType.IntegratedDirectResults)
             return false;
         
         return WaveWindCombinations.Any(w => w.Selected && ( (w.SpectrumEnabled && !ValidateWaveSpectrum.Validate(w.WaveSpectrum)) || ( w.Spectrum2Enabled && !ValidateWaveSpectrum.Validate(w.WaveSpectrum2))));
@@ -894,7 +889,7 @@ public partial class MainWindowViewModel : ScalableBaseViewModel
             return false;
         }
 
-        if (Model.ProjectSettings.WorkflowType == WorkflowType.StructureWithResults)
+        if (Model.ProjectSettings.WorkflowType == WorkflowType.IntegratedDirectResults)
         {
             // The null-conditional check is only partial, because ProjectSettings is already
             // dereferenced on the line above.

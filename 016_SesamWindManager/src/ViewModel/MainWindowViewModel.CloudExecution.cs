@@ -41,7 +41,7 @@ namespace SesamWindManager.ViewModel
             {
                 f.JobStatus = "Not started due to errors in other design load cases.";
                 f.Progress = 100;
-                f.AnalysisState = AnalysisState.Failed;
+                f.AnalysisState = AnalysisState.Faulted;
             }
 
             var tasksExecutionAllCombinationsOk = true;
@@ -282,7 +282,7 @@ namespace SesamWindManager.ViewModel
                 // failure.
                 if (!jobWorkItemProperties.Where(wip => wip.Tag != null).ToDictionary(wip => wip.Tag, wip => wip).TryGetValue(expectedLoadCaseDirectoryName, out WorkItemProperties jobWorkItemProperty))
                 {
-                    initState = AnalysisState.Failed;
+                    initState = AnalysisState.Faulted;
                     expectedWorkItemNotFoundErrorMessage = " Load case directory: '" + expectedLoadCaseDirectoryName + "'.";
                     // The directory suffix goes into the exception message so the full status line
                     // names the directory.
@@ -309,7 +309,7 @@ namespace SesamWindManager.ViewModel
                 if ((superElementFormat == SuperelementFormatType.FixedOWT ||
                      superElementFormat == SuperelementFormatType.FloatingOWT ||
                      superElementFormat == SuperelementFormatType.FixedIACS) &&
-                    Model.ProjectSettings.StructureType == StructureType.Wind)
+                    Model.ProjectSettings.StructureType == StructureType.Fixed)
                 {
                     windAnalysisJob.PropertyChanged += BhawcJobPropertyChanged;
                     ConvertFormatSetByDownloadTask = superElementFormat;

@@ -510,8 +510,8 @@ namespace SesamWindManager.ViewModel
         {
             switch (Model.ProjectSettings.StructureType)
             {
-                case StructureType.WindTurbine:
-                    if (Model.ProjectSettings.WorkflowType == WorkflowType.Complete)
+                case StructureType.Fixed:
+                    if (Model.ProjectSettings.WorkflowType == WorkflowType.SuperelementSequential)
                     {
                         if (superelementFormatType is SuperelementFormatType.NormalStaar or SuperelementFormatType.NormalStaarIndividualNodes or SuperelementFormatType.FOSA or
                             SuperelementFormatType.Spatiel)
@@ -522,13 +522,13 @@ namespace SesamWindManager.ViewModel
                         bool shallRunSimo = ShallRunWajac || ShallRunMerger || ShallRunSestra;
                         return ShallRunPostProcessing && !shallRunSimo;
                     }
-                    else if (Model.ProjectSettings.WorkflowType == WorkflowType.Optimized)
+                    else if (Model.ProjectSettings.WorkflowType == WorkflowType.IntegratedDirectResults)
                     {
                         return ShallRunPostProcessing;
                     }
                     // Other workflow types fall through and return false.
                     break;
-                case StructureType.FloatingWind:
+                case StructureType.Floating:
                     if (Model.General?.ShallRunPrecomputeUnitResponse == true || Model.General?.ShallRunResponseReconstruction == true)
                     {
                         return false;
@@ -545,7 +545,7 @@ namespace SesamWindManager.ViewModel
         /// combinations.
         /// </summary>
         private bool DirectResultFilesAreUsed() => 
-            Model.ProjectSettings.WorkflowType != WorkflowType.Complete && 
+            Model.ProjectSettings.WorkflowType != WorkflowType.SuperelementSequential && 
             Model.WaveWindCombination.Any(d => d.Selected && d.HasDirectResultInputFile());
 
         private void OnFileUploadedToCloud(object sender, DataTransferEventArgs args)

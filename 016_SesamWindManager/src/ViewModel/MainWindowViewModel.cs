@@ -356,12 +356,12 @@ namespace SesamWindManager.ViewModel
 
                 switch (Model.ProjectSettings.WorkflowType)
                 {
-                    case WorkflowType.BHawC:
+                    case WorkflowType.Undefined:
                         // This path returns false without setting a tooltip, so the default run
                         // text set above stays visible.
                         if (string.IsNullOrEmpty(Model.ProjectSettings?.StructureFile)) return false;
                         break;
-                    case WorkflowType.Wind:
+                    case WorkflowType.SuperelementSequential:
                         // The Wind workflow returns early. It skips the splice check and the
                         // combination-count check below, so it can run with no combinations
                         // selected.
@@ -372,7 +372,7 @@ namespace SesamWindManager.ViewModel
                         }
 
                         return true;
-                    case WorkflowType.Integrated:
+                    case WorkflowType.IntegratedDirectResults:
                         // An integrated run is refused when no selected combination has a direct
                         // result input file.
                         if (NoWaveWindCombinationsContainsADirectResultFile())

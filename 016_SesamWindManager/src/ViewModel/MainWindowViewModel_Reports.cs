@@ -3,13 +3,11 @@ using MELVENIX.Sesam.Wind.DamageResults.ExportToFile;
 using MELVENIX.Sesam.Wind.DamageResults.Floating;
 using MELVENIX.Sesam.Wind.DamageResults.ResultsCalculator;
 using MELVENIX.Sesam.Wind.Helpers.ApplicationsUsed;
-using MELVENIX.Sesam.Wind.Helpers.Windows.CustomDialog;
 using MELVENIX.Sesam.Wind.Helpers.Windows.MessageWindow;
 using MELVENIX.Sesam.Results.Floating.Core;
 using MELVENIX.Sesam.Results.Floating.Helpers;
 using MELVENIX.Sesam.Wind.Common.ExecutionModel.ResponseCalculation;
 using MELVENIX.Sesam.Wind.Helpers.AVM;
-using MELVENIX.Sesam.Wind.Helpers.Windows.CustomDialog.Interfaces;
 using GALDALOR.Sesam.Wind.ExecutionModel.Helpers;
 using GALDALOR.Sesam.Wind.StructureCompute.Helpers;
 using SesamWindFatigueResultsModel;
@@ -50,8 +48,8 @@ namespace SesamWindManager.ViewModel
         case 1:
         {
           // Special Case in this part of the code: WindMOST but not ScoreULS
-          if (this.Model?.ProjectSettings?.WorkspaceType == WorkspaceType.WindMOST
-              || this.Model?.ProjectSettings?.WorkspaceType == WorkspaceType.None)
+          if (this.Model?.ProjectSettings?.WorkspaceType == WorkspaceType.ULS
+              || this.Model?.ProjectSettings?.WorkspaceType == WorkspaceType.Default)
           {
             (DateTime? LastCompletion, bool IsMissing, List<string> MissingInputs) lastCompletionUls
               = GetLastWaveWindCompletionDateTimeForUlsResultFile(foldersWhereThereShouldBeResults.FirstOrDefault());
@@ -71,7 +69,7 @@ namespace SesamWindManager.ViewModel
           {
             (DateTime? LastCompletion, bool IsMissing, List<string> MissingInputs) lastCompletionDateTimeTemp;
             // Special Case in this part of the code: WindMOST but not ScoreULS
-            if (this.Model?.ProjectSettings?.WorkspaceType == WorkspaceType.WindMOST)
+            if (this.Model?.ProjectSettings?.WorkspaceType == WorkspaceType.ULS)
             {
               (DateTime? LastCompletion, bool IsMissing, List<string> MissingInputs) lastCompletionUls = GetLastWaveWindCompletionDateTimeForUlsResultFile(folder);
               lastCompletionDateTimeTemp = lastCompletionUls.LastCompletion.HasValue ? lastCompletionUls : GetLastWaveWindCompletionDateTimeForSinFile(folder);
@@ -113,7 +111,7 @@ namespace SesamWindManager.ViewModel
     {
       SesamWindExtensionSetUpProjectSettings projectSettings = Model?.ProjectSettings;
 
-      if (projectSettings?.WorkspaceType != WorkspaceType.WindMOST || !projectSettings.CodeCheckWithSesamCore)
+      if (projectSettings?.WorkspaceType != WorkspaceType.ULS || !projectSettings.CodeCheckWithSesamCore)
       {
         return LastWaveWindCompletionDateTimeForUlsResultFile(folder);
       }
@@ -195,7 +193,7 @@ namespace SesamWindManager.ViewModel
 
       // For this case only .h5 files count as results; the framework and superelement outputs
       // below are not checked.
-      if (projectSettings?.WorkspaceType == WorkspaceType.WindMOST && projectSettings.CodeCheckWithSesamCore)
+      if (projectSettings?.WorkspaceType == WorkspaceType.ULS && projectSettings.CodeCheckWithSesamCore)
       {
         (DateTime? LastCompletion, bool IsMissing, List<string> MissingInputs) = GetLastScoreUlsCompletionDateTime(folder);
 
@@ -761,8 +759,8 @@ namespace SesamWindManager.ViewModel
 
         // No workspace, or a floating structure in WindMOST, is rejected; the throw is caught
         // below and ends as a status message.
-        if (workspaceType == WorkspaceType.None
-         || structureType == StructureType.Floating && workspaceType == WorkspaceType.WindMOST)
+        if (workspaceType == WorkspaceType.Default
+         || structureType == StructureType.Floating && workspaceType == WorkspaceType.ULS)
         {
           throw new ArgumentException(InvalidSesamInsightUploadArgumentsMessage);
         }

@@ -19,7 +19,6 @@ using MELVENIX.Sesam.Wind.Helpers.BHawC;
 using MELVENIX.Sesam.Wind.Helpers.Date;
 using MELVENIX.Sesam.Wind.Helpers.File;
 using OBBEBEX.One.TaskExecution;
-using OBBEBEX.One.TaskExecution.TaskProcessing;
 using GALDALOR.Sesam.ExecutionModel;
 using GALDALOR.Sesam.Wind.ExecutionModel;
 using GALDALOR.Sesam.Wind.ExecutionModel.Helpers;
@@ -115,7 +114,7 @@ namespace SesamWindManager.ViewModel
                                 TasksInExecution.Remove(jobEvent.Job);
                                 break;
 
-                            case TaskExecutionJobState.Cancelled:
+                            case TaskExecutionJobState.Aborted:
                                 IncreaseTheProgressIfItIsLowToBeAbleToSeeTheColorOfTheProgressBar(combinationThatChanged);
                                 LogExecutionStatusListOutput();
                                 TasksInExecution.Remove(jobEvent.Job);
@@ -128,7 +127,7 @@ namespace SesamWindManager.ViewModel
 
                                 break;
 
-                            case TaskExecutionJobState.Cancelling:
+                            case TaskExecutionJobState.Aborting:
                                 if (!JobInCloud)
                                 {
                                     combinationThatChanged.JobStatus = Resources.Cancelling;
@@ -136,7 +135,7 @@ namespace SesamWindManager.ViewModel
 
                                 break;
 
-                            case TaskExecutionJobState.Processing:
+                            case TaskExecutionJobState.Executing:
                                 if (!JobInCloud) //Not to destroy the feeling of faster upload/download to SI in the cloud while MFA and store operation messages
                                 {
                                     combinationThatChanged.JobStatus = Resources.Processing;
@@ -145,7 +144,7 @@ namespace SesamWindManager.ViewModel
                                 UpdateLoadCaseProgress(combinationThatChanged, executionEvent);
                                 break;
 
-                            case TaskExecutionJobState.Scheduled:
+                            case TaskExecutionJobState.Pending:
                                 combinationThatChanged.JobStatus = Resources.Scheduled;
                                 UpdateLoadCaseProgress(combinationThatChanged, executionEvent);
                                 break;
@@ -251,7 +250,7 @@ namespace SesamWindManager.ViewModel
                                 Log.Error(msg);
                                 break;
 
-                            case TaskExecutionJobState.Cancelled:
+                            case TaskExecutionJobState.Aborted:
                                 IncreaseTheProgressIfItIsLowToBeAbleToSeeTheColorOfTheProgressBar(combinationThatChanged);
                                 TasksInExecution.Remove(jobEvent.Job);
                                 if (!JobInCloud)
@@ -261,12 +260,12 @@ namespace SesamWindManager.ViewModel
 
                                 break;
 
-                            case TaskExecutionJobState.Cancelling:
+                            case TaskExecutionJobState.Aborting:
                                 // Unlike the analysis handler, the cancelling text is written in
                                 // the cloud too.
                                 combinationThatChanged.JobStatus = Resources.Cancelling;
                                 break;
-                            case TaskExecutionJobState.Processing:
+                            case TaskExecutionJobState.Executing:
                                 if (!JobInCloud) //Not to destroy the feeling of faster upload/download to SI in the cloud while MFA and store operation messages
                                 {
                                     combinationThatChanged.JobStatus = Resources.Processing;
@@ -275,7 +274,7 @@ namespace SesamWindManager.ViewModel
                                 UpdateLoadCaseProgress(combinationThatChanged, executionEvent);
                                 break;
 
-                            case TaskExecutionJobState.Scheduled:
+                            case TaskExecutionJobState.Pending:
                                 combinationThatChanged.JobStatus = Resources.Scheduled;
                                 UpdateLoadCaseProgress(combinationThatChanged, executionEvent);
                                 break;
@@ -409,7 +408,7 @@ namespace SesamWindManager.ViewModel
                     ActualStatus = GetRunStatus(jobEvent) + " completed at " + TimeAsString(taskExecutionEvent) + ". ";
                     break;
 
-                case TaskExecutionJobState.Cancelled:
+                case TaskExecutionJobState.Aborted:
                     TasksInExecution.Remove(jobEvent.Job);
                     ActualStatus = "Precompute aborted at " + TimeAsString(taskExecutionEvent) + ". ";
                     break;
@@ -425,7 +424,7 @@ namespace SesamWindManager.ViewModel
 
                 // Cancelling is listed so it is known to be handled. It does nothing, and the
                 // cancelled event removes the job later.
-                case TaskExecutionJobState.Cancelling:
+                case TaskExecutionJobState.Aborting:
                     break;
             }
         }
@@ -514,7 +513,7 @@ namespace SesamWindManager.ViewModel
                                 ActualStatus = GetRunStatus(jobEvent) + " completed at " + TimeAsString(executionEvent) + ". ";
                                 break;
 
-                            case TaskExecutionJobState.Cancelled:
+                            case TaskExecutionJobState.Aborted:
                                 TasksInExecution.Remove(jobEvent.Job);
                                 ActualStatus = GetRunStatus(jobEvent) + " aborted at " + TimeAsString(executionEvent) + ". ";
                                 break;
@@ -639,7 +638,7 @@ namespace SesamWindManager.ViewModel
                     SystemSounds.Asterisk.Play();
                     break;
                 case TaskExecutionJobState.Faulted:
-                case TaskExecutionJobState.Cancelled:
+                case TaskExecutionJobState.Aborted:
                     SystemSounds.Hand.Play();
                     break;
             }

@@ -86,7 +86,7 @@ namespace SesamWindManager.ViewModel
         /// <summary>
         /// Fatigue is the initial workflow until the user picks another.
         /// </summary>
-        WorkflowType selectedWorkflowType = WorkflowType.Fatigue;
+        WorkflowType selectedWorkflowType = WorkflowType.SuperelementSequential;
         public WorkflowType SelectedWorkflowType
         {
             get => selectedWorkflowType;
@@ -99,7 +99,7 @@ namespace SesamWindManager.ViewModel
         /// <summary>
         /// The initial coupled analysis type is TwoClimates.
         /// </summary>
-        CoupledAnalysisType selectedCoupledAnalysisType = CoupledAnalysisType.TwoClimates;
+        CoupledAnalysisType selectedCoupledAnalysisType = CoupledAnalysisType.Undefined;
         public CoupledAnalysisType SelectedCoupledAnalysisType
         {
             get => selectedCoupledAnalysisType;

@@ -149,7 +149,7 @@ namespace GALDALOR.Sesam.Wind.ExecutionModel
 
                 CheckUpdateInputData(lc);
 
-                if (lc.Model.ProjectSettings.WorkspaceType == WorkspaceType.LoadCaseBased)
+                if (lc.Model.ProjectSettings.WorkspaceType == WorkspaceType.FLS)
                 {
                     // Each load case workspace has a Framework subfolder for each journal number.
                     lc.WorkingDirectory = FindFolder.GetFrameworksSubFolder(lc.InitialWorkingDirectory, this.NumberOfFrameworkJnlFileToUse);
@@ -164,7 +164,7 @@ namespace GALDALOR.Sesam.Wind.ExecutionModel
 
                 // This has to follow the folder choice, because the metadata is written into the
                 // chosen WorkingDirectory.
-                if (lc.Model.ProjectSettings.StructureType == SesamWindModel.StructureType.ModalSuperElement && lc.Model.ProjectSettings.WorkflowType == WorkflowType.MarExpLCbased) // after we have chosen a specific workspace for the case
+                if (lc.Model.ProjectSettings.StructureType == SesamWindModel.StructureType.Fixed && lc.Model.ProjectSettings.WorkflowType == WorkflowType.SuperelementSequential) // after we have chosen a specific workspace for the case
                 {
                     DeleteXmlFileStoringExecutionInformation(lc);
                     WriteApplicationVersionUsedToDisk(lc, lc.WorkingDirectory);
@@ -208,8 +208,8 @@ namespace GALDALOR.Sesam.Wind.ExecutionModel
                 }
                 else
                 {
-                    if (lc.Model.ProjectSettings.WorkflowType == WorkflowType.EnvSciStaExp
-                        || lc.Model.ProjectSettings.WorkflowType == WorkflowType.MarExpLCbased)
+                    if (lc.Model.ProjectSettings.WorkflowType == WorkflowType.SuperelementSequential
+                        || lc.Model.ProjectSettings.WorkflowType == WorkflowType.SuperelementSequential)
                     {
                         string resultInputFileInProjectDirectory = Path.Combine(lc.ProjectDirectory, lc.Combination.ResultInputFile);
                         string resultInputFileInWorkingDirectory = Path.Combine(lc.InitialWorkingDirectory, lc.Combination.ResultInputFile);
@@ -507,7 +507,7 @@ namespace GALDALOR.Sesam.Wind.ExecutionModel
             // Decimal makes the factor print in plain invariant notation in the journal, without
             // the exponent form a double can produce.
             decimal fEnvDecimal = (decimal)fEnv;
-            if (lc.Model.ProjectSettings.WorkspaceType == WorkspaceType.LoadCaseBased)
+            if (lc.Model.ProjectSettings.WorkspaceType == WorkspaceType.FLS)
             {
                 lfrsString.Append(lfrsWillNotBeCreatedText);
             }
@@ -556,7 +556,7 @@ namespace GALDALOR.Sesam.Wind.ExecutionModel
                     lfrsString.Append(lfrsWillNotBeCreatedText);
                 }
             }
-            else if (lc.Model.ProjectSettings.BuoyancyAndMarineGrowth == BuoyancyAndMarineGrowthType.OnlySelfWeightWithFactor1OnSelfWeightAndBuoyancy)
+            else if (lc.Model.ProjectSettings.BuoyancyAndMarineGrowth == BuoyancyAndMarineGrowthType.InstantaneousSurfaceElevation)
             {
                 // The gravity and buoyancy factors are given relative to fEnv, because the
                 // permanent cases are already present in the results at the environmental factor.

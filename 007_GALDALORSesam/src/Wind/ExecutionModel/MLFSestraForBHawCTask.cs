@@ -50,7 +50,7 @@ namespace GALDALOR.Sesam.Wind.ExecutionModel
                     LogAndThrowException(Application + " 10.9.0 or later must be used.", lc.WorkingDirectory, DefaultExecutableName ?? Application, string.Empty);
 
                 var superelementNumber = FileNames.GetSuperelementNumberFromStructureFileName(lc.Model.ProjectSettings.StructureFile);
-                bool isWindTurbine = (lc.Model.ProjectSettings.StructureType == SesamWindModel.StructureType.SuperElement_WindTurbine);
+                bool isWindTurbine = (lc.Model.ProjectSettings.StructureType == SesamWindModel.StructureType.Floating);
                 lc.SestraInputFile = FileNames.FindWaveLoadsFile(lc.StructureFilePath, superelementNumber, lc.WorkingDirectory, isWindTurbine);
 
                 // Old output is deleted before the new input is written, so stale .dat, S-, L- and

@@ -29,7 +29,7 @@ namespace GALDALOR.Sesam.Wind.ExecutionModel
                     LogAndThrowException($"Unable to copy structure file to {lc.WorkingDirectory ?? "null"}", lc);
 
                 var superelementNumber = FileNames.GetSuperelementNumberFromStructureFileName(lc.Model.ProjectSettings.StructureFile);
-                bool isWindTurbine = (lc.Model.ProjectSettings.StructureType == SesamWindModel.StructureType.SuperElement_WindTurbine);
+                bool isWindTurbine = (lc.Model.ProjectSettings.StructureType == SesamWindModel.StructureType.Floating);
                 lc.SestraInputFile = FileNames.FindWaveLoadsFile(lc.StructureFilePath, superelementNumber, lc.WorkingDirectory, isWindTurbine);
                 ExecutionFileHelper.DeletePreviouslyGeneratedOutputIfExists(lc.WorkingDirectory, lc.StructureFileName, lc.WindMergeData.FemFileNumber);
 
@@ -52,7 +52,7 @@ namespace GALDALOR.Sesam.Wind.ExecutionModel
                 {
                     TopLevelSuperElement = superelementNumber,
                     OutputMode = SestraInputFile.OutputModes.Superelement,
-                    FixedStructureType = lc.Model.ProjectSettings.StructureType == SesamWindModel.StructureType.TopLevelStructure_WindTurbine,
+                    FixedStructureType = lc.Model.ProjectSettings.StructureType == SesamWindModel.StructureType.Fixed,
                 };
                 sestraInputFile.CreateInputFile(TasksHelper.GetNewSestraInputPrefixes(lc),
                                                 ifrequen,

@@ -368,13 +368,13 @@ public class SesamWindLoadcase : SesamWindExecutableContext
         // This and RunWillUseDirectResultInputFile are separate checks, not negations of each
         // other. A combination with a direct result file under FrameworkOnly makes both true.
         return (Combination != null && Combination.HasNoDirectResultInputFile()) ||
-               Model?.ProjectSettings?.WorkflowType == WorkflowType.FrameworkOnly;
+               Model?.ProjectSettings?.WorkflowType == WorkflowType.SuperelementSequential;
     }
 
     public bool RunWillUseDirectResultInputFile()
     {
         return (Combination != null && Combination.HasDirectResultInputFile()) ||
-               Model?.ProjectSettings?.WorkflowType is WorkflowType.DirectResultsProducedInWajac or WorkflowType.ResultsProducedInSesamWajac;
+               Model?.ProjectSettings?.WorkflowType is WorkflowType.IntegratedDirectResults or WorkflowType.IntegratedDirectResults;
     }
 
     #endregion

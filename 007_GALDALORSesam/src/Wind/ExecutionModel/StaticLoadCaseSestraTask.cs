@@ -95,7 +95,7 @@ namespace GALDALOR.Sesam.Wind.ExecutionModel
                                                               rotation: lc.Combination.WindDataRotation,
                                                               numberOfAerodynamicBodies: lc.WajacContext.SeastateSimlength, sourceModelFilePath: lc.StructureFilePath,
                                                               convertFormat: false,
-                                                              includeBuoyancy: buoyancyAndMarineGrowth == SesamWindModel.BuoyancyAndMarineGrowthType.CalculateBuoyancyAndStaticLoads,
+                                                              includeBuoyancy: buoyancyAndMarineGrowth == SesamWindModel.BuoyancyAndMarineGrowthType.CalmSea,
                                                               includeMarineGrowth: false, displaConv:false);
 
                 var (mergeSuccede, sestraInputFile, mergeMessage) = builtOperator.Execute();

@@ -181,7 +181,7 @@ public class WindAnalysisJob : INotifyPropertyChanged
 
             var e = new TaskExecutionEvent
             {
-                EventType = TaskExecutionEventType.Status,
+                EventType = TaskExecutionEventType.Message,
                 Message = statusMessage,
                 JobId = Guid.Parse(JobId)
             };
@@ -210,7 +210,7 @@ public class WindAnalysisJob : INotifyPropertyChanged
             {
                 e = new TaskExecutionEvent
                 {
-                    EventType = TaskExecutionEventType.StateChanged,
+                    EventType = TaskExecutionEventType.StateChange,
                     JobState = JobState,
                     Time = DateTime.UtcNow,
                     ErrorInfo = new ErrorInformation { Message = StatusMessage }
@@ -220,7 +220,7 @@ public class WindAnalysisJob : INotifyPropertyChanged
             {
                 e = new TaskExecutionEvent
                 {
-                    EventType = TaskExecutionEventType.StateChanged,
+                    EventType = TaskExecutionEventType.StateChange,
                     JobState = jobState,
                     Time = DateTime.UtcNow,
                     Progress = progress,
@@ -313,7 +313,7 @@ public class WindAnalysisJob : INotifyPropertyChanged
         if (SuppressEvents)
         {
             if (IsCompleted()
-                && e.EventType != TaskExecutionEventType.StateChanged)
+                && e.EventType != TaskExecutionEventType.StateChange)
             {
                 // Possible race condition. StateChanged event was received before Status event,
                 // which cannot actually happen if the evnets are distributed from the server.
@@ -354,7 +354,7 @@ public class WindAnalysisJob : INotifyPropertyChanged
                 statusMessage = Loadcase?.Combination.JobStatus;
                 RaisePropertyChanged("Progress", e);
                 break;
-            case TaskExecutionEventType.StateChanged:
+            case TaskExecutionEventType.StateChange:
                 var prevousState = jobState;
                 progress = e.Progress;
                 statusMessage = e.Message;
@@ -363,7 +363,7 @@ public class WindAnalysisJob : INotifyPropertyChanged
                 Combination.AnalysisState = e.JobState;
                 RaisePropertyChanged("JobState", e, prevousState);
                 break;
-            case TaskExecutionEventType.Status:
+            case TaskExecutionEventType.Message:
                 statusMessage = e.Message;
                 RaisePropertyChanged("StatusMessage", e);
                 break;

@@ -64,7 +64,7 @@ public static class FixedCheckAndUpdateInputFiles
                    mainVM.WaveWindCombinations, mainVM.Model.ProjectSettings.WorkspaceType, mainVM.Model.ProjectSettings.WorkflowType,
                    superelementFormatType)
                && CheckWajacFilesExistence(mainVM.IsDosMode, mainVM.ShallRunWajac, mainVM.Model.ProjectSettings.StructureType == StructureType.Fixed, mainVM.ShallRunSestra,
-                   mainVM.Model.ProjectSettings.WorkflowType == WorkflowType.Fatigue,
+                   mainVM.Model.ProjectSettings.WorkflowType == WorkflowType.SuperelementSequential,
                    superelementFormatType,
                    mainVM.ProjectFolderPath, mainVM.Model.ProjectSettings.StructureFile, mainVM.WaveWindCombinations)
                && continueChecking;
@@ -77,7 +77,7 @@ public static class FixedCheckAndUpdateInputFiles
         bool isDosMode,
         bool doQuasiStaticAnalysis, bool doDynamicAnalysis, string projectFolderPath, int noOfAdditionalWajacFiles,
         bool updateSeismicFiles, bool isSuperelementAnalysis, SuperelementFormatType formatType, bool noNeedToCheckThatFrspScorrIsOne, SesamWindExtensionSetUp model = null,
-        WorkspaceType workspaceType = WorkspaceType.WorkspaceWithSuperelement, StructureType structureType = StructureType.Fixed, WorkflowType workflowType = WorkflowType.Ultimate)
+        WorkspaceType workspaceType = WorkspaceType.Default, StructureType structureType = StructureType.Fixed, WorkflowType workflowType = WorkflowType.IntegratedDirectResults)
     {
         Log.Info(
             $"{nameof(CheckUpdateAll)}{Environment.NewLine}>> coming from {new StackFrame(1).GetMethod()?.Name}{Environment.NewLine}                            {projectFolderPath}{Environment.NewLine}" +
@@ -101,7 +101,7 @@ public static class FixedCheckAndUpdateInputFiles
         }
 
         // Fatigue runs skip the superelement and Wajac-reference checks below.
-        if (workflowType == WorkflowType.Fatigue)
+        if (workflowType == WorkflowType.SuperelementSequential)
         {
             return CheckUpdateInternal(isDosMode, false, doQuasiStaticAnalysis, doDynamicAnalysis, projectFolderPath,
                 noOfAdditionalWajacFiles, "Selecting \'Cancel\' will abort the run without updating the file(s).", updateSeismicFiles, isSuperelementAnalysis, formatType, model, noNeedToCheckThatFrspScorrIsOne,
@@ -132,7 +132,7 @@ public static class FixedCheckAndUpdateInputFiles
         bool variableDensity = formatType == SuperelementFormatType.FlexOTUResults;
 
         bool noUncertainBuoyancyOrMarineGrowth =
-            model?.ProjectSettings?.BuoyancyAndMarineGrowth == BuoyancyAndMarineGrowthType.Fixed && !isSuperelementFormat;
+            model?.ProjectSettings?.BuoyancyAndMarineGrowth == BuoyancyAndMarineGrowthType.CalmSea && !isSuperelementFormat;
 
         // The arguments map by position: noUncertainBuoyancyOrMarineGrowth is testCalmSeaFile,
         // variableDensity is testDefaultWajacFileOnly, and fromBladed is
@@ -172,7 +172,7 @@ public static class FixedCheckAndUpdateInputFiles
         SesamWindExtensionSetUpProjectSettings projectSettings = model?.ProjectSettings;
         // The property pattern also rejects a null model or null settings, so the method simply
         // returns.
-        if (projectSettings is not { StructureType: StructureType.Fixed, WorkflowType: WorkflowType.Ultimate })
+        if (projectSettings is not { StructureType: StructureType.Fixed, WorkflowType: WorkflowType.IntegratedDirectResults })
         {
             return;
         }
@@ -299,7 +299,7 @@ public static class FixedCheckAndUpdateInputFiles
         bool wajacFilesOnly, bool doQuasiStaticAnalysis, bool doDynamicAnalysis, string projectFolderPath,
         int noOfAdditionalWajacFiles, string consequenceMsg, bool updateSeismicFiles,
         bool isSuperelementAnalysis, SuperelementFormatType formatType, SesamWindExtensionSetUp model, bool noNeedToCheckThatFrspScorrIsOne,
-        WorkspaceType workspaceType = WorkspaceType.WorkspaceWithSuperelement, WorkflowType workflowType = WorkflowType.Ultimate)
+        WorkspaceType workspaceType = WorkspaceType.Default, WorkflowType workflowType = WorkflowType.IntegratedDirectResults)
     {
         try
         {
@@ -325,7 +325,7 @@ public static class FixedCheckAndUpdateInputFiles
             }
 
             InputFileCheckData inputFileChecks = new InputFileCheckData();
-            if (workflowType != WorkflowType.Fatigue)
+            if (workflowType != WorkflowType.SuperelementSequential)
             {
                 // This throw is caught below, logged, and turned into a false result rather than
                 // propagating.
@@ -456,7 +456,7 @@ public static class FixedCheckAndUpdateInputFiles
                 return true;
             }
 
-            if (model.ProjectSettings.WorkflowType == WorkflowType.Fatigue)
+            if (model.ProjectSettings.WorkflowType == WorkflowType.SuperelementSequential)
             {
                 return true; // Not relevant for fatigue analysis
             }
@@ -510,7 +510,7 @@ public static class FixedCheckAndUpdateInputFiles
             return;
         }
 
-        if (model.ProjectSettings.WorkflowType == WorkflowType.Ultimate)
+        if (model.ProjectSettings.WorkflowType == WorkflowType.IntegratedDirectResults)
         {
             // Ultimate runs only. The validators write their message into inputFileChecks.Msg
             // through out or ref.
@@ -531,7 +531,7 @@ public static class FixedCheckAndUpdateInputFiles
         bool shallCheckSeismicFiles = ShallCheckSeismicFiles(model, isSuperelementAnalysis);
         // Fatigue runs neither check nor copy seismic files, even when the caller asked for an
         // update.
-        if (shallCheckSeismicFiles && model.ProjectSettings.WorkflowType == WorkflowType.Fatigue)
+        if (shallCheckSeismicFiles && model.ProjectSettings.WorkflowType == WorkflowType.SuperelementSequential)
         {
             shallCheckSeismicFiles = false;
             updateSeismicFiles = false;
@@ -548,7 +548,7 @@ public static class FixedCheckAndUpdateInputFiles
         // Seismic file names are checked for superelement formats other than FlexOTUResults, and
         // for default formats in Ultimate runs with structural analysis.
         bool checkSeismicFiles = formatType != SuperelementFormatType.FlexOTUResults && !isDefaultFormat;
-        bool multipleTowersNoSeismicFiles = model.ProjectSettings.WorkflowType == WorkflowType.Ultimate &&
+        bool multipleTowersNoSeismicFiles = model.ProjectSettings.WorkflowType == WorkflowType.IntegratedDirectResults &&
                                             model.General.ShallRunStructuralAnalysis && isDefaultFormat;
         if (checkSeismicFiles || multipleTowersNoSeismicFiles)
         {
@@ -571,7 +571,7 @@ public static class FixedCheckAndUpdateInputFiles
         // Interface displacements or loads
         if (!isSuperelementAnalysis)
         {
-            if (model.ProjectSettings.WorkflowType != WorkflowType.Fatigue &&
+            if (model.ProjectSettings.WorkflowType != WorkflowType.SuperelementSequential &&
                 model.General.ShallAddInterfaceLoads && formatType != SuperelementFormatType.FlexOTUResults)
             {
                 // Only one of the two file sets is checked, chosen by displacement control.
@@ -589,7 +589,7 @@ public static class FixedCheckAndUpdateInputFiles
 
             // Direct result files matter only for Integrated or Fatigue runs with post-processing.
             if (model.General.ShallRunPostProcessing && 
-                model.ProjectSettings.WorkflowType is WorkflowType.Integrated or WorkflowType.Fatigue)
+                model.ProjectSettings.WorkflowType is WorkflowType.IntegratedDirectResults or WorkflowType.SuperelementSequential)
             {
                 inputFileChecks.DirectResultsFilesAreOk = ResultsInputFile.AreFileNamesOk(
                     projectFolderPath, combinations, inputFileChecks.DirectResultFiles);
@@ -645,7 +645,7 @@ public static class FixedCheckAndUpdateInputFiles
         ObservableCollectionExtended<SesamWindExtensionSetUpWaveWindCombination> waveWindCombinations, WorkspaceType workspaceType, WorkflowType workflowType)
     {
         // No combinations, or a workspace without results, means no content check.
-        if (workspaceType == WorkspaceType.WorkspaceWithoutResults || waveWindCombinations == null)
+        if (workspaceType == WorkspaceType.Default || waveWindCombinations == null)
         {
             return false;
         }
@@ -663,7 +663,7 @@ public static class FixedCheckAndUpdateInputFiles
 
             // Gravity and buoyancy factors count only when there is no result input file, or in
             // Ultimate runs.
-            if (string.IsNullOrEmpty(lc.ResultInputFile) || workflowType == WorkflowType.Ultimate)
+            if (string.IsNullOrEmpty(lc.ResultInputFile) || workflowType == WorkflowType.IntegratedDirectResults)
             {
                 if (lc.LoadFactorGravity.GetListOfEntriesAsDouble().Any(
                         fGrav => fGrav.NotEqual(1)
@@ -730,7 +730,7 @@ public static class FixedCheckAndUpdateInputFiles
     {
         // OTU results and Fatigue runs have no variable time-step check and never report impact
         // loads.
-        if (superelementFormatType == SuperelementFormatType.FlexOTUResults || workflowType == WorkflowType.Fatigue)
+        if (superelementFormatType == SuperelementFormatType.FlexOTUResults || workflowType == WorkflowType.SuperelementSequential)
         {
             return (continueChecking: true, anyImpactLoadsCombinations: false);
         }

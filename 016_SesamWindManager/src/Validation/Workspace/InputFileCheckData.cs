@@ -1,7 +1,6 @@
 using MELVENIX.Sesam.Wind.InputCreator;
 using MELVENIX.Sesam.Wind.InputCreator.Sestra.InputFile;
 using SesamWindModel;
-using SesamWindModel.Loads;
 using System.Linq;
 using System.Text;
 

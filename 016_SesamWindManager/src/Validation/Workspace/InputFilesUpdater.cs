@@ -1,7 +1,6 @@
 using MELVENIX.Sesam.Wind.InputCreator;
 using MELVENIX.Sesam.Wind.InputCreator.Sestra.InputFile;
 using SesamWindModel;
-using SesamWindModel.Loads;
 using System.Collections.Generic;
 
 namespace SesamWindManager.Validation.Workspace

@@ -1,4 +1,3 @@
-namespace gh.swig_wrapper_csharp {
 /// <summary>
 /// Managed wrapper over one native short-integer group object. Every call forwards the handle to
 /// the native library, then rethrows any exception the native side queued, so a native failure
@@ -514,5 +513,4 @@ public class CGroupBaseShort : IGroup {
     return ret;
   }
 
-}
 }

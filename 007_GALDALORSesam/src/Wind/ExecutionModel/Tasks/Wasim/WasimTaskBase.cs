@@ -67,7 +67,7 @@ namespace GALDALOR.Sesam.Wind.ExecutionModel.Tasks.Wasim
                     bladedPositionsFile = Path.Combine(relativeBladedFilesFolder, relativeResultPrefixBladed + ".POS");
                     bladedSeaFile = Path.Combine(relativeBladedFilesFolder, relativeResultPrefixBladed + ".SEA");
                     break;
-                case SesamWindModel.CoupledAnalysisType.SIMA:
+                case SesamWindModel.CoupledAnalysisType.Sima:
                     var simaOutputSubfolder = lc.Combination.SimaOutputFilesFolder;
                     var simaInputOutputFilesFolder = Path.Combine(lc.ProjectDirectory, simaOutputSubfolder);
                     // The SIMA files are simulated in SIMA outside the wind combination folder, 

@@ -4,6 +4,7 @@ namespace GALDALOR.Sesam.Commons.IO
 	using System.Collections.Generic;
 	using System.Linq;
 	using MELVENIX.Sesam.Commons.IO.Hydro.WamitFiles;
+	using OBBEBEX.One.Geometry;
 
 	/// <summary>
 	/// Gives the winding sign of a panel's nodes as seen in the XY plane.

@@ -1,4 +1,3 @@
-namespace com.selnovik.grasshopper.swig {
 
  /// <summary>
  /// Tells which of two chart axes is meant.
@@ -8,4 +7,3 @@ namespace com.selnovik.grasshopper.swig {
   SecondaryAxis
  }
 
-}

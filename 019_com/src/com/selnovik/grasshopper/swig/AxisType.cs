@@ -1,4 +1,3 @@
-namespace com.selnovik.grasshopper.swig {
 
  /// <summary>
  /// The kind of values an axis shows.
@@ -9,4 +8,3 @@ namespace com.selnovik.grasshopper.swig {
   LabelledString
  }
 
-}

@@ -1,4 +1,3 @@
-namespace com.selnovik.grasshopper.swig {
 using System;
 using System.Runtime.InteropServices;
 using System.Collections;
@@ -385,4 +384,3 @@ public class VectorOfVectorOfVectorOfLong : IDisposable, IEnumerable, IEnumerabl
 
 }
 
-}

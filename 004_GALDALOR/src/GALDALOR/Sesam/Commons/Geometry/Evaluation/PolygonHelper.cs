@@ -57,7 +57,7 @@ namespace GALDALOR.Sesam.Commons.Geometry.Evaluation
         /// <summary>
         /// Gets the center of the polyon.
         /// </summary>
-        public static Point3D GetCenter(IList<Point3D> polygon)
+        public static Point3D GetCenter(this IList<Point3D> polygon)
         {
             // This is the plain vertex average, not the area centroid. A closed polygon that
             // repeats its first point weights that point twice.
@@ -111,7 +111,7 @@ namespace GALDALOR.Sesam.Commons.Geometry.Evaluation
         /// <summary>
         /// Gets the normal of supplied polygon.
         /// </summary>
-        public static Vector3D GetNormal(IList<Point3D> polygon)
+        public static Vector3D GetNormal(this IList<Point3D> polygon)
         {
             // The normal is the sum of the fan triangle cross products from the first point, so
             // its direction follows the winding order. An empty list throws on polygon[0].
@@ -152,7 +152,7 @@ namespace GALDALOR.Sesam.Commons.Geometry.Evaluation
         /// <summary>
         /// Triangulate polygon.
         /// </summary>
-        public static int TriangulatePolygon(IList<int> polygon, IList<int> indices, bool reverse)
+        public static int TriangulatePolygon(this IList<int> polygon, IList<int> indices, bool reverse)
         {
             // Swapping the first and third corners reverses each triangle's winding, so reverse
             // flips the facing of every emitted triangle.

@@ -32,7 +32,7 @@ namespace GALDALOR.Sesam.Commons.Geometry.Evaluation
         /// </summary>
         /// <param name="mesh">The triangular mesh.</param>
         /// <param name="parallelize">If true, the integrator will parallelize the integration.</param>
-        public VolumeIntegrator(TriangularMesh3D mesh, bool parallelize) {
+        public VolumeIntegrator(TriangularMesh3D mesh, bool parallelize = false) {
             Mesh = mesh ?? throw new ArgumentNullException("mesh");
             Parallelize = parallelize;
         }

@@ -4,6 +4,7 @@ using System.Collections.Generic;
 using System.IO;
 using System.Linq;
 using System.Text;
+using Complex = System.Numerics.Complex;
 
 namespace GALDALOR.Sesam.Commons.IO.Hydro
 {

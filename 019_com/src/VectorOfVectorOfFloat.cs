@@ -1,0 +1,45 @@
+using System;
+using System.Runtime.InteropServices;
+
+/// <summary>
+/// Managed wrapper over a native vector of VectorOfFloat. The native memory is freed only when this
+/// wrapper owns it, on Dispose or by the finalizer.
+/// </summary>
+public class VectorOfVectorOfFloat : IDisposable {
+  private HandleRef swigCPtr;
+  private bool swigCMemOwnBase;
+
+  internal VectorOfVectorOfFloat(IntPtr cPtr, bool cMemoryOwn) {
+    swigCMemOwnBase = cMemoryOwn;
+    swigCPtr = new HandleRef(this, cPtr);
+  }
+
+  /// <summary>
+  /// A null wrapper maps to a zero handle, which is passed to native code as a null pointer.
+  /// </summary>
+  internal static HandleRef getCPtr(VectorOfVectorOfFloat obj) {
+    return (obj == null) ? new HandleRef(null, IntPtr.Zero) : obj.swigCPtr;
+  }
+
+  ~VectorOfVectorOfFloat() {
+    Dispose(false);
+  }
+
+  public void Dispose() {
+    Dispose(true);
+    GC.SuppressFinalize(this);
+  }
+
+  protected virtual void Dispose(bool disposing) {
+    lock(this) {
+      if (swigCPtr.Handle != IntPtr.Zero) {
+        if (swigCMemOwnBase) {
+          swigCMemOwnBase = false;
+          GHSwigDllWrapperPINVOKE.delete_VectorOfVectorOfFloat(swigCPtr);
+        }
+        swigCPtr = new HandleRef(null, IntPtr.Zero);
+      }
+    }
+  }
+
+}

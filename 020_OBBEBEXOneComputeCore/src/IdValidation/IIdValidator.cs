@@ -1,0 +1,7 @@
+namespace OBBEBEX.One.Compute.Core.IdValidation
+{
+    public interface IIdValidator
+    {
+        ValidationResult Validate(string id);
+    }
+}

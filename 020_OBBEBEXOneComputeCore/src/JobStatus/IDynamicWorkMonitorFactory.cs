@@ -1,0 +1,7 @@
+namespace OBBEBEX.One.Compute.Core.JobStatus
+{
+    public interface IDynamicWorkMonitorFactory
+    {
+        IDynamicWorkMonitor Create();
+    }
+}

@@ -1,0 +1,16 @@
+using System.Collections.Generic;
+using System.Threading.Tasks;
+using OBBEBEX.One.Compute.Core.FlowModel;
+
+namespace OBBEBEX.One.Compute.Core.PlatformClient
+{
+    /// <summary>
+    /// Client of the compute platform, as the job monitor polls it.
+    /// </summary>
+    public interface IOneComputePlatformClient
+    {
+        Task<JobInfo> GetJobStatusAsync(string jobId);
+
+        Task<IEnumerable<WorkItemInfo>> GetWorkItemInfoAsync(string jobId);
+    }
+}
