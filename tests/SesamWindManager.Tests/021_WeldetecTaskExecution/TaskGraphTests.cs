@@ -10,6 +10,8 @@ using WTask = Weldetec.TaskExecution.Task;
 
 namespace SesamWindManager.Tests.WeldetecTaskExecution
 {
+    using Run = global::Weldetec.TaskExecution.Run;
+
     public class TaskGraphTests
     {
         [Fact]

@@ -1,3 +1,5 @@
+using System.ComponentModel;
+
 namespace MELVENIX.Sesam.Wind.Common
 {
     /// <summary>
@@ -5,12 +7,20 @@ namespace MELVENIX.Sesam.Wind.Common
     /// </summary>
     public enum FilePrefix
     {
+        [Description("")]
         None,
+        [Description("AG")]
         AG,
+        [Description("M")]
         M,
+        [Description("Main")]
         Main,
+        [Description("QA")]
         QA,
+        [Description("QS")]
         QS,
+        // The fixed prefix of the wave loads files when multiple loads files are used
+        [Description("WaveLoads_")]
         StructureFileNameWithWaveLoad
     }
 }

@@ -577,12 +577,12 @@ namespace GALDALOR.Sesam.Commons.Geometry.Evaluation
                         }
                     }
 
-                    // Skips the split loop, which is only for triangles cut into several pieces.
-                    continue;
+                    // The split loop below is only for triangles cut into several pieces; the
+                    // cut line of this triangle still goes to the area below.
                 }
 
                 int j = 0;
-                for (int k = 0; k < nSplitTriangles; k++) {
+                for (int k = 0; nSplitTriangles > 1 && k < nSplitTriangles; k++) {
                     p1 = splitTriangles[j];
                     p2 = splitTriangles[j + 1];
                     p3 = splitTriangles[j + 2];

@@ -13,7 +13,7 @@ namespace MELVENIX.Sesam.Wind.Helpers.Core
 
         public static T Deserialize(string file)
         {
-            using var stream = File.OpenRead(file);
+            using var stream = System.IO.File.OpenRead(file);
             return (T)Serializer.Deserialize(stream);
         }
 

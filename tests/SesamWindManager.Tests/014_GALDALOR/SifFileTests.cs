@@ -1,0 +1,102 @@
+namespace SesamWindManager.Tests.SesamCommonsIO
+{
+	using System.Collections.Generic;
+	using System.IO;
+	using System.Linq;
+	using GALDALOR.Sesam.Commons.IO;
+	using OBBEBEX.One.Geometry;
+	using Xunit;
+
+	public class SifFileTests
+	{
+		private static MemoryStream Write(params SifCard[] cards)
+		{
+			var stream = new MemoryStream();
+			var writer = new SifWriter(stream);
+			foreach (var card in cards)
+			{
+				writer.WriteCard(card);
+			}
+
+			writer.Flush();
+			return new MemoryStream(stream.ToArray());
+		}
+
+		private static SifCard Card(string id, params double[] data)
+		{
+			var card = new SifCard(id);
+			card.SetData(data);
+			return card;
+		}
+
+		[Fact]
+		public void WrittenCardsReadBackWithContinuationLinesAndText()
+		{
+			var text = new SifTextCard("TDSECT") { Text = "PIPE1" };
+			text.SetData(4, 7, 104, 0);
+			SifFile sif = SifFile.Load(Write(Card("GCOORD", 1, 0.5, -2, 3), Card("GCOORD", 2, 1, 1, 1), Card("GELMNT1", 10, 20, 15, 0, 1, 2), text));
+
+			Assert.Equal(4, sif.Cards.Count);
+			SifCard gelmnt = sif.GetCards("GELMNT1").Single();
+			// Six values run over two lines; the second line is padded with zeros.
+			Assert.Equal(new double[] { 10, 20, 15, 0, 1, 2, 0, 0 }, gelmnt.Data);
+			Assert.Equal(3, gelmnt.LineNumber);
+			var tdsect = Assert.IsType<SifTextCard>(sif.GetCards("TDSECT").Single());
+			Assert.Equal("PIPE1", tdsect.Text);
+			Assert.Equal(7, tdsect[1]);
+			Dictionary<int, SifCard> nodes = sif.GetCardDictionary("GCOORD", 0);
+			Assert.Equal(-2, nodes[1][2]);
+			Assert.Equal(1, nodes[2][3]);
+		}
+
+		[Fact]
+		public void HierarchyPlacesChildSuperElementsWithTheirTransforms()
+		{
+			// Top level 10 holds super element 1 (index 2) moved by (5, 0, 0) through HSUPTRAN 1.
+			SifFile sif = SifFile.Load(Write(
+				Card("IDENT", 1, 10, 3),
+				Card("HIERARCH", 1, 1, 10, 0, 0, 0, 0),
+				Card("HIERARCH", 1, 2, 1, 0, 0, 1, 1),
+				Card("HSUPTRAN", 1, 1, 1, 0, 0, 0, 0, 1, 0, 0, 0, 0, 1, 0, 5, 0, 0, 1)));
+			SifHierarchy top = SifHierarchy.Load(sif);
+			Assert.Equal(10, top.SuperElementType);
+			SifHierarchy child = top.Children.Single();
+			Assert.Equal(1, child.SuperElementType);
+			Assert.Equal(new Point3D(5, 1, 0), child.Transform.Transform(new Point3D(0, 1, 0)));
+			Assert.Equal(new[] { 10, 1 }, top.GetUniqueChildSuperElements().OrderByDescending(i => i));
+		}
+
+		[Fact]
+		public void NamelistReadsKeysAndValuesAndWriterFormatsParameters()
+		{
+			var namelist = new Namelist();
+			namelist.Load(new MemoryStream(System.Text.Encoding.ASCII.GetBytes("RUN ! comment\n DEPTH = 30.5\n COUNT = 3\n TITLE = 'monopile'\n WAVES = 1.5 2.5\n/\n")));
+			Assert.Equal("RUN", namelist.Name);
+			Assert.Equal(30.5, namelist.GetDouble("depth", 0));
+			Assert.Equal(3, namelist.GetInt("count", 0));
+			Assert.Equal(new[] { 1.5, 2.5 }, namelist.GetDoubles("waves", null));
+			Assert.Equal(-1, namelist.GetInt("missing", -1));
+
+			var stream = new MemoryStream();
+			using (var writer = new NamelistWriter(stream, "RUN"))
+			{
+				writer.Write("DEPTH", 30.5);
+				writer.Write("TITLE", "monopile");
+				writer.Write("SHALLOW", true);
+				writer.Close();
+			}
+
+			Assert.Equal("&RUN\nDEPTH = 30.5\nTITLE = 'monopile'\nSHALLOW = T\n/\n", System.Text.Encoding.UTF8.GetString(stream.ToArray()).Replace("\r\n", "\n"));
+		}
+
+		[Fact]
+		public void PanelOrientationFollowsTheWindingInXY()
+		{
+			var nodes = new Dictionary<int, Point3D> { [1] = new Point3D(0, 0, 0), [2] = new Point3D(1, 0, 0), [3] = new Point3D(1, 1, 0) };
+			var calculator = new PanelOrientationCalculator();
+			// Counterclockwise gives 1; clockwise, with a repeated node dropped, gives -1.
+			Assert.Equal(1, calculator.CalculatePanelOrientation(new[] { 1, 2, 3 }, nodes));
+			Assert.Equal(-1, calculator.CalculatePanelOrientation(new[] { 3, 2, 1, 1 }, nodes));
+		}
+	}
+}
