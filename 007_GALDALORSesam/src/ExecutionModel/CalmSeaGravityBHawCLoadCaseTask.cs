@@ -150,7 +150,7 @@ namespace GALDALOR.Sesam.ExecutionModel
             SetJobStatus(lc);
 
             // Records when the run ended next to the start version file written in PreExecute.
-            WriteApplicationVersionUsedEndDateTimeToDisk(lc.WorkingDirectory, null);
+            WriteApplicationVersionUsedEndDateTimeToDisk(lc.WorkingDirectory);
 
             //Explicitly define the PSI file we must have to use the bhawc file
             CreateSpecialBHawcLoadCaseSfile(lc);

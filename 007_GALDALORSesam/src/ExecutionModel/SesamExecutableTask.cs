@@ -371,7 +371,7 @@ namespace GALDALOR.Sesam.ExecutionModel
             }
         }
         
-        protected void WriteMetaDataToDisk(SesamWindLoadcase lc, bool waveWindAnalysis, bool superElementCreation, bool update = true)
+        protected void WriteMetaDataToDisk(SesamWindLoadcase lc, bool waveWindAnalysis = true, bool superElementCreation = false, bool update = true)
         {
             try
             {

@@ -243,7 +243,7 @@ namespace GALDALOR.Sesam.ExecutionModel
             ExecutionFileHelper.AddBntrcosForSuperelement(lc, idsOfUpdatedBnbcd);
 
             SetJobStatus(lc);
-            WriteApplicationVersionUsedEndDateTimeToDisk(lc.WorkingDirectory, null);
+            WriteApplicationVersionUsedEndDateTimeToDisk(lc.WorkingDirectory);
             CheckErrorsInWajacLisFile(lc, Application);
 
             // The false flag matches the non-static prefix used when writing the input.

@@ -163,7 +163,7 @@ namespace GALDALOR.Sesam.ExecutionModel
             var lc = ExecutionFileHelper.GetLc(context);
 
             SetJobStatus(lc, scope);
-            WriteApplicationVersionUsedEndDateTimeToDisk(lc.WorkingDirectory, null);
+            WriteApplicationVersionUsedEndDateTimeToDisk(lc.WorkingDirectory);
             CheckErrorsInWajacLisFile(lc, Application);
             // The output is checked last, after the list file check, so a Wajac error is reported
             // before any missing load case.

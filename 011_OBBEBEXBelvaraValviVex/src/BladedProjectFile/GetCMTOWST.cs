@@ -2,7 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.Globalization;
 using System.Linq;
-using OBBEBEX.Belvara.Commons.IO;
+using GALDALOR.Sesam.Commons.IO;
 using GALDALOR.Sesam.Commons.ElementModel;
 
 namespace OBBEBEX.Belvara.ValviVex.BladedProjectFile

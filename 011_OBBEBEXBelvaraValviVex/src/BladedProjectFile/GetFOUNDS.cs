@@ -1,6 +1,6 @@
 using System;
 using System.Collections.Generic;
-using OBBEBEX.Belvara.Commons.IO;
+using GALDALOR.Sesam.Commons.IO;
 using GALDALOR.Sesam.Commons.ElementModel;
 
 namespace OBBEBEX.Belvara.ValviVex.BladedProjectFile

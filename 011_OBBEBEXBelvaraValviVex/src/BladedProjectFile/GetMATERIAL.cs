@@ -2,7 +2,7 @@ using System;
 using System.Collections.Generic;
 using GALDALOR.Sesam.Commons.ElementModel;
 using System.Linq;
-using OBBEBEX.Belvara.Commons.IO;
+using GALDALOR.Sesam.Commons.IO;
 
 namespace OBBEBEX.Belvara.ValviVex.BladedProjectFile
 {

@@ -3,7 +3,7 @@ using System.Collections.Generic;
 using System.Linq;
 using System.Globalization;
 using GALDALOR.Sesam.Commons.ElementModel;
-using OBBEBEX.Belvara.Commons.IO;
+using GALDALOR.Sesam.Commons.IO;
 using OBBEBEX.One.Geometry;
 
 namespace OBBEBEX.Belvara.ValviVex.BladedProjectFile

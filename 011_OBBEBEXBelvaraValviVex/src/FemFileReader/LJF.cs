@@ -15,7 +15,7 @@ namespace OBBEBEX.Belvara.ValviVex.FemFileReader
         /// lines built from BELFIX and BNTRCOS cards. On any exception all three items are null, so
         /// callers must check each one before use.
         /// </summary>
-        public static (Dictionary<int, (int nj, int kaselb)>, List<string> belFix, List<string> bnTrCos) GetLjfData(string femFile, SuperElement superElement)
+        public static (Dictionary<int, (int nj, int kaselb)> startEnd, List<string> belFix, List<string> bntrCos) GetLjfData(string femFile, SuperElement superElement)
         {
             Dictionary<int, (int nj, int kaselb)> gelRefBeamNoListAndValues = new();
             List<string> belFixListString = new();

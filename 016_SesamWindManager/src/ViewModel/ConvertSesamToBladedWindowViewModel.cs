@@ -127,7 +127,7 @@ public class ConvertSesamToBladedWindowViewModel : ScalableBaseViewModel
             {
                 // Setting one version flag clears the other two, so at most one is true.
                 // Unchecking all three is still possible, and SelectedBladedVersion then falls
-                // back to V47.
+                // back to V4_7_0_0.
                 ConvertToBladed412 = ConvertToBladed413 = false;
             }
             OnPropertyChanged(() => ConvertToBladed47);
@@ -391,9 +391,9 @@ public class ConvertSesamToBladedWindowViewModel : ScalableBaseViewModel
 
     private BladedVersion SelectedBladedVersion()
     {
-        return convertToBladed47 ? BladedVersion.V47 :
-            ConvertToBladed412 ? BladedVersion.V412 :
-            convertToBladed413 ? BladedVersion.V413 : BladedVersion.V47;
+        return convertToBladed47 ? BladedVersion.V4_7_0_0 :
+            ConvertToBladed412 ? BladedVersion.V4_12_0_2 :
+            convertToBladed413 ? BladedVersion.V4_13_0_2 : BladedVersion.V4_7_0_0;
     }
 
     /// <summary>

@@ -194,6 +194,8 @@ namespace SesamWindManager.Tests.ComputeCore
 			var status = await scheduler.SubmitJobAndWaitForTerminationAsync(new Job("job-2", "user"));
 
 			Assert.Equal(WorkStatus.Completed, status);
+			// The last progress event follows the terminal status event on the polling thread.
+			SpinWait.SpinUntil(() => progress.Count == 2, 5000);
 			Assert.Equal(new[] { 0.5, 1.0 }, progress);
 			Assert.Equal(new[] { "w", "w" }, failedItems);
 			Assert.Equal(WorkStatus.Completed, await scheduler.Monitor.AwaitJobTerminationAsync());

@@ -79,7 +79,7 @@ namespace GALDALOR.Sesam.Wind.ExecutionModel
         /// SestraEnhancedTask PreExecute name.
         /// </summary>
         private void LogAndThrowException(string message, SesamWindExecutableContext lc,
-            string callingMethod = nameof(SestraEnhancedTask) + "." + nameof(PreExecute))
+            string callingMethod = "SestraEnhancedTask." + nameof(PreExecute))
         {
             LogAndThrowException(message,
                 lc.WorkingDirectory, DefaultExecutableName ?? Application, callingMethod);

@@ -21,7 +21,6 @@ using MELVENIX.Sesam.Wind.InputCreator.Sestra.InputFile;
 using MELVENIX.Sesam.Wind.InputCreator.Sestra.MyFile;
 using MELVENIX.Sesam.Wind.InputCreator.Sestra.SFile;
 using System.Linq;
-using GALDALOR.Sesam.Wind.ExecutionModel.TaskImplementations.SuperElement.Helpers;
 using System.Reflection;
 
 // ReSharper disable once CheckNamespace

@@ -202,7 +202,7 @@ public class WindAnalysisJob : INotifyPropertyChanged
             var oldValue = jobState;
             jobState = value;
             // Mirrors the state onto the combination, so Combination must be non-null.
-            Combination.AnalysisState = value;
+            Combination.AnalysisState = (AnalysisState)value;
             TaskExecutionEvent e;
             // The Faulted event takes its error text from StatusMessage, so set StatusMessage
             // before switching to Faulted.
@@ -360,7 +360,7 @@ public class WindAnalysisJob : INotifyPropertyChanged
                 statusMessage = e.Message;
                 jobState = e.JobState;
                 // Keeps the combination in step, as the JobState setter does.
-                Combination.AnalysisState = e.JobState;
+                Combination.AnalysisState = (AnalysisState)e.JobState;
                 RaisePropertyChanged("JobState", e, prevousState);
                 break;
             case TaskExecutionEventType.Message:

@@ -5,13 +5,13 @@ using MELVENIX.Sesam.Wind.Common;
 #nullable enable
 namespace GALDALOR.Sesam.Wind.ExecutionModel.Contexts
 {
-    public class BackwardCompatibility
+    public static class BackwardCompatibility
     {
         /// <summary>
         /// Chooses which eigenvalue setting applies: version 4.3 and later use internal
         /// superelement modes, earlier ones the modal superposition count.
         /// </summary>
-        public static int GetNoOfEigenvaluesForSuperelement(SesamWindLoadcase lc, string? softwareVersion = null)
+        public static int GetNoOfEigenvaluesForSuperelement(this SesamWindLoadcase lc, string? softwareVersion = null)
         {
             var newVersion = "4.3";
             var defaultVersion = "4.2";
@@ -61,6 +61,7 @@ namespace GALDALOR.Sesam.Wind.ExecutionModel.Contexts
         public static bool IsDevelopmentBuild => CurrentVersion.ToString() == DevelopmentBuildNo;
         public static Version CurrentVersion => Assembly.GetExecutingAssembly().GetName().Version;
         public static string DevelopmentBuildNo => "1.0.0.0";
+        public static string VersionWhenWaveDataBinCheckWasIntroduced => "4.4";
 
         /// <summary>
         /// Empty means false; a non-numeric version makes the Version constructor throw, e.g. "4.2"

@@ -513,7 +513,7 @@ namespace GALDALOR.Sesam.Wind.ExecutionModel.Helpers
             }
         }
 
-        public static int GetNumberOfOfSuperElementPoints(SesamWindLoadcase lc)
+        public static int GetNumberOfOfSuperElementPoints(this SesamWindLoadcase lc)
         {
             string fullPathToT1 = GetPathToT1_FEM(lc);
             if (string.IsNullOrEmpty(fullPathToT1))
@@ -557,7 +557,7 @@ namespace GALDALOR.Sesam.Wind.ExecutionModel.Helpers
             return filePath;
         }
 
-        public static bool CopyStructureFileToWaveWindCombinationDirectory(SesamWindLoadcase lc, bool overwrite = true)
+        public static bool CopyStructureFileToWaveWindCombinationDirectory(this SesamWindLoadcase lc, bool overwrite = true)
         {
             return CopyFileToWaveWindCombinationDirectory(lc.StructureFilePath, lc.WorkingDirectory, overwrite);
         }
@@ -804,7 +804,7 @@ namespace GALDALOR.Sesam.Wind.ExecutionModel.Helpers
             }
         }
 
-        public static SesamWindLoadcase GetLc(object context)
+        public static SesamWindLoadcase GetLc(this object context)
         {
             // Convert incoming input data to wind load case
             try

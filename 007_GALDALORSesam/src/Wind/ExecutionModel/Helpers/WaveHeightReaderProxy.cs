@@ -14,7 +14,7 @@ namespace GALDALOR.Sesam.Wind.ExecutionModel.Helpers
         /// </summary>
         public static List<double> ReadWaveHeights(SesamWindLoadcase lc)
         {
-            var waveLoadsPrefix = ExecutionFileHelper.GetWaveLoadsPrefix(lc, addNumberTo4Signs: false);
+            var waveLoadsPrefix = ExecutionFileHelper.GetWaveLoadsPrefix(lc, forceLegacyPrefix: false);
             var postMachFilePath = Path.Combine(lc.WorkingDirectory, $"{waveLoadsPrefix}{FileSymbol.PostProcessing}.{FileExtension.SER}");
             var wajacFilePath = Path.Combine(lc.WorkingDirectory, "WAJAC.LIS");
 

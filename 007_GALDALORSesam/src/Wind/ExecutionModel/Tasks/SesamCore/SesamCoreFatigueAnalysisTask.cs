@@ -6,15 +6,13 @@ using MELVENIX.Sesam.Core.API.Client;
 using MELVENIX.Sesam.Core.Messages;
 using MELVENIX.Sesam.Wind.Common;
 using MELVENIX.Sesam.Wind.DamageResults;
-using MELVENIX.Sesam.Wind.ExecutionModel.Contexts;
-using MELVENIX.Sesam.Wind.ExecutionModel.Helpers;
+using GALDALOR.Sesam.Wind.ExecutionModel.Contexts;
+using GALDALOR.Sesam.Wind.ExecutionModel.Helpers;
 using MELVENIX.Sesam.Wind.Helpers.File;
 using MELVENIX.Sesam.Wind.InputCreator.Sestra.InputFile;
 using MELVENIX.Sesam.Wind.InputCreator.Sestra.SFile;
 using OBBEBEX.One.TaskExecution.ExecutionModel;
 using GALDALOR.Sesam.ExecutionModel;
-using GALDALOR.Sesam.FlowMonitor.External;
-using WindCommon;
 
 namespace GALDALOR.Sesam.Wind.ExecutionModel.Tasks.SesamCore;
 

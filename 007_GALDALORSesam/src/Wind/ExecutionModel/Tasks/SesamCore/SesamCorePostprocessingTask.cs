@@ -1,11 +1,10 @@
 using System;
 using System.IO;
 using MELVENIX.Sesam.Core.Messages;
-using MELVENIX.Sesam.Wind.ExecutionModel.Contexts;
+using GALDALOR.Sesam.Wind.ExecutionModel.Contexts;
 using MELVENIX.Sesam.Wind.Helpers.File;
 using OBBEBEX.One.TaskExecution.ExecutionModel;
 using GALDALOR.Sesam.ExecutionModel;
-using GALDALOR.Sesam.FlowMonitor.External;
 
 namespace GALDALOR.Sesam.Wind.ExecutionModel.Tasks.SesamCore;
 

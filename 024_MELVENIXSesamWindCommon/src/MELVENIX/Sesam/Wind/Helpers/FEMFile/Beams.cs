@@ -16,9 +16,10 @@ namespace MELVENIX.Sesam.Wind.Helpers.FEMFile
         }
 
         /// <summary>
-        /// Elements with at least one node in the water column. Sea level is at z = 0 and the mud
-        /// line at z = -waterDepth; the model reaches <paramref name="belowMud"/> below it, and
-        /// elements wholly in that pile part are not counted.
+        /// Elements that reach into the water column: the z range of their nodes overlaps the part
+        /// from the mud line (z = -waterDepth) to sea level (z = 0). The model reaches
+        /// <paramref name="belowMud"/> below the mud line; elements wholly in that pile part are
+        /// not counted.
         /// </summary>
         public static int GetNumberOfElementsBetweenSeaLevelAndMudLine(string femFile, double belowMud, double waterDepth)
         {
@@ -31,10 +32,13 @@ namespace MELVENIX.Sesam.Wind.Helpers.FEMFile
 
             double mudLine = -waterDepth;
             return Cards.GetCardsWithName(cards, "GELMNT1").Count(element =>
-                element.Data.Skip(4)
+            {
+                var z = element.Data.Skip(4)
                     .Where(node => zOfNode.ContainsKey((int)node))
                     .Select(node => zOfNode[(int)node])
-                    .Any(z => z <= 0.0 && z >= mudLine));
+                    .ToList();
+                return z.Any() && z.Min() <= 0.0 && z.Max() >= mudLine;
+            });
         }
     }
 }
