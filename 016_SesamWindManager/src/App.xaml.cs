@@ -1263,7 +1263,7 @@ namespace SesamWindManager
         {
             if (CmdLineParse.ContainsArgument(argStrings, "/ReportFatigueHotspotMultiDir"))
             {
-                return FloatingFlsReportType.HotspotMultiDirectional;
+                return FloatingFlsReportType.HotSpotMultiDirectional;
             }
 
             if (CmdLineParse.ContainsArgument(argStrings, "/ReportFatigueHotspotPlate"))

@@ -25,7 +25,6 @@ using MELVENIX.Sesam.Wind.Bladed.Reader.Entities.Wave;
 using MELVENIX.Sesam.Wind.Cloud.Shared;
 using MELVENIX.Sesam.Wind.Common;
 using MELVENIX.Sesam.Wind.DamageResults;
-using MELVENIX.Sesam.Wind.DamageResults.Operations;
 using MELVENIX.Sesam.Wind.Entitlement;
 using MELVENIX.Sesam.Wind.Helpers;
 using MELVENIX.Sesam.Wind.Helpers.Core;

@@ -270,7 +270,7 @@ namespace SesamWindManager.ViewModel
                 // directory set is read once before the loop and is not updated by the moves.
                 Parallel.ForEach(WaveWindCombinations, combination =>
                 {
-                    string oldDirectoryPathName = this.GetWaveWindCombinationDirectory(combination, ProjectFolderPath, directoriesInProjectFolder);
+                    string oldDirectoryPathName = GetWaveWindCombinationDirectory(combination, ProjectFolderPath, directoriesInProjectFolder);
 
                     if (string.IsNullOrEmpty(oldDirectoryPathName))
                     {

@@ -414,7 +414,7 @@ namespace SesamWindManager.ViewModel
                 if (tempLoadCase == null)
                     return;
 
-                WindAnalysisTaskDefinition task = this.GetSuperElementModelAnalysisTaskDefinition();
+                WindAnalysisTaskDefinition task = GetSuperElementModelAnalysisTaskDefinition();
 
                 task.Description = "SuperelementCalmSeaGravity";
 
@@ -432,7 +432,7 @@ namespace SesamWindManager.ViewModel
             }
             catch (Exception e)
             {
-                ActualStatus = "Exception occurred in: " + MethodBase.GetCurrentMethod()?.Name + ": " + this.Log.Debug(e);
+                ActualStatus = "Exception occurred in: " + MethodBase.GetCurrentMethod()?.Name + ": " + Log.Debug(e);
             }
         }
 
@@ -537,7 +537,7 @@ namespace SesamWindManager.ViewModel
             }
             catch (Exception e)
             {
-                var log = this.Log.Debug(e);
+                var log = Log.Debug(e);
                 ActualStatus = $"Exception occurred in: {MethodBase.GetCurrentMethod()?.Name}: {log}";
                 // The error is also shown on the combination itself, because this job works on a
                 // caller's combination that is visible in the grid.
@@ -613,7 +613,7 @@ namespace SesamWindManager.ViewModel
             {
                 // Errors are only logged, so a failing wave file leaves some rows with stale
                 // enabled flags and no message in the status bar.
-                this.Log.Error("Exception in: UpdateCellVisibilityInfoInLoadCases: ", e);
+                Log.Error("Exception in: UpdateCellVisibilityInfoInLoadCases: ", e);
             }
         }
 

@@ -3,7 +3,7 @@ using MELVENIX.Sesam.Wind.Helpers;
 using MELVENIX.Sesam.Wind.Helpers.Math;
 using MELVENIX.Sesam.Wind.InputCreator;
 using MELVENIX.Sesam.Wind.Logger;
-using SesamWindManager.Controls.InformationBox;
+using static SesamWindManager.Controls.InformationBox;
 using SesamWindManager.Helpers;
 using SesamWindModel;
 using System;

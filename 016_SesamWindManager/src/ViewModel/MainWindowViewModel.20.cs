@@ -2,7 +2,7 @@ using System;
 using System.IO;
 using System.Windows;
 using MELVENIX.Sesam.Wind.Helpers.Math;
-using SesamWindManager.Controls.InformationBox;
+using static SesamWindManager.Controls.InformationBox;
 using MELVENIX.Sesam.Wind.Helpers.Feature;
 using MELVENIX.Sesam.Wind.Helpers.File;
 using MELVENIX.Sesam.Wind.Prediction;

@@ -32,7 +32,7 @@ using MELVENIX.Sesam.Wind.Helpers.Windows;
 using MELVENIX.Sesam.Wind.Helpers.Windows.MessageWindow;
 using MELVENIX.Sesam.Wind.Reader;
 using SesamWindManager.Commands;
-using SesamWindManager.Controls.WorkspaceTypeSelector;
+using static SesamWindManager.Controls.WorkspaceTypeSelector;
 using SesamWindManager.Helpers;
 using SesamWindManager.Log;
 using SesamWindManager.Models;

@@ -56,7 +56,7 @@ using StructureWithResults.Common.Types;
 using SesamWindManager;
 using SesamWindManager.CloudWindow;
 using SesamWindManager.Controls.DataGridTelemetry;
-using SesamWindManager.Controls.InformationBox;
+using static SesamWindManager.Controls.InformationBox;
 using SesamWindManager.EventHandler.Dat;
 using SesamWindManager.Properties;
 using SesamWindManager.Validation.LDF;

@@ -21,7 +21,7 @@ using MELVENIX.Sesam.Wind.Logger;
 using MELVENIX.Sesam.Wind.StructureCompute;
 using SesamWindManager.Controls.CleanUp;
 using SesamWindManager.Controls.CloudFileDownload;
-using SesamWindManager.Controls.InformationBox;
+using static SesamWindManager.Controls.InformationBox;
 using SesamWindManager.Helpers;
 using SesamWindManager.Models;
 using SesamWindManager.Properties;
@@ -67,8 +67,6 @@ namespace SesamWindManager.ViewModel
         private const string ProjectFileBackupExtensionOld = "_bak";
         internal const string ProjectFileErrorExtension = ".error";
 
-        private static readonly ISWiMLog Log = SwimLoggerService.Instance.Log;
-
         private FileMonitor fileMonitor;
         private FileMonitor responseDatabaseJsonFileMonitor;
 
@@ -113,29 +111,6 @@ namespace SesamWindManager.ViewModel
         private List<DamageResultsTableRow> resultsTable;
         private List<UlsResultsTableRow> ulsMemberResultsTable;
         private List<UlsResultsTableRow> ulsPunchResultsTable;
-
-        private static readonly string[] PropertiesToCheckForWhitespace = ["FileType", "StructureName"];
-
-        private static readonly string[] PropertiesToCheckForIllegalCharacters = ["WaveTimeSeries"];
-
-        private static readonly string[] PropertiesToCheckForStrictRemovalOfIllegalCharacters =
-        [
-            "PileInputFile",
-            "PileDamageReportFile",
-            "CableDamageReportFile",
-            "PulleyDamageReportFile",
-            "QstaticStressReportFile",
-            "CSVFile",
-            "Constants",
-            "QStaticLug",
-            "QStaticSeaFastening",
-            "TurbulentWindTimeHistorySequence",
-            "SestraInputFile"
-        ];
-
-        private static readonly string[] PropertiesToReplaceForwardSlashes = ["FrameworkLoadCasesSetnamePile"];
-
-        private static HashSet<string> strictListOfIllegalCharacters = ["æ", "ø", "å"];
 
         private bool isUpdatingCellVisibility;
 

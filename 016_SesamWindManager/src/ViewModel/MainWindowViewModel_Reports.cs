@@ -1,7 +1,6 @@
 using MELVENIX.Sesam.Wind.DamageResults;
 using MELVENIX.Sesam.Wind.DamageResults.ExportToFile;
 using MELVENIX.Sesam.Wind.DamageResults.Floating;
-using MELVENIX.Sesam.Wind.DamageResults.ResultsCalculator;
 using MELVENIX.Sesam.Wind.Helpers.ApplicationsUsed;
 using MELVENIX.Sesam.Wind.Helpers.Windows.MessageWindow;
 using MELVENIX.Sesam.Results.Floating.Core;

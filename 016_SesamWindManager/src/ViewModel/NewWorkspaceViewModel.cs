@@ -1,6 +1,6 @@
 using System.Windows;
 using MELVENIX.Sesam.Wind.Helpers.Windows;
-using SesamWindManager.Controls.WorkspaceTypeSelector;
+using static SesamWindManager.Controls.WorkspaceTypeSelector;
 using SesamWindModel;
 
 namespace SesamWindManager.ViewModel

@@ -2,7 +2,8 @@ namespace OBBEBEX.One.Compute.Core.Scheduling
 {
     /// <summary>
     /// State of a job, a work item or a file transfer. Stored as its number in the status tables.
-    /// Aborted, Faulted and Completed are the terminal states (see IsTerminal).
+    /// Aborted, Faulted and Completed are the terminal states (see IsTerminal). A job is Created when
+    /// the platform accepts it, before it is scheduled.
     /// </summary>
     public enum WorkStatus
     {
@@ -16,6 +17,7 @@ namespace OBBEBEX.One.Compute.Core.Scheduling
         Failed,
         Faulted,
         Cancelled,
-        Aborted
+        Aborted,
+        Created
     }
 }

@@ -37,6 +37,45 @@ namespace SesamWindManager.Tests.SesamFiles
 		}
 
 		[Fact]
+		public void LisWriterWritesHeaderIndentedAndWrappedLinesThatLisHelperReadsBack()
+		{
+			string dir = Directory.CreateTempSubdirectory().FullName;
+			try
+			{
+				// Only the base name of the input file is kept, in the working directory.
+				string path = LisHelper.GetListingFile(dir, "/verbose /input=sub/model.inp");
+				Assert.Equal(Path.Combine(dir, "model.lis"), path);
+				var assembly = typeof(LisWriter).Assembly;
+				using (var lis = new LisWriter(path))
+				{
+					lis.WriteSesamHeader(assembly, "Test run");
+					// The listing is flushed as it goes, so the version can be read while it is open.
+					Assert.Equal(assembly.GetSesamVersionString(), LisHelper.ReadVersion(path));
+					lis.Indent();
+					lis.WriteLine("x = {0:0} m", -0.2);
+					lis.WriteWrappedLine(10, "alpha beta gamma");
+					lis.Unindent();
+					lis.Unindent();
+					lis.WriteLine("flush left");
+				}
+
+				string[] lines = File.ReadAllLines(path);
+				Assert.Matches(@"^[VD]\d+\.\d+-\d\d$", LisHelper.ReadVersion(path));
+				// "Test run" centred in 30: 11 spaces each side.
+				Assert.Contains("                        *           Test run           *", lines);
+				int x = System.Array.IndexOf(lines, "    x = 0 m");
+				Assert.Equal(new[] { "    alpha beta", "    gamma", "flush left", "" }, lines.Skip(x + 1).Take(4));
+				Assert.StartsWith("Time started:  ", lines[x + 5]);
+				Assert.Matches(@"^Duration:      \d+ ms$", lines[x + 7]);
+				Assert.Null(LisHelper.ReadVersion(Path.Combine(dir, "missing.lis")));
+			}
+			finally
+			{
+				Directory.Delete(dir, true);
+			}
+		}
+
+		[Fact]
 		public void FileHelperMatchesSesamNamesComparesSifIgnoringHeadersAndFindsFiles()
 		{
 			Assert.True(FileHelper.IsSesamFile("r12.sin", "R", ".SIN"));

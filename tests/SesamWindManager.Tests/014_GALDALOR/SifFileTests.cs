@@ -4,6 +4,7 @@ namespace SesamWindManager.Tests.SesamCommonsIO
 	using System.IO;
 	using System.Linq;
 	using GALDALOR.Sesam.Commons.IO;
+	using GALDALOR.Sesam.Commons.IO.Hydro;
 	using OBBEBEX.One.Geometry;
 	using Xunit;
 
@@ -64,6 +65,54 @@ namespace SesamWindManager.Tests.SesamCommonsIO
 			Assert.Equal(1, child.SuperElementType);
 			Assert.Equal(new Point3D(5, 1, 0), child.Transform.Transform(new Point3D(0, 1, 0)));
 			Assert.Equal(new[] { 10, 1 }, top.GetUniqueChildSuperElements().OrderByDescending(i => i));
+		}
+
+		[Fact]
+		public void HydrodynamicResultsPlaceMotionsAndMatricesByDirectionAndFrequency()
+		{
+			var identity = new double[] { 1, 0, 0, 0, 0, 1, 0, 0, 0, 0, 1, 0, 0, 0, 0, 1 };
+			var cards = new List<SifCard>
+			{
+				Card("WGLOBDEF", 1, 9.81, 1025, 1, 50),
+				Card("WBODY", new double[] { 1, 1, 100, 5e6, 800, 400, 4875, 0, 0, -2, 0, 0, -5, 0, 0, 0 }.Concat(identity).ToArray()),
+				Card("WBODCON", 1, 1, 7, 1, 1, 1, 2.5),
+			};
+
+			// Result references (direction, frequency): 1 = (0, 0.5), 2 = (0, 1.0), 3 = (1.5, 0.5); heave of each as complex.
+			var refs = new[] { (0.0, 0.5, 0.25, -0.5), (0.0, 1.0, 1.0, 0.0), (1.5, 0.5, 2.0, 2.0) };
+			for (int i = 0; i < refs.Length; i++)
+			{
+				cards.Add(Card("WDRESREF", 1, i + 1, 1, 2, 1, 1, refs[i].Item1, 2, 1, refs[i].Item2));
+				cards.Add(Card("W1MOTION", 1, 1, i + 1, 1, 0, 0, 0, 0, refs[i].Item3, refs[i].Item4, 0, 0, 0, 0, 0, 0));
+			}
+
+			// Matrices run column by column: value 6 + 1 is [1, 0], value 6 + 14 is [2, 2].
+			double[] added = new double[36], restoring = new double[36];
+			added[1] = 3;
+			added[14] = 4;
+			restoring[14] = 4e6;
+			cards.Add(Card("W1MATRIX", new double[] { 1, 1, 1, 1, 2, 12 }.Concat(added).ToArray()));
+			cards.Add(Card("W1MATRIX", new double[] { 1, 1, 1, 1, 0, 31 }.Concat(restoring).ToArray()));
+
+			var hrf = HydrodynamicResultsFile.Load(Write(cards.ToArray()));
+			Assert.Equal((9.81, 1025.0, 50.0), (hrf.Gravity, hrf.FluidDensity, hrf.Depth));
+			var body = hrf.BodyConditions.Single();
+			Assert.Equal((7, 4875.0, new Point3D(0, 0, -2)), (body.ExternalConditionReferenceNumber, body.SubmergedVolume, body.CenterOfGravity));
+			Assert.Equal(2.5, body.ReferenceConditions.Single(c => c.ConditionType == HydrodynamicResultsFile.ConditionType.Speed).ConditionValue);
+			Assert.Equal(new[] { 0, 1.5 }, hrf.WaveDirections);
+			Assert.Equal(new[] { 0.5, 1.0 }, hrf.WaveFrequencies);
+			Assert.Equal(1.5 * 180 / System.Math.PI, hrf.GetDirections().Last(), 12);
+
+			var heaveHeadOn = hrf.GetMotionResponse(0, 0.0, HydrodynamicResultsFile.Component.Heave);
+			Assert.Equal(new[] { new System.Numerics.Complex(0.25, -0.5), new System.Numerics.Complex(1, 0) }, heaveHeadOn.Select(r => r.Response));
+			Assert.Equal(4 * System.Math.PI, heaveHeadOn[0].WavePeriod, 12);
+			// Direction 1.5 has no result at frequency 1.0, which stays zero.
+			Assert.Equal(new[] { new System.Numerics.Complex(2, 2), System.Numerics.Complex.Zero }, hrf.GetMotionResponse(0, 1.5, HydrodynamicResultsFile.Component.Heave).Select(r => r.Response));
+			Assert.Null(hrf.GetMotionResponse(0, 3.0, HydrodynamicResultsFile.Component.Heave));
+
+			Assert.Null(hrf.AddedMassMatrix[0, 0]);
+			Assert.Equal((3.0, 4.0), (hrf.AddedMassMatrix[0, 1].Matrix[1, 0], hrf.AddedMassMatrix[0, 1].Matrix[2, 2]));
+			Assert.Equal(4e6, hrf.RestoringMatrix.Matrix[2, 2]);
 		}
 
 		[Fact]

@@ -167,6 +167,12 @@ namespace SesamWindManager.Tests.ComputeCore
 			{
 				return Task.FromResult<IEnumerable<WorkItemInfo>>(new[] { new WorkItemInfo { JobId = jobId, Id = "w", Status = WorkStatus.Faulted } });
 			}
+
+			public Task<OBBEBEX.One.Compute.Core.JobProperties.JobProperties> GetJobPropertiesAsync(string jobId) => throw new NotSupportedException();
+
+			public Task<IEnumerable<JobInfo>> GetJobsAsync() => throw new NotSupportedException();
+
+			public Task<OBBEBEX.One.Compute.Core.JobProperties.JobPropertiesSegment> GetJobPropertiesInSegmentsAsync(string continuationToken) => throw new NotSupportedException();
 		}
 
 		private class Scheduler : IJobScheduler

@@ -4,6 +4,7 @@ namespace SesamWindManager.Tests.ElementModel
 	using System.Linq;
 	using GALDALOR.Sesam.Commons;
 	using GALDALOR.Sesam.Commons.ElementModel;
+	using GALDALOR.Sesam.Commons.Geometry.Evaluation;
 	using GALDALOR.Sesam.Commons.IO;
 	using GALDALOR.Sesam.Commons.IO.NET;
 	using OBBEBEX.One.Geometry;
@@ -42,6 +43,116 @@ namespace SesamWindManager.Tests.ElementModel
 			}
 
 			return path;
+		}
+
+		/// <summary>
+		/// A closed box x 0..2, y 0..3, z -2..2 of six quad shells (FQUS) numbered with outward normals,
+		/// each carrying an inward (negative) hydrostatic pressure in load case 1.
+		/// </summary>
+		private static string WriteBoxModel(string dir)
+		{
+			string path = FemHelper.CreatePath(dir, "Box", 1);
+			double[][] nodes = { new double[] { 0, 0, -2 }, new double[] { 2, 0, -2 }, new double[] { 2, 3, -2 }, new double[] { 0, 3, -2 }, new double[] { 0, 0, 2 }, new double[] { 2, 0, 2 }, new double[] { 2, 3, 2 }, new double[] { 0, 3, 2 } };
+			int[][] faces = { new[] { 1, 4, 3, 2 }, new[] { 5, 6, 7, 8 }, new[] { 1, 2, 6, 5 }, new[] { 4, 8, 7, 3 }, new[] { 1, 5, 8, 4 }, new[] { 2, 3, 7, 6 } };
+			using (var writer = new SifWriter(File.Create(path)))
+			{
+				writer.WriteCard(Card("IDENT", 1, 1, 3));
+				for (int i = 0; i < nodes.Length; i++)
+				{
+					writer.WriteCard(Card("GNODE", i + 1, i + 1, 6, 123456));
+					writer.WriteCard(Card("GCOORD", i + 1, nodes[i][0], nodes[i][1], nodes[i][2]));
+				}
+
+				for (int e = 1; e <= faces.Length; e++)
+				{
+					int[] f = faces[e - 1];
+					writer.WriteCard(Card("GELMNT1", e, e, 24, 0, f[0], f[1], f[2], f[3]));
+					writer.WriteCard(Card("GELREF1", e, 1, 0, 0, 0, 0, 0, 0, 1, 0, 0, 0));
+					writer.WriteCard(Card("BEUSLO", 1, 3, 0, 0, e, 4, 0, 1, -1, -1, -1, -1));
+				}
+
+				writer.WriteCard(Card("GELTH", 1, 0.01, 5));
+				writer.WriteCard(Card("MISOSEL", 1, 2.1e11, 0.3, 7850, 0, 0));
+				writer.WriteCard(Card("IEND", 0));
+			}
+
+			return path;
+		}
+
+		[Fact]
+		public void TriangulatedBoxGivesVolumeAndWaterplaneArea()
+		{
+			string dir = Directory.CreateTempSubdirectory().FullName;
+			try
+			{
+				SuperElementModel model = SuperElementModel.Load(new SuperElementProvider(WriteBoxModel(dir)), throwExceptionOnError: true);
+				TriangulatedModel triangulated = model.Triangulate();
+				Assert.Equal(24, triangulated.GetVolume(), 9);
+
+				// Below z = 0: 2 x 3 x 2 = 12 centred at (1, 1.5, -1); the waterplane is 2 x 3 = 6 centred at (1, 1.5, 0).
+				double volume = triangulated.GetPartVolumeAndArea(new Plane(new Point3D(0, 0, 0), Vector3D.UnitZ), out Point3D centre, out double area, out Point3D centreOfArea);
+				Assert.Equal(12, volume, 9);
+				Assert.Equal(6, area, 9);
+				Assert.Equal(-1, centre.Z, 9);
+				Assert.Equal(1.5, centre.Y, 9);
+				Assert.Equal(new Point3D(1, 1.5, 0), new Point3D(System.Math.Round(centreOfArea.X, 9), System.Math.Round(centreOfArea.Y, 9), System.Math.Round(centreOfArea.Z, 9)));
+			}
+			finally
+			{
+				Directory.Delete(dir, true);
+			}
+		}
+
+		[Fact]
+		public void UtilitiesMeshBoxPanelsPipeBeamsCompartmentsAndSphere()
+		{
+			string dir = Directory.CreateTempSubdirectory().FullName;
+			try
+			{
+				SuperElementModel box = SuperElementModel.Load(new SuperElementProvider(WriteBoxModel(dir)), throwExceptionOnError: true);
+				// All panels (load case 0): surface 2 (6 + 8 + 12) = 52; mirrored about XZ a second box is added.
+				TriangularMesh3D complete = SuperElementModelUtilities.GetCompleteMesh(box, new SuperElementModelUtilities.ModelOptions { SymmetryXZ = true });
+				Assert.Equal(104, complete.GetSurfaceArea(), 9);
+				Assert.Equal(48, complete.GetVolume(), 9);
+				// A single super element is its own compartment.
+				Assert.Equal(24, SuperElementModelUtilities.CreateCompartmentGeometries(box, 1).GetVolume(), 9);
+
+				// Four divisions make the pipe of outer radius 0.5 a square prism: area 2 * 0.5^2 = 0.5, length 10.
+				SuperElementModel pipe = SuperElementModel.Load(new SuperElementProvider(WritePipeModel(dir)), throwExceptionOnError: true);
+				TriangularMesh3D beams = SuperElementModelUtilities.GetBeamMesh(pipe, new SuperElementModelUtilities.ModelOptions { NumberOfDivisions = 4 });
+				Assert.Equal(5, beams.GetVolume(), 9);
+
+				// Eight octants of sixteen triangles, every vertex on the enlarged radius.
+				TriangularMesh3D sphere = SuperElementModelUtilities.CreateSphereMesh(new Point3D(1, 2, 3), 2);
+				Assert.Equal(128 * 3, sphere.TriangleIndices.Length);
+				Assert.All(sphere.Positions, p => Assert.Equal(2 * 1.0314016312731030, (p - new Point3D(1, 2, 3)).Length, 9));
+			}
+			finally
+			{
+				Directory.Delete(dir, true);
+			}
+		}
+
+		[Fact]
+		public void TransformationHelperDraftsAndDecompositionInvertTheTransform()
+		{
+			// Trim sin = 0.02 over AP 10 .. FP 110, baseline 2: draft = x sin - 2 cos + zwl.
+			double trim = System.Math.Asin(0.02) * TransformationHelper.RadToDeg, cos = System.Math.Sqrt(1 - 0.0004);
+			TransformationHelper.CalculateDrafts(10, 110, 2, 0, trim, 0, 6, out double drafta, out double draftf);
+			Assert.Equal(0.2 - 2 * cos + 6, drafta, 9);
+			Assert.Equal(2.2 - 2 * cos + 6, draftf, 9);
+			TransformationHelper.CalculateTrimZwl(10, 110, 2, 0, 0, drafta, draftf, out double trimBack, out double zwl);
+			Assert.Equal(trim, trimBack, 9);
+			Assert.Equal(6, zwl, 9);
+
+			Matrix3D t = TransformationHelper.CreateInputToGlobalTransform(10, 5, 20, 7);
+			SpatialConfiguration c = t.GetTransformationDecomposition();
+			Assert.Equal((10.0, 5.0, 20.0, 7.0), (System.Math.Round(c.Heel, 9), System.Math.Round(c.Trim, 9), System.Math.Round(c.Yaw, 9), System.Math.Round(c.Z, 9)));
+
+			// 30 degrees round z about the origin gives back axis z and 30 degrees.
+			AxisAngle axisAngle = TransformationHelper.ToAxisAngle(Matrix3D.Rotation(new Quaternion(Vector3D.UnitZ, 30)));
+			Assert.Equal(30, axisAngle.Angle, 9);
+			Assert.Equal(1, axisAngle.Axis.Z, 9);
 		}
 
 		[Fact]

@@ -670,7 +670,7 @@ internal static class MessageBuilder
     {
         // The "All" mode leaves out the years and selection settings, which are shown only for
         // other modes.
-        string selections = vm.ProbabilityMode == MELVENIX.Sesam.Results.Floating.Core.ProbabilityMode.All ?
+        string selections = vm.ProbabilityMode == MELVENIX.Sesam.Results.Floating.Core.ProbabilityMode.NoProbability ?
             $"Type: {vm.FloatingFlsDamageReportType}, mode:{vm.ProbabilityMode} {Environment.NewLine}" :
             $"Type: {vm.FloatingFlsDamageReportType}, mode: {vm.ProbabilityMode}, accumulation years: {vm.AccumulateResultsYears}, sum selected only: {vm.SumProbabilitiesForSelectedOnly}{Environment.NewLine}";
 

@@ -46,7 +46,7 @@ namespace GALDALOR.Sesam.Commons.IO
 			}
 
 			// Extra space goes to the right; for example "ab" at width 5 gives " ab  ".
-			return input.PadRight((width + strLen) / 2).PadLeft(width);
+			return input.PadLeft((width + strLen) / 2).PadRight(width);
 		}
 
 		public static string Repeat(this string input, int n)

@@ -16,6 +16,8 @@ namespace MELVENIX.Sesam.Wind.Logger
 
         string Debug(Exception exception);
 
+        string Debug(object message, Exception exception);
+
         string Info(object message);
 
         string Warn(object message);

@@ -24,6 +24,8 @@ namespace MELVENIX.Sesam.Wind.Logger
         // An exception is logged with its type, message and stack trace.
         public string Debug(Exception exception) => Write(LogLevel.Debug, exception?.ToString());
 
+        public string Debug(object message, Exception exception) => Write(LogLevel.Debug, $"{message} {exception}");
+
         public string Info(object message) => Write(LogLevel.Info, message?.ToString());
 
         public string Warn(object message) => Write(LogLevel.Warn, message?.ToString());
