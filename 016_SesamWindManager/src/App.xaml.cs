@@ -138,7 +138,7 @@ namespace SesamWindManager
                         projectFolder = Directory.GetCurrentDirectory();
                     }
 
-                    var viewModel = new MainWindowViewModel(projectFolder, filename, shallRunInCloud ? AppStyle.DoSAndCloud : AppStyle.Local, false)
+                    var viewModel = new MainWindowViewModel(projectFolder, filename, shallRunInCloud ? AppStyle.DOSCLOUD : AppStyle.DOS, false)
                     {
                         AuthClientFromCommandline = authClient,
                         AuthSecretFromCommandline = authSecret,
@@ -804,7 +804,7 @@ namespace SesamWindManager
                 // Input files are always regenerated, because of forceUpdate. Nothing is submitted
                 // when this check fails.
                 if (FixedCheckAndUpdateInputFiles.CheckAndUpdateAllInputFiles(viewModel, false, 
-                    SuperelementFormatType.None, forceUpdate: true, shallUpdateSeismicFiles: shallUpdateSeismicFiles))
+                    SuperelementFormatType.None, noNeedToCheckThatFrspScorrIsOne: true, shallUpdateSeismicFiles: shallUpdateSeismicFiles))
                 {
                     if (viewModel.IsDosAndCloudMode)
                     {
@@ -814,7 +814,7 @@ namespace SesamWindManager
                     }
                     else
                     {
-                        viewModel.RunAll(onlySelected: CmdLineParse.ShallAnalyseOnlySelected(e.Args));
+                        viewModel.RunAll(selectedOnly: CmdLineParse.ShallAnalyseOnlySelected(e.Args));
                     }
 
                     // This drains the local job queue before returning. The caller may then wait
@@ -940,7 +940,7 @@ namespace SesamWindManager
                 viewModel.DoQuasiStaticAnalysis = !windoSolveIsRequired;
 
                 if (FixedCheckAndUpdateInputFiles.CheckAndUpdateAllInputFiles(viewModel, true, formatType, 
-                    forceUpdate: true, shallUpdateSeismicFiles: shallUpdateSeismicFiles))
+                    noNeedToCheckThatFrspScorrIsOne: true, shallUpdateSeismicFiles: shallUpdateSeismicFiles))
                 {
                     if (viewModel.IsDosAndCloudMode)
                     {
@@ -984,7 +984,7 @@ namespace SesamWindManager
                 // Spectral convergence always runs locally through RunBHawCSpectralConvergence,
                 // with seismic files never updated. Cloud mode is not consulted here.
                 if (FixedCheckAndUpdateInputFiles.CheckAndUpdateAllInputFiles(viewModel, false, 
-                    SuperelementFormatType.BhawcSpectralConvergence, forceUpdate: true, 
+                    SuperelementFormatType.BhawcSpectralConvergence, noNeedToCheckThatFrspScorrIsOne: true, 
                     shallUpdateSeismicFiles: false))
                 {
                     viewModel.RunBHawCSpectralConvergence();
@@ -1035,7 +1035,7 @@ namespace SesamWindManager
                 viewModel.DoQuasiStaticAnalysis = !windoSolveIsRequired;
 
                 if (FixedCheckAndUpdateInputFiles.CheckAndUpdateAllInputFiles(viewModel, false, 
-                    SuperelementFormatType.SpatialConvergence, forceUpdate: true, 
+                    SuperelementFormatType.SpatialConvergence, noNeedToCheckThatFrspScorrIsOne: true, 
                     shallUpdateSeismicFiles: shallUpdateSeismicFiles))
                 {
                     if (viewModel.IsDosAndCloudMode)
@@ -1153,8 +1153,8 @@ namespace SesamWindManager
 
                 // Member and punching summaries are built one after the other, before their file
                 // paths are resolved and saved.
-                viewModel.SummaryOfUlsResultsAsync(punching: false).GetAwaiter().GetResult();
-                viewModel.SummaryOfUlsResultsAsync(punching: true).GetAwaiter().GetResult();
+                viewModel.SummaryOfUlsResultsAsync(punchCheck: false).GetAwaiter().GetResult();
+                viewModel.SummaryOfUlsResultsAsync(punchCheck: true).GetAwaiter().GetResult();
                 CmdLineParse.GetUlsResultFilePaths(e.Args, viewModel.ProjectFolderPath, out var reportPathForMember, out var reportPathForPunching);
 
                 viewModel.SaveFixedWorkspaceReportToFile(reportPathForMember, reportType: "ULSMember");

@@ -102,7 +102,7 @@ namespace SesamWindManager
                 {
                     this.projectFolder = Path.GetDirectoryName(projectPath);
                     this.projectFile = Path.GetFileName(projectPath);
-                    viewModel = new MainWindowViewModel(this.projectFolder, this.projectFile) { MainWindow = this };
+                    viewModel = new MainWindowViewModel(this.projectFolder, this.projectFile, AppStyle.GUI) { MainWindow = this };
                     if (Log.IsInfoEnabled)
                     {
                         Log.Info($"{MethodBase.GetCurrentMethod()?.Name} - Launched SesamWind with with folder {Path.GetDirectoryName(projectPath)} and filename {Path.GetFileName(projectPath)}");
@@ -111,7 +111,7 @@ namespace SesamWindManager
                 else
                 {
                     this.projectFolder = projectPath;
-                    viewModel = new MainWindowViewModel(projectPath);
+                    viewModel = new MainWindowViewModel(projectPath, AppStyle.GUI);
                     if (Log.IsInfoEnabled)
                     {
                         Log.Info($"{MethodBase.GetCurrentMethod()?.Name} - Launched SesamWind with with folder {projectPath} and default filename SesamWindModel.xml");
@@ -305,7 +305,7 @@ namespace SesamWindManager
                 if (tabItemHidden.Equals(this.WaveWindCombinations))
                 {
                     // make sure grid changes are written to model before switching to another tab
-                    await viewModel.UpdateModelWithWaveWindCombinationPartFromGridAsync(validate:false, refreshModelOnSourcesChange:true);
+                    await viewModel.UpdateModelWithWaveWindCombinationPartFromGridAsync(isClosing:false, updateCellVisibility:true);
                 }
             }
 
@@ -544,7 +544,7 @@ namespace SesamWindManager
             // The model update is queued at background priority so it runs after the grid has
             // finished committing the row; running it inside the event would read the row before
             // the edit is applied.
-            Dispatcher.BeginInvoke(new Action(async () => await viewModel.UpdateModelWithWaveWindCombinationPartFromGridAsync(validate: false, refreshModelOnSourcesChange: true)), DispatcherPriority.Background);
+            Dispatcher.BeginInvoke(new Action(async () => await viewModel.UpdateModelWithWaveWindCombinationPartFromGridAsync(isClosing: false, updateCellVisibility: true)), DispatcherPriority.Background);
         }
 
         private void DgWaveWindCombinations_OnCellEditEnding(object sender, DataGridCellEditEndingEventArgs e)
@@ -952,7 +952,7 @@ namespace SesamWindManager
          
             var sw = System.Diagnostics.Stopwatch.StartNew();
             CreateFilter();
-            viewModel.FilterAnalysisState.UpdateFilterDisplayInformation(updateModel: true);
+            viewModel.FilterAnalysisState.UpdateFilterDisplayInformation(useCachedStateInformation: false);
             // Focus moves to the wave/wind tab after the filter is in place so the first shown
             // rows are already filtered.
             this.WaveWindCombinations.Focus();
@@ -1061,7 +1061,7 @@ namespace SesamWindManager
                 }
                 else
                 {
-                    viewModel.LoadProject(projectFolder, projectFile, newWorkspace: createNewProject);
+                    viewModel.LoadProject(projectFolder, projectFile, createNew: createNewProject);
                 }
             }
         }

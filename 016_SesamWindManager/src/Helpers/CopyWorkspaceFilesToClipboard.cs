@@ -131,9 +131,9 @@ namespace SesamWindManager.Helpers
                                 selectedWaveWindCombinations,
                                 shallRunSestra, shallRunPostProcessing, doQuasiStaticAnalysis, doDynamicAnalysis,
                                 structureFile, paths,
-                                mustExist: false,
-                                returnFileList: true,
-                                hasSestraDone: false);
+                                showErrorMessageBox: false,
+                                contextIsCopyWorkspaceToClipboard: true,
+                                shallRunInCloud: false);
                         }
                     }
                 );

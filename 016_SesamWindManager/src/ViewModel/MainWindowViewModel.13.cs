@@ -520,7 +520,7 @@ namespace SesamWindManager.ViewModel
                 loadCaseTemp.RunFloatingWasimStru = false;
                 task.Description = "BHawCGravity";
 
-                this.FilterAnalysisState.UpdateFilterDisplayInformation(defaultState: false);
+                this.FilterAnalysisState.UpdateFilterDisplayInformation(useCachedStateInformation: false);
                 // Gravity is set to zero after the model is built. The eigenvalue benchmark is
                 // computed without gravity load, while the task is still labelled BHawCGravity.
                 loadCaseTemp.Gravity = 0;

@@ -565,7 +565,7 @@ namespace SesamWindManager.ViewModel
                         var (necessaryFilesExisting, necessaryFilesMissing) = await Task.Run(() =>
                             CopyWorkspaceFilesToClipboard.ListOfNecessaryFilesForFixedOwtAsync(ProjectFolderPath, SetupFileName,
                                 Model,
-                                justAFewWaveWindCombinations: false, ShallRunMerger, isSuperelementAnalysis)
+                                copyAllFiles: false, ShallRunMerger, isSuperelementAnalysis)
                             .Result);
 
                 if (necessaryFilesMissing.Count > 0)

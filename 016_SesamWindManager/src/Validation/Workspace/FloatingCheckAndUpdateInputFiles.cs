@@ -503,7 +503,7 @@ public static class FloatingCheckAndUpdateInputFiles
         // otherwise the run is aborted.
         if (MessagePresenter.AskQuestion(message, "File errors") && inputFileCheckData.AllFilesExistWithValidNames)
         {
-            InputFilesUpdater.UpdateInputFiles(interimFilesUpdaterMode: false, projectFolderPath, fileName, interimWasimFileErrorsFound: null, inputFileCheckData);
+            InputFilesUpdater.UpdateInputFiles(wajacFilesOnly: false, projectFolderPath, fileName, combinations: null, inputFileCheckData);
         }
         else
         {

@@ -78,8 +78,7 @@ namespace MELVENIX.Sesam.Wind.Workflow
                 When(lc => lc.RunWajac, new WajacTask()),
                 When(lc => lc.RunMerger, new WindMergeTask()),
                 When(lc => lc.RunSeismicAccelerationMerger, new SeismicAccelerationMergeTask()),
-                Sestra(),
-                When(lc => lc.RunSesamCore, new SesamCoreFatigueAnalysisTask()));
+                Sestra());
             AddPostProcessingAndCleanUp(chain, numberOfAdditionalPostProcessingFiles);
             return chain;
         }
@@ -122,8 +121,7 @@ namespace MELVENIX.Sesam.Wind.Workflow
                 When(lc => lc.RunSeismicAccelerationMerger, new SeismicAccelerationMergeTask()),
                 When(lc => lc.RunGensod, new GensodTask()),
                 When(lc => lc.RunSplice, new SpliceTask()),
-                Sestra(),
-                When(lc => lc.RunSesamCore, new SesamCoreFatigueAnalysisTask()));
+                Sestra());
             AddPostProcessingAndCleanUp(chain, numberOfAdditionalPostProcessingFiles);
             return chain;
         }
@@ -145,17 +143,23 @@ namespace MELVENIX.Sesam.Wind.Workflow
                 When(lc => lc.RunCleanUp, new CleanUpTask()));
         }
 
+        /// <summary>
+        /// After the Wasim steps, with Sesam Core input Sesam Core runs Sestra and the fatigue
+        /// analysis together, or post-processes earlier Sestra results when Sestra is not run;
+        /// without it Sestra and Framework run as for a fixed structure.
+        /// </summary>
         private static IExecutableTask FloatingAnalysis()
         {
-            var chain = Sequence(
+            return Sequence(
                 When(lc => lc.RunFloatingWasimSetup, new WasimSetupTask()),
                 When(lc => lc.RunFloatingWasimSolve, new WasimSolveTask()),
                 When(lc => lc.RunFloatingWasimSnapshots, new WasimSnapshotsTask()),
                 When(lc => lc.RunFloatingWasimStru, new WasimStruTask()),
-                Sestra(),
-                When(lc => lc.RunSesamCore, new SesamCoreFatigueAnalysisTask()));
-            AddPostProcessingAndCleanUp(chain, 0);
-            return chain;
+                When(lc => lc.RunSesamCore && lc.RunSestra, new SesamCoreFatigueAnalysisTask()),
+                When(lc => lc.RunSesamCore && !lc.RunSestra && lc.RunPostProcessing, new SesamCorePostprocessingTask()),
+                When(lc => !lc.RunSesamCore && lc.RunSestra, SestraVariant()),
+                When(lc => !lc.RunSesamCore && lc.RunPostProcessing, new FrameworkTask()),
+                When(lc => lc.RunCleanUp, new CleanUpTask()));
         }
 
         private static IExecutableTask FloatingPrecomputeUnitResponse()
@@ -167,15 +171,14 @@ namespace MELVENIX.Sesam.Wind.Workflow
         }
 
         /// <summary>
-        /// The responses are rebuilt from the precomputed unit responses, so the Wasim solve and the
-        /// structural analysis are not run; Sesam Core post-processes the rebuilt responses.
+        /// The responses are rebuilt by Sesam Core from the precomputed unit responses, with the
+        /// fatigue checks, so the Wasim solve and the structural analysis are not run.
         /// </summary>
         private static IExecutableTask FloatingAnalysisResponseReconstruction()
         {
             return Sequence(
                 When(lc => lc.RunFloatingWasimSetup, new WasimSetupTask()),
                 new SesamCoreResponseReconstructionTask(),
-                When(lc => lc.RunSesamCore, new SesamCorePostprocessingTask()),
                 When(lc => lc.RunCleanUp, new CleanUpTask()));
         }
 
@@ -183,10 +186,14 @@ namespace MELVENIX.Sesam.Wind.Workflow
         /// Sestra with multiple loads files when the load case uses them, the plain Sestra run
         /// otherwise.
         /// </summary>
-        private static IExecutableTask Sestra()
+        private static IExecutableTask<SesamWindLoadcase> Sestra()
         {
-            return When(lc => lc.RunSestra,
-                new ConditionalTask<SesamWindLoadcase> { If = lc => lc.UseMultipleLoadsFiles, Then = new MLFSestraTask(), Else = new SestraTask() });
+            return When(lc => lc.RunSestra, SestraVariant());
+        }
+
+        private static IExecutableTask<SesamWindLoadcase> SestraVariant()
+        {
+            return new ConditionalTask<SesamWindLoadcase> { If = lc => lc.UseMultipleLoadsFiles, Then = new MLFSestraTask(), Else = new SestraTask() };
         }
 
         private static void AddPostProcessingAndCleanUp(CompositeExecutableTask chain, int numberOfAdditionalPostProcessingFiles)
