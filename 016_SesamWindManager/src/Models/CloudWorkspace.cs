@@ -2,7 +2,7 @@ using System;
 using System.Diagnostics.CodeAnalysis;
 using System.Globalization;
 
-using MELVENIX.One.Compute.Core.FlowModel;
+using OBBEBEX.One.Compute.Core.FlowModel;
 using MELVENIX.Sesam.Wind.Helpers.Date;
 
 namespace SesamWindManager.Models

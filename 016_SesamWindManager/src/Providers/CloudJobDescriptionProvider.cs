@@ -1,7 +1,7 @@
 using System.Collections.Generic;
 using System.Linq;
-using MELVENIX.One.Compute.Core.FlowModel;
-using MELVENIX.One.Compute.Core.JobProperties;
+using OBBEBEX.One.Compute.Core.FlowModel;
+using OBBEBEX.One.Compute.Core.JobProperties;
 using MELVENIX.Sesam.Wind.Common;
 using MELVENIX.Sesam.Wind.Helpers.Extensions;
 

@@ -4,10 +4,10 @@ using System.Linq;
 using System.Reflection;
 using System.Threading.Tasks;
 
-using MELVENIX.One.Compute.Core.FlowModel;
-using MELVENIX.One.Compute.Core.JobProperties;
-using MELVENIX.One.Compute.Core.PlatformClient;
-using MELVENIX.One.Compute.Core.Scheduling;
+using OBBEBEX.One.Compute.Core.FlowModel;
+using OBBEBEX.One.Compute.Core.JobProperties;
+using OBBEBEX.One.Compute.Core.PlatformClient;
+using OBBEBEX.One.Compute.Core.Scheduling;
 using MELVENIX.Sesam.Wind.Common;
 using MELVENIX.Sesam.Wind.Helpers.Extensions;
 using MELVENIX.Sesam.Wind.Logger;

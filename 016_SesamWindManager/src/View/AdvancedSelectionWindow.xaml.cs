@@ -1,4 +1,5 @@
 using MELVENIX.Sesam.Wind.Model.TaskResults;
+using SesamWindManager.Models;
 using SesamWindManager.ViewModel;
 using System.Collections.Generic;
 using System;
@@ -146,6 +147,28 @@ public partial class AdvancedSelectionWindow {
     }
 
     InitializeFilter(sender, e, FilterIndex.Filter3);
+  }
+
+  /// <summary>
+  /// The filter row is the data context of the combo box that changed. A new choice in a filter
+  /// starts from an empty value, since the old value was written for the previous choice.
+  /// </summary>
+  private void InitializeFilter(object sender, SelectionChangedEventArgs e, FilterIndex filterIndex) {
+    if (sender is not FrameworkElement { DataContext: AdvancedSelectionFilterDefinition filter } || e.AddedItems.Count == 0) {
+      return;
+    }
+
+    switch (filterIndex) {
+      case FilterIndex.Filter1:
+        filter.Filter1Value = string.Empty;
+        break;
+      case FilterIndex.Filter2:
+        filter.Filter2Value = string.Empty;
+        break;
+      case FilterIndex.Filter3:
+        filter.Filter3Value = string.Empty;
+        break;
+    }
   }
 
   private void Window_OnKeyDown(object sender, KeyEventArgs e) {

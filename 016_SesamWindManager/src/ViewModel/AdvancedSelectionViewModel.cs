@@ -372,7 +372,7 @@ namespace SesamWindManager.ViewModel
                                          "Specification value syntax:" + Environment.NewLine +
                                          "  - Text filter: single value or multiple values separated by ';', case sensitive." + Environment.NewLine +
                                          "  - Number filter: single value or multiple values separated by ';'," + Environment.NewLine +
-                                         "    ranges specified as 'x:y', '>x', '<x'.", headline: "Advanced Selection Explained", scale: Properties.Settings.Default.WindowScaleFactor);
+                                         "    ranges specified as 'x:y', '>x', '<x'.", caption: "Advanced Selection Explained", scaleFactor: Properties.Settings.Default.WindowScaleFactor);
 
             messageWindow.ShowDialog();
         }

@@ -13,7 +13,7 @@ using System.Threading.Tasks;
 using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Threading;
-using MELVENIX.One.Compute.Core;
+using OBBEBEX.One.Compute.Core;
 using MELVENIX.One.Compute.Platform.Client.Extensions;
 using MELVENIX.One.Licensing.Thales.Component;
 using MELVENIX.Sesam.Insight.Integrator;
@@ -74,7 +74,7 @@ using static MELVENIX.Sesam.Wind.Workflow.Extensions.TimeSpanExtensions;
 using static System.StringComparison;
 using SesamWindManager.Comparers;
 using MELVENIX.One.Compute.BasicTypes.Context;
-using MELVENIX.One.Compute.Core.Entities;
+using OBBEBEX.One.Compute.Core.Entities;
 
 namespace SesamWindManager.ViewModel
 {

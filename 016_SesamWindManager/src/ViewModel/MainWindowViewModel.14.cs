@@ -810,7 +810,7 @@ public partial class MainWindowViewModel : ScalableBaseViewModel
             combination.JobStatus = Properties.Resources.Scheduling;
 
             WriteJobInfo(combination);
-            RunThisFloatingCombination(combination, directoriesInProjectFolder, index);
+            RunThisFloatingCombination(combination, directoriesInProjectFolder, index, null, null);
         }
     }
 

@@ -278,9 +278,9 @@ public partial class MainWindowViewModel : ScalableBaseViewModel
             switch (e)
             {                    
                 case UnauthorizedAccessException:
-                case MELVENIX.One.Compute.Platform.Client.Exceptions.ForbiddenException:
+                case OBBEBEX.One.Compute.Core.PlatformClient.Exceptions.ForbiddenException:
                 case AccessViolationException:
-                case MELVENIX.One.Compute.Platform.Client.Exceptions.PaymentRequiredException:
+                case OBBEBEX.One.Compute.Core.PlatformClient.Exceptions.PaymentRequiredException:
                 {
                     errorMessage = $"Cloud error {loggedexception}";
                     var message = errorMessage;

@@ -330,7 +330,7 @@ public partial class MainWindowViewModel : ScalableBaseViewModel
         get => this.windNodeCoordMode;
         set
         {
-            this.SetWindNodeProperties(setWindNrMode: false, setWindNodeCoordMode: true, setWindNodeMultipleLoadPoints: false);
+            this.SetWindNodeProperties(nrMode: false, coordNode: true, multipleMode: false);
             this.Model.ProjectSettings.UseWindNodeNumber = this.isWindNodeNrMode;
             this.Model.ProjectSettings.UseWindNodeCoordinates = this.windNodeCoordMode;
             this.Model.ProjectSettings.UseWindMultipleLoadPoints = this.windNodeMultipleLoadPoints;
@@ -342,7 +342,7 @@ public partial class MainWindowViewModel : ScalableBaseViewModel
         get => this.windNodeMultipleLoadPoints;
         set
         {
-            this.SetWindNodeProperties(false, false, setWindNodeMultipleLoadPoints: true);
+            this.SetWindNodeProperties(false, false, multipleMode: true);
             this.Model.ProjectSettings.UseWindNodeNumber = this.isWindNodeNrMode;
             this.Model.ProjectSettings.UseWindNodeCoordinates = this.windNodeCoordMode;
             this.Model.ProjectSettings.UseWindMultipleLoadPoints = this.windNodeMultipleLoadPoints;

@@ -30,7 +30,7 @@ using MessageBox = System.Windows.MessageBox;
 using MessageBoxOptions = System.Windows.MessageBoxOptions;
 using Binding = System.Windows.Data.Binding;
 using Point = System.Windows.Point;
-using MELVENIX.One.Compute.Core;
+using OBBEBEX.One.Compute.Core;
 
 namespace SesamWindManager.ViewModel
 {
@@ -76,7 +76,7 @@ namespace SesamWindManager.ViewModel
             ConvertVTSToWindCommand = new DelegateCommand(ConvertVTSToWind, CanConvertVTSToWind);
             ConvertHawCToInterfaceFileCommand = new DelegateCommand(ConvertHawCToInterfaceFile, CanConvertHawCToInterfaceFile);
             ConvertSwimToAccumulationInputCommand = new DelegateCommand(ConvertSwimModelToAccumulationJson, CanConvertToAccumulationJson);
-            CopyWorkspaceToClipboardCommand = new AsyncCommand(CopyWorkspaceToClipboardAsync, CanCopyWorkspaceToClipboard);
+            CopyWorkspaceToClipboardCommand = new AsyncCommand(CopyFilesToClipboardAsync, CanCopyWorkspaceToClipboard);
             CreateNewProjectCommand = new DelegateCommand(CreateNewProject, CanCreateNewProject);
             EditSpliceTextFileCommand = new DelegateCommand<string>(EditTextFile, CanEditSpliceTextFile);
             EditTextFileCommand = new DelegateCommand<string>(EditTextFile, CanEditTextFile);
@@ -114,7 +114,7 @@ namespace SesamWindManager.ViewModel
             PasteFromClipboardToWaveWindCombinationGridCommand = new DelegateCommand(PasteFromClipboardToWaveWindCombinationGrid, CanPasteFromClipboardToWaveWindCombinationGrid);
             ResetFilterAnalysisStateCommand = new DelegateCommand<bool>(ResetFilterAnalysisState, CanResetFilterAnalysisState);
             RunBHawCSpectralConvergenceCommand = new DelegateCommand(RunBHawCSpectralConvergence, CanRunBHawCSpectralConvergence);
-            RunPrecomputeUnitResponseCommand = new AsyncCommand(RunPrecomputeUnitResponse, CanRunPrecomputeUnitResponse);
+            RunPrecomputeUnitResponseCommand = new DelegateCommand(RunPrecomputeUnitResponse, CanRunPrecomputeUnitResponse);
             RunPrecomputeUnitResponseInCloudCommand = new AsyncCommand(RunPrecomputeUnitResponseInCloud, CanRunPrecomputeUnitResponseInCloud);
             // The local run uses the can-execute check of the one-compute run, so both are enabled
             // under the same conditions.

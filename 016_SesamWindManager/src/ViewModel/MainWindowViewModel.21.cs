@@ -9,7 +9,7 @@ using System.Reflection;
 using System.Windows;
 using System.Windows.Forms;
 using System.Windows.Input;
-using MELVENIX.One.Compute.Core;
+using OBBEBEX.One.Compute.Core;
 using MELVENIX.One.Licensing.Thales.Component;
 using MELVENIX.Sesam.Wind.Common;
 using MELVENIX.Sesam.Wind.Helpers;

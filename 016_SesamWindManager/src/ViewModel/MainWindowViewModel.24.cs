@@ -1,4 +1,4 @@
-using MELVENIX.One.Compute.Core.JobProperties;
+using OBBEBEX.One.Compute.Core.JobProperties;
 using MELVENIX.Sesam.Results.Floating.Core;
 using MELVENIX.Sesam.Wind.Cloud.Shared;
 using MELVENIX.Sesam.Wind.Cloud.Shared.CloudEnvironmentSettings;

@@ -24,7 +24,8 @@ public partial class MainWindowViewModel : ScalableBaseViewModel
     /// Bladed or SIMA columns, depending on coupledAnalysisType. A load case with no match gets
     /// both name and folder cleared. Existing values are not kept.
     /// </summary>
-    private void ConnectWaveWindCombinationWithFilesBasedOnMatchingFileNames(ImmutableList<(string folder, string filename)> files, AutofillCoupledAnalysisOption autofillOption)
+    private void ConnectWaveWindCombinationWithFilesBasedOnMatchingFileNames(ImmutableList<(string folder, string filename)> files, AutofillCoupledAnalysisOption autofillOption,
+        CoupledAnalysisType coupledAnalysisType, Func<(string fileName, string folderName), SesamWindExtensionSetUpWaveWindCombination, bool> filesFilter)
     {
         foreach (var wwc in SelectedWaveWindCombinations)
         {
@@ -62,9 +63,9 @@ public partial class MainWindowViewModel : ScalableBaseViewModel
                 if (coupledAnalysisType == CoupledAnalysisType.Bladed)
                 {
                     wwc.BladedOutputFilesName = filename;
-                    // OnlyObsoleteFileColumn updates only the file name and leaves the folder
+                    // FileColumnBasedOnMatchingLoadCaseFileName updates only the file name and leaves the folder
                     // column as it was. Validation then runs against whichever folder is kept.
-                    wwc.BladedOutputFilesFolder = autofillOption == AutofillCoupledAnalysisOption.OnlyObsoleteFileColumn
+                    wwc.BladedOutputFilesFolder = autofillOption == AutofillCoupledAnalysisOption.FileColumnBasedOnMatchingLoadCaseFileName
                         ? wwc.BladedOutputFilesFolder
                         : folder;
                     ValidateInputFolder(wwc.BladedOutputFilesFolder, wwc);
@@ -72,7 +73,7 @@ public partial class MainWindowViewModel : ScalableBaseViewModel
                 else
                 {
                     wwc.SimaOutputFilesName = filename;
-                    wwc.SimaOutputFilesFolder = autofillOption == AutofillCoupledAnalysisOption.OnlyObsoleteFileColumn
+                    wwc.SimaOutputFilesFolder = autofillOption == AutofillCoupledAnalysisOption.FileColumnBasedOnMatchingLoadCaseFileName
                         ? wwc.SimaOutputFilesFolder
                         : folder;
                     ValidateInputFolder(wwc.SimaOutputFilesFolder, wwc);

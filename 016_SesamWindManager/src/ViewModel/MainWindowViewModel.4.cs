@@ -7,7 +7,7 @@ using System.Threading.Tasks;
 using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Input;
-using MELVENIX.One.Compute.Core.JobExecution;
+using OBBEBEX.One.Compute.Core.JobExecution;
 using MELVENIX.Sesam.Wind.Common;
 using MELVENIX.Sesam.Wind.Helpers;
 using MELVENIX.Sesam.Wind.Helpers.AppStarter;
@@ -525,7 +525,7 @@ public partial class MainWindowViewModel : ScalableBaseViewModel
             // Characters are cleaned on the whole batch before it is appended, so no partially
             // cleaned combination reaches the list.
             RemoveIllegalCharacters(combinations.ToArray());
-            await AddWaveWindToTheEndOfList(combinations, showPopup: false);
+            await AddWaveWindToTheEndOfList(combinations, withStatusUpdate: false);
             return true;
         }
         catch (Exception e)
@@ -774,7 +774,7 @@ public partial class MainWindowViewModel : ScalableBaseViewModel
         // Tasks from earlier runs are cleared before the setup file is saved and the project is
         // claimed.
         TasksInExecution.Clear();
-        SaveSetUpFile(checkIfFileChanged: false);
+        SaveSetUpFile(isClosing: false);
 
         // When the project cannot be claimed, nothing is started, although the setup file has
         // already been saved.
@@ -832,7 +832,7 @@ public partial class MainWindowViewModel : ScalableBaseViewModel
                 CheckQuasiStaticAnalysisAndSeismicAccelerations() &&
                 CheckWaveSpectrum())
             {
-                RunAllParallel();
+                RunAllParallel(true);
                 OnPropertyChanged(() => ReadyToStartNewBHawCProcessEnabled);
             }
         }
@@ -886,7 +886,7 @@ public partial class MainWindowViewModel : ScalableBaseViewModel
                     OBBEBEX.One.TaskExecution.TaskProcessor.Count = NumberOfParallelTasks;
                 }
 
-                SaveSetUpFile(checkIfFileChanged: false);
+                SaveSetUpFile(isClosing: false);
 
                 if (!WindowsFileUtils.ClaimProject(ProjectFolderPath, IsDosMode, Settings.Default.WindowScaleFactor))
                 {
@@ -910,6 +910,40 @@ public partial class MainWindowViewModel : ScalableBaseViewModel
         catch (Exception ex)
         {
             Log.Error("RunPrecomputeUnitResponseCommand", ex);
+        }
+    }
+
+    /// <summary>
+    /// The cloud counterpart of RunPrecomputeUnitResponse: the precompute step is switched on,
+    /// full reconstruction off, and the selected combinations go to OneCompute like any other
+    /// cloud run.
+    /// </summary>
+    internal async Task RunPrecomputeUnitResponseInCloud()
+    {
+        try
+        {
+            JobInCloud = true;
+
+            if (!FloatingWorkflowOn)
+            {
+                ActualStatus =
+                    "Precompute unit response task is only available for floating wind workflows.";
+                return;
+            }
+
+            Model.General.ShallRunPrecomputeUnitResponse = true;
+            Model.General.ShallRunResponseReconstruction = false;
+
+            if (Log.IsInfoEnabled)
+            {
+                Log.Info("RunPrecomputeUnitResponseInCloud");
+            }
+
+            await RunSelectedAnalysesInOneComputeAsync(false, SuperelementFormatType.NotApplicable);
+        }
+        catch (Exception ex)
+        {
+            Log.Error("RunPrecomputeUnitResponseInCloudCommand", ex);
         }
     }
     #endregion Run commands Wind Wave Combination

@@ -709,7 +709,7 @@ namespace SesamWindManager.ViewModel
                                                                                                                                                          CheckpointSideHelper.GetFatigueCheckPointSideFromName(SelectedFloatingFlsResult.PlateSide),
                                                                                                                                                          SelectedFloatingFlsResult.DominatingDamageType),
                                                                                                 projectFolderPath: ProjectFolderPath,
-                                                                                                damageReportType: FloatingFlsDamageReportType, logSaveReportTelemetry: LogSaveReportTelemetry);
+                                                                                                floatingFlsReportType: FloatingFlsDamageReportType, onReportSaved: LogSaveReportTelemetry);
                 detailedFloatingDamageReportWindow.ShowDialog();
             }
 

@@ -490,8 +490,8 @@ namespace SesamWindManager.ViewModel
             // there is nothing to fill, so the method returns before any status is set.
             ImmutableList<(string fileName, string folderName)> files = coupledAnalysisType switch
             {
-                CoupledAnalysisType.Bladed => await Task.Run(() => GetBladedFiles(ProjectFolderPath)),
-                CoupledAnalysisType.Sima => await Task.Run(() => GetSimaFiles(ProjectFolderPath)),
+                CoupledAnalysisType.Bladed => await Task.Run(() => GetCoupledAnalysisBladedFiles()),
+                CoupledAnalysisType.Sima => await Task.Run(() => GetCoupledAnalysisSimaFiles()),
                 _ => throw new ArgumentOutOfRangeException(nameof(coupledAnalysisType), coupledAnalysisType, null)
             };
             if (files == null)

@@ -7,8 +7,8 @@ using System.Linq;
 using System.Threading.Tasks;
 using System.Windows;
 using System.Windows.Forms;
-using MELVENIX.One.Compute.Core.PlatformClient;
-using MELVENIX.One.Compute.Core.Scheduling;
+using OBBEBEX.One.Compute.Core.PlatformClient;
+using OBBEBEX.One.Compute.Core.Scheduling;
 using MELVENIX.Sesam.Wind.Common;
 using MELVENIX.Sesam.Wind.Helpers;
 using MELVENIX.Sesam.Wind.Helpers.File;
@@ -16,9 +16,9 @@ using MELVENIX.Sesam.Wind.InputCreator;
 using MELVENIX.Sesam.Wind.StructureCompute;
 using MELVENIX.Sesam.Wind.Workflow;
 using GALDALOR.Sesam.Wind.ExecutionModel;
-using MELVENIX.One.Compute.Core.FlowModel;
-using MELVENIX.One.Compute.Core.JobProperties;
-using MELVENIX.One.Compute.Core.DataTransfer;
+using OBBEBEX.One.Compute.Core.FlowModel;
+using OBBEBEX.One.Compute.Core.JobProperties;
+using OBBEBEX.One.Compute.Core.DataTransfer;
 using SesamWindManager.Models;
 using SesamWindModel;
 using static OBBEBEX.One.TaskExecution.TaskExecutionJobState;
@@ -75,7 +75,7 @@ namespace SesamWindManager.ViewModel
                         Log.Info(nameof(RunAllInOneComputeAsync));
                     }
 
-                    collectionOfLoadCases = await Task.Run(CreateCollectionOfLoadCases);
+                    collectionOfLoadCases = await Task.Run(() => CollectLoadcasesForAnalysis(isSuperelementAnalysis, superelementFormatType, loadCasesWithInputDataErrors));
 
                     if (collectionOfLoadCases == null || !collectionOfLoadCases.Any())
                     {
@@ -100,7 +100,7 @@ namespace SesamWindManager.ViewModel
 
                     // Deferred query; ToList below evaluates it once before the retry loop takes a
                     // copy.
-                    var filesForUpload = requiredFiles.Where(ShouldUpload);
+                    var filesForUpload = requiredFiles.Where(f => ShouldUploadInpFile(f, superelementFormatType));
                     if (!await UploadToCloudAndRetryIfUploadOfFilesFailAsync(filesForUpload.ToList().AsReadOnly()))
                     {
                         ActualStatus = "Cancelling this cloud job due to failure in the file upload.";
@@ -153,8 +153,8 @@ namespace SesamWindManager.ViewModel
                     // Access and payment errors show the inner message when there is one, else the
                     // exception's own message, and raise the top warning bar; any other error only
                     // updates the status line.
-                    if (ex is UnauthorizedAccessException || ex is MELVENIX.One.Compute.Platform.Client.Exceptions.ForbiddenException
-                          || ex is AccessViolationException || ex is MELVENIX.One.Compute.Platform.Client.Exceptions.PaymentRequiredException) {
+                    if (ex is UnauthorizedAccessException || ex is OBBEBEX.One.Compute.Core.PlatformClient.Exceptions.ForbiddenException
+                          || ex is AccessViolationException || ex is OBBEBEX.One.Compute.Core.PlatformClient.Exceptions.PaymentRequiredException) {
                         var innerMessage = ex.InnerException != null ? ": " + ex.InnerException.Message : ": " + ex.Message;
                         statusMessage = "Cloud error" + innerMessage;
                         ActualStatus = TopWarningBarText = statusMessage;
@@ -377,8 +377,8 @@ namespace SesamWindManager.ViewModel
                 // Access and payment errors are rethrown after resetting the progress bar so the
                 // caller can report them; any other exception is logged and treated as a failed
                 // upload.
-                if (ex is UnauthorizedAccessException || ex is MELVENIX.One.Compute.Platform.Client.Exceptions.ForbiddenException
-                    || ex is AccessViolationException || ex is MELVENIX.One.Compute.Platform.Client.Exceptions.PaymentRequiredException)
+                if (ex is UnauthorizedAccessException || ex is OBBEBEX.One.Compute.Core.PlatformClient.Exceptions.ForbiddenException
+                    || ex is AccessViolationException || ex is OBBEBEX.One.Compute.Core.PlatformClient.Exceptions.PaymentRequiredException)
                 {
                     Log.Error($"Exception in {nameof(UploadToCloudAndRetryIfUploadOfFilesFailAsync)} Exception: {ex} | {ex.InnerException}");
                     WaveWindTabProgressBarShallValue = 0;
@@ -445,7 +445,7 @@ namespace SesamWindManager.ViewModel
                 // Result blocks this thread until the job properties arrive.
                 var isFullAnalysisJob = IsFullAnalysisJobAsync(job, client);
 
-                if (job.Status != WorkStatus.Succeeded)
+                if (job.Status != WorkStatus.Completed)
                 {
                     ActualStatus = "Workspace with ID: " + Model.WorkspaceId + " found, but not completed. Continue search.";
                 }

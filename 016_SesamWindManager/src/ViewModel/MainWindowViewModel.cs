@@ -432,8 +432,8 @@ namespace SesamWindManager.ViewModel
 
             // Each of these checks returns true when the run must stop, and is then expected to
             // have told the user why.
-            if (DoNotStartSpatialConversionIfConvertPrescribedSupports() ||
-                DoNotStartSuperelementConversionWhenMultipleLoadingPoints())
+            if (DoNotStartSpatialConversionIfConvertPrescribedSupports(SuperelementFormatType.NotApplicable) ||
+                DoNotStartSuperelementConversionWhenMultipleLoadingPoints(SuperelementFormatType.NotApplicable))
             {
                 return;
             }

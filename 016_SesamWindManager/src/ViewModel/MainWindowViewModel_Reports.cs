@@ -357,7 +357,7 @@ namespace SesamWindManager.ViewModel
 
         // The calculation runs off the UI thread; messages is passed by ref so warnings from the
         // worker come back here.
-        await Task.Run(() => this.FatDamResults = this.CalculateResults(ref messages));
+        await Task.Run(() => this.FatDamResults = this.CalculateFatigueResults(ref messages));
 
         stopwatch.Stop();
 
@@ -401,7 +401,7 @@ namespace SesamWindManager.ViewModel
         await this.ScaleAllFatDamResultsDamages(lifetimeScaling);
 
         // Having the results ready, it allows now to perform an accumulation and create all results
-        await Task.Run(() => this.SummaryOfResultsPerFatDam());
+        await Task.Run(() => this.CreateCompleteFlsResultsTable());
         this.FilterResultsTable();
 
         this.ShowStatusOfResultCalculationInActualStatus(this.FatDamResults);

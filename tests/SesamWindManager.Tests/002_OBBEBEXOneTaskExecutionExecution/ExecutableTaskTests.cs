@@ -39,6 +39,7 @@ namespace SesamWindManager.Tests.TaskExecutionExecution
         protected override void ExecuteTask(IScope scope, object context) { }
     }
 
+    [Collection("TaskProcessor")]
     public class ExecutableTaskTests
     {
         [Fact]
@@ -51,8 +52,6 @@ namespace SesamWindManager.Tests.TaskExecutionExecution
             root.AddSubTask(new DataAdapterTask<Counter, List<int>> { InputConverter = c => c.Items, SubTask = new ExecuteActionTask<List<int>>(l => l.Add(4)) });
             root.AddSubTask(new SquareBuilder());
             var events = new List<TaskProgressEventType>();
-            // Without a synchronization context the callback runs on the notifying thread.
-            System.Threading.SynchronizationContext.SetSynchronizationContext(null);
             root.NotifyProgress((t, c, e, p, m, a) => { if (t == root) events.Add(e); }, true);
 
             var data = new Counter();

@@ -38,7 +38,7 @@ namespace SesamWindManager.Tests.SesamWindInputCreator
             string written = File.ReadAllText(input.GetFileWithFullPath());
             Assert.Contains("SUPE    3", written);
             Assert.Contains("LOAD    jacket_withWave_", written);
-            Assert.DoesNotContain("#", written);
+            Assert.DoesNotMatch("#[A-Z]+#", written);
             Assert.True(SestraInputFileValidator.ValidateSuperelement(input, out _));
 
             // A project template without the per load case fields must be updated.

@@ -7,7 +7,6 @@ using MELVENIX.Sesam.Wind.Common;
 using GALDALOR.Sesam.Wind.ExecutionModel.Helpers;
 using MELVENIX.Sesam.Wind.Helpers.File;
 using MELVENIX.Sesam.Wind.Helpers.FEMFile;
-using MELVENIX.Sesam.Wind.InputCreator.Sestra.Seismic;
 using MELVENIX.Sesam.Wind.Logger;
 using MELVENIX.Sesam.Wind.NewDataMerger;
 using MELVENIX.Sesam.Wind.NewDataMerger.Seismic;

@@ -6,7 +6,6 @@ using GALDALOR.Sesam.Wind.ExecutionModel.Contexts;
 using GALDALOR.Sesam.Wind.ExecutionModel.Helpers;
 using MELVENIX.Sesam.Wind.Common;
 using MELVENIX.Sesam.Wind.Converters.SuperElement;
-using MELVENIX.Sesam.Wind.InputCreator.Sestra.MyFile;
 using MELVENIX.Sesam.Wind.Converters.SuperElement.Helpers;
 using MELVENIX.Sesam.Wind.Helpers;
 using MELVENIX.Sesam.Wind.Helpers.BHawC;

@@ -18,7 +18,6 @@ using System;
 using System.Collections.Generic;
 using System.IO;
 using MELVENIX.Sesam.Wind.InputCreator.Sestra.InputFile;
-using MELVENIX.Sesam.Wind.InputCreator.Sestra.MyFile;
 using MELVENIX.Sesam.Wind.InputCreator.Sestra.SFile;
 using System.Linq;
 using System.Reflection;

@@ -172,9 +172,9 @@ namespace SesamWindManager.Tests.Workflow.Cloud
 				new Dictionary<string, List<string>> { ["Results"] = new List<string> { "*R0.sin" }, ["Logs"] = new List<string>() },
 				"Folder:");
 
-			Assert.True(client.FileShallBeDownloaded("R12.sin"));
-			Assert.False(client.FileShallBeDownloaded("R0.sin"));
-			Assert.False(client.FileShallBeDownloaded("Rx.sin"));
+			Assert.True(client.FileShallBeDownloaded("wasimR12.sin"));
+			Assert.False(client.FileShallBeDownloaded("wasimR0.sin"));
+			Assert.False(client.FileShallBeDownloaded("wasimRx.sin"));
 			Assert.True(client.FileShallBeDownloaded("PileCapacityData/any.txt"));
 			Assert.True(client.FileShallBeDownloaded("sub/sestra.lis"));
 			Assert.False(client.FileShallBeDownloaded("sestra.mlg"));

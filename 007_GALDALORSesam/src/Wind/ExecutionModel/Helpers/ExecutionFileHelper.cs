@@ -8,7 +8,6 @@ using System.Reflection;
 using System.Text.RegularExpressions;
 using System.Threading;
 using MELVENIX.Sesam.SifApi.Core;
-using MELVENIX.Sesam.Wind.ModifyInputFiles;
 using MELVENIX.Sesam.Wind.Common;
 using MELVENIX.Sesam.Wind.DamageResults;
 using MELVENIX.Sesam.Wind.Helpers;

@@ -1,4 +1,3 @@
-using MELVENIX.Sesam.Wind.InputCreator.Sestra.Interface;
 using MELVENIX.Sesam.Wind.NewDataMerger.Wind;
 
 namespace GALDALOR.Sesam.Wind.ExecutionModel.Helpers

@@ -3,7 +3,6 @@ using MELVENIX.Sesam.Wind.Helpers.File;
 using GALDALOR.Sesam.Wind.ExecutionModel.Contexts;
 using GALDALOR.Sesam.Wind.ExecutionModel.Helpers;
 using MELVENIX.Sesam.Wind.Logger;
-using MELVENIX.Sesam.Wind.Model;
 using OBBEBEX.One.TaskExecution.ExecutionModel;
 using System;
 using System.IO;

@@ -4,7 +4,6 @@ using MELVENIX.Sesam.RecTool.RecTool1;
 using GALDALOR.Sesam.Wind.ExecutionModel.Contexts;
 using GALDALOR.Sesam.Wind.ExecutionModel.Helpers;
 using MELVENIX.Sesam.Wind.Helpers.File;
-using MELVENIX.Sesam.Wind.Model;
 using OBBEBEX.One.TaskExecution.ExecutionModel;
 using Newtonsoft.Json;
 using Newtonsoft.Json.Linq;

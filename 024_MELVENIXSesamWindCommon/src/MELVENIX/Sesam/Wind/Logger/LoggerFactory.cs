@@ -28,6 +28,11 @@ namespace MELVENIX.Sesam.Wind.Logger
             return new SWiMLog(type?.FullName ?? string.Empty);
         }
 
+        public static ISWiMLog CreateLogger(string name)
+        {
+            return new SWiMLog(name ?? string.Empty);
+        }
+
         public static void SetLogOutputDirectory(string directory)
         {
             if (string.IsNullOrEmpty(directory)) return;

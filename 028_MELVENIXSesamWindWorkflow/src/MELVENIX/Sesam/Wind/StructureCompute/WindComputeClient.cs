@@ -17,6 +17,7 @@ using MELVENIX.Sesam.Wind.Common;
 using MELVENIX.Sesam.Wind.Helpers.File;
 using MELVENIX.Sesam.Wind.Logger;
 using OBBEBEX.One.Compute.Core.DataTransfer;
+using OBBEBEX.One.Compute.Core.Extensions;
 using OBBEBEX.One.Compute.Core.FlowModel;
 using OBBEBEX.One.Compute.Core.FlowModel.DataTransfer;
 using OBBEBEX.One.Compute.Core.JobProperties;

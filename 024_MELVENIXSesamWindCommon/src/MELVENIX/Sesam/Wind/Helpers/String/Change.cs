@@ -16,5 +16,15 @@ namespace MELVENIX.Sesam.Wind.Helpers.String
             if (index < 0) return text;
             return text.Remove(index, find.Length).Insert(index, replace ?? string.Empty);
         }
+
+        /// <summary>
+        /// The program obscures a text with this before it is written out. That obscuring is not
+        /// reproduced here (it would also undo it), so the call fails and its caller's error path
+        /// goes on without the text.
+        /// </summary>
+        public static string Rot13(string text)
+        {
+            throw new System.NotSupportedException("Obscuring a text is not available in this build.");
+        }
     }
 }
