@@ -138,7 +138,7 @@ namespace SesamWindManager
                         projectFolder = Directory.GetCurrentDirectory();
                     }
 
-                    var viewModel = new MainWindowViewModel(projectFolder, filename, shallRunInCloud ? AppStyle.DOSCLOUD : AppStyle.DOS, false)
+                    var viewModel = new MainWindowViewModel(projectFolder, filename, shallRunInCloud ? AppStyle.DoSAndCloud : AppStyle.Local, false)
                     {
                         AuthClientFromCommandline = authClient,
                         AuthSecretFromCommandline = authSecret,

@@ -368,7 +368,7 @@ namespace SesamWindManager.ViewModel
 
             // Only the list of faulty load cases is used here; the user's choice to continue is
             // ignored, so faulty cases are always skipped while the rest still run.
-            var loadCasesWithInputDataErrors = CheckSimulationLengthAndWaveInputFiles(false).loadCasesWithErrors;
+            var loadCasesWithInputDataErrors = CheckSimulationLengthAndWaveInputFiles(false).LoadCasesWithInputDataErrors;
             
             // The loop index is passed on as the row number; a null combination array makes the
             // condition false and nothing runs.

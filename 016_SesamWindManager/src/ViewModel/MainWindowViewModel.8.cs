@@ -14,10 +14,12 @@ public partial class MainWindowViewModel : ScalableBaseViewModel
         switch (appStyle)
         {
             case MELVENIX.Sesam.Wind.Common.AppStyle.DOS:
+            case MELVENIX.Sesam.Wind.Common.AppStyle.Local:
                 IsDosMode = true;
                 ShallRunInCloudIsSetFromCommandLine = false;
                 break;
             case MELVENIX.Sesam.Wind.Common.AppStyle.DOSCLOUD:
+            case MELVENIX.Sesam.Wind.Common.AppStyle.DoSAndCloud:
                 IsDosMode = true;
                 ShallRunInCloudIsSetFromCommandLine = true;
                 break;

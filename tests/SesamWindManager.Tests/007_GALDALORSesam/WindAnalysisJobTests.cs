@@ -80,14 +80,18 @@ namespace SesamWindManager.Tests.GALDALORSesam
             Assert.Equal(Path.Combine(lc.WorkingDirectory, "PermanentLoads"), lc.StaticLoadCaseWorkingDirectory);
             SpinWait.SpinUntil(() => job.JobState == TaskExecutionJobState.Completed, 5000);
             Assert.Equal(AnalysisState.Completed, lc.Combination.AnalysisState);
-            lock (states) Assert.Contains(TaskExecutionJobState.Completed, states);
+            lock (states)
+            {
+                Assert.Contains(TaskExecutionJobState.Completed, states);
+            }
         }
 
         [Fact]
         public void SuppressedEvents_KeepOnlyTheLatest_UntilFlushed()
         {
             var lc = LoadCase(Directory.CreateTempSubdirectory().FullName);
-            var job = Job(new CleanUpTask(), lc) { SuppressEvents = true };
+            var job = Job(new CleanUpTask(), lc);
+            job.SuppressEvents = true;
             var seen = new List<string>();
             job.PropertyChanged += (_, e) => seen.Add(e.PropertyName);
 

@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Concurrent;
+using GALDALOR.Sesam.ExecutionModel;
 using GALDALOR.Sesam.Wind.ExecutionModel;
 using GALDALOR.Sesam.Wind.ExecutionModel.Tasks;
 using GALDALOR.Sesam.Wind.ExecutionModel.Tasks.SesamCore;
