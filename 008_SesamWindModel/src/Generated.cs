@@ -76,6 +76,9 @@ public enum StructureType
 	/// <remarks/>
 	[System.Xml.Serialization.XmlEnumAttribute("FloatingOWT")]
 	Floating,
+
+	/// <remarks/>
+	Onshore,
 }
 
 /// <remarks/>

@@ -187,6 +187,12 @@ public class SesamWindExtensionSetUpWaveWindCombination : System.ComponentModel.
     private bool peakShapeEnabled;
     private bool peakShape2Enabled;
 
+    /// <summary>
+    /// Who made the last change to the combination's input (not stored in the workspace file).
+    /// </summary>
+    [System.Xml.Serialization.XmlIgnore]
+    public CoUserOrigin LastEditByUser { get; set; }
+
     /// <remarks/>
     [System.Xml.Serialization.XmlIgnore]
     public double Progress

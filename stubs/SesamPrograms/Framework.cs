@@ -10,13 +10,15 @@ using GALDALOR.Sesam.Commons.IO;
 namespace SesamPrograms
 {
     /// <summary>
-    /// Reads the journal file given by /command= and the results file it names (else the newest
-    /// results file, prefix R n .SIN, in the working directory or the folder above). From the
-    /// element moments of every load case it counts the stress ranges between successive turning
-    /// points (half cycles) and sums the Miner damage of an S-N curve with m = 3, per element end,
-    /// into FATDAM.TXT (element name, number, joint, side, hotspot, damage), and writes the member
-    /// check ULS_MCHK1.LIS (member, position, utilisation = largest moment / capacity) and the log
-    /// FRAMEWORK.MLG.
+    /// Reads the journal file given by /command= (FILE OPEN SIN-DIRECT-ACCESS prefix Rn, DEFINE
+    /// LOADCASE name first last, PRINT MEMBER-CHECK file, PRINT PUNCH-CHECK file) and the results
+    /// file it opens (else the newest results file, prefix R n .SIN, in the working directory or
+    /// the folder above). From the element moments of the load cases it counts the stress ranges
+    /// between successive turning points (half cycles) and sums the Miner damage of an S-N curve
+    /// with m = 3, per element, into FATDAM.TXT (element name, number, joint, side, hotspot,
+    /// damage), and writes the member check (member, position, utilisation = largest moment /
+    /// capacity; ULS_MCHK1.LIS unless the journal names the file), the punch check (joint, chord,
+    /// brace, utilisation; ULS_PCHK1.LIS) and the log FRAMEWORK.MLG.
     /// </summary>
     public static class Framework
     {
@@ -29,8 +31,10 @@ namespace SesamPrograms
             var listing = run.OpenListing("FRAMEWORK.MLG");
             var journal = run.Option("command") ?? throw new ProgramFailure("No journal file given (/command=)");
             var deck = new InputDeck(run.ReadInput(journal.Replace('\\', '/')));
-            var resultsPath = deck.Words
-                .Where(w => w.EndsWith(".SIN", StringComparison.OrdinalIgnoreCase))
+            var open = deck.WordsAfter("FILE").SkipWhile(w => !w.StartsWith("SIN", StringComparison.OrdinalIgnoreCase)).Skip(1).ToList();
+            var resultsPath = new[] { open.Count >= 2 ? open[0] + open[1] + ".SIN" : null }
+                .Concat(deck.Words.Where(w => w.EndsWith(".SIN", StringComparison.OrdinalIgnoreCase)))
+                .Where(w => w != null)
                 .Select(w => Path.GetFullPath(Path.Combine(run.WorkingDirectory, w.Replace('\\', '/'))))
                 .FirstOrDefault(File.Exists)
                 ?? NewestResultsFile(run.WorkingDirectory)
@@ -63,23 +67,52 @@ namespace SesamPrograms
             }
 
             var capacity = deck.Number(1.0e7, "CAPACITY", "MOMENTCAPACITY");
+            var loadCases = deck.WordsAfter("DEFINE").SkipWhile(w => !w.Equals("LOADCASE", StringComparison.OrdinalIgnoreCase)).Skip(2)
+                .Select(w => int.TryParse(w, NumberStyles.Integer, CultureInfo.InvariantCulture, out var n) ? n : 0).ToList();
+            var first = loadCases.Count >= 2 && loadCases[0] > 0 ? loadCases[0] : 1;
+            var last = loadCases.Count >= 2 && loadCases[1] >= first ? loadCases[1] : int.MaxValue;
             using (var damage = new StreamWriter(run.PathOf("FATDAM.TXT")))
-            using (var memberCheck = new StreamWriter(run.PathOf("ULS_MCHK1.LIS")))
+            using (var memberCheck = new StreamWriter(run.PathOf(PrintFile(deck, "MEMBER-CHECK", "ULS_MCHK1.LIS"))))
+            using (var punchCheck = new StreamWriter(run.PathOf(PrintFile(deck, "PUNCH-CHECK", "ULS_PCHK1.LIS"))))
             {
                 damage.WriteLine("# Element ElementNo Joint Side Hotspot Damage");
                 memberCheck.WriteLine("# Member Position Utilization");
-                foreach (var (element, series) in moments)
+                punchCheck.WriteLine("# Joint Chord Brace Utilization");
+                foreach (var (element, allSteps) in moments)
                 {
+                    var series = allSteps.Skip(first - 1).Take(last - first + 1).ToList();
+                    if (series.Count == 0)
+                    {
+                        continue;
+                    }
+
                     var stresses = series.Select(m => m / SectionModulus / 1.0e6).ToList();
                     var sum = HalfCycleRanges(stresses).Sum(range => 0.5 * Math.Pow(range, SnCurveSlope) / SnCurveConstant);
                     elementNodes.TryGetValue(element, out var node);
                     damage.WriteLine(string.Format(CultureInfo.InvariantCulture, "E{0} {0} J{1} Brace 1 {2:E6}", element, node, sum));
                     memberCheck.WriteLine(string.Format(CultureInfo.InvariantCulture, "E{0} 0.0 {1:0.0000}", element, series.Max(Math.Abs) / capacity));
+                    punchCheck.WriteLine(string.Format(CultureInfo.InvariantCulture, "J{0} E{1} E{1} {2:0.0000}", node, element, series.Max(Math.Abs) / capacity));
                 }
             }
 
             listing.Line($"Fatigue damage of {moments.Count} elements written to FATDAM.TXT");
             listing.Line("Framework finished without errors");
+        }
+
+        /// <summary>
+        /// The file "PRINT keyword prefix name" in the journal prints to (prefix name .LIS), else
+        /// the fallback.
+        /// </summary>
+        private static string PrintFile(InputDeck deck, string keyword, string fallback)
+        {
+            var line = deck.Lines("PRINT").FirstOrDefault(l => l.Length > 2 && l[1].Equals(keyword, StringComparison.OrdinalIgnoreCase));
+            if (line == null || line[2].StartsWith("#"))
+            {
+                return fallback;
+            }
+
+            var name = Path.GetFileName(string.Concat(line.Skip(2)).Replace('\\', '/'));
+            return Path.HasExtension(name) ? name : name + ".LIS";
         }
 
         private static string NewestResultsFile(string folder)

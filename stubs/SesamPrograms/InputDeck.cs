@@ -45,6 +45,24 @@ namespace SesamPrograms
         }
 
         /// <summary>
+        /// The words after the keyword on the first line that starts with it, from the given
+        /// position on (1 = the first word after the keyword); empty when there is no such line.
+        /// </summary>
+        public List<string> WordsAfter(string keyword, int from = 1)
+        {
+            var line = lines.FirstOrDefault(l => string.Equals(l[0], keyword, StringComparison.OrdinalIgnoreCase));
+            return line == null ? new List<string>() : line.Skip(from).ToList();
+        }
+
+        /// <summary>
+        /// The words of every line that starts with the keyword, the keyword included.
+        /// </summary>
+        public IEnumerable<string[]> Lines(string keyword)
+        {
+            return lines.Where(l => string.Equals(l[0], keyword, StringComparison.OrdinalIgnoreCase));
+        }
+
+        /// <summary>
         /// Every word of the file, e.g. to find the file names it names.
         /// </summary>
         public IEnumerable<string> Words => lines.SelectMany(l => l).Select(w => w.Trim('\'', '"'));

@@ -8,12 +8,14 @@ using GALDALOR.Sesam.Commons.IO;
 namespace SesamPrograms
 {
     /// <summary>
-    /// Reads SESTRA.INP (splice.inp for Splice), the structure file and the loads file (prefix L n
-    /// .FEM, the newest) in the working directory and solves the structure as a cantilever
-    /// clamped at its lowest node: for every element and load case the shear and the bending
-    /// moment from the loads on the nodes above the element's lower end. Writes the results file
-    /// (the loads file name with R for L, .SIN) with the model cards and one RVFORCES card per
-    /// element and load case, and the listing SESTRA.LIS (SPLICE.LIS).
+    /// Reads SESTRA.INP (splice.inp for Splice: SUPE superelement n, MODEL structure prefix, LOAD
+    /// loads prefix, RESU results prefix), the structure file (structure prefix T n .FEM) and the
+    /// loads file (loads prefix L n .FEM, when there is one) in the working directory, and solves
+    /// the structure as a cantilever clamped at its lowest node: for every element and load case
+    /// the shear and the bending moment from the loads on the nodes above the element's lower end.
+    /// Writes the results file (results prefix R n .SIN) with the model cards and one RVFORCES card
+    /// per element and load case, and the listing SESTRA.LIS (SPLICE.LIS). An input without
+    /// MODEL and RESU falls back to the structure file and the newest loads file of the folder.
     /// </summary>
     public static class Sestra
     {
@@ -22,16 +24,24 @@ namespace SesamPrograms
         public static void Run(ProgramRun run, string program)
         {
             var listing = run.OpenListing(program + ".LIS");
-            run.ReadInput(program == "SPLICE" ? "splice.inp" : "SESTRA.INP");
-            var structure = FemModel.FindStructureFile(run) ?? throw new ProgramFailure("No structure file (T-file) in the working directory");
+            var deck = new InputDeck(run.ReadInput(program == "SPLICE" ? "splice.inp" : "SESTRA.INP"));
+            var superelement = (int)deck.Number(1, "SUPE");
+            var modelPrefix = deck.WordsAfter("MODEL").FirstOrDefault();
+            var loadsPrefix = deck.WordsAfter("LOAD").FirstOrDefault();
+            var resultsPrefix = deck.WordsAfter("RESU").FirstOrDefault();
+            var structure = modelPrefix != null && File.Exists(run.PathOf($"{modelPrefix}T{superelement}.FEM"))
+                ? (Path: run.PathOf($"{modelPrefix}T{superelement}.FEM"), Prefix: modelPrefix, Number: superelement)
+                : FemModel.FindStructureFile(run) ?? throw new ProgramFailure($"No structure file {modelPrefix}T{superelement}.FEM in the working directory");
             var model = FemModel.Read(structure.Path);
 
-            var loadsPath = run.Files("*.FEM").FirstOrDefault(f => LoadsFileName.IsMatch(Path.GetFileName(f)));
+            var loadsPath = loadsPrefix != null
+                ? (File.Exists(run.PathOf($"{loadsPrefix}L{superelement}.FEM")) ? run.PathOf($"{loadsPrefix}L{superelement}.FEM") : null)
+                : run.Files("*.FEM").FirstOrDefault(f => LoadsFileName.IsMatch(Path.GetFileName(f)));
             string resultsFile;
             if (loadsPath != null)
             {
                 var match = LoadsFileName.Match(Path.GetFileName(loadsPath));
-                resultsFile = $"{match.Groups["prefix"].Value}R{match.Groups["number"].Value}.SIN";
+                resultsFile = resultsPrefix != null ? $"{resultsPrefix}R{superelement}.SIN" : $"{match.Groups["prefix"].Value}R{match.Groups["number"].Value}.SIN";
                 foreach (var loadCase in FemModel.Read(loadsPath).Loads)
                 {
                     model.Loads[loadCase.Key] = loadCase.Value;
@@ -42,7 +52,7 @@ namespace SesamPrograms
             else
             {
                 // No loads: the structure alone, one load case without loads.
-                resultsFile = $"{structure.Prefix}R{structure.Number}.SIN";
+                resultsFile = $"{resultsPrefix ?? structure.Prefix}R{structure.Number}.SIN";
                 model.Loads[1] = new System.Collections.Generic.Dictionary<int, (double, double, double)>();
                 listing.Line("No loads file: one load case without loads");
             }

@@ -13,8 +13,9 @@ namespace SesamPrograms
     /// writes its listing (Wasim_setup.LIS, Wasim_solve.LIS, Wasim_snapshots.lis, Wasim_stru.LIS)
     /// and what the next step reads:
     /// setup: the journal (name.jou) of the commands read and setup_nml.log;
-    /// solve: the heave motion of the floater in a regular wave, one "time heave" line per output
-    /// step, in Wasim_solve.mot, plus Wasim_solve.log_1 and time.info;
+    /// solve: from TIME start end step, the heave motion of the floater in a regular wave (HEIGHT,
+    /// PERIOD when the input gives them), one "time heave" line per step, in Wasim_solve.mot, plus
+    /// Wasim_solve.log_1 and time.info;
     /// snapshots: one snapshot file Wasim_snap_n.txt per output step from the motion file;
     /// stru: the loads file (structure prefix L n .FEM) with the heave inertia load of every
     /// snapshot on every structure node, one load case per snapshot.
@@ -61,12 +62,15 @@ namespace SesamPrograms
 
         private static void Solve(ProgramRun run, InputDeck deck, string input)
         {
-            var length = deck.Number(double.NaN, "SIMLENGTH", "DURATION", "LENGTH", "TIME");
-            var step = deck.Number(double.NaN, "TIMESTEP", "DT", "OUTPUTSTEP");
-            if (double.IsNaN(length) || double.IsNaN(step) || step <= 0)
+            // TIME start end step
+            var times = deck.Numbers("TIME");
+            if (times.Count < 3 || times[2] <= 0 || times[1] < times[0])
             {
-                throw new ProgramFailure($"{input}.inp gives no simulation length and time step");
+                throw new ProgramFailure($"{input}.inp gives no TIME start, end and step");
             }
+
+            var length = times[1] - times[0];
+            var step = times[2];
 
             var height = deck.Number(0.0, "HEIGHT", "WAVEHEIGHT", "HS");
             var period = deck.Number(10.0, "PERIOD", "WAVEPERIOD", "TP");

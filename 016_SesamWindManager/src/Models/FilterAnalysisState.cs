@@ -375,6 +375,12 @@ namespace SesamWindManager.Models
         }
 
         /// <summary>
+        /// The rows of the load case grid: the combinations of the workspace that the filter shows.
+        /// </summary>
+        public List<SesamWindExtensionSetUpWaveWindCombination> Rows =>
+            viewModel?.Model?.WaveWindCombination?.Where(IsLoadCaseVisible).ToList() ?? new List<SesamWindExtensionSetUpWaveWindCombination>();
+
+        /// <summary>
         /// Applies the job's state move to the cached counters, then rebuilds all headers from the
         /// cache without touching the view model.
         /// </summary>

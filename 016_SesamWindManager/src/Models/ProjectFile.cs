@@ -8,6 +8,11 @@ namespace SesamWindManager.Models
         public double Size { get; set; }
 
         /// <summary>
+        /// A file that an analysis writes, which is not uploaded with the inputs of a cloud job.
+        /// </summary>
+        public bool IsOutputFile { get; set; }
+
+        /// <summary>
         /// Invariant culture keeps the decimal separator in Size fixed whatever the user's locale.
         /// FilePathInWorkspace is left out of the text.
         /// </summary>

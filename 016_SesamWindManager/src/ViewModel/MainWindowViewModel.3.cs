@@ -191,7 +191,7 @@ namespace SesamWindManager.ViewModel
                 // dictionary maps a matched upper-cased name back to the name as it is stored on
                 // disk.
                 HashSet<string> filenameUpperCased;
-                if (fileType == FileType.Wind)
+                if (fileType == FileType.InterfaceLoadsFile)
                 {
                     (filenameOriginallyCased, filenameUpperCased) = await Task.Run(() =>
                         InterfaceFile.GetWindFileNames(ProjectFolderPath));
@@ -239,7 +239,7 @@ namespace SesamWindManager.ViewModel
                     // Running autofill again therefore removes any stale assignment.
                     if (windFileThatMatchesLoadCase == null)
                     {
-                        if (fileType == FileType.Wind)
+                        if (fileType == FileType.InterfaceLoadsFile)
                         {
                             combination.WindInputFile = string.Empty;
 
@@ -251,7 +251,7 @@ namespace SesamWindManager.ViewModel
                     }
                     else
                     {
-                        if (fileType == FileType.Wind)
+                        if (fileType == FileType.InterfaceLoadsFile)
                         {
                             // If the matched name is somehow absent from the casing map, the field
                             // is set to empty rather than to the upper-cased name.

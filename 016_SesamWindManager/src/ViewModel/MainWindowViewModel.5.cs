@@ -17,7 +17,6 @@ using Organizations;
 using MELVENIX.One.OneDesign.Controls.DataGridAdapters;
 using MELVENIX.One.OneDesign.Controls.DataGridFilter;
 using MELVENIX.Sesam.Insight.Integrator;
-using MELVENIX.Sesam.Insight.WebApiClient;
 using MELVENIX.Sesam.Results.Floating;
 using MELVENIX.Sesam.RecTool.Sif;
 using MELVENIX.Sesam.SifApi.Core;

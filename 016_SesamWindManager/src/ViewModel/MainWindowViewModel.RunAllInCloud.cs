@@ -61,8 +61,8 @@ namespace SesamWindManager.ViewModel
                     Model.ProjectSettings.LastCloudWorkspaceName = SelectedCloudWorkspace?.Name ?? workspaceNameProvider.WorkspaceNameTimestamped;
 
                     List<FileInformation> requiredFiles = inputFiles.Where(
-                        d => d.Direction == FileDirection.Upload && d.IsSelected)
-                        .Select(x => new FileInformation(x.Description, x.FilePath)).ToList();
+                        d => d is not { IsOutputFile: true })
+                        .Select(x => CreateFileInformation(x, workspaceNameProvider)).ToList();
 
                     Cursor.Current = Cursors.WaitCursor;
                     TasksInExecution.Clear();

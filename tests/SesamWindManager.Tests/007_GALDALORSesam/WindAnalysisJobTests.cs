@@ -37,6 +37,26 @@ namespace SesamWindManager.Tests.GALDALORSesam
             }
         }
 
+        private class FolderApplicationFinder : IApplicationFinder
+        {
+            private readonly string folder;
+
+            public FolderApplicationFinder(string folder)
+            {
+                this.folder = folder;
+            }
+
+            public List<string> Asked { get; } = new List<string>();
+
+            public string FindApplicationExecutable(string applicationId, string versionId, string executableName = null)
+            {
+                Asked.Add(applicationId);
+                return Path.Combine(folder, applicationId, "10.0.0", executableName ?? applicationId);
+            }
+
+            public string FindApplicationVersion(string applicationId) => "10.0.0";
+        }
+
         private static SesamWindLoadcase LoadCase(string project)
         {
             var workingDirectory = Directory.CreateDirectory(Path.Combine(project, "LC1")).FullName;
@@ -150,12 +170,44 @@ namespace SesamWindManager.Tests.GALDALORSesam
             // No SESTRA.INP in the working folder: the Sestra stand-in stops with exit code 1.
             var job = Job(new ProgramTask("Sestra"), lc);
             job.RunLoadCaseAnalysis();
-            var last = job.WaitForJobToComplete();
+            var error = Assert.Throws<TaskExecutionException>(() => job.WaitForJobToComplete());
 
-            Assert.Equal(TaskExecutionJobState.Faulted, last.JobState);
-            Assert.Contains("exit code 1", last.ErrorInfo?.Message ?? last.Message);
+            Assert.Equal(TaskExecutionJobState.Faulted, error.ExecutionEvent.JobState);
+            Assert.Contains("exit code 1", error.ExecutionEvent.ErrorInfo?.Message + error.ExecutionEvent.Message);
+            SpinWait.SpinUntil(() => job.JobState == TaskExecutionJobState.Faulted, 5000);
+            Assert.Equal(TaskExecutionJobState.Faulted, job.JobState);
             Assert.Contains("*** ERROR", File.ReadAllText(Path.Combine(lc.WorkingDirectory, "SESTRA.LIS")));
             Assert.Contains("Sestra", File.ReadAllText(Path.Combine(lc.WorkingDirectory, "ApplicationsUsed.xml")));
+        }
+
+        [Fact]
+        public void InTheCloud_TheApplicationFinderNamesTheProgram()
+        {
+            TaskProcessor.Start();
+            var programs = SesamProgramsFolder.Install();
+            Environment.SetEnvironmentVariable("SESAM_AVM_FOLDER", null);
+            var finder = new FolderApplicationFinder(programs);
+            GALDALOR.Sesam.ExecutionModel.SesamWindExecutableContext.CurrentApplicationFinder = finder;
+            try
+            {
+                var lc = LoadCase(Directory.CreateTempSubdirectory().FullName);
+                File.WriteAllText(Path.Combine(lc.WorkingDirectory, "SESTRA.INP"), "SUPE 1\nMODEL pile_\nRESU pile_\nEND\n");
+                File.WriteAllText(Path.Combine(lc.WorkingDirectory, "pile_T1.FEM"),
+                    "GCOORD    1.00000000E+00  0.00000000E+00  0.00000000E+00 -1.00000000E+01\n" +
+                    "GCOORD    2.00000000E+00  0.00000000E+00  0.00000000E+00  0.00000000E+00\n" +
+                    "GELMNT1   1.00000000E+00  1.00000000E+00  1.50000000E+01  0.00000000E+00\n" +
+                    "          1.00000000E+00  2.00000000E+00  0.00000000E+00  0.00000000E+00\n");
+
+                var job = Job(new ProgramTask("Sestra"), lc);
+                job.RunLoadCaseAnalysis();
+                Assert.Equal(TaskExecutionJobState.Completed, job.WaitForJobToComplete().JobState);
+                Assert.Equal(new[] { "Sestra" }, finder.Asked);
+                Assert.True(File.Exists(Path.Combine(lc.WorkingDirectory, "pile_R1.SIN")));
+            }
+            finally
+            {
+                GALDALOR.Sesam.ExecutionModel.SesamWindExecutableContext.CurrentApplicationFinder = null;
+            }
         }
     }
 }

@@ -75,7 +75,7 @@ namespace GALDALOR.Sesam.Wind.ExecutionModel
                 }
 
                 var topLevelSuperElementNumber = FileNames.GetSuperelementNumberFromStructureFileName(lc.Model.ProjectSettings.StructureFile);
-                var isOnshore = lc.Model.ProjectSettings.StructureType == SesamWindModel.StructureType.Floating;
+                var isOnshore = lc.Model.ProjectSettings.StructureType == SesamWindModel.StructureType.Onshore;
 
                 lc.SestraInputFile = FileNames.FindWaveLoadsFile(lc.StructureFilePath, topLevelSuperElementNumber, lc.WorkingDirectory, isOnshore);
 
@@ -173,7 +173,7 @@ namespace GALDALOR.Sesam.Wind.ExecutionModel
                     );
                 }
                 // Self-weight is never added for onshore structures, even when it is switched on.
-                if (lc.Model.ProjectSettings.IncludeSelfWeight && lc.Model.ProjectSettings.StructureType != SesamWindModel.StructureType.Floating)
+                if (lc.Model.ProjectSettings.IncludeSelfWeight && lc.Model.ProjectSettings.StructureType != SesamWindModel.StructureType.Onshore)
                 {
                     // Builds the S-file name from the L-file name by replacing only the last "_L"
                     // with "_S", so an earlier "_L" in the prefix is left unchanged.

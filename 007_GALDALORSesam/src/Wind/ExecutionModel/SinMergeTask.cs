@@ -87,9 +87,8 @@ namespace GALDALOR.Sesam.Wind.ExecutionModel
                     LogAndThrowException("Message from SinMerge: One or both input files are missing. File 1: " + dynLoadFileName + ", Files 2: " + permLoadFileName, lc.WorkingDirectory, ExplicitlyGivenApplicationName);
                 }
 
-                // The merged result ends up under the dynamic file's name: the dynamic file is
-                // moved onto outFileName.
-                FileUtils.MoveFile(dynLoadFileName, outFileName);
+                // The merged result ends up under the dynamic file's name.
+                FileUtils.MoveFile(outFileName, dynLoadFileName);
 
                 scope.Progress = 1;
                 scope.Status = "SIN Merge completed";

@@ -235,7 +235,7 @@ public class SesamCorePreComputeUnitResponseTask : SesamCoreBaseTask
 
         // Each integer from the comma-separated list becomes its own repeated flag. For example
         // "3,7" with "-n" gives " -n 3 -n 7", and an empty list gives "".
-        foreach (var ints in Parse.GetIntegersFromCommaSeparatedString(commaSeparatedList))
+        foreach (var ints in commaSeparatedList.GetIntegersFromCommaSeparatedString())
         {
             result.Append($" {commandlineArgument} {ints}");
         }

@@ -40,6 +40,14 @@ namespace MELVENIX.Sesam.Wind.Helpers.Extensions
         }
 
         /// <summary>
+        /// Equal, ignoring case, to one of the texts (used for file names).
+        /// </summary>
+        public static bool IsOneOf(this string text, params string[] others)
+        {
+            return others.Any(other => text.Is(other));
+        }
+
+        /// <summary>
         /// Removes the ending when the text ends with it: "a\nb\n" less "\n" gives "a\nb".
         /// </summary>
         public static string RemoveFromEndOfString(this string text, string ending)

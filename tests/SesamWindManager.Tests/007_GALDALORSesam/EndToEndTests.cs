@@ -1,0 +1,139 @@
+using System;
+using System.Collections.Generic;
+using System.Globalization;
+using System.IO;
+using System.Linq;
+using System.Xml.Serialization;
+using GALDALOR.Sesam.ExecutionModel;
+using GALDALOR.Sesam.Wind.ExecutionModel;
+using GALDALOR.Sesam.Wind.ExecutionModel.Contexts;
+using MELVENIX.Sesam.Wind.InputCreator;
+using MELVENIX.Sesam.Wind.Workflow;
+using OBBEBEX.One.TaskExecution;
+using SesamWindModel;
+using Xunit;
+
+namespace SesamWindManager.Tests.GALDALORSesam
+{
+    [Collection("TaskProcessor")]
+    public class EndToEndTests
+    {
+        private static string Card(string ident, params double[] values)
+        {
+            var lines = new List<string>();
+            for (var row = 0; row * 4 < Math.Max(values.Length, 1); row++)
+            {
+                var fields = Enumerable.Range(row * 4, 4).Select(i => (i < values.Length ? values[i] : 0).ToString("0.00000000E+00", CultureInfo.InvariantCulture).PadLeft(16));
+                lines.Add((row == 0 ? ident : string.Empty).PadRight(8) + string.Concat(fields));
+            }
+
+            return string.Join("\n", lines);
+        }
+
+        /// <summary>
+        /// A vertical monopile of five elements from 30 m below to 10 m above the sea surface.
+        /// </summary>
+        private static void WriteStructureFile(string path)
+        {
+            var cards = new List<string> { Card("IDENT", 1, 1, 3) };
+            for (var node = 1; node <= 6; node++)
+            {
+                cards.Add(Card("GCOORD", node, 0, 0, -30 + (node - 1) * 8));
+                cards.Add(Card("GNODE", node, node, 6, 123456));
+            }
+
+            for (var element = 1; element <= 5; element++)
+            {
+                cards.Add(Card("GELMNT1", element, element, 15, 0, element, element + 1));
+            }
+
+            cards.Add(Card("BNBCD", 1, 6, 1, 1, 1, 1, 1, 1));
+            cards.Add(Card("IEND", 0));
+            File.WriteAllText(path, string.Join("\n", cards) + "\n");
+        }
+
+        /// <summary>
+        /// Writes the workspace file of a project with one combination and reads it back, as the
+        /// program opens a workspace.
+        /// </summary>
+        private static SesamWindExtensionSetUp Workspace(string project, SesamWindExtensionSetUp model)
+        {
+            var path = Path.Combine(project, "workspace.xml");
+            var serializer = new XmlSerializer(typeof(SesamWindExtensionSetUp));
+            using (var writer = File.CreateText(path))
+            {
+                serializer.Serialize(writer, model);
+            }
+
+            using var reader = File.OpenText(path);
+            return (SesamWindExtensionSetUp)serializer.Deserialize(reader);
+        }
+
+        /// <summary>
+        /// Runs the job to its end; a failed job fails the test with the job's error.
+        /// </summary>
+        private static TaskExecutionEvent Run(WindAnalysisJob job)
+        {
+            job.RunLoadCaseAnalysis();
+            try
+            {
+                return job.WaitForJobToComplete();
+            }
+            catch (TaskExecutionException e)
+            {
+                throw new Xunit.Sdk.XunitException($"The job failed: {e.ExecutionEvent?.ErrorInfo?.Message} {e.ExecutionEvent?.Message} {job.StatusMessage}");
+            }
+        }
+
+        [Fact]
+        public void FixedStructureFlsLoadCase_RunsWajacSestraAndFramework_AndRecordsThem()
+        {
+            TaskProcessor.Start();
+            SesamProgramsFolder.Install();
+            var project = Directory.CreateTempSubdirectory("fls").FullName;
+            WriteStructureFile(Path.Combine(project, "jacket_T1.FEM"));
+            WajacInputFile.CopyTemplateWajacInpToFolder(project, "WAJAC.INP", WajacWaveSpecification.Regular);
+            var combination = new SesamWindExtensionSetUpWaveWindCombination
+            {
+                Name = "DLC1", UniqueId = Guid.NewGuid().ToString(), Selected = true, SeaStateFileNumber = 0,
+                WaveHeight = "4", ZeroCrossingPeriod = "8", SeastatsSimulationLength = 20,
+            };
+            var model = Workspace(project, new SesamWindExtensionSetUp
+            {
+                Version = "4.3",
+                ProjectSettings = new SesamWindExtensionSetUpProjectSettings
+                {
+                    StructureType = StructureType.Fixed, WorkflowType = WorkflowType.SuperelementSequential, WorkspaceType = WorkspaceType.FLS,
+                    StructureFile = "jacket_T1.FEM", Depth = 30, TimeStep = 0.5, TimeIncrement = 0.5, OutputPostProcessingTimeIncrement = 0.5,
+                    SeastatsSimulationLength = 20,
+                },
+                WaveWindCombination = new[] { combination },
+            });
+            combination = model.WaveWindCombination[0];
+
+            var lc = new SesamWindLoadcase
+            {
+                Model = model, Combination = combination, UniqueId = combination.UniqueId,
+                ProjectDirectory = project, WorkingDirectory = Directory.CreateDirectory(Path.Combine(project, "DLC1")).FullName,
+                RelativeStructureFilePath = "jacket_T1.FEM",
+                RunWajac = true, RunSestra = true, RunFramework = true,
+                WajacContext = new WajacExecutionContext { WaveLoadCaseNumber = 1, SeastateSimlength = 20, SmallestWavePeriod = 3, TimeStep = 0.5, Depth = 30 },
+                WindMergeData = new WindMergeContext { TimeIncrement = 0.5, FemFileNumber = 1 },
+            };
+            var job = new WindAnalysisJob(TaskRepository.GetTaskDefinition("WaveWindLoadCaseAnalysisTask"), combination, lc);
+            var last = Run(job);
+
+            Assert.Equal(TaskExecutionJobState.Completed, last.JobState);
+            // Wajac's wave loads, Sestra's results, and Framework's damage packed for the summary.
+            Assert.True(File.Exists(Path.Combine(lc.WorkingDirectory, "jacket_withWave_L1.FEM")));
+            Assert.True(File.Exists(Path.Combine(lc.WorkingDirectory, "jacket_R1.SIN")));
+            var framework = Path.Combine(lc.WorkingDirectory, "Framework0");
+            Assert.True(File.Exists(Path.Combine(framework, $"{combination.UniqueId}_0.fatdam.zip")));
+            Assert.True(File.Exists(Path.Combine(framework, "ULS_MCHK1.LIS")));
+            var applications = File.ReadAllText(Path.Combine(lc.InitialWorkingDirectory, "ApplicationsUsed.xml"));
+            Assert.Contains("Wajac", applications);
+            Assert.Contains("Sestra", applications);
+            Assert.Contains("Framework", applications);
+        }
+    }
+}
