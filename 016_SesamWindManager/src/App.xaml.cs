@@ -698,7 +698,7 @@ namespace SesamWindManager
                 Console.WriteLine("Terminate job processing, but wait for the job queue to be empty.");
             }
             Thread.Sleep(TimeSpan.FromSeconds(1));
-            WindAnalysisJob.TerminateProcessing(waitForQueueToBeEmpty: true);
+            WindAnalysisJob.TerminateProcessing(waitUntilQueueIsEmpty: true);
         }
 
         private static void WaitForTasksInExecutionToBeEmpty(MainWindowViewModel viewModel)

@@ -8,7 +8,6 @@ using System.Reflection;
 using System.Threading.Tasks;
 using MELVENIX.Sesam.Wind.Common;
 using MELVENIX.Sesam.Wind.DamageResults.Floating;
-using MELVENIX.Sesam.Wind.Helpers.CompareSolver;
 using MELVENIX.Sesam.Wind.Helpers.Extensions;
 using MELVENIX.Sesam.Wind.Helpers.File;
 using MELVENIX.Sesam.Wind.InputCreator;

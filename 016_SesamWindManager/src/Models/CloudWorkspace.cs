@@ -4,6 +4,7 @@ using System.Globalization;
 
 using OBBEBEX.One.Compute.Core.FlowModel;
 using MELVENIX.Sesam.Wind.Helpers.Date;
+using TimeZone = MELVENIX.Sesam.Wind.Helpers.Date.TimeZone;
 
 namespace SesamWindManager.Models
 {

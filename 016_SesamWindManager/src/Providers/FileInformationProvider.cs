@@ -1,5 +1,6 @@
 using MELVENIX.Sesam.Wind.StructureCompute;
 using SesamWindManager.Models;
+using MELVENIX.Sesam.Wind.Common;
 
 namespace SesamWindManager.Providers;
 

@@ -8,7 +8,6 @@ using MELVENIX.Sesam.Wind.Helpers.ApplicationsUsed;
 using MELVENIX.Sesam.Wind.Helpers.Extensions;
 using MELVENIX.Sesam.Wind.Helpers.Web;
 using MELVENIX.Sesam.Wind.Logger;
-using MELVENIX.Sesam.Wind.Logger.Model;
 using Microsoft.ApplicationInsights;
 using Microsoft.ApplicationInsights.Extensibility;
 using SesamWindManager.Properties;

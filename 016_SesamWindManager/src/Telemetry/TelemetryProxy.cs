@@ -10,10 +10,7 @@ using System.Reflection;
 using System.Threading.Tasks;
 
 using MELVENIX.Sesam.Wind.Logger;
-using MELVENIX.Sesam.Wind.Model;
-using MELVENIX.Sesam.Wind.Schema.Entities;
 using Microsoft.ApplicationInsights;
-using SesamWindManager.Modules.Results;
 using SesamWindManager.Properties;
 using SesamWindManager.ViewModel;
 using SesamWindModel;

@@ -46,7 +46,7 @@ namespace SesamWindManager.Validation
 				return ValidationResult.Failed("The filename cannot contain spaces.", $"Morison model filename '{morisonModelFileName}' is not allowed to contain spaces.");
 			}
 
-			int morisonSuperelementNumber = FileNames.GetStructureFilePrefixAndNumber(morisonModelFileName).SuperElementNumber;
+			int morisonSuperelementNumber = FileNames.GetStructureFilePrefixAndNumber(morisonModelFileName).number;
 			if (!DomainValidation.IsValidSuperelementNumber(morisonSuperelementNumber))
 			{
 				return ValidationResult.Failed("Morison model filename must include the superelement number.");
@@ -54,7 +54,7 @@ namespace SesamWindManager.Validation
 
 			// The structure file name is parsed again here because the two superelement numbers
 			// are compared below.
-			int structureSuperelementNumber = FileNames.GetStructureFilePrefixAndNumber(structureModelFileName).SuperElementNumber;
+			int structureSuperelementNumber = FileNames.GetStructureFilePrefixAndNumber(structureModelFileName).number;
 			if (!DomainValidation.IsValidSuperelementNumber(structureSuperelementNumber))
 			{
 				return ValidationResult.Failed("Structure model filename must include the superelement number.");
@@ -166,7 +166,7 @@ namespace SesamWindManager.Validation
 				return ValidationResult.Failed("The filename cannot contain spaces.", $"Structural model filename '{structureModelFileName}' is not allowed to contain spaces.");
 			}
 
-			int superelementNumber = FileNames.GetStructureFilePrefixAndNumber(structureModelFileName).SuperElementNumber;
+			int superelementNumber = FileNames.GetStructureFilePrefixAndNumber(structureModelFileName).number;
 			if (!DomainValidation.IsValidSuperelementNumber(superelementNumber))
 			{
 				return ValidationResult.Failed("Structure model filename must include the superelement number.");

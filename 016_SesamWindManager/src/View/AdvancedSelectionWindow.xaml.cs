@@ -1,4 +1,3 @@
-using MELVENIX.Sesam.Wind.Model.TaskResults;
 using SesamWindManager.Models;
 using SesamWindManager.ViewModel;
 using System.Collections.Generic;

@@ -11,6 +11,7 @@ using MELVENIX.Sesam.Wind.Logger;
 using SesamWindManager.ViewModel;
 using SesamWindModel;
 using TextBlock = System.Windows.Controls.TextBlock;
+using MELVENIX.Sesam.Wind.Helpers.File;
 
 namespace SesamWindManager.View
 {
@@ -190,7 +191,7 @@ namespace SesamWindManager.View
                     var binding = new System.Windows.Data.Binding($"DamageDataRuns[{i}]") { Converter = DamageFormatter };
 
                     var windLibraryFilename = InputFileNameUtil
-                        .GenerateInputFileNameWithNumber(@"Framework_const.jnl", i, isStochastic: false)
+                        .GenerateInputFileNameWithNumber(@"Framework_const.jnl", i, false)
                         .Replace("_", "__");
 
                     var relativeLifetime = model.ProjectSettings.FrameworkFiles[i].Lifetime;

@@ -3,7 +3,6 @@ using SesamWindModel;
 using System;
 using System.Linq;
 using SesamWindManager.Helpers;
-using SesamWindManager.Model;
 using System.Reflection;
 using MELVENIX.Sesam.Wind.Helpers.Math;
 using MELVENIX.Sesam.Wind.Helpers.Windows.MessageWindow;

@@ -14,7 +14,6 @@ using System.Threading.Tasks;
 using System.Windows;
 using System.Windows.Input;
 using System.Windows.Threading;
-using MELVENIX.Sesam.RecTool.Sif;
 using MELVENIX.Sesam.Wind.Bladed.BladedToSesamBackgroundWorkers;
 using MELVENIX.Sesam.Wind.Bladed.LoadFileConverter;
 using MELVENIX.Sesam.Wind.Bladed.Reader;

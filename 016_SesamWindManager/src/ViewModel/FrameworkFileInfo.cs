@@ -1,4 +1,3 @@
-using MELVENIX.Sesam.Wind.Reader;
 
 namespace SesamWindManager.ViewModel
 {

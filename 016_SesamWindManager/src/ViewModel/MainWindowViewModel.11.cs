@@ -20,8 +20,6 @@ using MELVENIX.Sesam.Insight.Integrator;
 using MELVENIX.Sesam.Results.Floating;
 using MELVENIX.Sesam.Wind.Bladed.LoadFileConverter;
 using MELVENIX.Sesam.Wind.Bladed.Reader;
-using MELVENIX.Sesam.Wind.Bladed.Reader.Entities.SeaState.SeaStateProperties.WaveData;
-using MELVENIX.Sesam.Wind.Bladed.Reader.Entities.Wave;
 using MELVENIX.Sesam.Wind.Cloud.Shared;
 using MELVENIX.Sesam.Wind.Common;
 using MELVENIX.Sesam.Wind.DamageResults;
@@ -29,52 +27,28 @@ using MELVENIX.Sesam.Wind.Entitlement;
 using MELVENIX.Sesam.Wind.Helpers;
 using MELVENIX.Sesam.Wind.Helpers.Core;
 using MELVENIX.Sesam.Wind.Helpers.File;
-using MELVENIX.Sesam.Wind.Helpers.Log;
-using MELVENIX.Sesam.Wind.Helpers.Modifiers;
 using MELVENIX.Sesam.Wind.Helpers.Windows.MessageWindow;
-using MELVENIX.Sesam.Wind.Helpers.XmlUtilities;
 using MELVENIX.Sesam.Wind.InputCreator;
 using MELVENIX.Sesam.Wind.Logger;
-using MELVENIX.Sesam.Wind.Model;
-using MELVENIX.Sesam.Wind.Workflow.Extensions;
-using MELVENIX.Sesam.Wind.Workflow.Models;
-using MELVENIX.Sesam.Wind.Workflow.Models.Jobs.Floating.WasimRun;
 using GALDALOR.Sesam.Wind.ExecutionModel.Contexts;
 using OBBEBEX.One.TaskExecution.ExecutionModel;
-using JetBrains.Annotations;
 using SesamWindManager.Models;
-using SesamWindManager.Modifiers;
 using SesamWindManager.Properties;
-using SesamWindManager.ViewModel.WajacModel;
 using SesamWindModel;
-using SesamWindResultModel;
-using SIGraph.Core;
 using static MELVENIX.Sesam.Wind.Helpers.String.Formatting;
 using static MELVENIX.Sesam.Wind.Helpers.File.FileUtils;
-using static MELVENIX.Sesam.Wind.Helpers.File.TempFileUtil;
 using static MELVENIX.Sesam.Wind.Helpers.Model.ModelFile;
-using static MELVENIX.Sesam.Wind.Helpers.MultiSelection.EvaluateMultiLoadCases;
-using static MELVENIX.Sesam.Wind.Helpers.MultiSelection.ExcelUtility;
-using static MELVENIX.Sesam.Wind.Bladed.Reader.Conversion.WindReader;
-using static MELVENIX.Sesam.Wind.Bladed.Reader.Conversion.WaveReader;
-using static MELVENIX.Sesam.Wind.Bladed.Reader.Conversion.SeaStateReader;
 using static System.FormattableString;
 using static System.MemoryExtensions;
 using static MELVENIX.Sesam.Wind.Helpers.File.FindFolder;
-using static MELVENIX.Sesam.Wind.Helpers.File.FindFile;
 using static MELVENIX.Sesam.Wind.Helpers.Windows.File.WindowsFileUtils;
 using static SesamWindManager.Properties.Settings;
-using static SesamWindManager.ViewModel.WindowManager;
-using static SesamWindManager.Modifiers.AnnotationInfo;
-using Severity = MELVENIX.Sesam.Wind.Logger.Severity;
 using DataGrid = System.Windows.Controls.DataGrid;
 using DataGridSelectionUnit = System.Windows.Controls.DataGridSelectionUnit;
-using WarningInfo = MELVENIX.Sesam.Wind.Model.WarningInfo;
-using static MELVENIX.Sesam.Wind.Workflow.Extensions.TimeSpanExtensions;
 using static System.StringComparison;
-using SesamWindManager.Comparers;
-using MELVENIX.One.Compute.BasicTypes.Context;
-using OBBEBEX.One.Compute.Core.Entities;
+using MELVENIX.Sesam.Wind.Helpers.Extensions;
+using MELVENIX.Sesam.Wind.Helpers.XmlUtilities;
+using ProjectSettings = SesamWindModel.SesamWindExtensionSetUpProjectSettings;
 
 namespace SesamWindManager.ViewModel
 {
@@ -114,8 +88,8 @@ namespace SesamWindManager.ViewModel
                         // entry. For example "x.lis Run: 1, fEnv: 1.35, fGrav: 1, fBuo: 0.9".
                         // Invariant formatting keeps the decimal point independent of the user's
                         // culture. The "0.####" format caps the factors at four decimals.
-                        string uniqueKeyForMenuItem = EscapeFirstUnderscoreForMenuItem(Invariant(
-                            $"{fileName} Run: {i}, fEnv: {SelectedWaveWindCombination.LoadFactorEnvironment:0.####}, fGrav: {fGrav:0.####}, fBuo: {fBuo:0.####}"));
+                        string uniqueKeyForMenuItem = Invariant(
+                            $"{fileName} Run: {i}, fEnv: {SelectedWaveWindCombination.LoadFactorEnvironment:0.####}, fGrav: {fGrav:0.####}, fBuo: {fBuo:0.####}").EscapeFirstUnderscoreForMenuItem();
                         // TryAdd keeps the first path for a key and silently skips later
                         // duplicates instead of throwing. Keys already in the dictionary passed in
                         // by the caller take precedence.

@@ -8,11 +8,9 @@ using System.Threading.Tasks;
 using System.Windows;
 
 using MELVENIX.One.Licensing.Thales.Component;
-using MELVENIX.Sesam.Wind.CloudShared;
 using MELVENIX.Sesam.Wind.Common;
 using MELVENIX.Sesam.Wind.Converters.BHawCToWind;
 using MELVENIX.Sesam.Wind.Helpers;
-using MELVENIX.Sesam.Wind.Helpers.ComputePlatform;
 using MELVENIX.Sesam.Wind.Helpers.File;
 using MELVENIX.Sesam.Wind.Helpers.String;
 using MELVENIX.Sesam.Wind.Helpers.SestraWajacInpFile;
@@ -701,7 +699,7 @@ public partial class MainWindowViewModel : ScalableBaseViewModel
         {
             // The refresh is fire-and-forget, so it runs even after a cancellation or a failure
             // and is not awaited.
-            _ = Task.Run(() => RefreshSimulations());
+            _ = Task.Run(() => UpdateStatusMessageOfAllWaveWindCombinationsAsync());
         }
     }
 

@@ -12,6 +12,7 @@ using System.IO;
 using System.Linq;
 using System.Windows;
 using System.Windows.Controls;
+using MELVENIX.Sesam.Wind.Helpers.File;
 
 namespace SesamWindManager.ViewModel
 {

@@ -16,15 +16,10 @@ using MELVENIX.Sesam.Wind.Helpers;
 using MELVENIX.Sesam.Wind.Helpers.Core;
 using MELVENIX.Sesam.Wind.Helpers.Feature;
 using MELVENIX.Sesam.Wind.Helpers.File;
-using MELVENIX.Sesam.Wind.Helpers.OneCompute;
-using MELVENIX.Sesam.Wind.Helpers.Wpf;
-using MELVENIX.Sesam.Wind.Inputs;
 using MELVENIX.Sesam.Wind.Logger;
-using MELVENIX.Sesam.Wind.Results.Floating;
 using MELVENIX.Sesam.Wind.StructureCompute;
 using OBBEBEX.One.TaskExecution;
 using GALDALOR.Sesam.Wind.ExecutionModel;
-using SesamWindManager.Util;
 using SesamWindModel;
 using HelpersMath = MELVENIX.Sesam.Wind.Helpers.Math;
 using Cursor = System.Windows.Forms.Cursor;
@@ -289,6 +284,22 @@ namespace SesamWindManager.ViewModel
                 Features.UploadAllResultsToSesamInsight = value;
 
                 OnPropertyChanged(() => UploadAllResultsToSesamInsight);
+            }
+        }
+
+        public StructureType StructureType
+        {
+            get
+            {
+                return Model.ProjectSettings.StructureType;
+            }
+
+            set
+            {
+                Model.ProjectSettings.StructureType = value;
+
+                OnPropertyChanged(() => StructureType);
+                OnPropertyChanged(() => StructureTypeFloatingOwtVisible);
             }
         }
 
@@ -817,7 +828,7 @@ namespace SesamWindManager.ViewModel
         {
             if (jobState != null)
             {
-                combination.AnalysisState = jobState.Value;
+                combination.AnalysisState = (AnalysisState)jobState.Value;
             }
 
             // Floating runs with no job state, or a completed one, are scored from their result

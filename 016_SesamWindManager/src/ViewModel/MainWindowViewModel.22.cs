@@ -14,8 +14,6 @@ using MELVENIX.Sesam.Wind.Helpers.ApplicationsUsed;
 using MELVENIX.Sesam.Wind.Helpers.File;
 using MELVENIX.Sesam.Wind.Helpers.Windows;
 using MELVENIX.Sesam.Wind.Logger;
-using MELVENIX.Sesam.Wind.SestraResultsReader;
-using MELVENIX.Usages;
 
 using OBBEBEX.One.TaskExecution;
 
@@ -29,8 +27,6 @@ using SesamWindFatigueResults;
 
 using SesamWindFatigueResultsModel;
 
-using SesamWindManager.ViewModel.Tasks;
-using SesamWindManager.ViewModel.Tasks.MergeWaveWindTasks;
 
 using SesamWindModel;
 
@@ -39,6 +35,7 @@ using MELVENIX.Sesam.Results.Floating;
 using System.Collections.Concurrent;
 
 using TimeZone = MELVENIX.Sesam.Wind.Helpers.Date.TimeZone;
+using FrameworkMlgReader = MELVENIX.Sesam.Wind.Helpers.FrameworkMlgReader;
 
 namespace SesamWindManager.ViewModel;
 
@@ -133,7 +130,7 @@ public partial class MainWindowViewModel : ScalableBaseViewModel
         var subFolders = FoldersWhereThereShouldBeResults(combination, workingFolder);
         // If any expected result folder has an error in its FRAMEWORK.MLG, the run is Faulted at
         // 90. This check comes before all result-file checks.
-        if (!FrameworkMlgReader.Parse.CheckFoldersForErrorInFrameworkMlgContent(subFolders, ref frameworkFailingFolder))
+        if (!FrameworkMlgReader.Parse.CheckFoldersForErrorInFrameworkMlgContent(subFolders, out frameworkFailingFolder))
         {
             combination.AnalysisState = AnalysisState.Faulted;
             // "on" is used when no job state is known, "at" while a job is tracked. The same

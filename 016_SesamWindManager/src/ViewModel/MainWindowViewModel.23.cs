@@ -7,18 +7,11 @@ using System.Threading.Tasks;
 using System.Windows;
 using System.Windows.Input;
 using MELVENIX.Sesam.Insight.Integrator;
-using MELVENIX.Sesam.Sif.ItemModel;
-using MELVENIX.Sesam.Sif.ItemModel.Builder;
 using MELVENIX.Sesam.SifApi.Core;
-using MELVENIX.Sesam.Structure.Analysis;
 using MELVENIX.Sesam.Wind.Common;
-using MELVENIX.Sesam.Wind.Common.Aint3D;
 using MELVENIX.Sesam.Wind.DamageResults;
 using MELVENIX.Sesam.Wind.Helpers;
 using SesamWindModel;
-using SesamWindManager.DataModel.Validation;
-using SifHandler = MELVENIX.Sesam.RecTool.Sif.Handler;
-using Baseic = MELVENIX.Sesam.Sif.ItemModel.Baseic;
 
 namespace SesamWindManager.ViewModel
 {
@@ -245,33 +238,13 @@ namespace SesamWindManager.ViewModel
 
 		public async Task SummaryOfUlsResultsAsync(bool punchCheck = false)
 		{
-			// This only picks the table to log. The rows are added through the properties below,
-			// which create the table when it is null.
+			// This only picks the table to log. DoUlsMemberCheck replaces that table with the rows
+			// it reads.
 			var dataTable = punchCheck ? UlsPunchResultsTable :  UlsMemberResultsTable;
 
 			Log.Debug($"SummaryOfUlsResultsAsync - Punch = {punchCheck}, dataTable = {dataTable == null}");
 
-			foreach (var wavewind in SelectedWaveWindCombinations)
-			{
-				// Combinations whose DesignId matches no design are skipped silently. If several
-				// designs share an Id, only the first one is used.
-				var design = (from d in Model.Designs where d.Id == wavewind.DesignId select d).FirstOrDefault();
-				if (design != null)
-				{
-					Log.Debug($"design = {design.Id}");
-					// A separate reader is created and initialised for each selected combination.
-					// Two combinations with the same design therefore read that design's results
-					// twice and add duplicate rows.
-					var readResults = new ReadResults(Model, _fileList, design);
-					await readResults.InitialiseFrameworkResultsAsync();
-
-					if(punchCheck)
-						(UlsPunchResultsTable??= new()).AddRange(readResults.ReportFixedUlsResults(UlsResultsCheckType.Punch));
-					else
-						(UlsMemberResultsTable ??= new()).AddRange(readResults.ReportFixedUlsResults(UlsResultsCheckType.Beam));
-				}
-
-			}
+			await DoUlsMemberCheck(punchCheck);
 		}
 
 		#endregion Command

@@ -7,7 +7,6 @@ using System.Threading.Tasks;
 using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Input;
-using OBBEBEX.One.Compute.Core.JobExecution;
 using MELVENIX.Sesam.Wind.Common;
 using MELVENIX.Sesam.Wind.Helpers;
 using MELVENIX.Sesam.Wind.Helpers.AppStarter;
@@ -18,10 +17,8 @@ using MELVENIX.Sesam.Wind.Helpers.Windows.MessageWindow;
 using MELVENIX.Sesam.Wind.Logger;
 using MELVENIX.Sesam.Wind.Workflow;
 using GALDALOR.Sesam.Wind.ExecutionModel;
-using SesamWindManager.Model;
 using SesamWindManager.Properties;
 using SesamWindManager.Validation.Workspace;
-using SesamWindManager.ViewModel.Common;
 using SesamWindModel;
 
 namespace SesamWindManager.ViewModel;

@@ -23,7 +23,6 @@ using MELVENIX.Sesam.Wind.StructureCompute;
 using MELVENIX.Sesam.Wind.Workflow;
 using OBBEBEX.One.TaskExecution.ExecutionModel;
 using GALDALOR.Sesam.Wind.ExecutionModel.Contexts;
-using GALDALOR.Sesam.Wind.ExecutionModel.ProgressModel;
 using SesamWindManager.Models;
 using SesamWindManager.Providers;
 using SesamWindManager.Telemetry;
@@ -38,6 +37,7 @@ using Workspace = MELVENIX.Sesam.Wind.Common.Workspace;
 using FileUtils = MELVENIX.Sesam.Wind.Helpers.File.FileUtils;
 using Cursor = System.Windows.Forms.Cursor;
 using Cursors = System.Windows.Forms.Cursors;
+using MELVENIX.Sesam.Wind.Helpers.XmlUtilities;
 
 namespace SesamWindManager.ViewModel
 {

@@ -13,7 +13,6 @@ using MELVENIX.Sesam.Wind.Helpers.File;
 using MELVENIX.Sesam.Wind.Helpers.Model;
 using MELVENIX.Sesam.Wind.Helpers.Windows;
 using MELVENIX.Sesam.Wind.Helpers.Windows.File;
-using MELVENIX.Sesam.Wind.WorkflowModel.GTaskFramework;
 using SesamWindManager.Properties;
 using MELVENIX.Sesam.Wind.Helpers.Windows.MessageWindow;
 using Environment = System.Environment;

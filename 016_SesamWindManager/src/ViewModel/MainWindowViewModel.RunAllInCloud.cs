@@ -109,7 +109,7 @@ namespace SesamWindManager.ViewModel
                         foreach (var job in TasksInExecution.Values.ToArray())
                         {
                             job.StatusMessage = "Error in upload. Most likely reason: User authentication failed.";
-                            job.JobState = Failed;
+                            job.JobState = Faulted;
                         }
                         TasksInExecution.Clear();
                         return;
@@ -207,7 +207,7 @@ namespace SesamWindManager.ViewModel
                 WindAnalysisJob job = TasksInExecution.Values.SingleOrDefault(t => t.Combination.UniqueId == excludedLoadCase.Combination.UniqueId);
                 if (job != null)
                 {
-                    job.JobState = Skipped;
+                    job.JobState = Aborted;
                     job.Progress = 100;
                     // The job is marked skipped and complete before removal so listeners of its
                     // property changes see a final state.

@@ -19,8 +19,6 @@ using MELVENIX.Sesam.Wind.Helpers.Windows.Collection;
 using MELVENIX.Sesam.Wind.InputCreator;
 using MELVENIX.Sesam.Wind.Logger;
 using MELVENIX.Sesam.Wind.StructureCompute;
-using SesamWindManager.Controls.CleanUp;
-using SesamWindManager.Controls.CloudFileDownload;
 using static SesamWindManager.Controls.InformationBox;
 using SesamWindManager.Helpers;
 using SesamWindManager.Models;

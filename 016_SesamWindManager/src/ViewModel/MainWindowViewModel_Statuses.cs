@@ -11,7 +11,6 @@ using System.Windows.Input;
 using MELVENIX.One.Compute.Platform.Client.Extensions;
 using MELVENIX.Sesam.Wind.Common;
 using MELVENIX.Sesam.Wind.Cloud.Shared.CloudEnvironmentSettings;
-using MELVENIX.Sesam.Wind.ConvertExecutableContext;
 using MELVENIX.Sesam.Wind.DamageResults;
 using MELVENIX.Sesam.Wind.DamageResults.Floating;
 using MELVENIX.Sesam.Wind.Helpers.ApplicationsUsed;

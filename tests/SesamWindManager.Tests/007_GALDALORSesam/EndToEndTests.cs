@@ -48,6 +48,8 @@ namespace SesamWindManager.Tests.GALDALORSesam
             }
 
             cards.Add(Card("BNBCD", 1, 6, 1, 1, 1, 1, 1, 1));
+            // The tower interface at the top is a supernode.
+            cards.Add(Card("BNBCD", 6, 6, 4, 4, 4, 4, 4, 4));
             cards.Add(Card("IEND", 0));
             File.WriteAllText(path, string.Join("\n", cards) + "\n");
         }
@@ -85,8 +87,11 @@ namespace SesamWindManager.Tests.GALDALORSesam
             }
         }
 
-        [Fact]
-        public void FixedStructureFlsLoadCase_RunsWajacSestraAndFramework_AndRecordsThem()
+        /// <summary>
+        /// A fixed-structure FLS load case of a monopile in a new project folder, made from its
+        /// workspace file; the Sesam programs stand-in is installed and the task processor started.
+        /// </summary>
+        private static SesamWindLoadcase FixedFlsLoadCase(string windInputFile = null)
         {
             TaskProcessor.Start();
             SesamProgramsFolder.Install();
@@ -96,7 +101,7 @@ namespace SesamWindManager.Tests.GALDALORSesam
             var combination = new SesamWindExtensionSetUpWaveWindCombination
             {
                 Name = "DLC1", UniqueId = Guid.NewGuid().ToString(), Selected = true, SeaStateFileNumber = 0,
-                WaveHeight = "4", ZeroCrossingPeriod = "8", SeastatsSimulationLength = 20,
+                WaveHeight = "4", ZeroCrossingPeriod = "8", SeastatsSimulationLength = 20, WindInputFile = windInputFile,
             };
             var model = Workspace(project, new SesamWindExtensionSetUp
             {
@@ -118,8 +123,17 @@ namespace SesamWindManager.Tests.GALDALORSesam
                 RelativeStructureFilePath = "jacket_T1.FEM",
                 RunWajac = true, RunSestra = true, RunFramework = true,
                 WajacContext = new WajacExecutionContext { WaveLoadCaseNumber = 1, SeastateSimlength = 20, SmallestWavePeriod = 3, TimeStep = 0.5, Depth = 30 },
-                WindMergeData = new WindMergeContext { TimeIncrement = 0.5, FemFileNumber = 1 },
+                WindMergeData = new WindMergeContext { TimeIncrement = 0.5, FemFileNumber = 1, InterfaceNodeExternalNodeNumber = 6 },
+                RunMerger = windInputFile != null,
             };
+            return lc;
+        }
+
+        [Fact]
+        public void FixedStructureFlsLoadCase_RunsWajacSestraAndFramework_AndRecordsThem()
+        {
+            var lc = FixedFlsLoadCase();
+            var combination = lc.Combination;
             var job = new WindAnalysisJob(TaskRepository.GetTaskDefinition("WaveWindLoadCaseAnalysisTask"), combination, lc);
             var last = Run(job);
 
@@ -134,6 +148,36 @@ namespace SesamWindManager.Tests.GALDALORSesam
             Assert.Contains("Wajac", applications);
             Assert.Contains("Sestra", applications);
             Assert.Contains("Framework", applications);
+        }
+    
+        [Fact]
+        public void WindMerge_AddsTheInterfaceLoadsToTheWaveLoads()
+        {
+            var lc = FixedFlsLoadCase("dlc1.wind");
+            // Interface loads at the tower bottom (node 6): 1 kN along x growing to 3 kN at 20 s.
+            File.WriteAllText(Path.Combine(lc.ProjectDirectory, "dlc1.wind"), "# time Fx Fy Fz Mx My Mz\n0 1000 0 0 0 0 0\n20 3000 0 0 0 0 0\n");
+            lc.RunFramework = false;
+            var last = Run(new WindAnalysisJob(TaskRepository.GetTaskDefinition("WaveWindLoadCaseAnalysisTask"), lc.Combination, lc));
+
+            Assert.Equal(TaskExecutionJobState.Completed, last.JobState);
+            var windLoads = new List<double[]>();
+            using (var reader = new GALDALOR.Sesam.Commons.IO.SifReader(File.OpenRead(Path.Combine(lc.WorkingDirectory, "jacket_withWave_new_L1.FEM"))))
+            {
+                GALDALOR.Sesam.Commons.IO.SifCard card;
+                while ((card = reader.ReadCard()) != null)
+                {
+                    if (card.Ident == "BNLOAD" && card[1] == 0)
+                    {
+                        windLoads.Add(card.Data);
+                    }
+                }
+            }
+
+            // One interface load per load case (41 over 20 s); load case 21 is at 10 s, half way: 2 kN on node 6.
+            Assert.Equal(41, windLoads.Count);
+            var halfWay = Assert.Single(windLoads, l => l[0] == 21);
+            Assert.Equal((6, 2000.0), (halfWay[4], halfWay[6]));
+            Assert.Contains("Interface Loads Merge", File.ReadAllText(Path.Combine(lc.InitialWorkingDirectory, "ApplicationsUsed.xml")));
         }
     }
 }

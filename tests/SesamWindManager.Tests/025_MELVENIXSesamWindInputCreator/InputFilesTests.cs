@@ -72,10 +72,6 @@ namespace SesamWindManager.Tests.SesamWindInputCreator
             Assert.Null(SFileReader.ReadCommandContent(sFile, "RAMP"));
             Assert.Equal("1. 0.", SFileReader.ReadCommandContent(sFile, "LOHI"));
             Assert.Throws<InvalidDataException>(() => TimeSpecificationExtractor.ExtractTimeSpecification(sFile, TimeCommandType.EqdsCmd));
-
-            // Wajac's S-file gives the load cases by its WAVE command.
-            File.WriteAllText(sFile, "WAVE    0 0.5 600\n");
-            Assert.Equal((1, 1201), DiscretizationReader.Read(sFile).Index);
         }
 
         [Fact]

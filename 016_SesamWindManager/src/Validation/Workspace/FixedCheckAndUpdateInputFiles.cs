@@ -5,10 +5,7 @@ using System.IO;
 using System.Linq;
 using System.Reflection;
 using System.Windows;
-using MELVENIX.Sesam.Wind.Bladed.BladedInput;
 using MELVENIX.Sesam.Wind.Common;
-using MELVENIX.Sesam.Wind.Fatigue.LCC;
-using MELVENIX.Sesam.Wind.Helpers.Constants;
 using MELVENIX.Sesam.Wind.Helpers.DesignLoadCase;
 using MELVENIX.Sesam.Wind.Helpers.File;
 using MELVENIX.Sesam.Wind.Helpers.Math;
@@ -20,7 +17,6 @@ using MELVENIX.Sesam.Wind.Logger;
 using SesamWindManager.Validation.Workspace;
 using SesamWindManager.ViewModel;
 using SesamWindModel;
-using Structure.WithResult.Types;
 
 namespace SesamWindManager.Validation.Workspace;
 

@@ -484,7 +484,7 @@ public static class FloatingCheckAndUpdateInputFiles
             return true;
         }
 
-        string fileName = MELVENIX.Sesam.Wind.InputCreator.Sestra.InputFile.SestraInputFile.GetSestraInputFileName(quasiStaticAnalysisEnable, dynamicAnalysisEnable);
+        string fileName = MELVENIX.Sesam.Wind.InputCreator.Sestra.InputFile.SestraInputFile.GetSestraInputFileName(SuperelementFormatType.Default, quasiStaticAnalysisEnable, dynamicAnalysisEnable);
         InputFileCheckData inputFileCheckData = new() { SestraFileIsOk = false, Msg = validationResultMessage };
         string dontUpdateMessage = string.Empty;
 
@@ -776,7 +776,7 @@ public static class FloatingCheckAndUpdateInputFiles
 
             string loadFilePath = Path.Combine(timeDomainFolderPath, simaLoadFileName);
 
-            return (!string.IsNullOrEmpty(simaLoadFileName), loadFilePath, wwc);
+            return (hasFile: !string.IsNullOrEmpty(simaLoadFileName), loadFilePath, wwc);
         }).ToList();
 
         List<(bool hasFile, string loadFilePath, SesamWindExtensionSetUpWaveWindCombination wwc)>? missingLoadFileAndWwcInfo = loadFileAndWwcInfo.Where(loadFileAndWwc => !loadFileAndWwc.hasFile ).ToList();

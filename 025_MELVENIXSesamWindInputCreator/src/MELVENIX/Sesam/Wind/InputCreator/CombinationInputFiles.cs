@@ -27,6 +27,11 @@ namespace MELVENIX.Sesam.Wind.InputCreator
                     continue;
                 }
 
+                if (Path.GetFileName(file).Any(char.IsWhiteSpace))
+                {
+                    checks.WithWhitespace.Add(file);
+                }
+
                 string extension = Path.GetExtension(file);
                 if (validExtensions.Contains(extension, StringComparer.Ordinal))
                 {

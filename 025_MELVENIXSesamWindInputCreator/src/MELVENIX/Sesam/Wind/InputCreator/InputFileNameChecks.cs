@@ -22,6 +22,9 @@ namespace MELVENIX.Sesam.Wind.InputCreator
         /// <summary>Files with another extension than the one required, e.g. "case1.txt".</summary>
         public List<string> WithoutExtension { get; } = new List<string>();
 
+        /// <summary>Existing files whose name has whitespace, e.g. "case 1.interface".</summary>
+        public List<string> WithWhitespace { get; } = new List<string>();
+
         public bool Ok => !NonExisting.Any();
 
         /// <summary>
@@ -35,6 +38,7 @@ namespace MELVENIX.Sesam.Wind.InputCreator
             ToRename.Clear();
             NonExisting.Clear();
             WithoutExtension.Clear();
+            WithWhitespace.Clear();
         }
     }
 }

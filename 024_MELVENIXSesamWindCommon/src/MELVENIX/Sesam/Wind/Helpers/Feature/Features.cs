@@ -9,12 +9,12 @@ namespace MELVENIX.Sesam.Wind.Helpers.Feature
         /// <summary>
         /// Show the predicted run time, cores and memory of the analyses.
         /// </summary>
-        public static bool ShowRuntimePredictionEstimates { get; } = true;
+        public static bool ShowRuntimePredictionEstimates { get; set; } = true;
 
         /// <summary>
         /// Convert the line loads of Bladed load files as well.
         /// </summary>
-        public static bool IncludeBladedLineLoads { get; } = true;
+        public static bool IncludeBladedLineLoads { get; set; } = true;
 
         /// <summary>
         /// Upload all results to Sesam Insight, not only FLS results with a positive damage.

@@ -29,5 +29,43 @@ namespace MELVENIX.Sesam.Wind.Helpers.String
 
             return (x, y, z);
         }
+
+        /// <summary>
+        /// A version text as System.Version reads it: leading letters dropped ("V8.0-02" gives
+        /// "8.0.02"), '-' and '_' taken as '.', the text cut at the first other character, and a
+        /// lone number given a ".0". Null or a text without digits gives an empty text.
+        /// </summary>
+        public static string WashVersionString(string version)
+        {
+            if (string.IsNullOrEmpty(version))
+            {
+                return string.Empty;
+            }
+
+            var washed = new System.Text.StringBuilder();
+            foreach (char c in version.Trim().TrimStart('v', 'V'))
+            {
+                if (char.IsDigit(c) || c == '.')
+                {
+                    washed.Append(c);
+                }
+                else if (c == '-' || c == '_')
+                {
+                    washed.Append('.');
+                }
+                else
+                {
+                    break;
+                }
+            }
+
+            string text = washed.ToString().Trim('.');
+            if (text.Length == 0)
+            {
+                return string.Empty;
+            }
+
+            return text.Contains('.') ? text : text + ".0";
+        }
     }
 }

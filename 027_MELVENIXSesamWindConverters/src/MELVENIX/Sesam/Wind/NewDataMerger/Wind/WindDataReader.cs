@@ -90,6 +90,27 @@ namespace MELVENIX.Sesam.Wind.NewDataMerger.Wind
         }
 
         /// <summary>
+        /// The simulation length (last time minus first time) and the time increment (between the
+        /// first two rows) of a time series file whose first column is the time, both rounded to
+        /// <paramref name="decimals"/>. A file that cannot be read or has fewer than two rows
+        /// throws a WindDataException.
+        /// </summary>
+        public static (double simulationLength, double increment) GetSimulationLengthAndIncrement(string file, int decimals)
+        {
+            var errors = new List<LoadsValidationError>();
+            List<(int lineNumber, double[] values)> rows = ReadRows(file, errors);
+            if (errors.Count > 0 || rows.Count < 2)
+            {
+                throw new WindDataException($"The time series '{file}' cannot be read: " + (errors.Count > 0 ? errors[0].ToString() : "it has fewer than two rows."));
+            }
+
+            double first = rows[0].values[0];
+            double simulationLength = rows[rows.Count - 1].values[0] - first;
+            double increment = rows[1].values[0] - first;
+            return (Math.Round(simulationLength, decimals), Math.Round(increment, decimals));
+        }
+
+        /// <summary>
         /// The numeric lines of a data file with their line numbers; a missing file or a value that
         /// is not a number is reported in <paramref name="errors"/>.
         /// </summary>

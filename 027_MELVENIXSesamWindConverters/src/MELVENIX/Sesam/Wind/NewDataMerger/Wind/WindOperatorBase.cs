@@ -28,6 +28,16 @@ namespace MELVENIX.Sesam.Wind.NewDataMerger.Wind
         protected WindOperatorConfiguration Configuration { get; }
 
         /// <summary>
+        /// True when the merge added marine growth weight loads (set by Execute).
+        /// </summary>
+        public bool FoundMarineGrowthWeightLoads { get; protected set; }
+
+        /// <summary>
+        /// The highest load case number of the loads file the merge wrote (set by Execute).
+        /// </summary>
+        public int LastLoadCaseNumber { get; protected set; }
+
+        /// <summary>
         /// Runs the merge. Failures do not throw: success is false and errorInfo tells why.
         /// sestraInputFile is the file name (no folder) of the loads file Sestra shall read.
         /// </summary>
