@@ -19,7 +19,10 @@ namespace SesamWindManager.Providers
         {
             SuperelementFormatType.None,
             SuperelementFormatType.NotApplicable,
-            SuperelementFormatType.StructureFile
+            SuperelementFormatType.StructureFile,
+            SuperelementFormatType.Normal,
+            SuperelementFormatType.Default,
+            SuperelementFormatType.FatigueLifeFactor
         };
 
         public string CreateDescription(AnalysisSteps analysisSteps, StructureType structureType, WorkflowType workflowType,

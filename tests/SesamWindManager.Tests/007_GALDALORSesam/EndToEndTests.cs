@@ -31,9 +31,10 @@ namespace SesamWindManager.Tests.GALDALORSesam
         }
 
         /// <summary>
-        /// A vertical monopile of five elements from 30 m below to 10 m above the sea surface.
+        /// A vertical monopile of five elements from 30 m below to 10 m above the sea surface, its
+        /// base fixed (1) or prescribed (2).
         /// </summary>
-        private static void WriteStructureFile(string path)
+        private static void WriteStructureFile(string path, int baseFixCode = 1)
         {
             var cards = new List<string> { Card("IDENT", 1, 1, 3) };
             for (var node = 1; node <= 6; node++)
@@ -47,7 +48,7 @@ namespace SesamWindManager.Tests.GALDALORSesam
                 cards.Add(Card("GELMNT1", element, element, 15, 0, element, element + 1));
             }
 
-            cards.Add(Card("BNBCD", 1, 6, 1, 1, 1, 1, 1, 1));
+            cards.Add(Card("BNBCD", 1, 6, baseFixCode, baseFixCode, baseFixCode, baseFixCode, baseFixCode, baseFixCode));
             // The tower interface at the top is a supernode.
             cards.Add(Card("BNBCD", 6, 6, 4, 4, 4, 4, 4, 4));
             cards.Add(Card("IEND", 0));
@@ -151,6 +152,58 @@ namespace SesamWindManager.Tests.GALDALORSesam
         }
     
         [Fact]
+        public void FloatingLoadCase_RunsTheWasimStepsSestraAndFramework_AndRecordsThem()
+        {
+            TaskProcessor.Start();
+            SesamProgramsFolder.Install();
+            var project = Directory.CreateTempSubdirectory("floating").FullName;
+            WriteStructureFile(Path.Combine(project, "jacket_T1.FEM"));
+            File.WriteAllText(Path.Combine(project, "floater.ssg"), "floater\n");
+            File.WriteAllText(Path.Combine(project, "mass.inp"), "mass\n");
+            var combination = new SesamWindExtensionSetUpWaveWindCombination
+            {
+                Name = "DLC1", UniqueId = Guid.NewGuid().ToString(), Selected = true, SeastatsSimulationLength = 20,
+                BladedOutputFilesFolder = "bladed", BladedOutputFilesName = "dlc1",
+            };
+            var model = Workspace(project, new SesamWindExtensionSetUp
+            {
+                Version = "4.3",
+                ProjectSettings = new SesamWindExtensionSetUpProjectSettings
+                {
+                    StructureType = StructureType.Floating, WorkflowType = WorkflowType.SuperelementSequential, WorkspaceType = WorkspaceType.FLS,
+                    CoupledAnalysisType = CoupledAnalysisType.Bladed, WasimSsgFile = "floater.ssg", WasimMassInputFile = "mass.inp", WasimUseStructureModelFile = true,
+                    StructureFile = "jacket_T1.FEM", Depth = 30, Gravity = 9.81, TimeStep = 0.5, TimeIncrement = 0.5, OutputPostProcessingTimeIncrement = 0.5,
+                    SeastatsSimulationLength = 20,
+                },
+                WaveWindCombination = new[] { combination },
+            });
+            combination = model.WaveWindCombination[0];
+            var lc = new SesamWindLoadcase
+            {
+                Model = model, Combination = combination, UniqueId = combination.UniqueId,
+                ProjectDirectory = project, WorkingDirectory = Directory.CreateDirectory(Path.Combine(project, "DLC1")).FullName,
+                RelativeStructureFilePath = "jacket_T1.FEM",
+                RunFloatingWasimSetup = true, RunFloatingWasimSolve = true, RunFloatingWasimSnapshots = true, RunFloatingWasimStru = true,
+                RunSestra = true, RunFramework = true,
+                WindMergeData = new WindMergeContext { TimeIncrement = 0.5, FemFileNumber = 1, InterfaceNodeExternalNodeNumber = 6 },
+            };
+
+            var last = Run(new WindAnalysisJob(TaskRepository.GetTaskDefinition("FloatingAnalysisTask"), combination, lc));
+
+            Assert.Equal(TaskExecutionJobState.Completed, last.JobState);
+            // Wasim's snapshots and loads, Sestra's results, and Framework's damage.
+            Assert.True(File.Exists(Path.Combine(lc.WorkingDirectory, "Wasim_snap_1.txt")));
+            Assert.True(File.Exists(Path.Combine(lc.WorkingDirectory, "jacket_L1.FEM")));
+            Assert.True(File.Exists(Path.Combine(lc.WorkingDirectory, "jacket_R1.SIN")));
+            Assert.True(File.Exists(Path.Combine(lc.WorkingDirectory, "Framework0", $"{combination.UniqueId}_0.fatdam.zip")));
+            var applications = File.ReadAllText(Path.Combine(lc.InitialWorkingDirectory, "ApplicationsUsed.xml"));
+            foreach (var program in new[] { "Wasim_Setup", "Wasim_Solve", "Wasim_Snapshots", "Wasim_Stru", "Sestra", "Framework" })
+            {
+                Assert.Contains(program, applications);
+            }
+        }
+
+        [Fact]
         public void WindMerge_AddsTheInterfaceLoadsToTheWaveLoads()
         {
             var lc = FixedFlsLoadCase("dlc1.wind");
@@ -178,6 +231,46 @@ namespace SesamWindManager.Tests.GALDALORSesam
             var halfWay = Assert.Single(windLoads, l => l[0] == 21);
             Assert.Equal((6, 2000.0), (halfWay[4], halfWay[6]));
             Assert.Contains("Interface Loads Merge", File.ReadAllText(Path.Combine(lc.InitialWorkingDirectory, "ApplicationsUsed.xml")));
+        }
+
+        [Fact]
+        public void SeismicMerge_AddsTheAccelerationsOfThePrescribedBaseToTheWaveLoads()
+        {
+            var lc = FixedFlsLoadCase();
+            WriteStructureFile(lc.StructureFilePath, 2);
+            File.WriteAllText(Path.Combine(lc.ProjectDirectory, "site.quakeAcc"), "# z time ax ay az\n-30 0 0.5 0 0\n-30 20 2.5 0 0\n");
+            lc.Model.ProjectSettings.UseSeismicApplicationPerZLevel = true;
+            lc.Combination.SeismicAccelerationInputFile = "site.quakeAcc";
+            lc.SeismicAccelerationMergeData = new SeismicAccelerationMergeContext { TimeIncrement = 0.5 };
+            lc.RunSeismicAccelerationMerger = true;
+            lc.RunSestra = lc.RunFramework = false;
+
+            var last = Run(new WindAnalysisJob(TaskRepository.GetTaskDefinition("WaveWindLoadCaseAnalysisTask"), lc.Combination, lc));
+
+            Assert.Equal(TaskExecutionJobState.Completed, last.JobState);
+            // One base acceleration per load case (41 over 20 s), 1.5 m/s2 half way at 10 s.
+            var accelerations = MELVENIX.Sesam.Wind.Helpers.FEMFile.Cards.GetCardsWithName(
+                MELVENIX.Sesam.Wind.Helpers.FEMFile.Cards.ReadCardsFromFile(Path.Combine(lc.WorkingDirectory, "jacket_withWave_L1.FEM")), "BNACCLO");
+            Assert.Equal(41, accelerations.Count);
+            Assert.Equal(1.5, accelerations.Single(c => c[0] == 21)[6], 6);
+            Assert.Contains("Seismic Merge", File.ReadAllText(Path.Combine(lc.InitialWorkingDirectory, "ApplicationsUsed.xml")));
+        }
+
+        [Fact]
+        public void LoadFactorsCase_MergesThePermanentLoadResultsIntoTheDynamicResults()
+        {
+            var lc = FixedFlsLoadCase();
+            lc.Model.ProjectSettings.BuoyancyAndMarineGrowth = BuoyancyAndMarineGrowthType.CalmSea;
+            lc.RunFramework = false;
+
+            var last = Run(new WindAnalysisJob(TaskRepository.GetTaskDefinition("WaveWindLoadCaseLoadFactorsAnalysisTask"), lc.Combination, lc));
+
+            Assert.Equal(TaskExecutionJobState.Completed, last.JobState);
+            Assert.NotEmpty(Directory.GetFiles(Path.Combine(lc.InitialWorkingDirectory, "PermanentLoads"), "StaticLoadsFile_*R*.SIN"));
+            Assert.False(File.Exists(Path.Combine(lc.InitialWorkingDirectory, "DynamicAndPerm_R1.SIN")));
+            var merged = MELVENIX.Sesam.Wind.Helpers.FEMFile.Cards.ReadCardsFromFile(Path.Combine(lc.InitialWorkingDirectory, "jacket_R1.SIN"));
+            Assert.NotEmpty(merged);
+            Assert.Contains("SIN Merge", File.ReadAllText(Path.Combine(lc.InitialWorkingDirectory, "ApplicationsUsed.xml")));
         }
     }
 }

@@ -57,7 +57,7 @@ namespace SesamWindManager.Tests.GALDALORSesam
             public string FindApplicationVersion(string applicationId) => "10.0.0";
         }
 
-        private static SesamWindLoadcase LoadCase(string project)
+        internal static SesamWindLoadcase LoadCase(string project)
         {
             var workingDirectory = Directory.CreateDirectory(Path.Combine(project, "LC1")).FullName;
             return new SesamWindLoadcase
