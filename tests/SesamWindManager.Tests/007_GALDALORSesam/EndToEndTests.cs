@@ -260,7 +260,6 @@ namespace SesamWindManager.Tests.GALDALORSesam
         public void LoadFactorsCase_MergesThePermanentLoadResultsIntoTheDynamicResults()
         {
             var lc = FixedFlsLoadCase();
-            lc.Model.ProjectSettings.BuoyancyAndMarineGrowth = BuoyancyAndMarineGrowthType.CalmSea;
             lc.RunFramework = false;
 
             var last = Run(new WindAnalysisJob(TaskRepository.GetTaskDefinition("WaveWindLoadCaseLoadFactorsAnalysisTask"), lc.Combination, lc));

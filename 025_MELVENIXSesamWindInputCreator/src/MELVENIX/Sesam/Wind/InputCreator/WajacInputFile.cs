@@ -28,12 +28,13 @@ namespace MELVENIX.Sesam.Wind.InputCreator
         /// <summary>The WAJAC.INP written for the load case.</summary>
         public string InputFilePath { get; }
 
+        /// <param name="fullSeriesChecked">Set with withoutCurrent by the BHawC superelement and static buoyancy runs; both check the full series of load cases afterwards, so it leaves TIME as it is.</param>
         public void CreateInputFile(string templatePath, string structurePrefix, string waveLoadsPrefix, SesamWindExtensionSetUpWaveWindCombination combination,
                                     int loadCaseNumber, double simulationLength, double smallestWavePeriod, double timeStep, double depth, double belowMud,
                                     double[] wave1Heights, double[] wave2Heights, double[] wave1Periods, double[] wave2Periods,
                                     double sigmaA, double sigmaB, double[] wave1Shapes, double[] wave2Shapes,
                                     bool buoyancyOnly, BuoyancyAndMarineGrowthType? buoyancyAndMarineGrowth,
-                                    bool calmSea, bool withoutCurrent, bool singleTimeStep)
+                                    bool calmSea, bool withoutCurrent, bool fullSeriesChecked)
         {
             string[] lines = System.IO.File.ReadAllLines(templatePath);
             var values = new Dictionary<string, string>
@@ -41,7 +42,7 @@ namespace MELVENIX.Sesam.Wind.InputCreator
                 ["#..PREFIX#"] = structurePrefix,
                 ["#.LPREFIX#"] = waveLoadsPrefix,
                 ["#..LCNUMB#"] = Format(loadCaseNumber),
-                ["#..SIMLEN#"] = Format(singleTimeStep ? timeStep : simulationLength),
+                ["#..SIMLEN#"] = Format(simulationLength),
                 ["#TIMESTEP#"] = Format(timeStep),
                 ["#.TPSMALL#"] = Format(smallestWavePeriod),
                 ["#...DEPTH#"] = Format(depth),
