@@ -1,12 +1,14 @@
 namespace SesamWindManager.Mvvm
 {
     using System;
+    using System.ComponentModel;
     using System.Windows.Input;
 
     /// <summary>
     /// A command that runs an action with a parameter of type <typeparamref name="T"/>. A
-    /// parameter that is not a <typeparamref name="T"/> (for example a null from an unset
-    /// CommandParameter) is passed on as default(T).
+    /// parameter given as text is converted to <typeparamref name="T"/>; any other parameter that
+    /// is not a <typeparamref name="T"/> (for example a null from an unset CommandParameter) is
+    /// passed on as default(T).
     /// </summary>
     /// <typeparam name="T">The type of the command parameter.</typeparam>
     public class DelegateCommand<T> : ICommand
@@ -43,6 +45,12 @@ namespace SesamWindManager.Mvvm
 
         private static T Cast(object parameter)
         {
+            // A CommandParameter written in XAML arrives as text, such as "True" for a bool.
+            if (parameter is string text && typeof(T) != typeof(string) && typeof(T) != typeof(object))
+            {
+                return (T)TypeDescriptor.GetConverter(typeof(T)).ConvertFromInvariantString(text);
+            }
+
             return parameter is T value ? value : default;
         }
     }

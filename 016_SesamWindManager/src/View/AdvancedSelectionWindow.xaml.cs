@@ -150,10 +150,11 @@ public partial class AdvancedSelectionWindow {
 
   /// <summary>
   /// The filter row is the data context of the combo box that changed. A new choice in a filter
-  /// starts from an empty value, since the old value was written for the previous choice.
+  /// starts from an empty value, since the old value was written for the previous choice. A first
+  /// choice, or the selection the combo box takes when its row is shown, keeps the value.
   /// </summary>
   private void InitializeFilter(object sender, SelectionChangedEventArgs e, FilterIndex filterIndex) {
-    if (sender is not FrameworkElement { DataContext: AdvancedSelectionFilterDefinition filter } || e.AddedItems.Count == 0) {
+    if (sender is not FrameworkElement { DataContext: AdvancedSelectionFilterDefinition filter } || e.AddedItems.Count == 0 || e.RemovedItems.Count == 0) {
       return;
     }
 

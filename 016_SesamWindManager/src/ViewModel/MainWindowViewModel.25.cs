@@ -235,7 +235,7 @@ public partial class MainWindowViewModel : ScalableBaseViewModel
         await RunAllFloatingAsync(true, paths);
     }
 
-    private async Task RunPrecomputeUnitResponseInCloudAsync()
+    internal async Task RunPrecomputeUnitResponseInCloud()
     {
         try
         {

@@ -119,6 +119,15 @@ public partial class MainWindowViewModel : ScalableBaseViewModel
     /// </summary>
     private void RunFramework()
     {
+        try
+        {
+            // The latest is the MOD file written last among those of the selected combination.
+            StartApplication.StartFramework(AvailableFrameworkModFiles.Values.OrderBy(f => File.GetLastWriteTimeUtc(f)).Last());
+        }
+        catch (Exception ex)
+        {
+            Log.Error($"Exception in {nameof(RunFramework)} ", ex);
+        }
     }
 
     #endregion
@@ -137,6 +146,7 @@ public partial class MainWindowViewModel : ScalableBaseViewModel
     /// </summary>
     private void RunMlgAndLisFilesCommand()
     {
+        OpenFilesInTextViewer(AvailableMlgAndLisFiles.Values);
     }
 
     #endregion
@@ -155,6 +165,22 @@ public partial class MainWindowViewModel : ScalableBaseViewModel
     /// </summary>
     private void RunInpAndJnlAndJsonFilesCommand()
     {
+        OpenFilesInTextViewer(AvailableInpAndJnlAndJsonFiles.Values);
+    }
+
+    private static void OpenFilesInTextViewer(IEnumerable<string> files)
+    {
+        try
+        {
+            foreach (var file in files)
+            {
+                StartApplication.OpenTextFileViewer(Path.GetDirectoryName(file), Path.GetFileName(file), Settings.Default.TextEditor);
+            }
+        }
+        catch (Exception ex)
+        {
+            Log.Error($"Exception in {nameof(OpenFilesInTextViewer)} ", ex);
+        }
     }
 
     #endregion
@@ -388,8 +414,10 @@ public partial class MainWindowViewModel : ScalableBaseViewModel
         return UserHasLicense == false && DeveloperModeEnabled == Visibility.Visible;
     }
 
-    private static void LogOnWithOneIdentity()
+    private async void LogOnWithOneIdentity()
     {
+        // Logging on asks the licence service again; the result sets UserHasLicense.
+        await ValidateLicenseAsync(IsDosMode);
     }
 
     #endregion
@@ -909,40 +937,6 @@ public partial class MainWindowViewModel : ScalableBaseViewModel
             Log.Error("RunPrecomputeUnitResponseCommand", ex);
         }
     }
-
-    /// <summary>
-    /// The cloud counterpart of RunPrecomputeUnitResponse: the precompute step is switched on,
-    /// full reconstruction off, and the selected combinations go to OneCompute like any other
-    /// cloud run.
-    /// </summary>
-    internal async Task RunPrecomputeUnitResponseInCloud()
-    {
-        try
-        {
-            JobInCloud = true;
-
-            if (!FloatingWorkflowOn)
-            {
-                ActualStatus =
-                    "Precompute unit response task is only available for floating wind workflows.";
-                return;
-            }
-
-            Model.General.ShallRunPrecomputeUnitResponse = true;
-            Model.General.ShallRunResponseReconstruction = false;
-
-            if (Log.IsInfoEnabled)
-            {
-                Log.Info("RunPrecomputeUnitResponseInCloud");
-            }
-
-            await RunSelectedAnalysesInOneComputeAsync(false, SuperelementFormatType.NotApplicable);
-        }
-        catch (Exception ex)
-        {
-            Log.Error("RunPrecomputeUnitResponseInCloudCommand", ex);
-        }
-    }
     #endregion Run commands Wind Wave Combination
 
     #region Run Splice command
@@ -997,8 +991,11 @@ public partial class MainWindowViewModel : ScalableBaseViewModel
         }
     }
 
-    internal void RunSplice()
+    internal async void RunSplice()
     {
+        // Splice runs in the pile-soil analysis of the selected combinations.
+        ShallRunSplice = true;
+        await RunSelectedWindWaveCombinationsAsync();
     }
 
     #endregion

@@ -197,7 +197,9 @@ namespace SesamWindManager.ViewModel
             try
             {
                 // Templates are embedded resources of the InputCreator assembly. If that assembly
-                // is not loaded, nothing is deleted and a failure status is shown.
+                // is not loaded, nothing is deleted and a failure status is shown. Reaching one of
+                // its types loads it.
+                _ = typeof(WasimInputFile).Assembly;
                 Assembly ass = AppDomain.CurrentDomain.GetAssemblies().FirstOrDefault(la => la.GetName().Name == "MELVENIX.Sesam.Wind.InputCreator");
 
                 if (ass != null)
@@ -490,8 +492,9 @@ namespace SesamWindManager.ViewModel
             // there is nothing to fill, so the method returns before any status is set.
             ImmutableList<(string fileName, string folderName)> files = coupledAnalysisType switch
             {
-                CoupledAnalysisType.Bladed => await Task.Run(() => GetCoupledAnalysisBladedFiles()),
-                CoupledAnalysisType.Sima => await Task.Run(() => GetCoupledAnalysisSimaFiles()),
+                // Those lists hold (folder, file name) pairs; they are turned to (file name, folder).
+                CoupledAnalysisType.Bladed => await Task.Run(() => GetCoupledAnalysisBladedFiles().Select(f => (f.Item2, f.Item1)).ToImmutableList()),
+                CoupledAnalysisType.Sima => await Task.Run(() => GetCoupledAnalysisSimaFiles().Select(f => (f.Item2, f.Item1)).ToImmutableList()),
                 _ => throw new ArgumentOutOfRangeException(nameof(coupledAnalysisType), coupledAnalysisType, null)
             };
             if (files == null)
@@ -813,8 +816,16 @@ namespace SesamWindManager.ViewModel
         }
 
 
-        private static void OpenRecentProject()
+        private void OpenRecentProject()
         {
+            // Opens the most recently used workspace other than the open one, as a click on a
+            // recent workspace does.
+            var recentProject = Properties.Settings.Default.LastUsedProjects?.Cast<string>().FirstOrDefault(p => p != ProjectFile && File.Exists(p));
+            if (recentProject != null)
+            {
+                SaveSetUpFile();
+                OpenProject(recentProject);
+            }
         }
 
         public ICommand CopyWorkspaceToClipboardCommand { get; private set; }

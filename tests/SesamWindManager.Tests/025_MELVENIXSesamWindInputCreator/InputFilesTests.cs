@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.IO;
 using MELVENIX.Sesam.Wind.Common;
+using MELVENIX.Sesam.Wind.Helpers.Resource;
 using MELVENIX.Sesam.Wind.InputCreator;
 using MELVENIX.Sesam.Wind.InputCreator.Sestra.Gravity;
 using MELVENIX.Sesam.Wind.InputCreator.Sestra.InputFile;
@@ -177,6 +178,17 @@ namespace SesamWindManager.Tests.SesamWindInputCreator
             var (body, ssubs, failure) = WasimInputFile.CheckFemFileForWasimStru(fem);
             Assert.True(body && ssubs);
             Assert.NotEmpty(failure);
+        }
+
+        [Fact]
+        public void DefaultInputFileIsClonedFromTheInputCreatorTemplates()
+        {
+            // The program's UseDefaultInputFile clones from the loaded InputCreator assembly.
+            var assembly = typeof(WasimInputFile).Assembly;
+            Assert.True(ReadResource.CloneTemplateInputFile(project, "wasim_SOLVE.inp", assembly));
+            Assert.NotEmpty(File.ReadAllText(Path.Combine(project, "wasim_SOLVE.inp")));
+            Assert.False(ReadResource.CloneTemplateInputFile(project, "NOSUCH.INP", assembly));
+            Assert.False(File.Exists(Path.Combine(project, "NOSUCH.INP")));
         }
     }
 }
