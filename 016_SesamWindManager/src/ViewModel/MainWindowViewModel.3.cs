@@ -20,7 +20,6 @@ using MELVENIX.Sesam.Wind.DamageResults.Floating;
 using MELVENIX.Sesam.Wind.Common;
 using SesamWindManager.Validation.Workspace;
 using GALDALOR.Sesam.Wind.ExecutionModel.Helpers;
-using MELVENIX.Sesam.Wind.InputCreator.Helpers;
 using MELVENIX.Sesam.Wind.Helpers.Windows;
 using static System.Collections.Specialized.BitVector32;
 using MELVENIX.Sesam.Wind.Helpers.File;
@@ -46,7 +45,6 @@ using MELVENIX.Sesam.Wind.Helpers.AppStarter;
 using MELVENIX.Sesam.Wind.Helpers.FEMFile;
 using Environment = System.Environment;
 using SesamWindModel;
-using InterfaceFile = MELVENIX.Sesam.Wind.InputCreator.Helpers.InterfaceFile;
 
 namespace SesamWindManager.ViewModel
 {
