@@ -12,23 +12,10 @@ namespace SesamWindManager.Providers
     /// </summary>
     public sealed class JobDescriptionProvider
     {
-        /// <summary>
-        /// Format values that mean "no superelement job".
-        /// </summary>
-        private static readonly HashSet<SuperelementFormatType> NotSuperelementFormats = new HashSet<SuperelementFormatType>
-        {
-            SuperelementFormatType.None,
-            SuperelementFormatType.NotApplicable,
-            SuperelementFormatType.StructureFile,
-            SuperelementFormatType.Normal,
-            SuperelementFormatType.Default,
-            SuperelementFormatType.FatigueLifeFactor
-        };
-
         public string CreateDescription(AnalysisSteps analysisSteps, StructureType structureType, WorkflowType workflowType,
             SuperelementFormatType superelementFormatType)
         {
-            if (!NotSuperelementFormats.Contains(superelementFormatType))
+            if (!CommonConstants.NoSuperelementJobFormats.Contains(superelementFormatType))
             {
                 return superelementFormatType.ToString();
             }

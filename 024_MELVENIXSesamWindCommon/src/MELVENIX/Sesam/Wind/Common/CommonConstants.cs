@@ -34,7 +34,7 @@ namespace MELVENIX.Sesam.Wind.Common
         public static List<string> UnpackedSeismicDisplacementFileExtensions => new List<string> { ".quakeDisp" };
 
         // Formats that make no superelement job: a plain analysis, or a format that is no conversion.
-        private static readonly HashSet<SuperelementFormatType> NoSuperelementJobFormats = new HashSet<SuperelementFormatType>
+        public static readonly HashSet<SuperelementFormatType> NoSuperelementJobFormats = new HashSet<SuperelementFormatType>
         {
             SuperelementFormatType.None,
             SuperelementFormatType.NotApplicable,
