@@ -79,6 +79,18 @@ public enum StructureType
 
 	/// <remarks/>
 	Onshore,
+
+	/// <remarks/>
+	SemiSubmersible,
+
+	/// <remarks/>
+	TLP,
+
+	/// <remarks/>
+	SparMooredFpso,
+
+	/// <remarks/>
+	SparBuoy,
 }
 
 /// <remarks/>

@@ -515,13 +515,13 @@ public partial class MainWindowViewModel : ScalableBaseViewModel
                 // Semi-submersible and TLP fill slots 18-20, spar types fill only 18-19, and the
                 // standard branch fills 18-22; anything not assigned keeps whatever the copy at
                 // index 18 put there.
-                if (Model?.ProjectSettings?.StructureType == StructureType.Floating || Model?.ProjectSettings?.StructureType == StructureType.Floating)
+                if (Model?.ProjectSettings?.StructureType == StructureType.SemiSubmersible || Model?.ProjectSettings?.StructureType == StructureType.TLP)
                 {
                     alwaysRequiredFilesAlso[18] = "BSD15_GENSOD.BAT";
                     alwaysRequiredFilesAlso[19] = "BSD16_GENSOD.BAT";
                     alwaysRequiredFilesAlso[20] = "BSD17_GENSOD.BAT";
                 }
-                else if (Model?.ProjectSettings?.StructureType == StructureType.Floating || Model?.ProjectSettings?.StructureType == StructureType.Floating)
+                else if (Model?.ProjectSettings?.StructureType == StructureType.SparMooredFpso || Model?.ProjectSettings?.StructureType == StructureType.SparBuoy)
                 {
                     alwaysRequiredFilesAlso[18] = "BSD20_GENSOD.BAT";
                     alwaysRequiredFilesAlso[19] = "BSD21_GENSOD.BAT";
