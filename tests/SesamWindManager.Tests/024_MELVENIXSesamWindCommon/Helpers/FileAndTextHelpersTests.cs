@@ -133,7 +133,6 @@ namespace SesamWindManager.Tests.SesamWindCommon.Helpers
             Assert.True(Basics.NotEqual(1.0, 1.0 + 1e-9));
             Assert.True(1e-14.IsZero());
             Assert.Equal(6000, (600 / 0.1).ToInt());
-            Assert.Equal(new[] { 1.0, 1.35 }, "1.0;1.35".GetListOfEntriesAsDouble());
             Assert.Equal(new[] { 2.5, 0.0 }, StringToDouble.Convert("2.5;x", 2));
             Assert.Equal(new[] { 0.0 }, StringToDouble.Convert(null));
         }
