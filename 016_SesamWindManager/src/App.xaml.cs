@@ -563,12 +563,17 @@ namespace SesamWindManager
                         break;
 
                     case 1:
-                        // A single argument that yields no workspace file opens no window at all.
+                        // A single argument that yields no workspace file shows the usage window.
                         if (CmdLineParse.GetWorkspaceFile(e.Args) != null)
                         {
                             var workspaceWindow = new MainWindow(CmdLineParse.GetWorkspaceFile(e.Args));
                             workspaceWindow.Show();
 
+                        }
+                        else
+                        {
+                            var usageWindow = new View.UsageWindow();
+                            usageWindow.Show();
                         }
 
                         break;

@@ -10,14 +10,6 @@ namespace SesamWindManager.View;
 public partial class CleanUpConfigurationWindow {
   private readonly CleanUpConfigurationViewModel viewModel;
 
-  /// <summary>
-  /// With this constructor viewModel stays null, and closing the window throws in the Closed
-  /// handler.
-  /// </summary>
-  public CleanUpConfigurationWindow() {
-    InitializeComponent();
-  }
-
   public CleanUpConfigurationWindow(CleanUpConfigurationViewModel viewModel) {
     this.viewModel = viewModel;
     this.DataContext = this.viewModel;

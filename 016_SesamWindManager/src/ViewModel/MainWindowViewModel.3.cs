@@ -436,10 +436,9 @@ namespace SesamWindManager.ViewModel
             return true;
         }
 
-        private static void ConfigureDeleteFiles()
+        private void ConfigureDeleteFiles()
         {
-            var cleanUpFoldersWindow = new CleanUpConfigurationWindow();
-            cleanUpFoldersWindow.ShowDialog();
+            ConfigureCleanUpFolders();
         }
 
         public ICommand ConvertBHawCToWindCommand { get; private set; }
