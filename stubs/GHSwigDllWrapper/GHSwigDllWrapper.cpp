@@ -355,6 +355,17 @@ template <typename T> std::vector<T> *Copy(const std::vector<double> &s) {
   return new std::vector<T>(s.begin(), s.end());
 }
 
+// An independent variable (axis) of a 2D variable, held as its numeric values: id 0 is the
+// primary axis, 1 the secondary; AXIMETH 2 gives MIN + i * STEP, AXIMETH 3 the AXIVAL values.
+std::vector<double> *AxisValues(VarData &v, int id) {
+  const GroupData &g = *v.group;
+  const Axis &a = id == 0 ? g.primary : g.secondary;
+  if (a.method != 2) return new std::vector<double>(a.values);
+  auto values = new std::vector<double>(id == 0 ? g.npoints : g.nsecondary);
+  for (size_t i = 0; i < values->size(); ++i) (*values)[i] = a.min + i * a.step;
+  return values;
+}
+
 template <typename T> T ItemAt(const std::vector<T> &v, int index) {
   if (index < 0 || (size_t)index >= v.size()) throw std::out_of_range("index");
   return v[(size_t)index];
@@ -520,11 +531,16 @@ VARIABLE1D(Variable1D_Int32, int)
 #define VARIABLE2D(NAME, T) \
   VARIABLE2D_AT(NAME, T, Index, unsigned) \
   VARIABLE2D_AT(NAME, T, Value__SWIG_0, double) \
-  VARIABLE2D_AT(NAME, T, Value__SWIG_1, const char *)
+  VARIABLE2D_AT(NAME, T, Value__SWIG_1, const char *) \
+  EXPORT void *NAME##_GetIndependentVariable__SWIG_1(void *p, int id) { GUARD({ return AxisValues(Obj<VarData>(p), id); }, nullptr) }
 
 VARIABLE2D(Variable2D_Float32, float)
 VARIABLE2D(Variable2D_Float64, double)
 VARIABLE2D(Variable2D_Int32, int)
+
+// IndependentVariable
+EXPORT void delete_IndependentVariable(void *p) { delete static_cast<std::vector<double> *>(p); }
+EXPORT void *IndependentVariable_GetValuesAsNumber(void *p) { return new std::vector<double>(*static_cast<std::vector<double> *>(p)); }
 
 // Containers
 #define VECTOR(NAME, T, RET, CONVERT) \

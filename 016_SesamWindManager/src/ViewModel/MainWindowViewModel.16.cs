@@ -52,6 +52,7 @@ public partial class MainWindowViewModel : ScalableBaseViewModel
             CapacityFilePath = Path.Combine(this.ProjectFolderPath!, this.SesamCoreScreeningModelFile),
             FloatingFlsReportType = reportType,
             SumProbabilitiesForSelectedOnly = this.SumProbabilitiesForSelectedOnly,
+            SumOfAllOccurrences = Helpers.OccurenceHelper.GetSumOfOccurrences(false, this.Model),
             AccumulationTime = this.AccumulateResultsYears,
             ProbabilityMode = this.ProbabilityMode,
             LoadCases = loadCases

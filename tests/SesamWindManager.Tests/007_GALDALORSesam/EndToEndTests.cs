@@ -133,7 +133,9 @@ namespace SesamWindManager.Tests.GALDALORSesam
         [Fact]
         public void FixedStructureFlsLoadCase_RunsWajacSestraAndFramework_AndRecordsThem()
         {
-            var lc = FixedFlsLoadCase();
+            var lc = FixedFlsLoadCase("dlc1.wind");
+            // A steady 8 kN interface load along x on the tower top (node 6), above the waves.
+            File.WriteAllText(Path.Combine(lc.ProjectDirectory, "dlc1.wind"), "# time Fx Fy Fz Mx My Mz\n0 8000 0 0 0 0 0\n20 8000 0 0 0 0 0\n");
             var combination = lc.Combination;
             var job = new WindAnalysisJob(TaskRepository.GetTaskDefinition("WaveWindLoadCaseAnalysisTask"), combination, lc);
             var last = Run(job);
@@ -144,7 +146,9 @@ namespace SesamWindManager.Tests.GALDALORSesam
             Assert.True(File.Exists(Path.Combine(lc.WorkingDirectory, "jacket_R1.SIN")));
             var framework = Path.Combine(lc.WorkingDirectory, "Framework0");
             Assert.True(File.Exists(Path.Combine(framework, $"{combination.UniqueId}_0.fatdam.zip")));
-            Assert.True(File.Exists(Path.Combine(framework, "ULS_MCHK1.LIS")));
+            // Sestra reads the merged wave and wind loads: the top element's utilisation is 8 kN x 8 m / 1e7 Nm.
+            Assert.Contains("jacket_withWave_new_", File.ReadAllText(Path.Combine(lc.WorkingDirectory, "SESTRA.INP")));
+            Assert.Contains("E5 0.0 0.0064", File.ReadAllLines(Path.Combine(framework, "ULS_MCHK1.LIS")));
             var applications = File.ReadAllText(Path.Combine(lc.InitialWorkingDirectory, "ApplicationsUsed.xml"));
             Assert.Contains("Wajac", applications);
             Assert.Contains("Sestra", applications);

@@ -111,6 +111,28 @@ namespace SesamWindManager.Tests.DamageResults
         }
 
         [Fact]
+        public async Task ProbabilitiesAreSharesOfAllOccurrencesUnlessSelectedOnlyIsSet()
+        {
+            var input = new ResultsAccumulationInput<SlimWaveWindCombination>
+            {
+                FloatingFlsReportType = FloatingFlsReportType.Standard,
+                ProbabilityMode = ProbabilityMode.WeibulFit,
+                AccumulationTime = 1,
+                SumOfAllOccurrences = 8,
+                LoadCases = new List<SlimWaveWindCombination>
+                {
+                    LoadCase("A", 3, FloatingFlsReportType.Standard, "1 10 Top BendingY 3.9E-05\n"),
+                    LoadCase("B", 1, FloatingFlsReportType.Standard, "1 10 Top BendingY 3.9E-05\n")
+                }
+            };
+
+            // (3 + 1) / 8 of a year in 600 s windows: 0.5 * 31557600 / 600 * 3.9e-5.
+            Assert.Equal(1.025622, (await new FloatingResultsProvider(null).GetCompleteResultsAsync(input)).SumProbResults.Single().Damage, 9);
+            input.SumProbabilitiesForSelectedOnly = true;
+            Assert.Equal(2.051244, (await new FloatingResultsProvider(null).GetCompleteResultsAsync(input)).SumProbResults.Single().Damage, 9);
+        }
+
+        [Fact]
         public void AccumulationInputNeedsAReportTypeAndForScreeningAModelFile()
         {
             Assert.False(AccumulationInputValidator.Validate(null, "screen.fem").Valid);

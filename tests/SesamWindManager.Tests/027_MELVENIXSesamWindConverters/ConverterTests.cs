@@ -163,5 +163,16 @@ namespace SesamWindManager.Tests.SesamWindConverters
             File.WriteAllBytes(load, new byte[10]);
             Assert.False(new BladedFile(load, project).HasCorrectLength);
         }
+
+        [Fact]
+        public void BladedMemberLoadTimesStartAtTheMinimumOfThePrimaryAxis()
+        {
+            Write("run2.%25", "FORMAT R*8\nNDIMENS 3\nDIMENS 6 2 2\nGENLAB 'Member loads'\nVARIAB 'Fx' 'Fy' 'Fz' 'Mx' 'My' 'Mz'\n" +
+                              "AXISLAB 'Member end'\nAXIMETH 3\nAXIVAL 1 2\nAXISLAB 'Time'\nAXIUNIT s\nAXIMETH 2\nMIN 30\nSTEP 0.5\n");
+            string load = Path.Combine(folder, "run2.$25");
+            File.WriteAllBytes(load, new byte[6 * 2 * 2 * 8]);
+
+            Assert.Equal(new[] { 30.0, 30.5 }, BladedDataReader.ReadMemberEndLoads(load, 1, 1).Select(row => row[0]));
+        }
     }
 }

@@ -60,7 +60,7 @@ public static class FixedCheckAndUpdateInputFiles
                    mainVM.WaveWindCombinations, mainVM.Model.ProjectSettings.WorkspaceType, mainVM.Model.ProjectSettings.WorkflowType,
                    superelementFormatType)
                && CheckWajacFilesExistence(mainVM.IsDosMode, mainVM.ShallRunWajac, mainVM.Model.ProjectSettings.StructureType == StructureType.Fixed, mainVM.ShallRunSestra,
-                   mainVM.Model.ProjectSettings.WorkflowType == WorkflowType.SuperelementSequential,
+                   mainVM.Model.ProjectSettings.WorkflowType == WorkflowType.IntegratedDirectResults,
                    superelementFormatType,
                    mainVM.ProjectFolderPath, mainVM.Model.ProjectSettings.StructureFile, mainVM.WaveWindCombinations)
                && continueChecking;

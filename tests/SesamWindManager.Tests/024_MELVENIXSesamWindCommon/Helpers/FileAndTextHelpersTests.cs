@@ -47,7 +47,7 @@ namespace SesamWindManager.Tests.SesamWindCommon.Helpers
         }
 
         [Fact]
-        public void WaveLoadsFileIsFoundInItsOrderAndMergeOutputOnlyForWindTurbine()
+        public void WaveLoadsFileIsFoundInItsOrderWithTheMergeOutputFirstForEveryStructure()
         {
             var structure = Path.Combine(folder, "jacket_T1.FEM");
             Assert.Equal(string.Empty, FileNames.FindWaveLoadsFile(structure, 1, folder));
@@ -56,7 +56,7 @@ namespace SesamWindManager.Tests.SesamWindCommon.Helpers
             File.WriteAllText(Path.Combine(folder, "jacket_withWave_new_L1.FEM"), "IEND");
 
             Assert.Equal("jacket_withWave_new_L1.FEM", FileNames.FindWaveLoadsFile(structure, 1, folder));
-            Assert.Equal("jacket_withWave_L1.FEM", FileNames.FindWaveLoadsFile(structure, 1, folder, false));
+            Assert.Equal("jacket_withWave_new_L1.FEM", FileNames.FindWaveLoadsFile(structure, 1, folder, false));
 
             File.WriteAllText(Path.Combine(folder, "jacket_withWave_R1.SIN"), "");
             Assert.Equal(Path.Combine(folder, "jacket_withWave_R1.SIN"), FileNames.GetSestraFileNameIfFileExist(folder, "jacket_"));

@@ -213,17 +213,14 @@ namespace MELVENIX.Sesam.Wind.Helpers.File
 
         /// <summary>
         /// The name of the first loads file of ListOfPossibleWaveLoadsFiles that exists in the
-        /// directory, string.Empty when there is none. The wind merge output (wave and wind loads)
-        /// only counts for a wind turbine analysis.
+        /// directory, string.Empty when there is none. The wind merge output (wave, wind and
+        /// seismic loads), which the merger writes for Sestra, comes first for every structure
+        /// type: isWindTurbine does not change the search.
         /// </summary>
         public static string FindWaveLoadsFile(string structureFilePath, int number, string directory, bool isWindTurbine = true)
         {
             if (string.IsNullOrEmpty(directory)) return string.Empty;
             var candidates = ListOfPossibleWaveLoadsFiles(structureFilePath, number);
-            if (!isWindTurbine)
-            {
-                candidates.RemoveAt(0);
-            }
             return candidates.FirstOrDefault(name => System.IO.File.Exists(Path.Combine(directory, name))) ?? string.Empty;
         }
 

@@ -52,7 +52,7 @@ namespace MELVENIX.Sesam.Results.Floating.Accumulation
             }
 
             List<TLoadCase> loadCases = input.LoadCases ?? new List<TLoadCase>();
-            double sumOfOccurrences = loadCases.Sum(loadCase => loadCase.NumberOfOccurrences);
+            double sumOfOccurrences = input.SumProbabilitiesForSelectedOnly ? loadCases.Sum(loadCase => loadCase.NumberOfOccurrences) : input.SumOfAllOccurrences;
 
             foreach (TLoadCase loadCase in loadCases)
             {

@@ -17,10 +17,15 @@ namespace MELVENIX.Sesam.Results.Floating.Accumulation
         public FloatingFlsReportType FloatingFlsReportType { get; set; }
 
         /// <summary>
-        /// Probabilities are shares of the occurrences of the load cases given here, which are
-        /// the selected ones when this is set.
+        /// When set, probabilities are shares of the occurrences of the load cases given here (the
+        /// selected ones); otherwise shares of SumOfAllOccurrences.
         /// </summary>
         public bool SumProbabilitiesForSelectedOnly { get; set; }
+
+        /// <summary>
+        /// The occurrences of all combinations, selected or not.
+        /// </summary>
+        public double SumOfAllOccurrences { get; set; }
 
         /// <summary>
         /// Accumulation time in years.

@@ -35,6 +35,7 @@ namespace MELVENIX.Sesam.Wind.DamageResults.Floating
                     CapacityFilePath = string.IsNullOrEmpty(settings.SesamCoreScreeningModelFile) ? string.Empty : Path.Combine(projectFolderPath, settings.SesamCoreScreeningModelFile),
                     FloatingFlsReportType = reportType,
                     SumProbabilitiesForSelectedOnly = settings.SumProbabilitiesForSelectedOnly,
+                    SumOfAllOccurrences = model.WaveWindCombination.Sum(wwc => wwc.NumberofOccurrences),
                     AccumulationTime = settings.AccumulationTime,
                     ProbabilityMode = Enum.TryParse(settings.ProbabilityMode, out ProbabilityMode mode) ? mode : default,
                     LoadCases = model.WaveWindCombination

@@ -123,18 +123,18 @@ namespace MELVENIX.Sesam.Wind.Bladed.Reader
             bool doublePrecision = string.Equals(GetHeaderValues(loadFile, "FORMAT").FirstOrDefault(), "R*8", StringComparison.OrdinalIgnoreCase);
             uint index = (uint)(((member - 1) * 2) + (end - 1));
             var columns = new List<double[]>();
-            double step = 0;
+            double[] times = ToArray(doublePrecision
+                ? run.GetVariable2D_Float64(componentVariables[0]).GetIndependentVariable(IndependentVariableId.Primary).GetValuesAsNumber()
+                : run.GetVariable2D_Float32(componentVariables[0]).GetIndependentVariable(IndependentVariableId.Primary).GetValuesAsNumber());
             foreach (string name in componentVariables)
             {
-                Variable variable = run.GetVariable(name);
-                step = variable.GetTimeDomainSimulationLength() / variable.GetDataPointCount();
                 columns.Add(doublePrecision
                     ? ToArray(run.GetVariable2D_Float64(name).GetDataAtIndex(index))
                     : ToArray(run.GetVariable2D_Float32(name).GetDataAtIndex(index)));
             }
 
             return Enumerable.Range(0, columns[0].Length)
-                .Select(i => new[] { i * step }.Concat(columns.Select(c => c[i])).ToArray())
+                .Select(i => new[] { times[i] }.Concat(columns.Select(c => c[i])).ToArray())
                 .ToList();
         }
 
