@@ -49,6 +49,27 @@ namespace SesamWindManager.Tests.GeometryEvaluation
 		}
 
 		[Fact]
+		public void MomentsOfInertiaAreAboutTheCentreOfIntegration()
+		{
+			// The box at (10, -4, 3), density 2, mass 48, about its own centre: Ix = 48 * (3^2 + 4^2) / 12.
+			var centre = new Point3D(10, -4, 3);
+			var options = new VolumeIntegrationOptions { CalculateMass = true, Density = 2, CenterOfIntegration = centre };
+			VolumeIntegrationResult r = new VolumeIntegrator(TriangularMesh3DHelper.CreateBox(centre, 2, 3, 4)).Integrate(null, options);
+			Assert.Equal(new[] { 100, 80, 52, 0.0 }, new[] { r.Ix, r.Iy, r.Iz, r.Ixy }.Select(i => System.Math.Round(i, 9)));
+		}
+
+		[Fact]
+		public void SimplifyMergesEveryDuplicateOfATriangleSoup()
+		{
+			// One position per triangle corner; all 36 lie at the same distance from the origin.
+			TriangularMesh3D box = Box();
+			var soup = new TriangularMesh3D(box.TriangleIndices.Select(i => box.Positions[i]), Enumerable.Range(0, 36));
+			TriangularMesh3D simple = TriangularMesh3DHelper.Simplify(soup, 1e-6);
+			Assert.Equal(8, simple.Positions.Length);
+			Assert.Equal(24, simple.GetVolume(), 9);
+		}
+
+		[Fact]
 		public void TransformedIntegratorMovesTheModelBeforeCutting()
 		{
 			// Moved down by 1 and along x by 10: 3 of the 4 metres are below z = 0.

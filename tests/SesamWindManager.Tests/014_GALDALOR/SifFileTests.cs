@@ -139,6 +139,20 @@ namespace SesamWindManager.Tests.SesamCommonsIO
 		}
 
 		[Fact]
+		public void NamelistSavesEachValueAndReadsItsOwnOutputBack()
+		{
+			var namelist = new Namelist { Name = "WAMIT" };
+			namelist.Set("depth", 30.5);
+			namelist.Set("title", "monopile");
+			var stream = new MemoryStream();
+			namelist.Save(stream);
+
+			var loaded = new Namelist();
+			loaded.Load(new MemoryStream(stream.ToArray()));
+			Assert.Equal(("WAMIT", 30.5, "monopile"), (loaded.Name, loaded.GetDouble("depth", 0), loaded.GetString("title", null)));
+		}
+
+		[Fact]
 		public void PanelOrientationFollowsTheWindingInXY()
 		{
 			var nodes = new Dictionary<int, Point3D> { [1] = new Point3D(0, 0, 0), [2] = new Point3D(1, 0, 0), [3] = new Point3D(1, 1, 0) };

@@ -113,7 +113,8 @@ namespace GALDALOR.Sesam.Commons.IO
 			{
 				foreach (KeyValuePair<string, object> pair in this.values)
 				{
-					writer.Write(pair.Key, pair.Value);
+					// Dynamic binding picks the NamelistWriter overload for the value's run-time type.
+					writer.Write(pair.Key, (dynamic)pair.Value);
 				}
 
 				writer.Close();
@@ -135,12 +136,12 @@ namespace GALDALOR.Sesam.Commons.IO
 			var list = new List<string>();
 			int k = 0;
 			var comentaryChars = " '!&\r\n=,".ToCharArray();
-			// Splits text into words, skipping ! and & up to the end of the line and keeping
-			// quoted strings whole with their quotes. The last character is never examined on its
-			// own.
+			// Splits text into words, skipping ! up to the end of the line and keeping quoted
+			// strings whole with their quotes; & only ends a word, so &NAME gives the name. The last
+			// character is never examined on its own.
 			while (k + 1 < text.Length)
 			{
-				if (text[k] == '!' || text[k] == '&')
+				if (text[k] == '!')
 				{
 					int index = text.IndexOf('\n', k + 1);
 					if (index < 0)
@@ -334,7 +335,7 @@ namespace GALDALOR.Sesam.Commons.IO
 				return false;
 			}
 
-			return s[0] == '!' || s[0] == '&';
+			return s[0] == '!';
 		}
 
 		private static bool IsKey(string s)

@@ -330,9 +330,9 @@ namespace GALDALOR.Sesam.Commons.Geometry.Evaluation
                                 // not to the one with the lowest index.
                                 replacements.Add(target[j], target[i]);
                             }
-                            // The search stops at the first vertex more than √10·eps away, even
-                            // when nearer vertices come later in the sorted order.
-                            if (len2 > eps2 * 10)
+                            // The search stops on the sort key: once the distance from the origin
+                            // has grown by more than eps, no later vertex can lie within eps.
+                            if ((p2 - Point3D.Origin).Length - (p - Point3D.Origin).Length > eps)
                             {
                                 //EXIT - Triangles too far away!
                                 break;

@@ -301,6 +301,9 @@ namespace GALDALOR.Sesam.Commons.Geometry.Evaluation
 
             var targetMesh = Mesh;
             Point3D origo = options.CenterOfIntegration;
+            // TetrahedronHelper's moments are about the global origin, so the corners are passed
+            // moved by -origo to give the moments about the centre of integration.
+            Vector3D origoOffset = (Vector3D)origo;
             var calculateArea = options.CalculateArea;
             var calculateSecondMoment = options.CalculateSecondMoment;
             var calculateMass = options.CalculateMass;
@@ -537,12 +540,12 @@ namespace GALDALOR.Sesam.Commons.Geometry.Evaluation
                     if (calculateMass) {
                         double m = detJ * density;
                         Id += m;
-                        Ix += density * TetrahedronHelper.Ixx(p1, p2, p3, integrationPoint);
-                        Iy += density * TetrahedronHelper.Iyy(p1, p2, p3, integrationPoint);
-                        Iz += density * TetrahedronHelper.Izz(p1, p2, p3, integrationPoint);
-                        Ixy += density * TetrahedronHelper.Ixy(p1, p2, p3, integrationPoint);
-                        Ixz += density * TetrahedronHelper.Ixz(p1, p2, p3, integrationPoint);
-                        Iyz += density * TetrahedronHelper.Iyz(p1, p2, p3, integrationPoint);
+                        Ix += density * TetrahedronHelper.Ixx(p1 - origoOffset, p2 - origoOffset, p3 - origoOffset, integrationPoint - origoOffset);
+                        Iy += density * TetrahedronHelper.Iyy(p1 - origoOffset, p2 - origoOffset, p3 - origoOffset, integrationPoint - origoOffset);
+                        Iz += density * TetrahedronHelper.Izz(p1 - origoOffset, p2 - origoOffset, p3 - origoOffset, integrationPoint - origoOffset);
+                        Ixy += density * TetrahedronHelper.Ixy(p1 - origoOffset, p2 - origoOffset, p3 - origoOffset, integrationPoint - origoOffset);
+                        Ixz += density * TetrahedronHelper.Ixz(p1 - origoOffset, p2 - origoOffset, p3 - origoOffset, integrationPoint - origoOffset);
+                        Iyz += density * TetrahedronHelper.Iyz(p1 - origoOffset, p2 - origoOffset, p3 - origoOffset, integrationPoint - origoOffset);
                     }
 
                     if (correctForShellThickness) {
@@ -633,12 +636,12 @@ namespace GALDALOR.Sesam.Commons.Geometry.Evaluation
                     if (calculateMass) {
                         double m = detJ * density;
                         Id += m;
-                        Ix += density * TetrahedronHelper.Ixx(p1, p2, p3, integrationPoint);
-                        Iy += density * TetrahedronHelper.Iyy(p1, p2, p3, integrationPoint);
-                        Iz += density * TetrahedronHelper.Izz(p1, p2, p3, integrationPoint);
-                        Ixy += density * TetrahedronHelper.Ixy(p1, p2, p3, integrationPoint);
-                        Ixz += density * TetrahedronHelper.Ixz(p1, p2, p3, integrationPoint);
-                        Iyz += density * TetrahedronHelper.Iyz(p1, p2, p3, integrationPoint);
+                        Ix += density * TetrahedronHelper.Ixx(p1 - origoOffset, p2 - origoOffset, p3 - origoOffset, integrationPoint - origoOffset);
+                        Iy += density * TetrahedronHelper.Iyy(p1 - origoOffset, p2 - origoOffset, p3 - origoOffset, integrationPoint - origoOffset);
+                        Iz += density * TetrahedronHelper.Izz(p1 - origoOffset, p2 - origoOffset, p3 - origoOffset, integrationPoint - origoOffset);
+                        Ixy += density * TetrahedronHelper.Ixy(p1 - origoOffset, p2 - origoOffset, p3 - origoOffset, integrationPoint - origoOffset);
+                        Ixz += density * TetrahedronHelper.Ixz(p1 - origoOffset, p2 - origoOffset, p3 - origoOffset, integrationPoint - origoOffset);
+                        Iyz += density * TetrahedronHelper.Iyz(p1 - origoOffset, p2 - origoOffset, p3 - origoOffset, integrationPoint - origoOffset);
                     }
 
                     if (correctForShellThickness) {
