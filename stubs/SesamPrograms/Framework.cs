@@ -10,10 +10,12 @@ using GALDALOR.Sesam.Commons.IO;
 namespace SesamPrograms
 {
     /// <summary>
-    /// Reads the journal file given by /command= (FILE OPEN SIN-DIRECT-ACCESS prefix Rn, DEFINE
-    /// LOADCASE name first last, PRINT MEMBER-CHECK file, PRINT PUNCH-CHECK file) and the results
+    /// Reads the journal file given by /command= (FILE OPEN SIN-DIRECT-ACCESS prefix Rn, CREATE
+    /// LOAD-COMBINATION n None STATIC ( ONLY case factor ... ), DEFINE LOADCASE name first last,
+    /// PRINT MEMBER-CHECK file, PRINT PUNCH-CHECK file) and the results
     /// file it opens (else the newest results file, prefix R n .SIN, in the working directory or
-    /// the folder above). From the element moments of the load cases it counts the stress ranges
+    /// the folder above). A load combination's moment is the factored sum of its cases' moments.
+    /// From the element moments of the load cases first to last it counts the stress ranges
     /// between successive turning points (half cycles) and sums the Miner damage of an S-N curve
     /// with m = 3, per element, into FATDAM.TXT (element name, number, joint, side, hotspot,
     /// damage), and writes the member check (member, position, utilisation = largest moment /
@@ -42,7 +44,7 @@ namespace SesamPrograms
                 ?? throw new ProgramFailure("No results file (SIN) found");
             listing.Line($"Results file: {resultsPath}");
 
-            var moments = new SortedDictionary<int, List<double>>();
+            var moments = new SortedDictionary<int, SortedDictionary<int, double>>();
             var elementNodes = new Dictionary<int, int>();
             using (var reader = new SifReader(File.OpenRead(resultsPath)))
             {
@@ -51,13 +53,13 @@ namespace SesamPrograms
                 {
                     if (card.Ident == "RVFORCES" && card.Length >= 5)
                     {
-                        if (!moments.TryGetValue((int)card[1], out var series))
+                        if (!moments.TryGetValue((int)card[1], out var loadCaseMoments))
                         {
-                            series = new List<double>();
-                            moments[(int)card[1]] = series;
+                            loadCaseMoments = new SortedDictionary<int, double>();
+                            moments[(int)card[1]] = loadCaseMoments;
                         }
 
-                        series.Add(card[4]);
+                        loadCaseMoments[(int)card[0]] = card[4];
                     }
                     else if (card.Ident == "GELMNT1" && card.Length >= 6)
                     {
@@ -71,6 +73,9 @@ namespace SesamPrograms
                 .Select(w => int.TryParse(w, NumberStyles.Integer, CultureInfo.InvariantCulture, out var n) ? n : 0).ToList();
             var first = loadCases.Count >= 2 && loadCases[0] > 0 ? loadCases[0] : 1;
             var last = loadCases.Count >= 2 && loadCases[1] >= first ? loadCases[1] : int.MaxValue;
+            var combinations = deck.Lines("CREATE").Where(l => l.Length > 2 && l[1].Equals("LOAD-COMBINATION", StringComparison.OrdinalIgnoreCase))
+                .ToDictionary(l => int.Parse(l[2], CultureInfo.InvariantCulture), l => l.SkipWhile(w => !w.Equals("ONLY", StringComparison.OrdinalIgnoreCase)).Skip(1)
+                    .TakeWhile(w => w != ")").Select(w => double.Parse(w, CultureInfo.InvariantCulture)).Chunk(2).ToList());
             using (var damage = new StreamWriter(run.PathOf("FATDAM.TXT")))
             using (var memberCheck = new StreamWriter(run.PathOf(PrintFile(deck, "MEMBER-CHECK", "ULS_MCHK1.LIS"))))
             using (var punchCheck = new StreamWriter(run.PathOf(PrintFile(deck, "PUNCH-CHECK", "ULS_PCHK1.LIS"))))
@@ -78,9 +83,10 @@ namespace SesamPrograms
                 damage.WriteLine("# Element ElementNo Joint Side Hotspot Damage");
                 memberCheck.WriteLine("# Member Position Utilization");
                 punchCheck.WriteLine("# Joint Chord Brace Utilization");
-                foreach (var (element, allSteps) in moments)
+                foreach (var (element, loadCaseMoments) in moments)
                 {
-                    var series = allSteps.Skip(first - 1).Take(last - first + 1).ToList();
+                    var series = loadCaseMoments.Keys.Union(combinations.Keys).Where(n => n >= first && n <= last).OrderBy(n => n)
+                        .Select(n => Moment(loadCaseMoments, combinations, n)).ToList();
                     if (series.Count == 0)
                     {
                         continue;
@@ -113,6 +119,22 @@ namespace SesamPrograms
 
             var name = Path.GetFileName(string.Concat(line.Skip(2)).Replace('\\', '/'));
             return Path.HasExtension(name) ? name : name + ".LIS";
+        }
+
+        /// <summary>
+        /// The moment of load case n: from the results file, or for a load combination the
+        /// factored sum of the moments of its load cases.
+        /// </summary>
+        private static double Moment(SortedDictionary<int, double> loadCaseMoments, Dictionary<int, List<double[]>> combinations, int n)
+        {
+            if (!combinations.TryGetValue(n, out var terms))
+            {
+                return loadCaseMoments[n];
+            }
+
+            return terms.Sum(t => t[1] * (loadCaseMoments.TryGetValue((int)t[0], out var moment)
+                ? moment
+                : throw new ProgramFailure($"Load combination {n} refers to load case {t[0]}, which is not in the results file")));
         }
 
         private static string NewestResultsFile(string folder)

@@ -55,6 +55,9 @@ namespace SesamPrograms
                     case "score":
                         Score.Run(run);
                         break;
+                    case "wadam":
+                        Wadam.Run(run);
+                        break;
                     default:
                         Console.Error.WriteLine($"Unknown Sesam program: {name}");
                         return 2;

@@ -1,6 +1,7 @@
 // Part of the Sesam programs stand-in (see Program.cs): the Wasim steps Wasim_Setup, Wasim_Solve,
 // Wasim_Snapshots and Wasim_Stru of the floating analysis.
 using System;
+using System.Collections.Generic;
 using System.Globalization;
 using System.IO;
 using System.Linq;
@@ -13,12 +14,14 @@ namespace SesamPrograms
     /// writes its listing (Wasim_setup.LIS, Wasim_solve.LIS, Wasim_snapshots.lis, Wasim_stru.LIS)
     /// and what the next step reads:
     /// setup: the journal (name.jou) of the commands read and setup_nml.log;
-    /// solve: from TIME start end step, the heave motion of the floater in a regular wave (HEIGHT,
-    /// PERIOD when the input gives them), one "time heave" line per step, in Wasim_solve.mot, plus
-    /// Wasim_solve.log_1 and time.info;
+    /// solve: from TIME start end step, the heave and surge of the floater in the sea state file
+    /// named on the COUPLED line (the Bladed .SEA or SIMA .wavecomponents file, relative to the
+    /// working directory: a header line, then one wave component a line: amplitude, period,
+    /// phase), one "time heave surge" line per step, in Wasim_solve.mot, plus Wasim_solve.log_1
+    /// and time.info;
     /// snapshots: one snapshot file Wasim_snap_n.txt per output step from the motion file;
-    /// stru: the loads file (structure prefix L n .FEM) with the heave inertia load of every
-    /// snapshot on every structure node, one load case per snapshot.
+    /// stru: the loads file (structure prefix L n .FEM) with the heave and surge inertia loads of
+    /// every snapshot on every structure node, one load case per snapshot.
     /// </summary>
     public static class Wasim
     {
@@ -72,21 +75,39 @@ namespace SesamPrograms
             var length = times[1] - times[0];
             var step = times[2];
 
-            var height = deck.Number(0.0, "HEIGHT", "WAVEHEIGHT", "HS");
-            var period = deck.Number(10.0, "PERIOD", "WAVEPERIOD", "TP");
+            var seaStateFile = deck.WordsAfter("COUPLED")
+                .FirstOrDefault(w => new[] { ".SEA", ".WAVECOMPONENTS" }.Contains(Path.GetExtension(w).ToUpperInvariant()))
+                ?? throw new ProgramFailure($"{input}.inp names no sea state file (.SEA, .wavecomponents) on its COUPLED line");
+            var components = WaveComponents(run.ReadInput(seaStateFile.Replace('\\', '/')));
             var steps = (int)Math.Round(length / step) + 1;
             using (var motion = new StreamWriter(run.PathOf(MotionFile)))
             {
                 for (var i = 0; i < steps; i++)
                 {
-                    // A floater following the surface: heave = surface elevation.
+                    // A floater following the waves' orbits: heave = surface elevation, surge a
+                    // quarter period behind.
                     var time = i * step;
-                    motion.WriteLine(string.Format(CultureInfo.InvariantCulture, "{0} {1}", time, 0.5 * height * Math.Cos(2 * Math.PI * time / period)));
+                    var heave = components.Sum(c => c.Amplitude * Math.Cos(2 * Math.PI * time / c.Period + c.Phase));
+                    var surge = components.Sum(c => c.Amplitude * Math.Sin(2 * Math.PI * time / c.Period + c.Phase));
+                    motion.WriteLine(string.Format(CultureInfo.InvariantCulture, "{0} {1} {2}", time, heave, surge));
                 }
             }
 
             File.WriteAllText(run.PathOf(input + ".log_1"), $"{steps} time steps solved{Environment.NewLine}");
             File.WriteAllText(run.PathOf("time.info"), string.Format(CultureInfo.InvariantCulture, "{0} {1}{2}", length, step, Environment.NewLine));
+        }
+
+        /// <summary>
+        /// The wave components of a sea state file: the lines after the header with amplitude,
+        /// period and phase.
+        /// </summary>
+        internal static List<(double Amplitude, double Period, double Phase)> WaveComponents(string text)
+        {
+            return text.Replace("\r\n", "\n").Split('\n').Skip(1)
+                .Select(l => l.Split(new[] { ' ', '\t', ',' }, StringSplitOptions.RemoveEmptyEntries))
+                .Where(w => w.Length >= 3)
+                .Select(w => (double.Parse(w[0], CultureInfo.InvariantCulture), double.Parse(w[1], CultureInfo.InvariantCulture), double.Parse(w[2], CultureInfo.InvariantCulture)))
+                .ToList();
         }
 
         private static void Snapshots(ProgramRun run)
@@ -120,10 +141,10 @@ namespace SesamPrograms
             FemModel.WriteIdent(loads);
             foreach (var (number, path) in snapshots)
             {
-                var heave = double.Parse(File.ReadAllText(path).Split(' ', StringSplitOptions.RemoveEmptyEntries)[1], CultureInfo.InvariantCulture);
+                var motion = File.ReadAllText(path).Split(' ', StringSplitOptions.RemoveEmptyEntries).Select(w => double.Parse(w, CultureInfo.InvariantCulture)).ToList();
                 foreach (var node in model.Nodes.Keys)
                 {
-                    loads.WriteCard("BNLOAD", number, 1, 0, 0, node, 6, 0, 0, -1000.0 * heave, 0, 0, 0);
+                    loads.WriteCard("BNLOAD", number, 1, 0, 0, node, 6, -1000.0 * motion[2], 0, -1000.0 * motion[1], 0, 0, 0);
                 }
             }
 

@@ -71,7 +71,7 @@ namespace GALDALOR.Sesam.ExecutionModel
 
                     // The version file is written to the working directory before the structure
                     // file is copied in.
-                    WriteApplicationVersionUsedToDisk(lc, lc.WorkingDirectory, null);
+                    WriteApplicationVersionUsedToDisk(lc, lc.WorkingDirectory);
 
                     // The flags are passed to the helper as they stand and change which metadata
                     // this superelement run writes.

@@ -69,7 +69,7 @@ namespace GALDALOR.Sesam.ExecutionModel
 
                     // The version file is written before the structure file copy and old output
                     // deletion, so the deletion below must not remove it.
-                    WriteApplicationVersionUsedToDisk(lc, lc.WorkingDirectory, null);
+                    WriteApplicationVersionUsedToDisk(lc, lc.WorkingDirectory);
 
                     WriteMetaDataToDisk(lc);
                     var structureFile = Path.Combine(lc.ProjectDirectory, lc.Model.ProjectSettings.StructureFile);

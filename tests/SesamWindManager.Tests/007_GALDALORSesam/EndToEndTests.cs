@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using System.Globalization;
 using System.IO;
 using System.Linq;
+using System.Xml.Linq;
 using System.Xml.Serialization;
 using GALDALOR.Sesam.ExecutionModel;
 using GALDALOR.Sesam.Wind.ExecutionModel;
@@ -155,8 +156,12 @@ namespace SesamWindManager.Tests.GALDALORSesam
             Assert.Contains("Framework", applications);
         }
     
-        [Fact]
-        public void FloatingLoadCase_RunsTheWasimStepsSestraAndFramework_AndRecordsThem()
+        /// <summary>
+        /// A floating load case of the monopile, coupled to a Bladed run in waves of 2 m amplitude,
+        /// in a new project folder made from its workspace file; the Sesam programs stand-in is
+        /// installed and the task processor started.
+        /// </summary>
+        private static SesamWindLoadcase FloatingLoadCase()
         {
             TaskProcessor.Start();
             SesamProgramsFolder.Install();
@@ -191,6 +196,15 @@ namespace SesamWindManager.Tests.GALDALORSesam
                 RunSestra = true, RunFramework = true,
                 WindMergeData = new WindMergeContext { TimeIncrement = 0.5, FemFileNumber = 1, InterfaceNodeExternalNodeNumber = 6 },
             };
+            File.WriteAllText(Path.Combine(Directory.CreateDirectory(Path.Combine(project, "bladed")).FullName, "dlc1.SEA"), "amplitude period phase\n2 8 0\n");
+            return lc;
+        }
+
+        [Fact]
+        public void FloatingLoadCase_RunsTheWasimStepsSestraAndFramework_AndRecordsThem()
+        {
+            var lc = FloatingLoadCase();
+            var combination = lc.Combination;
 
             var last = Run(new WindAnalysisJob(TaskRepository.GetTaskDefinition("FloatingAnalysisTask"), combination, lc));
 
@@ -200,11 +214,103 @@ namespace SesamWindManager.Tests.GALDALORSesam
             Assert.True(File.Exists(Path.Combine(lc.WorkingDirectory, "jacket_L1.FEM")));
             Assert.True(File.Exists(Path.Combine(lc.WorkingDirectory, "jacket_R1.SIN")));
             Assert.True(File.Exists(Path.Combine(lc.WorkingDirectory, "Framework0", $"{combination.UniqueId}_0.fatdam.zip")));
+            // The Bladed sea state moves the floater, so the lowest element takes fatigue damage.
+            var damage = File.ReadLines(Path.Combine(lc.WorkingDirectory, "Framework0", "FATDAM.TXT")).Single(l => l.StartsWith("E1 "));
+            Assert.True(double.Parse(damage.Split(' ')[5], CultureInfo.InvariantCulture) > 0);
             var applications = File.ReadAllText(Path.Combine(lc.InitialWorkingDirectory, "ApplicationsUsed.xml"));
             foreach (var program in new[] { "Wasim_Setup", "Wasim_Solve", "Wasim_Snapshots", "Wasim_Stru", "Sestra", "Framework" })
             {
                 Assert.Contains(program, applications);
             }
+        }
+
+        /// <summary>
+        /// The Sesam Core input of a hot spot check with the default journal.
+        /// </summary>
+        private static SesamCoreContext HotSpotCheck(string project)
+        {
+            FrameworkInputFile.CopyTemplateSesamCoreJnlToFolder(project, "SesamCore_const.jnl");
+            File.WriteAllText(Path.Combine(project, "hotspots.json"), "[ { \"CheckPointId\": 1 } ]");
+            return new SesamCoreContext
+            {
+                HotSpotCheckInput = new SesamCoreContext.FatigueCheckInput { CommandFilePath = "SesamCore_const.jnl", ModelFilePath = Path.Combine(project, "hotspots.json") },
+            };
+        }
+
+        /// <summary>
+        /// The moments of an element, one per load case, in a results file.
+        /// </summary>
+        private static List<double> Moments(string resultsFile, int element)
+        {
+            var forces = MELVENIX.Sesam.Wind.Helpers.FEMFile.Cards.GetCardsWithName(MELVENIX.Sesam.Wind.Helpers.FEMFile.Cards.ReadCardsFromFile(resultsFile), "RVFORCES");
+            return forces.Where(c => c[1] == element).Select(c => c[4]).ToList();
+        }
+
+        [Fact]
+        public void FloatingLoadCaseWithSesamCore_RunsTheWasimStepsAndSestraThroughSesamCore()
+        {
+            var lc = FloatingLoadCase();
+            lc.SesamCoreInput = HotSpotCheck(lc.ProjectDirectory);
+
+            var last = Run(new WindAnalysisJob(TaskRepository.GetTaskDefinition("FloatingAnalysisTask"), lc.Combination, lc));
+
+            Assert.Equal(TaskExecutionJobState.Completed, last.JobState);
+            // Sesam Core's results interface holds the response of the lowest element to the waves.
+            Assert.Contains(Moments(Path.Combine(lc.WorkingDirectory, "jacket_R1.SIU"), 1), m => m > 0);
+            Assert.Contains("Sestra + Sesam Core", File.ReadAllText(Path.Combine(lc.InitialWorkingDirectory, "ApplicationsUsed.xml")));
+        }
+
+        [Fact]
+        public void FloatingPrecompute_WritesTheUnitResponsesIntoThePrecomputeFolder()
+        {
+            var lc = FloatingLoadCase();
+            var wadam = Directory.CreateDirectory(Path.Combine(lc.ProjectDirectory, "wadam")).FullName;
+            File.WriteAllText(Path.Combine(wadam, "WADAM1.FEM"), string.Join("\n", Card("IDENT", 1, 1, 3), Card("WGLOBDEF", 1, 9.81, 1025, 1, 30), Card("IEND", 0)) + "\n");
+            lc.Model.General = new SesamWindExtensionSetUpGeneral();
+            lc.Model.ProjectSettings.ResponseReconstruction = new SesamWindExtensionSetUpProjectSettingsResponseReconstruction
+            {
+                PrecomputeInputFolderPath = wadam, PrecomputeSubFolderPath = "precompute",
+            };
+            lc.SesamCoreInput = new SesamCoreContext();
+
+            var last = Run(new WindAnalysisJob(TaskRepository.GetTaskDefinition("FloatingPrecomputeUnitResponseTask"), lc.Combination, lc));
+
+            Assert.Equal(TaskExecutionJobState.Completed, last.JobState);
+            // Every unit response the reconstruction reads is there; the wave bends the lowest element.
+            var files = MELVENIX.Sesam.Wind.Helpers.File.PrecomputeFiles.GetPrecomputedUnitResponseFilesAndMessages(lc.Model, lc.ProjectDirectory);
+            Assert.Equal(string.Empty, files.Item1);
+            Assert.True(Assert.Single(Moments(files.Item2, 1)) > 0);
+        }
+
+        [Fact]
+        public void FloatingResponseReconstruction_RebuildsTheResponsesFromTheUnitResponsesAndTheSimaMotions()
+        {
+            var lc = FloatingLoadCase();
+            var precompute = Directory.CreateDirectory(Path.Combine(lc.ProjectDirectory, "precompute")).FullName;
+            foreach (var file in MELVENIX.Sesam.Wind.Helpers.File.PrecomputeFiles.RadiationUnitResponsesFiles.Concat(new[] { "DiffractionUnitResponsesR1.SIN", "WaveUnitResponsesR1.SIN", "StaticUnitResponsesR1.SIN" }))
+            {
+                File.WriteAllText(Path.Combine(precompute, file), string.Join("\n", Card("IDENT", 1, 1, 3), Card("RVFORCES", 1, 1, 100, 0, 1000), Card("IEND", 0)) + "\n");
+            }
+
+            File.WriteAllText(Path.Combine(precompute, "ResponseDatabase.json"), "{}");
+            var sima = Directory.CreateDirectory(Path.Combine(lc.ProjectDirectory, "sima")).FullName;
+            File.WriteAllText(Path.Combine(sima, "dlc1.motion"), "time Tx Ty Tz Rx Ry Rz\n0 0 0 0 0 0 0\n1 0.5 0 0 0 0 0\n");
+            File.WriteAllText(Path.Combine(sima, "dlc1.wavecomponents"), "amplitude period phase\n2 8 0\n");
+            File.WriteAllText(Path.Combine(sima, "dlc1.force"), "time force\n");
+            lc.Combination.SimaOutputFilesFolder = sima;
+            lc.Combination.SimaOutputFilesName = "dlc1";
+            lc.Model.ProjectSettings.ResponseReconstruction = new SesamWindExtensionSetUpProjectSettingsResponseReconstruction
+            {
+                PrecomputeSubFolderPath = "precompute", WasimSolveSimaUseWaveComponentsElevationFile = true,
+            };
+            lc.SesamCoreInput = HotSpotCheck(lc.ProjectDirectory);
+
+            var last = Run(new WindAnalysisJob(TaskRepository.GetTaskDefinition("FloatingAnalysisResponseReconstructionTask"), lc.Combination, lc));
+
+            Assert.Equal(TaskExecutionJobState.Completed, last.JobState);
+            // At 0 s the 2 m wave crest alone; at 1 s the wave, 2 cos(45°) m, and the 0.5 m surge.
+            var moments = Moments(Path.Combine(lc.WorkingDirectory, "jacket_R1.SIU"), 1);
+            Assert.Equal(new[] { 2000, 1000 * (Math.Sqrt(2) + 0.5) }, moments, (a, b) => Math.Abs(a - b) < 1e-3);
         }
 
         [Fact]
@@ -261,19 +367,33 @@ namespace SesamWindManager.Tests.GALDALORSesam
         }
 
         [Fact]
-        public void LoadFactorsCase_MergesThePermanentLoadResultsIntoTheDynamicResults()
+        public void LoadFactorsCase_ChecksTheTimeStepsCombinedWithEachPermanentLoadSet()
         {
             var lc = FixedFlsLoadCase();
-            lc.RunFramework = false;
+            lc.Model.ProjectSettings.WorkspaceType = WorkspaceType.ULS;
+            lc.RunUlsStaticLoadCase = true;
+            lc.Combination.LoadFactorEnvironment = 1.35;
+            lc.Combination.LoadFactorGravity = lc.Combination.LoadFactorBuoyancy = "1.1;0.9";
 
             var last = Run(new WindAnalysisJob(TaskRepository.GetTaskDefinition("WaveWindLoadCaseLoadFactorsAnalysisTask"), lc.Combination, lc));
 
             Assert.Equal(TaskExecutionJobState.Completed, last.JobState);
             Assert.NotEmpty(Directory.GetFiles(Path.Combine(lc.InitialWorkingDirectory, "PermanentLoads"), "StaticLoadsFile_*R*.SIN"));
-            Assert.False(File.Exists(Path.Combine(lc.InitialWorkingDirectory, "DynamicAndPerm_R1.SIN")));
-            var merged = MELVENIX.Sesam.Wind.Helpers.FEMFile.Cards.ReadCardsFromFile(Path.Combine(lc.InitialWorkingDirectory, "jacket_R1.SIN"));
-            Assert.NotEmpty(merged);
-            Assert.Contains("SIN Merge", File.ReadAllText(Path.Combine(lc.InitialWorkingDirectory, "ApplicationsUsed.xml")));
+            // Framework runs once per permanent load set; each member check lists the five members,
+            // the lowest bent by the factored wave loads.
+            var memberChecks = Directory.GetFiles(lc.InitialWorkingDirectory, "ULS_MCHK1.LIS", SearchOption.AllDirectories);
+            Assert.Equal(2, memberChecks.Length);
+            foreach (var members in memberChecks.Select(check => File.ReadAllLines(check).Where(l => l.StartsWith('E')).Select(l => l.Split(' ')).ToList()))
+            {
+                Assert.Equal(5, members.Count);
+                Assert.True(double.Parse(members[0][2], CultureInfo.InvariantCulture) > 0);
+            }
+
+            var applications = XDocument.Load(Path.Combine(lc.InitialWorkingDirectory, "ApplicationsUsed.xml")).Descendants("Application").ToList();
+            Assert.Contains(applications, a => a.Element("Name")?.Value == "SIN Merge");
+            var wajac = applications.Single(a => a.Element("Name")?.Value == "Wajac");
+            Assert.NotEmpty(wajac.Element("Version")?.Value ?? string.Empty);
+            Assert.NotNull(wajac.Element("StartTime"));
         }
     }
 }

@@ -10,19 +10,20 @@ namespace SesamWindManager.Tests.GALDALORSesam
     /// </summary>
     internal static class SesamProgramsFolder
     {
-        private static readonly (string Application, string Executable)[] Programs =
+        private static readonly (string Application, string Executable, string Version)[] Programs =
         {
-            ("Wajac", "Wajac"), ("Sestra", "Sestra"), ("Splice", "Splice"), ("Splice", "gensod"), ("Framework", "Framework"),
-            ("Wasim", "Wasim_Setup"), ("Wasim", "Wasim_Solve"), ("Wasim", "Wasim_Snapshots"), ("Wasim", "Wasim_Stru"), ("SesamCore", "score"),
+            ("Wajac", "Wajac", "10.0.0"), ("Sestra", "Sestra", "10.0.0"), ("Splice", "Splice", "10.0.0"), ("Splice", "gensod", "10.0.0"),
+            ("Framework", "Framework", "10.0.0"), ("Wasim", "Wasim_Setup", "10.0.0"), ("Wasim", "Wasim_Solve", "10.0.0"),
+            ("Wasim", "Wasim_Snapshots", "10.0.0"), ("Wasim", "Wasim_Stru", "10.0.0"), ("SesamCore", "score", "4.1.0"), ("Wadam", "Wadam", "10.4.0"),
         };
 
         public static string Install()
         {
             var folder = Directory.CreateTempSubdirectory("avm").FullName;
             var dll = Path.Combine(AppContext.BaseDirectory, "SesamPrograms.dll");
-            foreach (var (application, executable) in Programs)
+            foreach (var (application, executable, version) in Programs)
             {
-                var versionFolder = Directory.CreateDirectory(Path.Combine(folder, application, "10.0.0")).FullName;
+                var versionFolder = Directory.CreateDirectory(Path.Combine(folder, application, version)).FullName;
                 var script = Path.Combine(versionFolder, executable);
                 File.WriteAllText(script, $"#!/bin/sh\nexec dotnet \"{dll}\" {executable} \"$@\"\n");
                 File.SetUnixFileMode(script, UnixFileMode.UserRead | UnixFileMode.UserWrite | UnixFileMode.UserExecute);

@@ -11,6 +11,8 @@ using Xunit;
 
 namespace SesamWindManager.Tests.SesamWindCommon.CmdLineEtc
 {
+    // SESAM_AVM_FOLDER is process-wide: kept off the end-to-end runs that set it too.
+    [Collection("TaskProcessor")]
     public class LicenceAndProgramsTests : IDisposable
     {
         private readonly string folder = Path.Combine(Path.GetTempPath(), "t024avm_" + Guid.NewGuid().ToString("N"));

@@ -53,21 +53,22 @@ namespace SesamWindManager.Tests.SesamWindCommon.Helpers
         }
 
         [Fact]
-        public void SinMergeAddsThePermanentResultsToEveryDynamicLoadCase()
+        public void SinMergeKeepsThePermanentResultsAsLoadCasesAfterTheTimeSteps()
         {
             WriteSif("dynR1.SIN", true, ("GCOORD", new[] { 1d, 0, 0, -10 }), ("RVFORCES", new[] { 1d, 7, 1, 2, 3 }),
-                ("RVFORCES", new[] { 2d, 7, 4, 5, 6 }), ("RVFORCES", new[] { 1d, 8, 1, 1, 1 }));
-            WriteSif("StaticLoadsFile_R1.SIN", true, ("RVFORCES", new[] { 1d, 7, 10, 20, 30 }));
+                ("RVFORCES", new[] { 2d, 7, 4, 5, 6 }));
+            WriteSif("StaticLoadsFile_R1.SIN", true, ("GCOORD", new[] { 1d, 0, 0, -10 }), ("RVFORCES", new[] { 1d, 7, 10, 20, 30 }),
+                ("RVFORCES", new[] { 2d, 7, 40, 50, 60 }));
 
             int result = FatigueResultMergerFactory.Create(folder).Merge("dynR1.SIN", "StaticLoadsFile_R1.SIN", "DynamicAndPerm_R1.SIN");
 
             Assert.Equal(0, result);
             var merged = ReadSif("DynamicAndPerm_R1.SIN");
-            Assert.Equal(new[] { "GCOORD", "RVFORCES", "RVFORCES", "RVFORCES", "IEND" }, merged.Select(c => c.Ident));
-            Assert.Equal(new[] { 1d, 7, 11, 22, 33 }, merged[1].Data.Take(5));
-            Assert.Equal(new[] { 2d, 7, 14, 25, 36 }, merged[2].Data.Take(5));
-            // An element without permanent results keeps its dynamic results.
-            Assert.Equal(new[] { 1d, 8, 1, 1, 1 }, merged[3].Data.Take(5));
+            Assert.Equal(new[] { "GCOORD", "RVFORCES", "RVFORCES", "RVFORCES", "RVFORCES", "IEND" }, merged.Select(c => c.Ident));
+            Assert.Equal(new[] { 2d, 7, 4, 5, 6 }, merged[2].Data.Take(5));
+            // Gravity and buoyancy follow the two time steps as load cases 3 and 4.
+            Assert.Equal(new[] { 3d, 7, 10, 20, 30 }, merged[3].Data.Take(5));
+            Assert.Equal(new[] { 4d, 7, 40, 50, 60 }, merged[4].Data.Take(5));
         }
 
         [Fact]

@@ -23,7 +23,9 @@ namespace MELVENIX.ApplicationVersionManager.Core
         }
 
         /// <summary>
-        /// The highest installed version of the program, or null when it is not installed.
+        /// The highest installed version of the program, or null when it is not installed. Its
+        /// executable is the one named after the program, else the first in the version folder
+        /// (SesamCore's executable is score).
         /// </summary>
         public AppVersion GetDefaultApplication(string applicationId)
         {
@@ -67,7 +69,9 @@ namespace MELVENIX.ApplicationVersionManager.Core
                                 continue;
                             }
 
-                            var exePath = FindExecutable(versionFolder, string.IsNullOrEmpty(exeName) ? applicationName : exeName);
+                            var exePath = string.IsNullOrEmpty(exeName)
+                                ? FindExecutable(versionFolder, applicationName) ?? FindExecutable(versionFolder, null)
+                                : FindExecutable(versionFolder, exeName);
                             if (exePath != null)
                             {
                                 found.Add((version, new AppVersion(applicationName, versionText, exePath)));
@@ -89,7 +93,7 @@ namespace MELVENIX.ApplicationVersionManager.Core
             var baseName = Path.GetFileNameWithoutExtension(exeName);
             foreach (var folder in new[] { versionFolder, Path.Combine(versionFolder, "bin") }.Where(Directory.Exists))
             {
-                var match = Directory.GetFiles(folder).FirstOrDefault(file =>
+                var match = Directory.GetFiles(folder).OrderBy(file => file, StringComparer.Ordinal).FirstOrDefault(file => baseName == null ||
                     string.Equals(Path.GetFileName(file), baseName, StringComparison.OrdinalIgnoreCase) ||
                     string.Equals(Path.GetFileName(file), baseName + ".exe", StringComparison.OrdinalIgnoreCase));
                 if (match != null)

@@ -8,8 +8,8 @@ using GALDALOR.Sesam.Commons.IO;
 namespace MELVENIX.Sesam.Sif.FatigueResultMapper
 {
     /// <summary>
-    /// Adds the results of the permanent loads (gravity, buoyancy) to the results of every load
-    /// case of the dynamic analysis, so that each time step holds the total. Both files are SIF
+    /// Joins the results of the permanent loads (gravity, buoyancy) to the results of the dynamic
+    /// analysis as their own load cases after the time steps. Both files are SIF
     /// results files of the same structure; a result card (ident starting with 'R') holds the
     /// load case and the element number in its first two fields and the values after them.
     /// </summary>
@@ -29,10 +29,10 @@ namespace MELVENIX.Sesam.Sif.FatigueResultMapper
         }
 
         /// <summary>
-        /// Writes the dynamic results file with the permanent results added into outputFile.
-        /// Each result card of the dynamic file gets the values of the permanent file's card with
-        /// the same ident and element, taken from its first load case; cards without such a card
-        /// are written unchanged. Relative names are taken in the working directory.
+        /// Writes the dynamic results file with the permanent results after it into outputFile:
+        /// permanent load case n becomes load case (highest dynamic load case) + n, so Framework
+        /// combines the time steps with the permanent cases. Relative names are taken in the
+        /// working directory.
         /// Returns 0, -1 when an input file is missing and -2 when one cannot be read as a
         /// complete results file (the output is then not written).
         /// </summary>
@@ -58,31 +58,22 @@ namespace MELVENIX.Sesam.Sif.FatigueResultMapper
                 return InvalidInput;
             }
 
-            var permanentResults = new Dictionary<(string, double), SifCard>();
-            foreach (SifCard card in permanentCards.Where(IsResultCard).OrderBy(c => c[0]))
-            {
-                permanentResults.TryAdd((card.Ident, card[1]), card);
-            }
-
+            double lastDynamicLoadCase = dynamicCards.Where(IsResultCard).Select(c => c[0]).DefaultIfEmpty(0).Max();
             using (var writer = new SifWriter(File.Create(Path.Combine(workingDirectory, outputFile))))
             {
-                foreach (SifCard card in dynamicCards)
+                foreach (SifCard card in dynamicCards.Take(dynamicCards.Count - 1))
                 {
-                    if (IsResultCard(card) && permanentResults.TryGetValue((card.Ident, card[1]), out SifCard permanent))
-                    {
-                        double[] total = card.Data.ToArray();
-                        for (int i = 2; i < total.Length && i < permanent.Length; i++)
-                        {
-                            total[i] += permanent[i];
-                        }
-
-                        writer.WriteCard(card.Ident, total);
-                    }
-                    else
-                    {
-                        writer.WriteCard(card);
-                    }
+                    writer.WriteCard(card);
                 }
+
+                foreach (SifCard card in permanentCards.Where(IsResultCard))
+                {
+                    double[] permanent = card.Data.ToArray();
+                    permanent[0] += lastDynamicLoadCase;
+                    writer.WriteCard(card.Ident, permanent);
+                }
+
+                writer.WriteCard(dynamicCards[dynamicCards.Count - 1]);
             }
 
             return Success;
