@@ -11,6 +11,8 @@ public class FatigueAnalysisClient : IDisposable
 {
     private const string DefaultUrl = "http://localhost:5100";
     private readonly GrpcChannel channel;
+    // The work item the last RunAsync started; none before the first.
+    private string workItemId = string.Empty;
 
     public TimeSpan ConnectionTimeout { get; set; } = TimeSpan.FromSeconds(10);
 
@@ -87,6 +89,7 @@ public class FatigueAnalysisClient : IDisposable
         };
 
         var workStatus = await client.RunAsync(fatigueAnalysisInput);
+        workItemId = workStatus.WorkId;
 
         return new WorkProgressInfo
         {
@@ -102,8 +105,7 @@ public class FatigueAnalysisClient : IDisposable
         await Task.CompletedTask;
 
         var client = new FatigueService.FatigueServiceClient(channel);
-        // Always asks about work item "1", whatever job RunAsync returned.
-        var request = new WorkStatusRequest { WorkId = "1" };
+        var request = new WorkStatusRequest { WorkId = workItemId };
         var status = client.GetWorkStatus(request);
 
         return new WorkProgressInfo

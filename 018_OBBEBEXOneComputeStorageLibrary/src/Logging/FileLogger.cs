@@ -16,7 +16,7 @@ namespace OBBEBEX.One.Compute.StorageLibrary.Logging
 
         public FileLogger(string logFileName = DefaultLogFile)
         {
-            var logFile = File.OpenWrite(logFileName);
+            var logFile = File.Create(logFileName);
             logWriter = new StreamWriter(logFile);
         }
 

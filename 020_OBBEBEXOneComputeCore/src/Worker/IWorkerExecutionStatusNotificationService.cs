@@ -5,5 +5,9 @@ namespace OBBEBEX.One.Compute.Core.Worker
     /// </summary>
     public interface IWorkerExecutionStatusNotificationService
     {
+        /// <summary>
+        /// Tells how far the work has come, from 0 to 1, and what it does now.
+        /// </summary>
+        void UpdateProgress(double progress, string message);
     }
 }

@@ -90,20 +90,21 @@ namespace SesamWindManager.Tests.GALDALORSesam
         }
 
         /// <summary>
-        /// A fixed-structure FLS load case of a monopile in a new project folder, made from its
-        /// workspace file; the Sesam programs stand-in is installed and the task processor started.
+        /// A fixed-structure FLS load case of a monopile in a new project folder, or the one given,
+        /// made from its workspace file; the Sesam programs stand-in is installed and the task
+        /// processor started.
         /// </summary>
-        private static SesamWindLoadcase FixedFlsLoadCase(string windInputFile = null)
+        internal static SesamWindLoadcase FixedFlsLoadCase(string windInputFile = null, string project = null, string waveHeight = "4")
         {
             TaskProcessor.Start();
             SesamProgramsFolder.Install();
-            var project = Directory.CreateTempSubdirectory("fls").FullName;
+            project ??= Directory.CreateTempSubdirectory("fls").FullName;
             WriteStructureFile(Path.Combine(project, "jacket_T1.FEM"));
             WajacInputFile.CopyTemplateWajacInpToFolder(project, "WAJAC.INP", WajacWaveSpecification.Regular);
             var combination = new SesamWindExtensionSetUpWaveWindCombination
             {
                 Name = "DLC1", UniqueId = Guid.NewGuid().ToString(), Selected = true, SeaStateFileNumber = 0,
-                WaveHeight = "4", ZeroCrossingPeriod = "8", SeastatsSimulationLength = 20, WindInputFile = windInputFile,
+                WaveHeight = waveHeight, ZeroCrossingPeriod = "8", SeastatsSimulationLength = 20, WindInputFile = windInputFile,
             };
             var model = Workspace(project, new SesamWindExtensionSetUp
             {

@@ -90,6 +90,13 @@ public class FatigueAnalysisClientTests
             Assert.Contains("Sestra: read L1.FEM", log);
             Assert.Contains("Hot spot check: read hs.fem", log);
             Assert.DoesNotContain("Screening", log);
+
+            // A second analysis, its load file missing, reports its own status.
+            File.Delete(Path.Combine(wd, "L1.FEM"));
+            await client.RunAsync(Specification(), new FatigueExecutionOptions { WorkingDirectory = wd, CheckHotSpots = true });
+            status = await WaitForEndAsync(client);
+            Assert.Equal("2", status.WorkItemId);
+            Assert.Equal(WorkStatus.Faulted, status.Status);
         }
         finally
         {

@@ -47,6 +47,9 @@ namespace SesamWindManager.Tests.TaskExecution
             finally
             {
                 TaskProcessor.Terminate(false);
+                // Terminate empties the pool; its default processor is put back for the tests
+                // that start the processors after this one.
+                TaskProcessor.Count = 1;
             }
         }
 

@@ -50,6 +50,8 @@ namespace SesamWindManager.Tests.ComputeStorage
 		public async Task FilteredLoggerPassesOnlyLevelsUpToTheMaximum()
 		{
 			var logFile = StorageAccount.TempFile();
+			// A log of an earlier run, longer than the new one, is replaced.
+			File.WriteAllText(logFile, new string('x', 300) + "\nold\n");
 			var level = LogHelper.MaxLogLevel;
 			LogHelper.MaxLogLevel = TraceLevel.Warning;
 			try

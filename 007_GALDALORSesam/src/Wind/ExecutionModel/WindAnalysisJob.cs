@@ -80,6 +80,7 @@ public class WindAnalysisJob : INotifyPropertyChanged
         }
 
         JobId = jobId;
+        TaskDefinition = taskDef;
         // Reading TaskModel invokes the factory, so the job gets whatever instance the factory
         // returns now.
         TaskExecutionJob = new TaskExecutionJob(taskDef.TaskModel, context) { PublishTaskStatus = true };
@@ -120,6 +121,11 @@ public class WindAnalysisJob : INotifyPropertyChanged
     }
 
     public string ProjectFolderPath { get; set; }
+
+    /// <summary>
+    /// The definition the job was made from; a cloud run names it to the worker.
+    /// </summary>
+    public WindAnalysisTaskDefinition TaskDefinition { get; private set; }
 
     public SesamWindLoadcase Loadcase
     {

@@ -12,13 +12,17 @@ namespace SesamWindManager.Tests.Workflow.Cloud
 	using MELVENIX.Sesam.Wind.Common;
 	using MELVENIX.Sesam.Wind.Helpers.File;
 	using MELVENIX.Sesam.Wind.StructureCompute;
+	using MELVENIX.Sesam.Wind.Workflow;
 	using OBBEBEX.One.Compute.Core.FlowModel;
 	using OBBEBEX.One.Compute.Core.Scheduling;
 	using OBBEBEX.One.Compute.Core.ServiceContracts;
 	using OBBEBEX.One.Compute.Core.Worker;
+	using OBBEBEX.One.TaskExecution;
+	using SesamWindManager.Tests.GALDALORSesam;
 	using SesamWindModel;
 	using Xunit;
 
+	[Collection("TaskProcessor")]
 	public class WindComputeClientTests : IDisposable
 	{
 		private readonly string folder = Path.Combine(Path.GetTempPath(), "wcc_" + Guid.NewGuid().ToString("N"));
@@ -43,9 +47,9 @@ namespace SesamWindManager.Tests.Workflow.Cloud
 				var workUnit = (WorkUnit)workInstance;
 				var input = File.ReadAllText(Path.Combine(workUnit.WorkingDirectory, "model.inp"));
 				var loadCase = workInstance.GetInput<string>();
-				Directory.CreateDirectory(Path.Combine(workUnit.WorkingDirectory, "Results"));
-				File.WriteAllText(Path.Combine(workUnit.WorkingDirectory, "Results", "sestra.lis"), input + "|" + loadCase.Contains(workUnit.Tag.Split('_').Last()));
-				File.WriteAllText(Path.Combine(workUnit.WorkingDirectory, "run.log"), "log");
+				var results = Directory.CreateDirectory(Path.Combine(workUnit.WorkingDirectory, workUnit.Tag, "Results")).FullName;
+				File.WriteAllText(Path.Combine(results, "sestra.lis"), input + "|" + loadCase.Contains(workUnit.Tag.Split('_').Last()));
+				File.WriteAllText(Path.Combine(workUnit.WorkingDirectory, workUnit.Tag, "run.log"), "log");
 				return null;
 			}
 		}
@@ -89,7 +93,7 @@ namespace SesamWindManager.Tests.Workflow.Cloud
 
 		private static async Task<JobInfo> WaitForEnd(WindComputeClient client, string jobId, Func<bool> alsoDone = null)
 		{
-			for (var i = 0; i < 100; i++)
+			for (var i = 0; i < 300; i++)
 			{
 				var info = await client.OneComputeClient.GetJobStatusAsync(jobId);
 				if ((info.Status == WorkStatus.Completed || info.Status == WorkStatus.Faulted || info.Status == WorkStatus.Aborted) && (alsoDone == null || alsoDone()))
@@ -124,6 +128,39 @@ namespace SesamWindManager.Tests.Workflow.Cloud
 			Assert.Empty(Directory.GetFiles(folder, "run.log", SearchOption.AllDirectories));
 			var properties = await client.OneComputeClient.GetJobPropertiesAsync(jobId);
 			Assert.Equal("ws_20240101_120000", properties[nameof(CommonConstants.TimeStampedWorkspaceName)]);
+		}
+
+		[Fact]
+		public async Task CloudRunComputesEachLoadCaseFromItsInputAndTheFinishedWorkspaceIsDownloadedWithItsFolders()
+		{
+			Directory.CreateDirectory(folder);
+			var loadCases = new[] { "4", "8" }.Select(height => EndToEndTests.FixedFlsLoadCase(project: folder, waveHeight: height)).ToList();
+			// As the program submits a cloud run: its analysis jobs, its input files, its download filters.
+			var analysisJobs = loadCases.Select(lc => new WindAnalysisJob(TaskRepository.GetTaskDefinition("WaveWindLoadCaseAnalysisTask"), lc.Combination, lc)).ToList();
+			var files = new[] { "jacket_T1.FEM", "WAJAC.INP" }.Select(f => new FileInformation { WorkspaceDirectory = folder, FileName = f, FilePathInWorkspace = Path.Combine(folder, f) }).ToList();
+			var filters = new Dictionary<string, List<string>> { ["Results"] = new List<string> { "WAJAC.LIS", "Folder: Framework0" } };
+			var exclusions = new Dictionary<string, List<string>> { ["Results"] = new List<string>() };
+			var client = new WindComputeClient(new CloudComputeEnvironmentSettings(environmentName));
+			await client.AuthenticateForCloudComputeAsync();
+			await client.UploadInputFilesToUserBlobAsync(files, null, (s, e) => throw e.Exception);
+			client.SetDownloadFilters(filters, exclusions, "Folder:");
+
+			var jobId = await client.SubmitJobAsync(false, "ws_20240101_120000", "id1", "StructuralAnalysis", null, files, loadCases, analysisJobs, new List<SesamWindLoadcase>());
+
+			Assert.Equal(WorkStatus.Completed, (await WaitForEnd(client, jobId, () => analysisJobs.All(j => j.Progress == 100))).Status);
+			Assert.All(analysisJobs, j => Assert.Equal(TaskExecutionJobState.Completed, j.JobState));
+			// The finished workspace is downloaded as the program does it, its filters set without the folder prefix.
+			client.SetDownloadFilters(filters, exclusions);
+			var workItems = await client.GetWorkItemPropertiesAsync(jobId);
+			foreach (var lc in loadCases)
+			{
+				var tag = FileUtils.GenerateDirectoryNameForWaveWindCombination(lc.Combination);
+				var workItemId = workItems.Single(w => w.Tag == tag).Id;
+				var directory = Path.Combine(folder, "download", tag);
+				await new DownloadSpecification(tag, client, jobId, workItemId, WindComputeClient.GetRelativeBlobDirectoryPathWithinUserContainer(jobId, workItemId), directory, client.FileShallBeDownloaded).DownloadAsync();
+				Assert.Contains($"height {lc.Combination.WaveHeight} m", File.ReadAllText(Path.Combine(directory, "WAJAC.LIS")));
+				Assert.True(File.Exists(Path.Combine(directory, "Framework0", lc.UniqueId + "_0.fatdam.zip")));
+			}
 		}
 
 		[Fact]

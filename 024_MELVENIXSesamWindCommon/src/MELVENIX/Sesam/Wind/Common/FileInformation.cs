@@ -29,6 +29,9 @@ namespace MELVENIX.Sesam.Wind.Common
 
         public string FileName { get; set; }
 
-        public string FilePathInWorkspace { get; set; }
+        /// <summary>
+        /// The same path as FilePath, under the name the program sets.
+        /// </summary>
+        public string FilePathInWorkspace { get => FilePath; set => FilePath = value; }
     }
 }

@@ -114,7 +114,7 @@ namespace MELVENIX.Sesam.Wind.StructureCompute
         /// Sets which files a download fetches: the groups of file patterns, the patterns excluded
         /// from each group, and the prefix that marks a pattern naming a folder.
         /// </summary>
-        public void SetDownloadFilters(Dictionary<string, List<string>> filters, Dictionary<string, List<string>> exclusionFilters, string folderPatternSpecification = null)
+        public void SetDownloadFilters(Dictionary<string, List<string>> filters, Dictionary<string, List<string>> exclusionFilters, string folderPatternSpecification = "Folder:")
         {
             downloadFilters = filters ?? new Dictionary<string, List<string>>();
             downloadExclusionFilters = exclusionFilters ?? new Dictionary<string, List<string>>();
@@ -236,15 +236,28 @@ namespace MELVENIX.Sesam.Wind.StructureCompute
 
                     inputs.Add(new FileTransferSpecification
                     {
-                        SourceSpecification = new BlobDirectorySpecification { Directory = GetRelativeBlobDirectoryPathWithinUserContainer(existingJob.JobId, existing.Id) }
+                        SourceSpecification = new BlobDirectorySpecification { Directory = GetRelativeBlobDirectoryPathWithinUserContainer(existingJob.JobId, existing.Id) },
+                        DestinationSpecification = new FileSystemDirectorySpecification { Directory = tag }
                     });
                 }
 
-                var workUnit = new WorkUnit(SerializeLoadCase(loadCase)) { Tag = tag, ServiceName = environment.ServiceName };
+                // The work unit names the worker that runs it and the task definition of its load
+                // case; the load case runs in its folder of the working folder, as in its folder of
+                // the workspace locally, and its results are that folder.
+                var workUnit = new WorkUnit(SerializeLoadCase(loadCase))
+                {
+                    Tag = tag, ServiceName = environment.ServiceName,
+                    WorkerContractName = typeof(SesamWindWorker).FullName, WorkerAssemblyFileName = Path.GetFileName(typeof(SesamWindWorker).Assembly.Location)
+                };
+                workUnit[SesamWindWorker.TaskDefinitionProperty] = analysisJobs.FirstOrDefault(j => j.Loadcase == loadCase)?.TaskDefinition.Name;
                 workUnit.InputFileSpecifications = inputs.ToArray();
                 workUnit.OutputFileSpecifications = new[]
                 {
-                    new FileTransferSpecification { DestinationSpecification = new BlobDirectorySpecification { Directory = GetRelativeBlobDirectoryPathWithinUserContainer(job.JobId, workUnit.Id) } }
+                    new FileTransferSpecification
+                    {
+                        SourceSpecification = new FileSystemDirectorySpecification { Directory = tag },
+                        DestinationSpecification = new BlobDirectorySpecification { Directory = GetRelativeBlobDirectoryPathWithinUserContainer(job.JobId, workUnit.Id) }
+                    }
                 };
                 workUnits.Add(workUnit);
             }

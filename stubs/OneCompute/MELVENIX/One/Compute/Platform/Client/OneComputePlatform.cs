@@ -1,6 +1,7 @@
 // Stand-in for the OneCompute platform service: in process, one platform per service address. It
 // keeps the jobs it is sent with their work items, status and files, and runs each work unit on the
-// worker deployed for the job's service. The users' files lie in a folder on this machine.
+// worker deployed for the job's service, or else on the worker the work unit names. The users'
+// files lie in a folder on this machine.
 using System;
 using System.Collections.Concurrent;
 using System.Collections.Generic;
@@ -135,20 +136,16 @@ namespace MELVENIX.One.Compute.Platform.Client
 
                 try
                 {
-                    var serviceName = workUnit.ServiceName ?? job.ServiceName;
-                    if (serviceName == null || !workers.TryGetValue(serviceName, out var worker))
-                    {
-                        throw new InvalidOperationException($"No worker is deployed for the service '{serviceName}'.");
-                    }
-
+                    var worker = GetWorker(workUnit.ServiceName ?? job.ServiceName, workUnit);
                     var workingDirectory = Path.Combine(StorageDirectory, "_work", job.JobId, workUnit.Id);
                     Directory.CreateDirectory(workingDirectory);
                     CopyFiles(workUnit.InputFileSpecifications, container, workingDirectory, true);
                     workUnit.WorkingDirectory = workingDirectory;
-                    await worker.ExecuteAsync(null, workUnit, Array.Empty<Result>());
+                    var result = await worker.ExecuteAsync(new WorkItemStatusNotificationService(record, workItem), workUnit, Array.Empty<Result>());
                     CopyFiles(workUnit.OutputFileSpecifications, container, workingDirectory, false);
                     Directory.Delete(workingDirectory, true);
-                    SetWorkItemStatus(record, workItem, WorkStatus.Completed, null);
+                    // The worker's answer is the message of its completed work item.
+                    SetWorkItemStatus(record, workItem, WorkStatus.Completed, result?.ToString());
                 }
                 catch (Exception e)
                 {
@@ -172,8 +169,29 @@ namespace MELVENIX.One.Compute.Platform.Client
         }
 
         /// <summary>
+        /// The worker deployed for the service, or else the worker the work unit names: the type
+        /// named by its contract name in its worker assembly, which the program has with it.
+        /// </summary>
+        private IWorker GetWorker(string serviceName, WorkUnit workUnit)
+        {
+            if (serviceName != null && workers.TryGetValue(serviceName, out var worker))
+            {
+                return worker;
+            }
+
+            if (string.IsNullOrEmpty(workUnit.WorkerContractName))
+            {
+                throw new InvalidOperationException($"No worker is deployed for the service '{serviceName}'.");
+            }
+
+            var workerType = Type.GetType(workUnit.WorkerContractName + ", " + Path.GetFileNameWithoutExtension(workUnit.WorkerAssemblyFileName), true);
+            return (IWorker)Activator.CreateInstance(workerType);
+        }
+
+        /// <summary>
         /// Input specifications copy from the user's container into the working folder, output
-        /// specifications from the working folder to the user's container.
+        /// specifications from the working folder to the user's container; a file system
+        /// specification names a sub folder of the working folder.
         /// </summary>
         private static void CopyFiles(IEnumerable<FileTransferSpecification> specifications, string container, string workingDirectory, bool input)
         {
@@ -185,9 +203,11 @@ namespace MELVENIX.One.Compute.Platform.Client
                     continue;
                 }
 
+                var local = (input ? specification.DestinationSpecification : specification.SourceSpecification) as FileSystemDirectorySpecification;
+                var localDirectory = Path.Combine(workingDirectory, local?.Directory ?? string.Empty);
                 var containerDirectory = Path.Combine(container, blob.Directory ?? string.Empty);
-                var from = input ? containerDirectory : workingDirectory;
-                var to = input ? workingDirectory : containerDirectory;
+                var from = input ? containerDirectory : localDirectory;
+                var to = input ? localDirectory : containerDirectory;
                 if (!Directory.Exists(from))
                 {
                     continue;
@@ -231,8 +251,7 @@ namespace MELVENIX.One.Compute.Platform.Client
                 workItem.Status = status;
                 workItem.Message = message;
                 workItem.Progress = 1;
-                // The job's progress is the share of its work items that have ended.
-                record.Info.Progress = (double)record.WorkItems.Values.Count(w => w.Status.IsTerminal()) / record.WorkItems.Count;
+                record.UpdateProgress();
             }
         }
 
@@ -265,6 +284,15 @@ namespace MELVENIX.One.Compute.Platform.Client
             public Dictionary<string, WorkItemInfo> WorkItems { get; }
             public List<WorkItemProperties> WorkItemProperties { get; }
             public CancellationTokenSource Cancellation { get; } = new CancellationTokenSource();
+
+            /// <summary>
+            /// The job's progress is the mean progress of its work items; an ended work item
+            /// counts as done.
+            /// </summary>
+            public void UpdateProgress()
+            {
+                Info.Progress = WorkItems.Values.Average(w => w.Progress);
+            }
 
             public JobInfo CopyInfo()
             {

@@ -21,8 +21,8 @@ namespace SesamInsight.Explore.WebApi.Client.Api
         public Task<UserMeEntity> GetMeAsync()
         {
             // Every user of the stand-in may upload, so there is never a hint.
-            SesamInsightService.At(configuration.BasePath).GetUserName(configuration.AccessToken);
-            return Task.FromResult(new UserMeEntity());
+            string userName = SesamInsightService.At(configuration.BasePath).GetUserName(configuration.AccessToken);
+            return Task.FromResult(new UserMeEntity { UserName = userName });
         }
     }
 }

@@ -8,6 +8,8 @@ namespace SesamInsight.Explore.WebApi.Client.Model
     /// </summary>
     public class UserMeEntity
     {
+        public string UserName { get; set; }
+
         public string UserValidationHint { get; set; }
     }
 }
