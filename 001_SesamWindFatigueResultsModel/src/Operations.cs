@@ -156,8 +156,8 @@ namespace SesamWindFatigueResultsModel
                     CoupledAnalysisType = model.ProjectSettings.CoupledAnalysisType.ToString()
                 },
                 WaveWindAnalysis = waveWindAnalysis,
-                SuperElementCreation = superElementCreation && formatType != SuperelementFormatType.Variant,
-                SpatialConvergence = superElementCreation && formatType == SuperelementFormatType.Variant,
+                SuperElementCreation = superElementCreation && formatType != SuperelementFormatType.SpatialConvergence,
+                SpatialConvergence = superElementCreation && formatType == SuperelementFormatType.SpatialConvergence,
                 DynamicDirectTimeIntegrationAnalysis = dynamicDirectTimeIntegrationAnalysis,
                 DynamicModalSuperpositionAnalysis = dynamicModalSuperpositionAnalysis,
                 QuasiStaticAnalysis = quasiStaticAnalysis, 

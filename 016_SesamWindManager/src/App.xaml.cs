@@ -467,7 +467,7 @@ namespace SesamWindManager
 
             // The superelement runs for VTS Flex5, Bladed and BHawC differ only in the format type
             // passed here. None of them writes a report.
-            RunSuperelementAnalysisAsync(e, viewModel, SuperelementFormatType.VtsFlex5).GetAwaiter().GetResult();
+            RunSuperelementAnalysisAsync(e, viewModel, SuperelementFormatType.VTS_FLEX5).GetAwaiter().GetResult();
 
             if (viewModel.IsDosAndCloudMode)
             {
@@ -497,7 +497,7 @@ namespace SesamWindManager
                 Log.Info("Run BHaWC Analysis.");
             }
 
-            RunSuperelementAnalysisAsync(e, viewModel, SuperelementFormatType.Bhawc).GetAwaiter().GetResult();
+            RunSuperelementAnalysisAsync(e, viewModel, SuperelementFormatType.BHawC).GetAwaiter().GetResult();
 
             if (viewModel.IsDosAndCloudMode)
             {
@@ -989,7 +989,7 @@ namespace SesamWindManager
                 // Spectral convergence always runs locally through RunBHawCSpectralConvergence,
                 // with seismic files never updated. Cloud mode is not consulted here.
                 if (FixedCheckAndUpdateInputFiles.CheckAndUpdateAllInputFiles(viewModel, false, 
-                    SuperelementFormatType.BhawcSpectralConvergence, noNeedToCheckThatFrspScorrIsOne: true, 
+                    SuperelementFormatType.SpectralConvergence, noNeedToCheckThatFrspScorrIsOne: true, 
                     shallUpdateSeismicFiles: false))
                 {
                     viewModel.RunBHawCSpectralConvergence();

@@ -8,7 +8,8 @@ using GALDALOR.Sesam.Commons.IO;
 namespace SesamPrograms
 {
     /// <summary>
-    /// The nodes (GCOORD), two-node elements (GELMNT1) and node loads (BNLOAD) of a FEM file.
+    /// The nodes (GCOORD), two-node elements (GELMNT1), supernodes (BNBCD fix code 4) and node
+    /// loads (BNLOAD) of a FEM file.
     /// </summary>
     public class FemModel
     {
@@ -17,6 +18,11 @@ namespace SesamPrograms
         public Dictionary<int, (double X, double Y, double Z)> Nodes { get; } = new Dictionary<int, (double, double, double)>();
 
         public List<(int Element, int Node1, int Node2)> Elements { get; } = new List<(int, int, int)>();
+
+        /// <summary>
+        /// The nodes a superelement retains: those with fix code 4 in a BNBCD card.
+        /// </summary>
+        public List<int> Supernodes { get; } = new List<int>();
 
         /// <summary>
         /// Load case → node → force (fx, fy, fz).
@@ -38,6 +44,10 @@ namespace SesamPrograms
                     case "GELMNT1" when card.Length >= 6:
                         // GELMNT1: elnox, elno, eltyp, eltyad, node 1, node 2, ...
                         model.Elements.Add(((int)card[1], (int)card[4], (int)card[5]));
+                        break;
+                    case "BNBCD" when card.Length >= 8 && card.Data.Skip(2).Contains(4):
+                        // BNBCD: node, ndof, fix codes...
+                        model.Supernodes.Add((int)card[0]);
                         break;
                     case "BNLOAD" when card.Length >= 9:
                         // BNLOAD: llc, lotyp, complx, (blank), node, ndof, rload...

@@ -10,7 +10,7 @@ namespace SesamPrograms
     /// Reads gensod.inp and the structure file and writes linear soil springs for the nodes below
     /// the mudline (the lowest node level plus the pile length the input gives, 30 m by default):
     /// one GSPRNO card per node with a lateral stiffness growing linearly with the depth, in
-    /// (structure prefix) SOIL n .FEM, which Splice reads, and the listing GENSOD.LIS.
+    /// soil.10 (the name 007's GensodTask knows), and the listing GENSOD.LIS.
     /// </summary>
     public static class Gensod
     {
@@ -29,7 +29,7 @@ namespace SesamPrograms
 
             var lowest = model.Nodes.Values.Min(n => n.Z);
             var mudline = lowest + deck.Number(30.0, "PILELENGTH", "LENGTH");
-            var soilFile = $"{structure.Prefix}SOIL{structure.Number}.FEM";
+            var soilFile = "soil.10";
             var springs = 0;
             using (var writer = new SifWriter(File.Create(run.PathOf(soilFile))))
             {

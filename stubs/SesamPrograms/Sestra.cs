@@ -14,8 +14,10 @@ namespace SesamPrograms
     /// the structure as a cantilever clamped at its lowest node: for every element and load case
     /// the shear and the bending moment from the loads on the nodes above the element's lower end.
     /// Writes the results file (results prefix R n .SIN) with the model cards and one RVFORCES card
-    /// per element and load case, and the listing SESTRA.LIS (SPLICE.LIS). An input without
-    /// MODEL and RESU falls back to the structure file and the newest loads file of the folder.
+    /// per element and load case, and the listing SESTRA.LIS (SPLICE.LIS); an input with SEPO
+    /// (superelement points) also gets the superelement reduction (structure prefix SESTRA n
+    /// .LOG). An input without MODEL and RESU falls back to the structure file and the newest
+    /// loads file of the folder.
     /// </summary>
     public static class Sestra
     {
@@ -37,6 +39,14 @@ namespace SesamPrograms
             var loadsPath = loadsPrefix != null
                 ? (File.Exists(run.PathOf($"{loadsPrefix}L{superelement}.FEM")) ? run.PathOf($"{loadsPrefix}L{superelement}.FEM") : null)
                 : run.Files("*.FEM").FirstOrDefault(f => LoadsFileName.IsMatch(Path.GetFileName(f)));
+            // The calm-sea gravity case's loads file holds only the load history (LOHI, LFAC
+            // commands), no node loads: the structure is solved without loads.
+            if (loadsPath != null && new InputDeck(File.ReadAllText(loadsPath)).Has("LOHI"))
+            {
+                listing.Line($"Loads file: {Path.GetFileName(loadsPath)}, a load history without node loads");
+                loadsPath = null;
+            }
+
             string resultsFile;
             if (loadsPath != null)
             {
@@ -92,6 +102,80 @@ namespace SesamPrograms
 
             listing.Line($"{model.Elements.Count} elements solved for {model.Loads.Count} load cases");
             listing.Line($"Results file: {resultsFile}");
+            if (deck.Number(0, "SEPO") > 0)
+            {
+                var reduction = $"{structure.Prefix}SESTRA{structure.Number}.LOG";
+                WriteReduction(run.PathOf(reduction), model, deck.Numbers("RAYL"));
+                listing.Line($"Superelement reduced to {model.Supernodes.Count} supernodes: {reduction}");
+            }
+        }
+
+        /// <summary>
+        /// The superelement reduced to its supernodes, 6 degrees of freedom each (x, y, z, rx, ry,
+        /// rz), as the converters read it: each supernode the tip of a cantilever of one section
+        /// (BendingStiffness, AxialStiffness) clamped at the lowest node, the mass of all elements
+        /// (MassPerMetre) shared among the supernodes, Rayleigh damping from RAYL mass and
+        /// stiffness factors, and per load case the loads of every node moved to its nearest
+        /// supernode (force and its moment).
+        /// </summary>
+        private static void WriteReduction(string path, FemModel model, System.Collections.Generic.List<double> rayleigh)
+        {
+            const double BendingStiffness = 1.0e11, AxialStiffness = 1.0e12, MassPerMetre = 5000.0;
+            var size = 6 * model.Supernodes.Count;
+            var stiffness = new double[size, size];
+            var mass = new double[size, size];
+            var bottom = model.Nodes.Values.Min(n => n.Z);
+            var length = model.Elements.Sum(e => Distance(model.Nodes[e.Node1], model.Nodes[e.Node2]));
+            for (var i = 0; i < model.Supernodes.Count; i++)
+            {
+                var l = Math.Max(model.Nodes[model.Supernodes[i]].Z - bottom, 1.0);
+                var d = 6 * i;
+                stiffness[d, d] = stiffness[d + 1, d + 1] = 12 * BendingStiffness / (l * l * l);
+                stiffness[d, d + 4] = stiffness[d + 4, d] = -6 * BendingStiffness / (l * l);
+                stiffness[d + 1, d + 3] = stiffness[d + 3, d + 1] = 6 * BendingStiffness / (l * l);
+                stiffness[d + 3, d + 3] = stiffness[d + 4, d + 4] = 4 * BendingStiffness / l;
+                stiffness[d + 2, d + 2] = stiffness[d + 5, d + 5] = AxialStiffness / l;
+                mass[d, d] = mass[d + 1, d + 1] = mass[d + 2, d + 2] = MassPerMetre * length / model.Supernodes.Count;
+            }
+
+            using var writer = new StreamWriter(path);
+            string Numbers(Func<int, double> value) => string.Join(" ", Enumerable.Range(0, size).Select(c => value(c).ToString("E8", System.Globalization.CultureInfo.InvariantCulture)));
+            void Matrix(string title, Func<int, int, double> value)
+            {
+                writer.WriteLine($"{title} {size}");
+                for (var row = 0; row < size; row++)
+                {
+                    writer.WriteLine(Numbers(c => value(row, c)));
+                }
+            }
+
+            Matrix("STIFFNESS MATRIX", (r, c) => stiffness[r, c]);
+            Matrix("MASS MATRIX", (r, c) => mass[r, c]);
+            Matrix("DAMPING MATRIX", (r, c) => rayleigh.ElementAtOrDefault(0) * mass[r, c] + rayleigh.ElementAtOrDefault(1) * stiffness[r, c]);
+            foreach (var (loadCase, loads) in model.Loads)
+            {
+                var vector = new double[size];
+                foreach (var (node, (fx, fy, fz)) in loads.Where(l => model.Nodes.ContainsKey(l.Key)))
+                {
+                    var p = model.Nodes[node];
+                    var i = Enumerable.Range(0, model.Supernodes.Count).MinBy(s => Distance(p, model.Nodes[model.Supernodes[s]]));
+                    var (x, y, z) = model.Nodes[model.Supernodes[i]];
+                    var (rx, ry, rz) = (p.X - x, p.Y - y, p.Z - z);
+                    var load = new[] { fx, fy, fz, ry * fz - rz * fy, rz * fx - rx * fz, rx * fy - ry * fx };
+                    for (var k = 0; k < 6; k++)
+                    {
+                        vector[6 * i + k] += load[k];
+                    }
+                }
+
+                writer.WriteLine($"LOAD VECTOR {loadCase} {size}");
+                writer.WriteLine(Numbers(c => vector[c]));
+            }
+        }
+
+        private static double Distance((double X, double Y, double Z) a, (double X, double Y, double Z) b)
+        {
+            return Math.Sqrt((a.X - b.X) * (a.X - b.X) + (a.Y - b.Y) * (a.Y - b.Y) + (a.Z - b.Z) * (a.Z - b.Z));
         }
     }
 }

@@ -11,7 +11,7 @@ for entry in Wajac:Wajac Sestra:Sestra Splice:Splice Splice:gensod Framework:Fra
              Wasim:Wasim_Setup Wasim:Wasim_Solve Wasim:Wasim_Snapshots Wasim:Wasim_Stru SesamCore:score Wadam:Wadam; do
   application="${entry%%:*}"
   executable="${entry#*:}"
-  case "$application" in SesamCore) version=4.1.0 ;; Wadam) version=10.4.0 ;; *) version=10.0.0 ;; esac
+  case "$application" in SesamCore) version=4.1.0 ;; Wadam) version=10.4.0 ;; Sestra) version=10.9.0 ;; *) version=10.0.0 ;; esac
   mkdir -p "$folder/$application/$version"
   printf '#!/bin/sh\nexec dotnet "%s" %s "$@"\n' "$dll" "$executable" > "$folder/$application/$version/$executable"
   chmod +x "$folder/$application/$version/$executable"

@@ -195,30 +195,30 @@ namespace GALDALOR.Sesam.ExecutionModel
         }
 
         /// <summary>
-        /// The three Rev05 formats share one label; Rev09 and spectral convergence return their own
-        /// full text; any other format falls back to the Sestra conversion message.
+        /// The three conversion formats share one label; spatial and spectral convergence return
+        /// their own full text; any other format falls back to the Sestra conversion message.
         /// </summary>
         private static string GetDisplayText(SuperelementFormatType formatType)
         {
             string result = string.Empty;
 
-            if (formatType == SuperelementFormatType.Wajac_Rev05_WAFO)
+            if (formatType == SuperelementFormatType.BHawC)
             {
                 result = "Wajac";
             }
-            else if (formatType == SuperelementFormatType.Wajac_Rev05_Exx)
+            else if (formatType == SuperelementFormatType.Bladed)
             {
                 result = "Wajac";
             }
-            else if (formatType == SuperelementFormatType.Wajac_Rev05_DHmult)
+            else if (formatType == SuperelementFormatType.VTS_FLEX5)
             {
                 result = "Wajac";
             }
-            else if (formatType == SuperelementFormatType.Wajac_Rev09)
+            else if (formatType == SuperelementFormatType.SpatialConvergence)
             {
                 return "Processing for spatial convergence: Wajac";
             }
-            else if (formatType == SuperelementFormatType.Wajac_Rev09_SpectralConvergence)
+            else if (formatType == SuperelementFormatType.SpectralConvergence)
             {
                 return "Processing for spectral convergence: Wajac";
             }

@@ -21,7 +21,7 @@ namespace SesamWindManager.ViewModel
 {
     public partial class MainWindowViewModel : ScalableBaseViewModel
     {
-        internal void CreateSestraTemplateInputFileIfNotExist(SuperelementFormatType superelementType = SuperelementFormatType.notSuperelement)
+        internal void CreateSestraTemplateInputFileIfNotExist(SuperelementFormatType superelementType = SuperelementFormatType.None)
         {
             // For the offshore wind workflow no template is created, whatever the superelement
             // type.
@@ -31,7 +31,7 @@ namespace SesamWindManager.ViewModel
                 return;
             }
 
-            if (superelementType == SuperelementFormatType.notSuperelement)
+            if (superelementType == SuperelementFormatType.None)
             {
                 CreateSestraTemplateInputFileForNormalFixedAnalysis();
             }
@@ -91,7 +91,7 @@ namespace SesamWindManager.ViewModel
             // here create nothing.
             switch (superelementType)
             {
-                case SuperelementFormatType.superelement:
+                case SuperelementFormatType.Superelement:
                     if (!File.Exists(Path.Combine(ProjectFolderPath, "SESTRA_SUPERELEMENT.INP")))
                     {
                         UseDefaultSestraSuperElementFile();
@@ -115,7 +115,7 @@ namespace SesamWindManager.ViewModel
 
                     break;
 
-                case SuperelementFormatType.spectralConvergence:
+                case SuperelementFormatType.SpectralConvergence:
                     if (!File.Exists(Path.Combine(ProjectFolderPath, "SESTRA_SPECTRALCONVERGENCE.INP")))
                     {
                         UseDefaultSestraSpectralConvergenceFile();
@@ -123,7 +123,7 @@ namespace SesamWindManager.ViewModel
 
                     break;
 
-                case SuperelementFormatType.spatialConvergence:
+                case SuperelementFormatType.SpatialConvergence:
                     if (!File.Exists(Path.Combine(ProjectFolderPath, "SESTRA_SPATIALCONVERGENCE.INP")))
                     {
                         UseDefaultSestraSpatialConvergenceFile();

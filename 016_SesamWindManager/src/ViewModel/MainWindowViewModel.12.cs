@@ -472,7 +472,7 @@ namespace SesamWindManager.ViewModel
         /// <param name="superelementFormatType">The superelement format used for the timing check.</param>
         /// <returns>A boolean value if both times in input data file don't match current simulation length.</returns>
         private bool IsTheTimingNotCorrectForThisCombinationThenSetProgressAndAnalysisStateAccordingly(
-            SesamWindExtensionSetUpWaveWindCombination combination, SuperelementFormatType superelementFormatType = SuperelementFormatType.Normal)
+            SesamWindExtensionSetUpWaveWindCombination combination, SuperelementFormatType superelementFormatType = SuperelementFormatType.None)
         {
             // Zero wave periods are rejected only outside the superelement workflow and only when
             // Wajac runs; every enabled period field is checked and all messages are joined before
@@ -595,7 +595,7 @@ namespace SesamWindManager.ViewModel
             switch (formatType)
             {
                 case SuperelementFormatType.CalmSeaGravity:
-                case SuperelementFormatType.Spatial:
+                case SuperelementFormatType.SpatialConvergence:
                     break;
                 default:
                     RunThisCombinationAsCalmSeaGravitySuperelementJob(formatType, CleanUpLocation.Local);
@@ -610,7 +610,7 @@ namespace SesamWindManager.ViewModel
 
             ActualStatus = TasksInExecution.Count == 0 
                 ? "No relevant combinations have been selected." 
-                : formatType == SuperelementFormatType.Spatial
+                : formatType == SuperelementFormatType.SpatialConvergence
                     ? $"Processing {TasksInExecution.Count} combinations for spatial convergence."
                     : $"Processing {TasksInExecution.Count} combinations for superelement.";
         }

@@ -335,7 +335,7 @@ namespace SesamWindManager.ViewModel
             // Floating runs never use a seismic merge. Otherwise at least one seismic application
             // mode must be chosen in the project settings, and at least one of the two seismic
             // files must be named.
-            if (projectSettings.WorkflowType == WorkflowType.IntegratedDirectResults)
+            if (projectSettings.StructureType == StructureType.Floating)
                 return false;
             
             if (!projectSettings.UseDifferentSeismicTypePerPrescribedNode
@@ -512,7 +512,7 @@ namespace SesamWindManager.ViewModel
                 loadCaseTemp.RunFramework = false;
                 loadCaseTemp.RunUlsStaticLoadCase = false;
                 loadCaseTemp.RunCleanUp = ShouldCleanupFiles(cleanupLocation);
-                loadCaseTemp.ConvertFormat = SuperelementFormatType.BhawcEigenvalueBenchmark;
+                loadCaseTemp.ConvertFormat = SuperelementFormatType.SpectralConvergence;
                 loadCaseTemp.UpdateBnbcdForSuperElement = UseSeismic && ChangeBoundaryConditionsIntoSupernodes;
                 loadCaseTemp.RunFloatingWasimSetup = false;
                 loadCaseTemp.RunFloatingWasimSolve = false;

@@ -384,7 +384,7 @@ public partial class MainWindowViewModel : ScalableBaseViewModel
     /// Bladed nacelle workflow with wave loads turned on.
     /// </summary>
     private (bool Continue, List<SesamWindExtensionSetUpWaveWindCombination> LoadCasesWithInputDataErrors) CheckSimulationLengthAndWaveInputFiles(bool showMessageWindow = true,
-        SuperelementFormatType superelementFormatType = SuperelementFormatType.FawdaSold)
+        SuperelementFormatType superelementFormatType = SuperelementFormatType.None)
     {
         var message = string.Empty;
         var loadCasesWithInputDataErrors = new List<SesamWindExtensionSetUpWaveWindCombination>();

@@ -120,7 +120,7 @@ public partial class MainWindowViewModel : ScalableBaseViewModel
 
             // Post-processing-only runs need an existing cloud workspace whose results are reused.
             // If the user cancels, or no workspace is picked, the whole submission is abandoned.
-            if (ShallRunPostProcessingOnly(SuperelementFormatType.InputFile)) 
+            if (ShallRunPostProcessingOnly(SuperelementFormatType.None)) 
             {
                 var (success, selectedCloudWorkspace, userDecisionToContinue) = await SelectInputWorkspaceForPostProcessingOnlyAsync(workspaceNameProvider.WorkspaceName, false);
 
@@ -223,7 +223,7 @@ public partial class MainWindowViewModel : ScalableBaseViewModel
 
             var excludedLoadCases = new List<SesamWindLoadcase>();
             
-            var jobDescription = JobDescriptionProvider.CreateDescription(AnalysisStepsBuilder.GetStepsToRun(this), Model.ProjectSettings.StructureType, Model.ProjectSettings.WorkflowType, SuperelementFormatType.StructureFile);
+            var jobDescription = JobDescriptionProvider.CreateDescription(AnalysisStepsBuilder.GetStepsToRun(this), Model.ProjectSettings.StructureType, Model.ProjectSettings.WorkflowType, SuperelementFormatType.None);
 
             // The submit call fills excludedLoadCases; the list must be empty beforehand, and the
             // loops below rely on it being filled by this call.

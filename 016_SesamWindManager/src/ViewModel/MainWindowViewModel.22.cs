@@ -154,9 +154,9 @@ public partial class MainWindowViewModel : ScalableBaseViewModel
         if (jobState == null &&
             (applicationsUsedData?.AnalysisInformation?.MetaData?.SuperElementCreation == true ||
              applicationsUsedData?.AnalysisInformation?.MetaData?.SpatialConvergence == true) ||
-                 jobState == TaskExecutionJobState.Completed && formatType is SuperelementFormatType.Floating or
-                    SuperelementFormatType.VtsFlexInput or
-                    SuperelementFormatType.BhawCInput or
+                 jobState == TaskExecutionJobState.Completed && formatType is SuperelementFormatType.VTS_FLEX5 or
+                    SuperelementFormatType.Bladed or
+                    SuperelementFormatType.BHawC or
                     SuperelementFormatType.SpatialConvergence)
         {
             if (ForSuperelementRunsDoCheckIfResultFilesAreThereAndNotCorrupt(combination, workingFolder, ref textToDisplayForJob,
@@ -616,7 +616,7 @@ public partial class MainWindowViewModel : ScalableBaseViewModel
     private static (bool exists, bool CorruptFilesExist, List<string> CorruptFilesList) CheckSuperelementFolders(string folder, string structureFile, SuperelementFormatType? formatType)
     {
         // check if Bladed input exists
-        if (formatType is null or SuperelementFormatType.VtsFlexInput or SuperelementFormatType.BhawCInput
+        if (formatType is null or SuperelementFormatType.Bladed or SuperelementFormatType.BHawC
             || formatType == default(SuperelementFormatType))
         {
             (bool existsBatDir, bool CorruptFilesExist, List<string> CorruptFilesList) = ContainsBHawCInput(folder);
@@ -628,7 +628,7 @@ public partial class MainWindowViewModel : ScalableBaseViewModel
         }
 
         // check if VTS-input exists
-        if (formatType is null or SuperelementFormatType.Floating)
+        if (formatType is null or SuperelementFormatType.VTS_FLEX5)
         {
             (bool existsVts, bool corruptFilesExist, List<string> corruptFilesList) = ContainsVtsFlexInput(folder);
 

@@ -780,7 +780,7 @@ public partial class MainWindowViewModel : ScalableBaseViewModel
 
         // Each check may stop the run; project claim and file saving happen only after every check
         // has passed.
-        if (DoNotStartSuperelementConversionWhenMultipleLoadingPoints(SuperelementFormatType.LowStressTestModeais2))
+        if (DoNotStartSuperelementConversionWhenMultipleLoadingPoints(SuperelementFormatType.SpectralConvergence))
         {
             return;
         }
@@ -791,7 +791,7 @@ public partial class MainWindowViewModel : ScalableBaseViewModel
         }
 
         if (!FixedCheckAndUpdateInputFiles.CheckAndUpdateAllInputFiles(this, false,
-                SuperelementFormatType.LowStressTestModeais2, null, false))
+                SuperelementFormatType.SpectralConvergence, null, false))
         {
             return;
         }
@@ -808,7 +808,7 @@ public partial class MainWindowViewModel : ScalableBaseViewModel
             return;
         }
 
-        CreateSestraTemplateInputFileIfNotExist(SuperelementFormatType.LowStressTestModeais2);
+        CreateSestraTemplateInputFileIfNotExist(SuperelementFormatType.SpectralConvergence);
 
         if (Log.IsInfoEnabled)
         {
@@ -853,7 +853,7 @@ public partial class MainWindowViewModel : ScalableBaseViewModel
         else
         {
             if (FixedCheckAndUpdateInputFiles.CheckAndUpdateAllInputFiles(this, false,
-                    SuperelementFormatType.NoSuperelementConversion, null, false) &&
+                    SuperelementFormatType.None, null, false) &&
                 CheckQuasiStaticAnalysisAndSeismicAccelerations() &&
                 CheckWaveSpectrum())
             {
@@ -1037,7 +1037,7 @@ public partial class MainWindowViewModel : ScalableBaseViewModel
 
         // Plain and Autosim types are rejected here because this path is for superelement
         // conversion only.
-        if (superelementFormatType is SuperelementFormatType.NoSuperelementConversion
+        if (superelementFormatType is SuperelementFormatType.None
             or SuperelementFormatType.Autosim)
         {
             Log.Error($"Cannot start analysis. Wrong superelement type: {superelementFormatType}.");

@@ -66,7 +66,7 @@ namespace SesamWindManager.ViewModel
         {
             // Superelement and Input formats are never blocked by multiple loading points; every
             // other format is.
-            if (formatType == SuperelementFormatType.Superelement || formatType == SuperelementFormatType.Input)
+            if (formatType == SuperelementFormatType.Superelement || formatType == SuperelementFormatType.None)
             {
                 return false;
             }
@@ -81,7 +81,7 @@ namespace SesamWindManager.ViewModel
             {
                 startType = "Spatial Convergence";
             }
-            else if (formatType == SuperelementFormatType.ResponseSpectrumPrescribedSupport)
+            else if (formatType == SuperelementFormatType.SpectralConvergence)
             {
                 startType = "Spectral Convergence";
             }

@@ -264,7 +264,7 @@ namespace SesamWindManager.ViewModel
         {
             // Spatiel and FOSA formats get no extra calm sea gravity job.
             if (!isSuperelementAnalysis) return;
-            if (superelementFormatType == SuperelementFormatType.Spatiel || superelementFormatType == SuperelementFormatType.FOSA) return;
+            if (superelementFormatType == SuperelementFormatType.SpatialConvergence || superelementFormatType == SuperelementFormatType.FOSA) return;
             var (wavitOnlyCombination, wavitOnlyLoadCase) = 
                 CreateExecutionModelCombinationForCalmSeaGravity(superelementFormatType, CleanUpLocation.Cloud);
             // The calm sea load case is added to the caller's collection so it is submitted and
@@ -280,8 +280,8 @@ namespace SesamWindManager.ViewModel
         {
             string status = superelementFormatType switch
             {
-                SuperelementFormatType.None or SuperelementFormatType.Normal => $"Sending {TasksInExecution.Count} wave/wind combinations to the cloud.",
-                SuperelementFormatType.Spatiel => $"Sending {TasksInExecution.Count} wave/wind combinations to the cloud for spatial convergence.",
+                SuperelementFormatType.None => $"Sending {TasksInExecution.Count} wave/wind combinations to the cloud.",
+                SuperelementFormatType.SpatialConvergence => $"Sending {TasksInExecution.Count} wave/wind combinations to the cloud for spatial convergence.",
                 _ => $"Sending {TasksInExecution.Count} wave/wind combinations to the cloud for superelement.",
             };
             ActualStatus = status;
@@ -514,7 +514,7 @@ namespace SesamWindManager.ViewModel
                     if (Model.ProjectSettings.WorkflowType == WorkflowType.SuperelementSequential)
                     {
                         if (superelementFormatType is SuperelementFormatType.NormalStaar or SuperelementFormatType.NormalStaarIndividualNodes or SuperelementFormatType.FOSA or
-                            SuperelementFormatType.Spatiel)
+                            SuperelementFormatType.SpatialConvergence)
                         {
                             return false;
                         }

@@ -430,8 +430,8 @@ namespace SesamWindManager.ViewModel
 
             // Each of these checks returns true when the run must stop, and is then expected to
             // have told the user why.
-            if (DoNotStartSpatialConversionIfConvertPrescribedSupports(SuperelementFormatType.NotApplicable) ||
-                DoNotStartSuperelementConversionWhenMultipleLoadingPoints(SuperelementFormatType.NotApplicable))
+            if (DoNotStartSpatialConversionIfConvertPrescribedSupports(SuperelementFormatType.None) ||
+                DoNotStartSuperelementConversionWhenMultipleLoadingPoints(SuperelementFormatType.None))
             {
                 return;
             }
@@ -440,10 +440,10 @@ namespace SesamWindManager.ViewModel
             // and updating.
             if (IsCloudCleanupAndDownloadSet() &&
                 CheckRunSuperelementInternalModes() && 
-                FixedCheckAndUpdateInputFiles.CheckAndUpdateAllInputFiles(this, true, SuperelementFormatType.NotApplicable, null) && 
+                FixedCheckAndUpdateInputFiles.CheckAndUpdateAllInputFiles(this, true, SuperelementFormatType.None, null) && 
                 CheckWaveSpectrum())
             {
-                await RunSelectedAnalysesInOneComputeAsync(true, SuperelementFormatType.NotApplicable);
+                await RunSelectedAnalysesInOneComputeAsync(true, SuperelementFormatType.None);
             }
         }
 
@@ -474,9 +474,9 @@ namespace SesamWindManager.ViewModel
 
            // The command-line path skips the cleanup/download warning dialog and the wave spectrum
            // check, since no user is there to answer.
-           if (FixedCheckAndUpdateInputFiles.CheckAndUpdateAllInputFiles(this, false, SuperelementFormatType.NotApplicable, true, false))
+           if (FixedCheckAndUpdateInputFiles.CheckAndUpdateAllInputFiles(this, false, SuperelementFormatType.None, true, false))
             {
-                await RunSelectedAnalysesInOneComputeAsync(false, SuperelementFormatType.NotApplicable);
+                await RunSelectedAnalysesInOneComputeAsync(false, SuperelementFormatType.None);
             }
         }
 

@@ -563,19 +563,19 @@ namespace SesamWindManager.ViewModel
                 case SuperelementFormatType.Sestra:
                     return "Superelement generation";
 
-                case SuperelementFormatType.Bhawc:
+                case SuperelementFormatType.BHawC:
                     return "SuperElementData.dat generation";
 
                 case SuperelementFormatType.Bladed:
                     return "SuperElementData.dat generation";
 
-                case SuperelementFormatType.Flex5:
+                case SuperelementFormatType.VTS_FLEX5:
                     return "Convert to VTS/Flex5 run";
 
-                case SuperelementFormatType.Spatial:
+                case SuperelementFormatType.SpatialConvergence:
                     return "Spatial convergence run";
 
-                case SuperelementFormatType.Spectral:
+                case SuperelementFormatType.SpectralConvergence:
                     return "Spectral convergence run";
 
                 default:
@@ -596,19 +596,19 @@ namespace SesamWindManager.ViewModel
                 case SuperelementFormatType.Sestra:
                     return "Calm-Sea-Gravity or Spectral convergence";
 
-                case SuperelementFormatType.Bhawc:
+                case SuperelementFormatType.BHawC:
                     return "Convert to BHawC";
 
                 case SuperelementFormatType.Bladed:
                     return "Convert to Bladed";
 
-                case SuperelementFormatType.Flex5:
+                case SuperelementFormatType.VTS_FLEX5:
                     return "Convert to VTS/Flex5";
 
-                case SuperelementFormatType.Spatial:
+                case SuperelementFormatType.SpatialConvergence:
                     return "Spatial convergence";
 
-                case SuperelementFormatType.Spectral:
+                case SuperelementFormatType.SpectralConvergence:
                     return "Spectral convergence";
 
                 default:

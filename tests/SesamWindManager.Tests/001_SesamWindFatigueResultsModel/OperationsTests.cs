@@ -56,7 +56,7 @@ namespace SesamWindManager.Tests.FatigueResultsModel
             var model = new SesamWindExtensionSetUp { ProjectSettings = new SesamWindExtensionSetUpProjectSettings { StructureType = StructureType.Floating } };
             Operations.UpdateModelData(File, 10, 20, 5, null, "3", "4");
             Operations.UpdateModelDataWithSesamCoreInformation(File, 7, 8);
-            Operations.UpdateMetaData(model, File, true, true, SuperelementFormatType.Variant, false, true, false, 12, 1.5, 4, 2, "MACHINE", "C", "42", "notanumber", "1", "2");
+            Operations.UpdateMetaData(model, File, true, true, SuperelementFormatType.SpatialConvergence, false, true, false, 12, 1.5, 4, 2, "MACHINE", "C", "42", "notanumber", "1", "2");
             Operations.UpdateTiming(File, 600, 0.5, 0.1, 0.05);
             Operations.UpdateSelectedAnalysisStepsForTheRun(File, new SesamWindFatigueResultsAnalysisInformationSelectedAnalysisStepsForTheRun { RunWajac = true });
 

@@ -12,7 +12,7 @@ namespace SesamWindManager.Tests.GALDALORSesam
     {
         private static readonly (string Application, string Executable, string Version)[] Programs =
         {
-            ("Wajac", "Wajac", "10.0.0"), ("Sestra", "Sestra", "10.0.0"), ("Splice", "Splice", "10.0.0"), ("Splice", "gensod", "10.0.0"),
+            ("Wajac", "Wajac", "10.0.0"), ("Sestra", "Sestra", "10.9.0"), ("Splice", "Splice", "10.0.0"), ("Splice", "gensod", "10.0.0"),
             ("Framework", "Framework", "10.0.0"), ("Wasim", "Wasim_Setup", "10.0.0"), ("Wasim", "Wasim_Solve", "10.0.0"),
             ("Wasim", "Wasim_Snapshots", "10.0.0"), ("Wasim", "Wasim_Stru", "10.0.0"), ("SesamCore", "score", "4.1.0"), ("Wadam", "Wadam", "10.4.0"),
         };

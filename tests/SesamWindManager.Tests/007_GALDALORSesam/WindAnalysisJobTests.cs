@@ -51,7 +51,7 @@ namespace SesamWindManager.Tests.GALDALORSesam
             public string FindApplicationExecutable(string applicationId, string versionId, string executableName = null)
             {
                 Asked.Add(applicationId);
-                return Path.Combine(folder, applicationId, "10.0.0", executableName ?? applicationId);
+                return Path.Combine(Directory.GetDirectories(Path.Combine(folder, applicationId)).Single(), executableName ?? applicationId);
             }
 
             public string FindApplicationVersion(string applicationId) => "10.0.0";

@@ -85,7 +85,7 @@ namespace GALDALOR.Sesam.Wind.ExecutionModel
                                                );
                 // Spatial convergence checks skip superelement validation. Every other format must
                 // pass it, or the run stops before Sestra is started.
-                if (lc.ConvertFormat != SuperelementFormatType.SpatialConvergenceCheck &&
+                if (lc.ConvertFormat != SuperelementFormatType.SpatialConvergence &&
                    !SestraInputFileValidator.ValidateSuperelement(sestraInputFile, out string _))
                 {
                     LogAndThrowException("SESTRA_SUPERELEMENT.INP must be updated.", lc.WorkingDirectory, DefaultExecutableName ?? Application, string.Empty);
@@ -112,7 +112,7 @@ namespace GALDALOR.Sesam.Wind.ExecutionModel
             // Spatial convergence checks produce no superelement file, so conversion, job status
             // update and output error checking are all skipped. Only the end time of the run is
             // recorded.
-            if (lc.ConvertFormat == SuperelementFormatType.SpatialConvergenceCheck)
+            if (lc.ConvertFormat == SuperelementFormatType.SpatialConvergence)
                 return;
 
             SetSestraDsfMode(lc);
@@ -125,7 +125,7 @@ namespace GALDALOR.Sesam.Wind.ExecutionModel
                 // VTS/Vindeby output uses the .ses extension and all other formats use .dat. The
                 // .dat files are removed in the next PreExecute, so a copy is placed in the
                 // superelement folder at the end of this method.
-                var extension = lc.ConvertFormat == SuperelementFormatType.VTS_or_Vindeby ? ".ses" : ".dat";
+                var extension = lc.ConvertFormat == SuperelementFormatType.VTS_FLEX5 ? ".ses" : ".dat";
                 var newSuperElementName = SuperElementDataFile.GetSuperelementFileName(lc.Combination.UniqueId, lc.Combination.Name,
                     lc.Model.ProjectSettings.StructureFile, lc.RowNumber,
                     lc.Combination.WindSpeed, lc.Combination.YawError, lc.Combination.WindDirection,
@@ -156,7 +156,7 @@ namespace GALDALOR.Sesam.Wind.ExecutionModel
                                                                                            sourceTimeSpecification.Steps.ToList());
 
                 //Convert to VTS/Vindeby SuperElement format
-                if (lc.ConvertFormat == SuperelementFormatType.VTS_or_Vindeby)
+                if (lc.ConvertFormat == SuperelementFormatType.VTS_FLEX5)
                 {
                    superElementWaveLoadDataFile.ConvertToVtsFlex5Format(
                        outprefix,
@@ -245,18 +245,18 @@ namespace GALDALOR.Sesam.Wind.ExecutionModel
             string status = string.Empty;
             switch (formatType)
             {
-                case SuperelementFormatType.BHawC_WindTurbine:
+                case SuperelementFormatType.BHawC:
                     status = convertStatus ? "Converting to BHawC" : "Sestra";
                     break;
-                case SuperelementFormatType.Bladed_WindTurbine:
+                case SuperelementFormatType.Bladed:
                     status = convertStatus ? "Converting to Bladed" : "Sestra";
                     break;
-                case SuperelementFormatType.VTS_or_Vindeby:
+                case SuperelementFormatType.VTS_FLEX5:
                     status = convertStatus ? "Converting to VTS/Flex5" : "Sestra";
                     break;
-                case SuperelementFormatType.SpatialConvergenceCheck:
+                case SuperelementFormatType.SpatialConvergence:
                     return "Processing for spatial convergence: Sestra";
-                case SuperelementFormatType.SpectralConvergenceCheck:
+                case SuperelementFormatType.SpectralConvergence:
                     return "Processing for spectral convergence: Sestra";
             }
 

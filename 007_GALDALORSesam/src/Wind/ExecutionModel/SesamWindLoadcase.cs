@@ -238,7 +238,7 @@ public class SesamWindLoadcase : SesamWindExecutableContext
             // Gravity is applied only with self-weight on and a format other than BHawC, Vts or
             // Interface. A null Model or ProjectSettings gives false.
             return (Model?.ProjectSettings?.IncludeSelfWeight ?? false) &&
-                   ConvertFormat is not (SuperelementFormatType.BHawC or SuperelementFormatType.Vts or SuperelementFormatType.Interface);
+                   ConvertFormat is not (SuperelementFormatType.BHawC or SuperelementFormatType.VTS_FLEX5 or SuperelementFormatType.Interface);
         }
     }
 

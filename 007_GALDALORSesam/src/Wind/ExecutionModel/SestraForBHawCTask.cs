@@ -103,9 +103,9 @@ namespace GALDALOR.Sesam.Wind.ExecutionModel
                     sestraInputFile2.CreateInputFile(prefixes, "BHawC", lc.DoDynamicAnalysis,
                         lc.Model.ProjectSettings.SuperelementOutputTimeStep > 0 ? lc.Model.ProjectSettings.SuperelementOutputTimeStep : lc.WindMergeData.TimeIncrement,
                         lc.DoDynamicanalysisModelSuperPosition, noOfEigenValueSets, noOfSuperElementPoints, lc.Model.ProjectSettings.RayleighDampingMassMatrixFactor, lc.Model.ProjectSettings.RayleighDampingStiffnessMatrixFactor, lc.ConvertFormat);
-                    // ANSYS input is not checked against the superelement template, so an ANSYS
-                    // run never fails on that validation.
-                    if (lc.ConvertFormat != SuperelementFormatType.ANSYS)
+                    // Spatial convergence input is not checked against the superelement template,
+                    // so a spatial convergence run never fails on that validation.
+                    if (lc.ConvertFormat != SuperelementFormatType.SpatialConvergence)
                     {
                         if (!SestraInputFileValidator.ValidateSuperelement(sestraInputFile2, out string _))
                         {
@@ -114,8 +114,8 @@ namespace GALDALOR.Sesam.Wind.ExecutionModel
                     }
                 }
 
-                // Only for VTS/Flex5 and ANSYS if self weight is requested - in other cases the self weight is applied in converter
-                if (lc.Model.ProjectSettings.IncludeSelfWeight && lc.ConvertFormat is SuperelementFormatType.VTS_FLEX5 or SuperelementFormatType.ANSYS)
+                // Only for VTS/Flex5 and spatial convergence if self weight is requested - in other cases the self weight is applied in converter
+                if (lc.Model.ProjectSettings.IncludeSelfWeight && lc.ConvertFormat is SuperelementFormatType.VTS_FLEX5 or SuperelementFormatType.SpatialConvergence)
                 {
                     string femPrefixWithFileNumber = prefixWithResultType + FileSymbol.FileNamePrefixConcatSuperElement + lc.WindMergeData.FemFileNumber.ToString();
                     // The S-prefix comes from the L-prefix by replacing only the last "_L", so an
@@ -142,9 +142,9 @@ namespace GALDALOR.Sesam.Wind.ExecutionModel
         protected override void PostExecute(IScope scope, object context)
         {
             SesamWindLoadcase lc = ExecutionFileHelper.GetLc(context);
-            // ANSYS output is not converted, so only the end time is recorded and the Sestra error
-            // check is skipped.
-            if (lc.ConvertFormat == SuperelementFormatType.ANSYS)
+            // Spatial convergence output is not converted, so only the end time is recorded and the
+            // Sestra error check is skipped.
+            if (lc.ConvertFormat == SuperelementFormatType.SpatialConvergence)
             {
                 WriteApplicationVersionUsedEndDateTimeToDisk(lc.WorkingDirectory);
             }
@@ -261,8 +261,8 @@ namespace GALDALOR.Sesam.Wind.ExecutionModel
                 case SuperelementFormatType.Bladed:
                     status = convertStatus ? "Converting to Bladed" : "Sestra";
                     break;
-                case SuperelementFormatType.ANSYS:
-                    // ANSYS and spectral convergence return full texts without the superelement
+                case SuperelementFormatType.SpatialConvergence:
+                    // Spatial and spectral convergence return full texts without the superelement
                     // prefix.
                     return "Processing for spatial convergence: Sestra";
                 case SuperelementFormatType.SpectralConvergence:

@@ -104,8 +104,8 @@ public static class FixedCheckAndUpdateInputFiles
                 workspaceType, workflowType);
         }
 
-        // Every format other than Default and FatigueLifeFactor counts as a superelement format.
-        bool isSuperelementFormat = formatType is not (SuperelementFormatType.Default or SuperelementFormatType.FatigueLifeFactor);
+        // Every format other than None (a plain analysis) counts as a superelement format.
+        bool isSuperelementFormat = formatType is not SuperelementFormatType.None;
 
         // A null model or null General counts as "no added wave loads", so this branch is taken.
         bool outsideSuperelementAndNoAddLoads = !isSuperelementFormat && model?.General?.ShallAddWaveLoads != true;
@@ -149,7 +149,7 @@ public static class FixedCheckAndUpdateInputFiles
 
     private static bool IsSpatialOrVTSFlex5AndNoSelectedLoadCases(SuperelementFormatType formatType, List<SesamWindExtensionSetUpWaveWindCombination> combinations)
     {
-        bool isSpatialOrVTSFlex5 = formatType is SuperelementFormatType.FlexSpatialResults or SuperelementFormatType.FlexVTSResults;
+        bool isSpatialOrVTSFlex5 = formatType is SuperelementFormatType.SpatialConvergence or SuperelementFormatType.VTS_FLEX5;
         if (!isSpatialOrVTSFlex5)
         {
             return false;
@@ -173,10 +173,10 @@ public static class FixedCheckAndUpdateInputFiles
             return;
         }
 
-        // The FRSP/SCORR check is suppressed (true), and Default format with no seismic update is
+        // The FRSP/SCORR check is suppressed (true), and the plain format with no seismic update is
         // used because only Wajac files are checked on this path.
         CheckUpdateInternal(isDosMode, true, false, false, projectFolderPath, noOfAdditionalWajacFiles,
-                            "Selecting 'Cancel' will open the workspace without updating the Wajac files.", false, false, SuperelementFormatType.Default, model, true, model.ProjectSettings.WorkspaceType, model.ProjectSettings.WorkflowType);
+                            "Selecting 'Cancel' will open the workspace without updating the Wajac files.", false, false, SuperelementFormatType.None, model, true, model.ProjectSettings.WorkspaceType, model.ProjectSettings.WorkflowType);
     }
 
     /// <summary>
@@ -246,8 +246,8 @@ public static class FixedCheckAndUpdateInputFiles
         // The local name differs from the method it calls. It holds whether any selected
         // combination has a load factor other than 1.
         bool testDefaultWajacFileOnly = ShallFrameworkFileContentsBeChecked(waveWindCombinations, workspaceType, workflowType);
-        // Only the Default and FatigueLifeFactor formats require upper-case file names.
-        bool upperCaseNameNeeded = formatType is SuperelementFormatType.Default or SuperelementFormatType.FatigueLifeFactor;
+        // Only a plain analysis (None) requires upper-case file names.
+        bool upperCaseNameNeeded = formatType is SuperelementFormatType.None;
 
         bool frameworkFilesOk = codeCheckWithSesamCore
                                     ? FrameworkInputFile.AreSesamCoreFilesOk(
@@ -278,15 +278,15 @@ public static class FixedCheckAndUpdateInputFiles
     {
         // Flex result and spatial formats never run Framework, whatever the post-processing
         // setting.
-        bool flexResultsOrSpatial = formatType is SuperelementFormatType.FlexVTSResults or SuperelementFormatType.FlexSpatialResults or SuperelementFormatType.FlexMultipleTowersResults or SuperelementFormatType.FlexOTUResults or SuperelementFormatType.FlexExactResults;
+        bool flexResultsOrSpatial = formatType is SuperelementFormatType.VTS_FLEX5 or SuperelementFormatType.SpatialConvergence or SuperelementFormatType.FlexMultipleTowersResults or SuperelementFormatType.FlexOTUResults or SuperelementFormatType.FlexExactResults;
         if (flexResultsOrSpatial)
         {
             return false;
         }
 
-        // Any other superelement format always runs Framework; the Default and FatigueLifeFactor
-        // formats run it only when requested.
-        bool superelementButNotFlex = formatType != SuperelementFormatType.FatigueLifeFactor && formatType != SuperelementFormatType.Default;
+        // Any other superelement format always runs Framework; a plain analysis (None) runs it
+        // only when requested.
+        bool superelementButNotFlex = formatType != SuperelementFormatType.None;
         return superelementButNotFlex || shallRunFramework;
     }
 
@@ -422,7 +422,7 @@ public static class FixedCheckAndUpdateInputFiles
     {
         // The user is prompted only when the file passed validation and still needs an update; a
         // failing file is handled by the general error path.
-        if (formatType == SuperelementFormatType.FlexSpatialResults && 
+        if (formatType == SuperelementFormatType.SpatialConvergence && 
             !checks.SestraFileNoUpdateNeeded && 
             checks.SestraFileIsOk && MessagePresenter.AskQuestion(
                 MessageBuilder.InputFileRequireUpdateMsg("SESTRA_SPATIALCONVERGENCE.INP"), "File errors"))
@@ -510,7 +510,7 @@ public static class FixedCheckAndUpdateInputFiles
         {
             // Ultimate runs only. The validators write their message into inputFileChecks.Msg
             // through out or ref.
-            inputFileChecks.SestraFileIsOk = formatType is SuperelementFormatType.Default or SuperelementFormatType.FatigueLifeFactor
+            inputFileChecks.SestraFileIsOk = formatType is SuperelementFormatType.None
                 ? SestraInputFileValidator.IsInputFileOk(
                     doQuasiStaticAnalysis, doDynamicAnalysis, true, model.ProjectSettings.StructureFile, projectFolderPath, out inputFileChecks.Msg)
                 : SestraInputFileValidator.IsSuperelementInputFileOk(projectFolderPath, formatType, ref inputFileChecks.Msg);
@@ -518,7 +518,7 @@ public static class FixedCheckAndUpdateInputFiles
 
         // The default is "no update needed"; only the spatial-convergence format can change it.
         inputFileChecks.SestraFileNoUpdateNeeded = true;
-        if (formatType == SuperelementFormatType.FlexSpatialResults)
+        if (formatType == SuperelementFormatType.SpatialConvergence)
         {
             inputFileChecks.SestraFileNoUpdateNeeded =
                 SestraInputFile.SestraSpatialConvergenceInputFileNoUpdateNeeded(projectFolderPath);
@@ -539,7 +539,7 @@ public static class FixedCheckAndUpdateInputFiles
             CheckThatFrspIsOne(projectFolderPath, formatType, inputFileChecks);
         }
 
-        bool isDefaultFormat = formatType is SuperelementFormatType.Default or SuperelementFormatType.FatigueLifeFactor;
+        bool isDefaultFormat = formatType is SuperelementFormatType.None;
 
         // Seismic file names are checked for superelement formats other than FlexOTUResults, and
         // for default formats in Ultimate runs with structural analysis.
@@ -611,7 +611,7 @@ public static class FixedCheckAndUpdateInputFiles
     private static void CheckThatFrspIsOne(string projectFolderPath, SuperelementFormatType formatType, InputFileCheckData inputFileChecks)
     {
         string fileName = "SESTRA_DYNAMICMODALSUPERPOSITION.INP";
-        if (formatType == SuperelementFormatType.FlexSpatialResults)
+        if (formatType == SuperelementFormatType.SpatialConvergence)
         {
             fileName = "SESTRA_SPATIALCONVERGENCE.INP";
         }
@@ -627,14 +627,14 @@ public static class FixedCheckAndUpdateInputFiles
         // The last clause reads "seismic OR (displacement-controlled AND (interface loads OR
         // spatial))", because && binds tighter than ||.
         return !noNeedToCheckThatFrspScorrIsOne &&
-               (model.General.ShallRunStructuralAnalysis || formatType == SuperelementFormatType.FlexSpatialResults) &&
-               (model.ProjectSettings.DoDynamicAnalysisModalSuperposition || formatType == SuperelementFormatType.FlexSpatialResults) &&
+               (model.General.ShallRunStructuralAnalysis || formatType == SuperelementFormatType.SpatialConvergence) &&
+               (model.ProjectSettings.DoDynamicAnalysisModalSuperposition || formatType == SuperelementFormatType.SpatialConvergence) &&
                !(formatType is SuperelementFormatType.FlexMultipleTowersResults
                                   or SuperelementFormatType.FlexExactResults
                                   or SuperelementFormatType.FlexOTUResults
-                                  or SuperelementFormatType.FlexVTSResults) &&
+                                  or SuperelementFormatType.VTS_FLEX5) &&
                (checkSeismicFiles || model.ProjectSettings.DisplacementControlledAnalysis && 
-               (model.General.ShallAddInterfaceLoads || formatType == SuperelementFormatType.FlexSpatialResults));
+               (model.General.ShallAddInterfaceLoads || formatType == SuperelementFormatType.SpatialConvergence));
     }
 
     internal static bool ShallFrameworkFileContentsBeChecked(
@@ -753,7 +753,7 @@ public static class FixedCheckAndUpdateInputFiles
                                                   SuperelementFormatType superelementFormatType, string projectFolderPath,
                                                   string structureFilePath, IEnumerable<SesamWindExtensionSetUpWaveWindCombination> waveWindCombinations)
     {
-        bool isSuperelementFormat = superelementFormatType is not (SuperelementFormatType.Default or SuperelementFormatType.FatigueLifeFactor);
+        bool isSuperelementFormat = superelementFormatType is not SuperelementFormatType.None;
 
         // Existing wave-load files are needed only for fixed, non-superelement, non-integrated
         // runs that use Sestra without generating loads.

@@ -484,7 +484,7 @@ public static class FloatingCheckAndUpdateInputFiles
             return true;
         }
 
-        string fileName = MELVENIX.Sesam.Wind.InputCreator.Sestra.InputFile.SestraInputFile.GetSestraInputFileName(SuperelementFormatType.Default, quasiStaticAnalysisEnable, dynamicAnalysisEnable);
+        string fileName = MELVENIX.Sesam.Wind.InputCreator.Sestra.InputFile.SestraInputFile.GetSestraInputFileName(SuperelementFormatType.None, quasiStaticAnalysisEnable, dynamicAnalysisEnable);
         InputFileCheckData inputFileCheckData = new() { SestraFileIsOk = false, Msg = validationResultMessage };
         string dontUpdateMessage = string.Empty;
 

@@ -93,7 +93,7 @@ namespace SesamWindManager.Tests.SesamWindCommon.FemSif
             string target = Path.Combine(folder, "Out_T1.FEM");
             List<int> ids = null;
 
-            ModelFile.AddBnbcdAndBndofCards(source, 3, -9.81, target, SuperelementFormatType.Default, true, true, true, ref ids);
+            ModelFile.AddBnbcdAndBndofCards(source, 3, -9.81, target, SuperelementFormatType.None, true, true, true, ref ids);
 
             List<ISifData> cards = Cards.ReadCardsFromFile(target);
             Assert.Equal(new List<int> { 3, 1 }, ids);
@@ -149,8 +149,8 @@ namespace SesamWindManager.Tests.SesamWindCommon.FemSif
             Assert.False(Utils.NeedToCheckForOpt15(true, false, true));
 
             var model = new SesamWindExtensionSetUp { ProjectSettings = new SesamWindExtensionSetUpProjectSettings(), WaveWindCombination = new[] { dynamicCase } };
-            Assert.True(Utils.CheckIfTheSestraInpDoesNotHaveToBeCheckedForFrspScorr(model, true, SuperelementFormatType.Default));
-            Assert.False(Utils.CheckIfTheSestraInpDoesNotHaveToBeCheckedForFrspScorr(model, true, SuperelementFormatType.SpatialConvergenceCheck));
+            Assert.True(Utils.CheckIfTheSestraInpDoesNotHaveToBeCheckedForFrspScorr(model, true, SuperelementFormatType.None));
+            Assert.False(Utils.CheckIfTheSestraInpDoesNotHaveToBeCheckedForFrspScorr(model, true, SuperelementFormatType.SpatialConvergence));
 
             string wajac = Path.Combine(folder, "WAJAC.INP");
             System.IO.File.WriteAllLines(wajac, new[] { "% SLAM is off", "WCGEN   #RDREADING#", "SLAP 1.0" });

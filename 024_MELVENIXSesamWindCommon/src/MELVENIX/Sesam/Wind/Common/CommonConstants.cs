@@ -33,15 +33,10 @@ namespace MELVENIX.Sesam.Wind.Common
 
         public static List<string> UnpackedSeismicDisplacementFileExtensions => new List<string> { ".quakeDisp" };
 
-        // Formats that make no superelement job: a plain analysis, or a format that is no conversion.
+        // Formats that make no superelement job: a plain analysis (None).
         public static readonly HashSet<SuperelementFormatType> NoSuperelementJobFormats = new HashSet<SuperelementFormatType>
         {
-            SuperelementFormatType.None,
-            SuperelementFormatType.NotApplicable,
-            SuperelementFormatType.StructureFile,
-            SuperelementFormatType.Normal,
-            SuperelementFormatType.Default,
-            SuperelementFormatType.FatigueLifeFactor
+            SuperelementFormatType.None
         };
 
         /// <summary>

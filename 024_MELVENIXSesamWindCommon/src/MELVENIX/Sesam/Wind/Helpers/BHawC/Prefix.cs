@@ -50,20 +50,20 @@ namespace MELVENIX.Sesam.Wind.Helpers.BHawC
         }
 
         /// <summary>
-        /// The format named in a text such as a cloud job description, e.g. "Superelement Flex5";
-        /// the longest format name found wins, Default when none is.
+        /// The format named in a text such as a cloud job description, e.g. "Superelement VTS_FLEX5";
+        /// the longest format name found wins, None when none is.
         /// </summary>
         public static SuperelementFormatType SuperElementFormatTypeBasedOnString(string text)
         {
             if (string.IsNullOrEmpty(text))
             {
-                return SuperelementFormatType.Default;
+                return SuperelementFormatType.None;
             }
 
             return Enum.GetValues(typeof(SuperelementFormatType)).Cast<SuperelementFormatType>()
                 .Where(f => text.IndexOf(f.ToString(), StringComparison.OrdinalIgnoreCase) >= 0)
                 .OrderByDescending(f => f.ToString().Length)
-                .DefaultIfEmpty(SuperelementFormatType.Default)
+                .DefaultIfEmpty(SuperelementFormatType.None)
                 .First();
         }
     }

@@ -35,8 +35,7 @@ namespace MELVENIX.Sesam.Wind.Helpers.DesignLoadCase
         public static bool CheckIfTheSestraInpDoesNotHaveToBeCheckedForFrspScorr(SesamWindExtensionSetUp model, bool selectedOnly, SuperelementFormatType formatType)
         {
             bool modalOrSpatial = model.ProjectSettings.DoDynamicAnalysisModalSuperposition
-                                  || formatType == SuperelementFormatType.SpatialConvergence
-                                  || formatType == SuperelementFormatType.SpatialConvergenceCheck;
+                                  || formatType == SuperelementFormatType.SpatialConvergence;
             if (!modalOrSpatial)
             {
                 return true;

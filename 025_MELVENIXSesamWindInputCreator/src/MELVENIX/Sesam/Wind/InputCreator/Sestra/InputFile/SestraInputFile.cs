@@ -122,17 +122,10 @@ namespace MELVENIX.Sesam.Wind.InputCreator.Sestra.InputFile
         {
             switch (formatType)
             {
-                case SuperelementFormatType.FlexSpatialResults:
                 case SuperelementFormatType.SpatialConvergence:
-                case SuperelementFormatType.SpatialConvergenceCheck:
-                case SuperelementFormatType.ANSYS:
                     return SpatialConvergence;
                 case SuperelementFormatType.SpectralConvergence:
-                case SuperelementFormatType.SpectralConvergenceCheck:
-                case SuperelementFormatType.BhawcSpectralConvergence:
                     return SpectralConvergence;
-                case SuperelementFormatType.Default:
-                case SuperelementFormatType.FatigueLifeFactor:
                 case SuperelementFormatType.None:
                     if (doQuasiStaticAnalysis)
                     {

@@ -27,7 +27,7 @@ namespace MELVENIX.Sesam.Wind.InputCreator.Sestra.InputFile
         /// <param name="fieldsRequired">false checks only that the file exists</param>
         public static bool IsInputFileOk(bool doQuasiStaticAnalysis, bool doDynamicAnalysis, bool fieldsRequired, string structureFile, string projectFolderPath, out string message)
         {
-            string name = SestraInputFile.GetSestraInputFileName(SuperelementFormatType.Default, doQuasiStaticAnalysis, doDynamicAnalysis);
+            string name = SestraInputFile.GetSestraInputFileName(SuperelementFormatType.None, doQuasiStaticAnalysis, doDynamicAnalysis);
             bool ok = IsOk(projectFolderPath, name, fieldsRequired, out message);
             if (!ok && !string.IsNullOrEmpty(structureFile))
             {

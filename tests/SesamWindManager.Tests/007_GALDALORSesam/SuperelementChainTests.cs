@@ -1,0 +1,170 @@
+using System;
+using System.Collections.Generic;
+using System.Globalization;
+using System.IO;
+using System.Linq;
+using GALDALOR.Sesam.ExecutionModel;
+using GALDALOR.Sesam.Wind.ExecutionModel;
+using GALDALOR.Sesam.Wind.ExecutionModel.Contexts;
+using MELVENIX.Sesam.Wind.Common;
+using MELVENIX.Sesam.Wind.Helpers.BHawC;
+using MELVENIX.Sesam.Wind.InputCreator;
+using MELVENIX.Sesam.Wind.Workflow;
+using OBBEBEX.One.TaskExecution;
+using SesamWindModel;
+using Xunit;
+
+namespace SesamWindManager.Tests.GALDALORSesam
+{
+    /// <summary>
+    /// The superelement and pile-soil chains as the program starts them, on the Sesam programs
+    /// stand-in.
+    /// </summary>
+    [Collection("TaskProcessor")]
+    public class SuperelementChainTests
+    {
+        /// <summary>
+        /// A monopile of five elements from 30 m below to 10 m above the sea surface in a new
+        /// project folder, its base fixed and its top (the tower interface) a supernode, with one
+        /// combination of a regular wave; the stand-in is installed and the task processor started.
+        /// </summary>
+        private static SesamWindLoadcase LoadCase()
+        {
+            TaskProcessor.Start();
+            SesamProgramsFolder.Install();
+            var project = Directory.CreateTempSubdirectory("superelement").FullName;
+            string Card(string ident, params double[] values) => string.Join("\n", values.Chunk(4).Select((row, i) =>
+                (i == 0 ? ident : string.Empty).PadRight(8) + string.Concat(row.Select(v => v.ToString("0.00000000E+00", CultureInfo.InvariantCulture).PadLeft(16)))));
+            var cards = new List<string> { Card("IDENT", 1, 1, 3, 0) };
+            for (var node = 1; node <= 6; node++)
+            {
+                cards.Add(Card("GCOORD", node, 0, 0, -30 + (node - 1) * 8));
+                cards.Add(Card("GNODE", node, node, 6, 123456));
+                cards.Add(node < 6 ? Card("GELMNT1", node, node, 15, 0, node, node + 1) : Card("BNBCD", 6, 6, 4, 4, 4, 4, 4, 4));
+            }
+
+            cards.Add(Card("BNBCD", 1, 6, 1, 1, 1, 1, 1, 1));
+            cards.Add(Card("IEND", 0, 0, 0, 0));
+            File.WriteAllText(Path.Combine(project, "mono_T1.FEM"), string.Join("\n", cards) + "\n");
+            WajacInputFile.CopyTemplateWajacInpToFolder(project, "WAJAC.INP", WajacWaveSpecification.Regular);
+            var combination = new SesamWindExtensionSetUpWaveWindCombination
+            {
+                Name = "DLC1", UniqueId = Guid.NewGuid().ToString(), Selected = true, SeaStateFileNumber = 0,
+                WaveHeight = "4", ZeroCrossingPeriod = "8", SeastatsSimulationLength = 20,
+            };
+            var model = new SesamWindExtensionSetUp
+            {
+                Version = "4.3",
+                ProjectSettings = new SesamWindExtensionSetUpProjectSettings
+                {
+                    StructureType = StructureType.Fixed, WorkflowType = WorkflowType.SuperelementSequential, WorkspaceType = WorkspaceType.FLS,
+                    StructureFile = "mono_T1.FEM", Depth = 30, Gravity = 9.81, TimeStep = 0.5, TimeIncrement = 0.5, OutputPostProcessingTimeIncrement = 0.5,
+                    SeastatsSimulationLength = 20, SuperelementOutputTimeStep = 0.5, WindForceNodeCoordinates = "0,0,10",
+                },
+                WaveWindCombination = new[] { combination },
+            };
+            return new SesamWindLoadcase
+            {
+                Model = model, Combination = combination, UniqueId = combination.UniqueId,
+                ProjectDirectory = project, WorkingDirectory = Directory.CreateDirectory(Path.Combine(project, "DLC1")).FullName,
+                RelativeStructureFilePath = "mono_T1.FEM",
+                WajacContext = new WajacExecutionContext { WaveLoadCaseNumber = 1, SeastateSimlength = 20, SmallestWavePeriod = 3, TimeStep = 0.5, Depth = 30 },
+                WindMergeData = new WindMergeContext { TimeIncrement = 0.5, FemFileNumber = 1, InterfaceNodeExternalNodeNumber = 6, InterfaceNodeInternalNodeNumber = 6 },
+            };
+        }
+
+        /// <summary>
+        /// Runs the job to its end; a failed job fails the test with the job's error.
+        /// </summary>
+        private static void Run(string definition, SesamWindLoadcase lc)
+        {
+            var job = new WindAnalysisJob(TaskRepository.GetTaskDefinition(definition), lc.Combination, lc);
+            job.RunLoadCaseAnalysis();
+            try
+            {
+                Assert.Equal(TaskExecutionJobState.Completed, job.WaitForJobToComplete().JobState);
+            }
+            catch (TaskExecutionException e)
+            {
+                throw new Xunit.Sdk.XunitException($"The job failed: {e.ExecutionEvent?.ErrorInfo?.Message} {e.ExecutionEvent?.Message} {job.StatusMessage}");
+            }
+        }
+
+        /// <summary>
+        /// The superelement job of a combination, with the formats the menu and the command line
+        /// pass: Wajac's wave loads reduced by Sestra and converted into the format's file in the
+        /// project's superelement folder.
+        /// </summary>
+        [Theory]
+        [InlineData(SuperelementFormatType.BHawC, "*.dat", "Converting to BHawC")]
+        [InlineData(SuperelementFormatType.VTS_FLEX5, "*.ses", "Converting to VTS/Flex5")]
+        [InlineData(SuperelementFormatType.Bladed, "*.dat", "Converting to Bladed")]
+        public void SuperelementJob_ConvertsTheWaveLoadsIntoTheFormatsFile(SuperelementFormatType format, string pattern, string status)
+        {
+            var lc = LoadCase();
+            lc.ConvertFormat = format;
+            lc.CreateWaveHeightFileLoadCase = lc.RunWajac = lc.RunConversionToBHawC = lc.RunSestra = true;
+
+            Run("SuperElementLoadCaseAnalysisTask", lc);
+
+            Assert.EndsWith(status, lc.Combination.JobStatus);
+            // 41 time steps of the 6 loads on the supernode, the first a wave force along x.
+            var lines = File.ReadAllLines(Assert.Single(Directory.GetFiles(SuperelementFolder(lc), pattern)));
+            var first = lines[Array.IndexOf(lines, "WAVE LOADS 41 6") + 1].Split(' ');
+            Assert.True(double.Parse(first[2], CultureInfo.InvariantCulture) > 0);
+        }
+
+        /// <summary>
+        /// The spatial convergence job of a combination: Sestra's results from the wave loads, with
+        /// no superelement file made.
+        /// </summary>
+        [Fact]
+        public void SpatialConvergenceJob_SolvesTheWaveLoadsWithoutConversion()
+        {
+            var lc = LoadCase();
+            lc.ConvertFormat = SuperelementFormatType.SpatialConvergence;
+            lc.CreateWaveHeightFileLoadCase = lc.RunWajac = lc.RunConversionToBHawC = lc.RunSestra = true;
+
+            Run("SuperElementLoadCaseAnalysisTask", lc);
+
+            Assert.Equal("Processing for spatial convergence: Sestra", lc.Combination.JobStatus);
+            Assert.True(File.Exists(Path.Combine(lc.WorkingDirectory, "mono_R1.SIN")));
+            Assert.False(Directory.Exists(SuperelementFolder(lc)));
+        }
+
+        /// <summary>
+        /// The calm-sea gravity job that follows the superelement jobs: Wajac without waves, Sestra
+        /// and the superelement data with the gravity load.
+        /// </summary>
+        [Fact]
+        public void CalmSeaGravityJob_WritesTheSuperelementData()
+        {
+            var lc = LoadCase();
+            lc.ConvertFormat = SuperelementFormatType.BHawC;
+            lc.RunCalmSeaGravityBHawCLoadCase = lc.Model.ProjectSettings.IncludeSelfWeight = true;
+
+            Run("SuperElementLoadCaseAnalysisTask", lc);
+
+            Assert.Contains("GRAVITY LOAD VECTOR 6", File.ReadAllText(Path.Combine(SuperelementFolder(lc), "SuperElementData.dat")));
+        }
+
+        /// <summary>
+        /// A pile-soil run as the program sets it up (Splice standing in for Sestra): gensod's soil
+        /// springs, Splice's results and Framework's damage from them.
+        /// </summary>
+        [Fact]
+        public void SpliceRun_ReachesFrameworksResults()
+        {
+            var lc = LoadCase();
+            File.WriteAllText(Path.Combine(lc.ProjectDirectory, "gensod.inp"), "PILELENGTH 10\n");
+            File.WriteAllText(Path.Combine(lc.ProjectDirectory, "splice.inp"), "SUPE    1\nMODEL   mono_\nLVEC    41\nEND\n");
+            lc.RunWajac = lc.RunGensod = lc.RunSplice = lc.RunFramework = true;
+
+            Run("WaveWindLoadCasePileSoilAnalysisTask", lc);
+
+            Assert.True(File.Exists(Path.Combine(lc.WorkingDirectory, "Framework0", $"{lc.UniqueId}_0.fatdam.zip")));
+        }
+
+        private static string SuperelementFolder(SesamWindLoadcase lc) => Prefix.GetSuperelementFolder(lc.ProjectDirectory, lc.ConvertFormat);
+    }
+}
