@@ -38,12 +38,14 @@ namespace SesamPrograms
         }
 
         /// <summary>
-        /// The value of a "/key=value" argument, or null.
+        /// The value of a "/key=value" argument up to the next switch, or null: a program on
+        /// Windows gets its command line whole, so a value with spaces (a path) is read whole.
         /// </summary>
         public string Option(string key)
         {
             var prefix = "/" + key + "=";
-            return Arguments.FirstOrDefault(a => a.StartsWith(prefix, StringComparison.OrdinalIgnoreCase))?.Substring(prefix.Length);
+            var index = Array.FindIndex(Arguments, a => a.StartsWith(prefix, StringComparison.OrdinalIgnoreCase));
+            return index < 0 ? null : string.Join(" ", Arguments.Skip(index).TakeWhile((a, i) => i == 0 || !a.StartsWith('/'))).Substring(prefix.Length);
         }
 
         /// <summary>

@@ -149,9 +149,9 @@ namespace SesamWindManager.Validation
 
 		public static ValidationResult ValidateStructureModelFile(string projectPath, string structureModelFileName, StructureType structureType, WorkflowType workflowType = WorkflowType.SuperelementSequential)
 		{
-			// In the degradation workflow the structure file is optional; a name that is given is
+			// In the integrated workflow the structure file is optional; a name that is given is
 			// still checked in full.
-			if (workflowType == WorkflowType.SuperelementSequential && string.IsNullOrEmpty(structureModelFileName))
+			if (workflowType == WorkflowType.IntegratedDirectResults && string.IsNullOrEmpty(structureModelFileName))
 			{
 				return ValidationResult.Passed();
 			}

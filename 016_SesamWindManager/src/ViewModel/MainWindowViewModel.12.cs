@@ -590,11 +590,11 @@ namespace SesamWindManager.ViewModel
             }
 
 
-            // Calm-sea gravity and spatial runs add no further job; every other format gets one
+            // VTS/Flex5 and spatial runs add no further job; every other format gets one
             // calm-sea gravity superelement job after the per-case jobs.
             switch (formatType)
             {
-                case SuperelementFormatType.CalmSeaGravity:
+                case SuperelementFormatType.VTS_FLEX5:
                 case SuperelementFormatType.SpatialConvergence:
                     break;
                 default:

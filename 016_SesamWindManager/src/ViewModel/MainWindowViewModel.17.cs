@@ -261,7 +261,7 @@ public partial class MainWindowViewModel : ScalableBaseViewModel
             Model.ProjectSettings ??= new SesamWindExtensionSetUpProjectSettings();
             Model.ProjectSettings.ResponseReconstruction ??= new SesamWindExtensionSetUpProjectSettingsResponseReconstruction();
 
-            if (Model.ProjectSettings.ResponseReconstruction.PrecomputeSubFolderPath == value)
+            if (Model.ProjectSettings.ResponseReconstruction.PrecomputeSubFolderPath != value)
             {
                 Model.ProjectSettings.ResponseReconstruction.PrecomputeSubFolderPath = value;
                 InitializeFileMonitoringForResponseDatabaseJson();

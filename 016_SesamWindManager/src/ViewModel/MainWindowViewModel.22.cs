@@ -367,9 +367,9 @@ public partial class MainWindowViewModel : ScalableBaseViewModel
         List<string> subFolders = new List<string>();
 
         // Direct layout applies when the combination has no direct result input or the project
-        // uses direct coding. For OWT workspaces it is switched off below.
+        // is superelement sequential. For OWT workspaces it is switched off below.
         bool isDirectRun = combination.HasNoDirectResultInputFile()
-                           || Model?.ProjectSettings?.WorkflowType == WorkflowType.IntegratedDirectResults;
+                           || Model?.ProjectSettings?.WorkflowType == WorkflowType.SuperelementSequential;
 
         var summary = Model?.ProjectSettings;
         // maxSub counts additional files, so index 0 plus maxSub extra folders are scanned. For

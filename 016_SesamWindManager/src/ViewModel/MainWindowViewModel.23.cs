@@ -270,9 +270,9 @@ namespace SesamWindManager.ViewModel
 				switch (Model.ProjectSettings.StructureType)
 				{
 					case StructureType.Fixed:
-						// For fixed structures the section shows in direct workflows and in
+						// For fixed structures the section shows in superelement sequential workflows and in
 						// integrated workflows, except the fatigue workspace.
-						return Model.ProjectSettings.WorkflowType == WorkflowType.IntegratedDirectResults ||
+						return Model.ProjectSettings.WorkflowType == WorkflowType.SuperelementSequential ||
 						       (Model.ProjectSettings.WorkflowType == WorkflowType.IntegratedDirectResults &&
 						        Model.ProjectSettings.WorkspaceType != WorkspaceType.FLS);
 					case StructureType.Floating:
@@ -290,7 +290,7 @@ namespace SesamWindManager.ViewModel
 				switch (Model.ProjectSettings.StructureType)
 				{
 					case StructureType.Fixed:
-						return Model.ProjectSettings.WorkflowType == WorkflowType.IntegratedDirectResults;
+						return Model.ProjectSettings.WorkflowType == WorkflowType.SuperelementSequential;
 					case StructureType.Floating:
 						return false;
 					default:
@@ -309,7 +309,7 @@ namespace SesamWindManager.ViewModel
 				switch (Model.ProjectSettings.StructureType)
 				{
 					case StructureType.Fixed:
-						return Model.ProjectSettings.WorkflowType == WorkflowType.IntegratedDirectResults;
+						return Model.ProjectSettings.WorkflowType == WorkflowType.SuperelementSequential;
 					case StructureType.Floating:
 						return false;
 					default:
@@ -324,7 +324,7 @@ namespace SesamWindManager.ViewModel
 			   if (StandardReturnWhenNothingIsSetup()) return true;
 				if (Model.ProjectSettings.StructureType == StructureType.Fixed)
 				{
-					if (Model.ProjectSettings.WorkflowType != WorkflowType.IntegratedDirectResults) return false;
+					if (Model.ProjectSettings.WorkflowType != WorkflowType.SuperelementSequential) return false;
 					// ProjectSettings was already dereferenced above, so the null check here never
 					// succeeds. Only the direct workspace and the code-check workspace show
 					// calm-sea files.
@@ -362,7 +362,7 @@ namespace SesamWindManager.ViewModel
 				switch (Model.ProjectSettings.StructureType)
 				{
 					case StructureType.Fixed:
-						return Model.ProjectSettings.WorkflowType == WorkflowType.IntegratedDirectResults;
+						return Model.ProjectSettings.WorkflowType == WorkflowType.SuperelementSequential;
 					case StructureType.Floating:
 						return false;
 					default:
@@ -378,7 +378,7 @@ namespace SesamWindManager.ViewModel
 				switch (Model.ProjectSettings.StructureType)
 				{
 					case StructureType.Fixed:
-						return Model.ProjectSettings.WorkflowType == WorkflowType.IntegratedDirectResults;
+						return Model.ProjectSettings.WorkflowType == WorkflowType.SuperelementSequential;
 					case StructureType.Floating:
                         // For floating structures the Sestra files are hidden only under response
                         // reconstruction.
@@ -420,7 +420,7 @@ namespace SesamWindManager.ViewModel
 			{
 			   if (StandardReturnWhenNothingIsSetup()) return true;
 				if (Model.ProjectSettings.StructureType == StructureType.Floating) return true;
-				return Model.ProjectSettings.WorkflowType == WorkflowType.IntegratedDirectResults;
+				return Model.ProjectSettings.WorkflowType == WorkflowType.SuperelementSequential;
 			}
 		}
 		public bool WhenIntegratedAndUlsThenNotVisible
@@ -434,7 +434,7 @@ namespace SesamWindManager.ViewModel
 				if (Model.ProjectSettings.WorkflowType == WorkflowType.IntegratedDirectResults 
 				    && (Model.ProjectSettings.WorkspaceType == WorkspaceType.ULS 
 				     || Model.ProjectSettings.WorkspaceType == WorkspaceType.FLS)) return false;
-				return Model.ProjectSettings.WorkflowType == WorkflowType.IntegratedDirectResults;
+				return Model.ProjectSettings.WorkflowType == WorkflowType.SuperelementSequential;
 			}
 		}
 		public bool IntegratedAndFlsThenVisible
@@ -470,7 +470,7 @@ namespace SesamWindManager.ViewModel
 				if (Model.ProjectSettings.WorkflowType == WorkflowType.IntegratedDirectResults 
 				    && (Model.ProjectSettings.WorkspaceType == WorkspaceType.ULS
 				     || Model.ProjectSettings.WorkspaceType == WorkspaceType.FLS)) return true;
-				return Model.ProjectSettings.WorkflowType == WorkflowType.IntegratedDirectResults;
+				return Model.ProjectSettings.WorkflowType == WorkflowType.SuperelementSequential;
 			}
 		}
 		public bool ResultOutputTimeStepsVisible
@@ -482,7 +482,7 @@ namespace SesamWindManager.ViewModel
 				if (Model.ProjectSettings.WorkflowType == WorkflowType.IntegratedDirectResults 
 				    && (Model.ProjectSettings.WorkspaceType == WorkspaceType.ULS
 				     || Model.ProjectSettings.WorkspaceType == WorkspaceType.FLS)) return true;
-				return Model.ProjectSettings.WorkflowType == WorkflowType.IntegratedDirectResults;
+				return Model.ProjectSettings.WorkflowType == WorkflowType.SuperelementSequential;
 
 			}
 		}
@@ -509,7 +509,7 @@ namespace SesamWindManager.ViewModel
                         return true;
                 }
                     
-				return Model.ProjectSettings.WorkflowType == WorkflowType.IntegratedDirectResults;
+				return Model.ProjectSettings.WorkflowType == WorkflowType.SuperelementSequential;
 			}
 		}
 		public Visibility ShowStructureLoadsColumn
@@ -517,8 +517,8 @@ namespace SesamWindManager.ViewModel
 			get
 			{
 			   // The structure loads column is collapsed only for a set-up fixed project whose
-			   // workflow is neither direct nor wave-wind fatigue.
-			   if (StandardReturnWhenNothingIsSetup() == false && Model.ProjectSettings.StructureType != StructureType.Floating && Model.ProjectSettings.WorkflowType != WorkflowType.IntegratedDirectResults && Model.ProjectSettings.WorkflowType != WorkflowType.SuperelementSequential)
+			   // workflow is neither superelement sequential nor integrated.
+			   if (StandardReturnWhenNothingIsSetup() == false && Model.ProjectSettings.StructureType != StructureType.Floating && Model.ProjectSettings.WorkflowType != WorkflowType.SuperelementSequential && Model.ProjectSettings.WorkflowType != WorkflowType.IntegratedDirectResults)
 				   return Visibility.Collapsed;
 			   else
 				   return Visibility.Visible;
@@ -755,7 +755,7 @@ namespace SesamWindManager.ViewModel
                 if (FloatingWorkflowOn)
                     return "3. Post-Processing";
                 if (Model.ProjectSettings.StructureType == StructureType.Fixed)
-                    if (Model.ProjectSettings.WorkflowType != WorkflowType.IntegratedDirectResults)
+                    if (Model.ProjectSettings.WorkflowType != WorkflowType.SuperelementSequential)
                         return "Post-Processing";
                     else
                         return "4. Post-Processing";

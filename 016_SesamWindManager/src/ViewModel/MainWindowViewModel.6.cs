@@ -687,7 +687,7 @@ namespace SesamWindManager.ViewModel
         {
             if (Model?.ProjectSettings != null)
             {
-                Model.ProjectSettings.WorkflowType = WorkflowType.IntegratedDirectResults;
+                Model.ProjectSettings.WorkflowType = WorkflowType.SuperelementSequential;
                 Model.ProjectSettings.WorkspaceType = WorkspaceType.Default;
                 RefreshNotificationWorkflowSettings();
             }

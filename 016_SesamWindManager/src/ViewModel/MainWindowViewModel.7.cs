@@ -481,6 +481,7 @@ namespace SesamWindManager.ViewModel
                 Model = deserializedSetUp!;
 
                 InitializeNewProperties(projectFile);
+                EnsureResponseReconstructionInputFoldersForProject(projectFile);
 
                 ValidateAndAdjustStructureTypeRelatedConfigurations();
 

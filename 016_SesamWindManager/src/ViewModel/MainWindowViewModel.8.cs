@@ -233,7 +233,7 @@ public partial class MainWindowViewModel : ScalableBaseViewModel
         if (!createNew) return projectFile;
 
         CreateNewProjectFolder(projectFolder);
-        CreateEmptySetupFile(System.IO.Path.Combine(projectFolder, projectFile), SesamWindModel.WorkspaceType.Default, SesamWindModel.StructureType.Fixed, SesamWindModel.WorkflowType.IntegratedDirectResults, SesamWindModel.CoupledAnalysisType.Undefined);
+        CreateEmptySetupFile(System.IO.Path.Combine(projectFolder, projectFile), SesamWindModel.WorkspaceType.Default, SesamWindModel.StructureType.Fixed, SesamWindModel.WorkflowType.SuperelementSequential, SesamWindModel.CoupledAnalysisType.Undefined);
         // The project folder is created both before and after the setup file is written; the
         // helper is expected to tolerate an existing folder.
         CreateNewProjectFolder(projectFolder);
@@ -476,9 +476,9 @@ public partial class MainWindowViewModel : ScalableBaseViewModel
             (StructureFileMinZ, StructureFileMaxZ) = MELVENIX.Sesam.Wind.Helpers.FEMFile.Nodes.GetMinAndMaxZ(StructureFile);
 
             // Min and max Z are read for every structure type; node numbers are resolved only for
-            // 3D integrated workflows.
+            // fixed superelement sequential workflows.
             if (Model?.ProjectSettings?.StructureType != SesamWindModel.StructureType.Fixed ||
-                Model?.ProjectSettings?.WorkflowType != SesamWindModel.WorkflowType.IntegratedDirectResults)
+                Model?.ProjectSettings?.WorkflowType != SesamWindModel.WorkflowType.SuperelementSequential)
             {
                 return;
             }

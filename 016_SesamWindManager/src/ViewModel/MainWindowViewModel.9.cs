@@ -519,7 +519,7 @@ public partial class MainWindowViewModel : ScalableBaseViewModel
             StructureFile = string.Empty;
         }
 
-        if (Model?.ProjectSettings?.StructureType == StructureType.Fixed && Model?.ProjectSettings?.WorkflowType == WorkflowType.IntegratedDirectResults)
+        if (Model?.ProjectSettings?.StructureType == StructureType.Fixed && Model?.ProjectSettings?.WorkflowType == WorkflowType.SuperelementSequential)
         {
             WindForceNode = 0;
             WindForceNodeCoordinates = string.Empty;
@@ -692,7 +692,7 @@ public partial class MainWindowViewModel : ScalableBaseViewModel
     {
         if (DoQuasiStaticAnalysis && !IsDosMode && !DoNotUseSeismic)
         {
-            if (Model is { ProjectSettings.WorkflowType: WorkflowType.IntegratedDirectResults })
+            if (Model is { ProjectSettings.WorkflowType: WorkflowType.SuperelementSequential })
             {
                 // This reads the model array, not the grid, so it relies on the model having been
                 // updated from the grid first.
@@ -745,7 +745,7 @@ public partial class MainWindowViewModel : ScalableBaseViewModel
     {
         if (Model.ProjectSettings.StructureType != StructureType.Fixed)
             return false;
-        if (Model.ProjectSettings.WorkflowType != WorkflowType.IntegratedDirectResults)
+        if (Model.ProjectSettings.WorkflowType != WorkflowType.SuperelementSequential)
             return false;
         
         return WaveWindCombinations.Any(w => w.Selected && ( (w.SpectrumEnabled && !ValidateWaveSpectrum.Validate(w.WaveSpectrum)) || ( w.Spectrum2Enabled && !ValidateWaveSpectrum.Validate(w.WaveSpectrum2))));
@@ -812,7 +812,7 @@ public partial class MainWindowViewModel : ScalableBaseViewModel
             return false;
         }
 
-        if (Model.ProjectSettings.WorkflowType == WorkflowType.IntegratedDirectResults)
+        if (Model.ProjectSettings.WorkflowType == WorkflowType.SuperelementSequential)
         {
             // The null-conditional check is only partial, because ProjectSettings is already
             // dereferenced on the line above.

@@ -304,9 +304,9 @@ namespace SesamWindManager.ViewModel
                 // Superelement formats in a wind structure get the BHawC handler and record which
                 // format the download task must convert. Every other case gets the regular
                 // analysis handler.
-                if ((superElementFormat == SuperelementFormatType.FixedOWT ||
-                     superElementFormat == SuperelementFormatType.FloatingOWT ||
-                     superElementFormat == SuperelementFormatType.FixedIACS) &&
+                if ((superElementFormat == SuperelementFormatType.VTS_FLEX5 ||
+                     superElementFormat == SuperelementFormatType.Bladed ||
+                     superElementFormat == SuperelementFormatType.BHawC) &&
                     Model.ProjectSettings.StructureType == StructureType.Fixed)
                 {
                     windAnalysisJob.PropertyChanged += BhawcJobPropertyChanged;
@@ -421,7 +421,7 @@ namespace SesamWindManager.ViewModel
 
                 // These formats also need calm sea gravity results, again stored under a synthetic
                 // combination.
-                if (superElementFormat == SuperelementFormatType.FixedIACS || superElementFormat == SuperelementFormatType.FloatingOWT)
+                if (superElementFormat == SuperelementFormatType.BHawC || superElementFormat == SuperelementFormatType.Bladed)
                 {
                     DownloadFilesForCombination(BasicCalmSeaGravityCombination(), finishedCloudWorkspace, jobWorkItemProperties, superElementFormat);
                 }

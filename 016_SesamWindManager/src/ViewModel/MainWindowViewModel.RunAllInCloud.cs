@@ -262,9 +262,9 @@ namespace SesamWindManager.ViewModel
         // If this setup need an additional calm sea gravity simulation.. add it!
         void WhenSuperElementConversionAddCalmSeaJobToTasksInExecution(bool isSuperelementAnalysis, SuperelementFormatType superelementFormatType, ICollection<SesamWindLoadcase> collectionOfLoadCases)
         {
-            // Spatiel and FOSA formats get no extra calm sea gravity job.
+            // Spatial convergence and VTS/Flex5 get no extra calm sea gravity job.
             if (!isSuperelementAnalysis) return;
-            if (superelementFormatType == SuperelementFormatType.SpatialConvergence || superelementFormatType == SuperelementFormatType.FOSA) return;
+            if (superelementFormatType == SuperelementFormatType.SpatialConvergence || superelementFormatType == SuperelementFormatType.VTS_FLEX5) return;
             var (wavitOnlyCombination, wavitOnlyLoadCase) = 
                 CreateExecutionModelCombinationForCalmSeaGravity(superelementFormatType, CleanUpLocation.Cloud);
             // The calm sea load case is added to the caller's collection so it is submitted and
@@ -513,7 +513,7 @@ namespace SesamWindManager.ViewModel
                 case StructureType.Fixed:
                     if (Model.ProjectSettings.WorkflowType == WorkflowType.SuperelementSequential)
                     {
-                        if (superelementFormatType is SuperelementFormatType.NormalStaar or SuperelementFormatType.NormalStaarIndividualNodes or SuperelementFormatType.FOSA or
+                        if (superelementFormatType is SuperelementFormatType.BHawC or SuperelementFormatType.Bladed or SuperelementFormatType.VTS_FLEX5 or
                             SuperelementFormatType.SpatialConvergence)
                         {
                             return false;

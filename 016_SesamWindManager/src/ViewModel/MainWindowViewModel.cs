@@ -443,7 +443,7 @@ namespace SesamWindManager.ViewModel
                 FixedCheckAndUpdateInputFiles.CheckAndUpdateAllInputFiles(this, true, SuperelementFormatType.None, null) && 
                 CheckWaveSpectrum())
             {
-                await RunSelectedAnalysesInOneComputeAsync(true, SuperelementFormatType.None);
+                await RunSelectedAnalysesInOneComputeAsync(false, SuperelementFormatType.None);
             }
         }
 

@@ -350,7 +350,7 @@ namespace SesamWindManager.Tests.GALDALORSesam
             var lc = FixedFlsLoadCase();
             WriteStructureFile(lc.StructureFilePath, 2);
             File.WriteAllText(Path.Combine(lc.ProjectDirectory, "site.quakeAcc"), "# z time ax ay az\n-30 0 0.5 0 0\n-30 20 2.5 0 0\n");
-            lc.Model.ProjectSettings.UseSeismicApplicationPerZLevel = true;
+            lc.Model.ProjectSettings.UseSeismicApplicationPerZLevel = lc.Model.ProjectSettings.DoDynamicAnalysis = true;
             lc.Combination.SeismicAccelerationInputFile = "site.quakeAcc";
             lc.SeismicAccelerationMergeData = new SeismicAccelerationMergeContext { TimeIncrement = 0.5 };
             lc.RunSeismicAccelerationMerger = true;
@@ -395,6 +395,41 @@ namespace SesamWindManager.Tests.GALDALORSesam
             var wajac = applications.Single(a => a.Element("Name")?.Value == "Wajac");
             Assert.NotEmpty(wajac.Element("Version")?.Value ?? string.Empty);
             Assert.NotNull(wajac.Element("StartTime"));
+        }
+
+        [Fact]
+        public void FixedFlsLoadCase_OfACombinationWhoseNameHasASpace_ReachesFrameworksDamage()
+        {
+            var lc = FixedFlsLoadCase();
+            // The combination's folder keeps the space of its name, as the program names it.
+            lc.Combination.Name = "DLC1.2 Hs4";
+            lc.WorkingDirectory = Directory.CreateDirectory(MELVENIX.Sesam.Wind.Helpers.File.FileUtils.GenerateDefaultPathForWaveWindCombination(lc.ProjectDirectory, lc.Combination)).FullName;
+
+            var last = Run(new WindAnalysisJob(TaskRepository.GetTaskDefinition("WaveWindLoadCaseAnalysisTask"), lc.Combination, lc));
+
+            Assert.Equal(TaskExecutionJobState.Completed, last.JobState);
+            // Framework read the journal in the combination's folder: the waves bend the lowest element.
+            var damage = File.ReadLines(Path.Combine(lc.WorkingDirectory, "Framework0", "FATDAM.TXT")).Single(l => l.StartsWith("E1 "));
+            Assert.True(double.Parse(damage.Split(' ')[5], CultureInfo.InvariantCulture) > 0);
+        }
+
+        [Fact]
+        public void IntegratedFlsLoadCase_ReachesFrameworksDamageFromItsDirectResultsFile()
+        {
+            var lc = FixedFlsLoadCase();
+            // The load case brings its direct results into the workspace folder; only Framework runs.
+            lc.Model.ProjectSettings.WorkflowType = WorkflowType.IntegratedDirectResults;
+            lc.Combination.ResultInputFile = "direct_R1.SIN";
+            var results = new[] { 0, 1e5, -1e5, 0 }.Select((moment, i) => Card("RVFORCES", i + 1, 1, 0, 0, moment));
+            File.WriteAllText(Path.Combine(lc.ProjectDirectory, "direct_R1.SIN"), string.Join("\n", results.Prepend(Card("IDENT", 1, 1, 3)).Append(Card("IEND", 0))) + "\n");
+            lc.RunWajac = lc.RunSestra = false;
+
+            var last = Run(new WindAnalysisJob(TaskRepository.GetTaskDefinition("WaveWindLoadCaseAnalysisTask"), lc.Combination, lc));
+
+            Assert.Equal(TaskExecutionJobState.Completed, last.JobState);
+            // Moments of 0, 100, -100 and 0 kNm give stress ranges of 10, 20 and 10 MPa: 0.5 (10^3 + 20^3 + 10^3) / 1e12.
+            var damage = File.ReadLines(Path.Combine(lc.WorkingDirectory, "Framework0", "FATDAM.TXT")).Single(l => l.StartsWith("E1 "));
+            Assert.Equal(5e-9, double.Parse(damage.Split(' ')[5], CultureInfo.InvariantCulture), 15);
         }
     }
 }

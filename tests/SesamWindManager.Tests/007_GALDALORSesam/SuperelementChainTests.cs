@@ -17,18 +17,19 @@ using Xunit;
 namespace SesamWindManager.Tests.GALDALORSesam
 {
     /// <summary>
-    /// The superelement and pile-soil chains as the program starts them, on the Sesam programs
-    /// stand-in.
+    /// The superelement and pile-soil chains, and the plain runs' format branches, as the program
+    /// starts them, on the Sesam programs stand-in.
     /// </summary>
     [Collection("TaskProcessor")]
     public class SuperelementChainTests
     {
         /// <summary>
         /// A monopile of five elements from 30 m below to 10 m above the sea surface in a new
-        /// project folder, its base fixed and its top (the tower interface) a supernode, with one
-        /// combination of a regular wave; the stand-in is installed and the task processor started.
+        /// project folder, its base fixed (1) or prescribed (2) and its top (the tower interface) a
+        /// supernode, with one combination of a regular wave; the stand-in is installed and the
+        /// task processor started.
         /// </summary>
-        private static SesamWindLoadcase LoadCase()
+        private static SesamWindLoadcase LoadCase(int baseFixCode = 1)
         {
             TaskProcessor.Start();
             SesamProgramsFolder.Install();
@@ -43,7 +44,7 @@ namespace SesamWindManager.Tests.GALDALORSesam
                 cards.Add(node < 6 ? Card("GELMNT1", node, node, 15, 0, node, node + 1) : Card("BNBCD", 6, 6, 4, 4, 4, 4, 4, 4));
             }
 
-            cards.Add(Card("BNBCD", 1, 6, 1, 1, 1, 1, 1, 1));
+            cards.Add(Card("BNBCD", 1, 6, baseFixCode, baseFixCode, baseFixCode, baseFixCode, baseFixCode, baseFixCode));
             cards.Add(Card("IEND", 0, 0, 0, 0));
             File.WriteAllText(Path.Combine(project, "mono_T1.FEM"), string.Join("\n", cards) + "\n");
             WajacInputFile.CopyTemplateWajacInpToFolder(project, "WAJAC.INP", WajacWaveSpecification.Regular);
@@ -115,6 +116,35 @@ namespace SesamWindManager.Tests.GALDALORSesam
         }
 
         /// <summary>
+        /// The Sestra step of a superelement job with multiple loads files and self weight, after
+        /// Wajac: Sestra gets the gravity loads for VTS/Flex5 and not for Bladed, as with a single
+        /// loads file.
+        /// </summary>
+        [Theory]
+        [InlineData(SuperelementFormatType.VTS_FLEX5, true)]
+        [InlineData(SuperelementFormatType.Bladed, false)]
+        public void SuperelementSestraWithMultipleLoadsFiles_GetsTheSelfWeightAsWithOneLoadsFile(SuperelementFormatType format, bool sestraGravity)
+        {
+            var lc = LoadCase();
+            lc.ConvertFormat = format;
+            lc.Model.ProjectSettings.IncludeSelfWeight = lc.Model.ProjectSettings.UseSuperelementOutputTimeStep = true;
+            lc.UseMultipleLoadsFiles = lc.CreateWaveHeightFileLoadCase = lc.RunWajac = true;
+            Run("SuperElementLoadCaseAnalysisTask", lc);
+
+            // The stand-ins write no Sestra time definitions for the conversion after Sestra, so
+            // only the Sestra step's input is made.
+            new MultipleLoadsFilesSestraInput().Make(lc);
+
+            // A loads file of the superelement with the gravity load, beside Wajac's wave loads.
+            Assert.Equal(sestraGravity, Directory.GetFiles(lc.WorkingDirectory, "*L1.FEM").Any(f => File.ReadAllText(f).Contains("BGRAV")));
+        }
+
+        private class MultipleLoadsFilesSestraInput : MLFSestraForBHawCTask
+        {
+            public void Make(SesamWindLoadcase lc) => PreExecute(null, lc);
+        }
+
+        /// <summary>
         /// The spatial convergence job of a combination: Sestra's results from the wave loads, with
         /// no superelement file made.
         /// </summary>
@@ -163,6 +193,48 @@ namespace SesamWindManager.Tests.GALDALORSesam
             Run("WaveWindLoadCasePileSoilAnalysisTask", lc);
 
             Assert.True(File.Exists(Path.Combine(lc.WorkingDirectory, "Framework0", $"{lc.UniqueId}_0.fatdam.zip")));
+        }
+
+        /// <summary>
+        /// A plain quasi-static run ignores the seismic accelerations, as the program warns: the
+        /// wave loads get no accelerations of the prescribed base.
+        /// </summary>
+        [Fact]
+        public void QuasiStaticPlainRun_MergesNoSeismicAccelerations()
+        {
+            var lc = LoadCase(baseFixCode: 2);
+            File.WriteAllText(Path.Combine(lc.ProjectDirectory, "site.quakeAcc"), "# z time ax ay az\n-30 0 0.5 0 0\n-30 20 2.5 0 0\n");
+            lc.Model.ProjectSettings.UseSeismicApplicationPerZLevel = true;
+            lc.Combination.SeismicAccelerationInputFile = "site.quakeAcc";
+            lc.SeismicAccelerationMergeData = new SeismicAccelerationMergeContext { TimeIncrement = 0.5 };
+            lc.RunWajac = lc.RunSeismicAccelerationMerger = true;
+
+            Run("WaveWindLoadCaseAnalysisTask", lc);
+
+            var loads = MELVENIX.Sesam.Wind.Helpers.FEMFile.Cards.ReadCardsFromFile(Path.Combine(lc.WorkingDirectory, "mono_withWave_L1.FEM"));
+            Assert.NotEmpty(loads);
+            Assert.Empty(MELVENIX.Sesam.Wind.Helpers.FEMFile.Cards.GetCardsWithName(loads, "BNACCLO"));
+        }
+
+        /// <summary>
+        /// A plain run with multiple loads files and self weight: Sestra's main S-file takes the
+        /// post-processing increment (0.5 s), not the superelement output step (1 s), and the
+        /// gravity loads file.
+        /// </summary>
+        [Fact]
+        public void PlainRunWithMultipleLoadsFiles_TakesThePostProcessingIncrement()
+        {
+            var lc = LoadCase();
+            lc.Model.ProjectSettings.UseSuperelementOutputTimeStep = true;
+            lc.Model.ProjectSettings.SuperelementOutputTimeStep = 1;
+            lc.Model.ProjectSettings.IncludeSelfWeight = true;
+            lc.UseMultipleLoadsFiles = lc.RunWajac = lc.RunSestra = true;
+
+            Run("WaveWindLoadCaseAnalysisTask", lc);
+
+            var mainS = File.ReadAllLines(Path.Combine(lc.WorkingDirectory, "MainS1"));
+            Assert.Contains("TIME    0 0.5 20", mainS);
+            Assert.Contains("LOAD    AGL1.FEM", mainS);
         }
 
         private static string SuperelementFolder(SesamWindLoadcase lc) => Prefix.GetSuperelementFolder(lc.ProjectDirectory, lc.ConvertFormat);

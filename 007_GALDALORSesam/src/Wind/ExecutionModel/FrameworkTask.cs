@@ -208,7 +208,7 @@ namespace GALDALOR.Sesam.Wind.ExecutionModel
                 }
                 else
                 {
-                    if (lc.Model.ProjectSettings.WorkflowType == WorkflowType.SuperelementSequential
+                    if (lc.Model.ProjectSettings.WorkflowType == WorkflowType.IntegratedDirectResults
                         || lc.Model.ProjectSettings.WorkflowType == WorkflowType.SuperelementSequential)
                     {
                         string resultInputFileInProjectDirectory = Path.Combine(lc.ProjectDirectory, lc.Combination.ResultInputFile);

@@ -64,8 +64,8 @@ public class SeismicAccelerationMergeTask : SesamExecutableTask<SesamWindLoadcas
             return;
         }
 
-        // Accelerations are ignored in a quasi-static run that converts to the Melvenix or XElms
-        // format, so in that case only a displacement file can supply seismic data.
+        // Accelerations are ignored in a quasi-static plain run (no conversion format), so in that
+        // case only a displacement file can supply seismic data.
         var seismicAccFilePath = CheckThatAccelerationsShallBeUsed(lc) ? lc.Combination.SeismicAccelerationInputFile : null;
 
         // If neither acceleration nor displacement data is left to use, the task ends without
@@ -262,10 +262,10 @@ public class SeismicAccelerationMergeTask : SesamExecutableTask<SesamWindLoadcas
 
     private static bool CheckThatAccelerationsShallBeUsed(SesamWindLoadcase loadCase)
     {
-        // Accelerations are used in every non-quasi-static run, and in quasi-static runs unless
-        // the conversion format is Melvenix or XElms.
+        // Accelerations are used in every non-quasi-static run, and in quasi-static runs only with
+        // a conversion format.
         return loadCase.DoQuasiStaticAnalysis() == false ||
-                (loadCase.ConvertFormat != SuperelementFormatType.Melvenix) && (loadCase.ConvertFormat != SuperelementFormatType.XElms);
+                loadCase.ConvertFormat != SuperelementFormatType.None;
     }
 
     private static void CheckThatSeismicDataIsNotAppliedToDisplacementNodes(SesamWindLoadcase lc, string seismicAccFilePath)

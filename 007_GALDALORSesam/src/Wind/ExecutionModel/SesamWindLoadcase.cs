@@ -235,10 +235,10 @@ public class SesamWindLoadcase : SesamWindExecutableContext
     {
         get
         {
-            // Gravity is applied only with self-weight on and a format other than BHawC, Vts or
+            // Gravity is applied only with self-weight on and a format other than BHawC, Bladed or
             // Interface. A null Model or ProjectSettings gives false.
             return (Model?.ProjectSettings?.IncludeSelfWeight ?? false) &&
-                   ConvertFormat is not (SuperelementFormatType.BHawC or SuperelementFormatType.VTS_FLEX5 or SuperelementFormatType.Interface);
+                   ConvertFormat is not (SuperelementFormatType.BHawC or SuperelementFormatType.Bladed or SuperelementFormatType.Interface);
         }
     }
 

@@ -96,8 +96,8 @@ public static class FixedCheckAndUpdateInputFiles
             return true;
         }
 
-        // Fatigue runs skip the superelement and Wajac-reference checks below.
-        if (workflowType == WorkflowType.SuperelementSequential)
+        // Integrated direct-results runs skip the superelement and Wajac-reference checks below.
+        if (workflowType == WorkflowType.IntegratedDirectResults)
         {
             return CheckUpdateInternal(isDosMode, false, doQuasiStaticAnalysis, doDynamicAnalysis, projectFolderPath,
                 noOfAdditionalWajacFiles, "Selecting \'Cancel\' will abort the run without updating the file(s).", updateSeismicFiles, isSuperelementAnalysis, formatType, model, noNeedToCheckThatFrspScorrIsOne,
@@ -123,9 +123,9 @@ public static class FixedCheckAndUpdateInputFiles
             return true;
         }
 
-        bool fromBladed = formatType is SuperelementFormatType.FlexMultipleTowersResults or SuperelementFormatType.FlexExactResults;
+        bool fromBladed = formatType is SuperelementFormatType.BHawC or SuperelementFormatType.Bladed;
 
-        bool variableDensity = formatType == SuperelementFormatType.FlexOTUResults;
+        bool variableDensity = formatType == SuperelementFormatType.SpectralConvergence;
 
         bool noUncertainBuoyancyOrMarineGrowth =
             model?.ProjectSettings?.BuoyancyAndMarineGrowth == BuoyancyAndMarineGrowthType.CalmSea && !isSuperelementFormat;
@@ -168,7 +168,7 @@ public static class FixedCheckAndUpdateInputFiles
         SesamWindExtensionSetUpProjectSettings projectSettings = model?.ProjectSettings;
         // The property pattern also rejects a null model or null settings, so the method simply
         // returns.
-        if (projectSettings is not { StructureType: StructureType.Fixed, WorkflowType: WorkflowType.IntegratedDirectResults })
+        if (projectSettings is not { StructureType: StructureType.Fixed, WorkflowType: WorkflowType.SuperelementSequential })
         {
             return;
         }
@@ -276,9 +276,9 @@ public static class FixedCheckAndUpdateInputFiles
 
     internal static bool IsFrameworkToBeRun(bool shallRunFramework, SuperelementFormatType formatType)
     {
-        // Flex result and spatial formats never run Framework, whatever the post-processing
-        // setting.
-        bool flexResultsOrSpatial = formatType is SuperelementFormatType.VTS_FLEX5 or SuperelementFormatType.SpatialConvergence or SuperelementFormatType.FlexMultipleTowersResults or SuperelementFormatType.FlexOTUResults or SuperelementFormatType.FlexExactResults;
+        // The superelement and convergence formats never run Framework, whatever the
+        // post-processing setting.
+        bool flexResultsOrSpatial = formatType is SuperelementFormatType.VTS_FLEX5 or SuperelementFormatType.SpatialConvergence or SuperelementFormatType.BHawC or SuperelementFormatType.SpectralConvergence or SuperelementFormatType.Bladed;
         if (flexResultsOrSpatial)
         {
             return false;
@@ -321,7 +321,7 @@ public static class FixedCheckAndUpdateInputFiles
             }
 
             InputFileCheckData inputFileChecks = new InputFileCheckData();
-            if (workflowType != WorkflowType.SuperelementSequential)
+            if (workflowType != WorkflowType.IntegratedDirectResults)
             {
                 // This throw is caught below, logged, and turned into a false result rather than
                 // propagating.
@@ -452,9 +452,9 @@ public static class FixedCheckAndUpdateInputFiles
                 return true;
             }
 
-            if (model.ProjectSettings.WorkflowType == WorkflowType.SuperelementSequential)
+            if (model.ProjectSettings.WorkflowType == WorkflowType.IntegratedDirectResults)
             {
-                return true; // Not relevant for fatigue analysis
+                return true; // Not relevant for an integrated direct-results analysis
             }
 
             ValidationResult validationResult = ModelFileValidator.ValidateStructureModelFile(projectFolderPath, model.ProjectSettings.StructureFile,
@@ -506,10 +506,10 @@ public static class FixedCheckAndUpdateInputFiles
             return;
         }
 
-        if (model.ProjectSettings.WorkflowType == WorkflowType.IntegratedDirectResults)
+        if (model.ProjectSettings.WorkflowType == WorkflowType.SuperelementSequential)
         {
-            // Ultimate runs only. The validators write their message into inputFileChecks.Msg
-            // through out or ref.
+            // Superelement-sequential runs only. The validators write their message into
+            // inputFileChecks.Msg through out or ref.
             inputFileChecks.SestraFileIsOk = formatType is SuperelementFormatType.None
                 ? SestraInputFileValidator.IsInputFileOk(
                     doQuasiStaticAnalysis, doDynamicAnalysis, true, model.ProjectSettings.StructureFile, projectFolderPath, out inputFileChecks.Msg)
@@ -525,9 +525,9 @@ public static class FixedCheckAndUpdateInputFiles
         }
 
         bool shallCheckSeismicFiles = ShallCheckSeismicFiles(model, isSuperelementAnalysis);
-        // Fatigue runs neither check nor copy seismic files, even when the caller asked for an
-        // update.
-        if (shallCheckSeismicFiles && model.ProjectSettings.WorkflowType == WorkflowType.SuperelementSequential)
+        // Integrated direct-results runs neither check nor copy seismic files, even when the
+        // caller asked for an update.
+        if (shallCheckSeismicFiles && model.ProjectSettings.WorkflowType == WorkflowType.IntegratedDirectResults)
         {
             shallCheckSeismicFiles = false;
             updateSeismicFiles = false;
@@ -541,10 +541,10 @@ public static class FixedCheckAndUpdateInputFiles
 
         bool isDefaultFormat = formatType is SuperelementFormatType.None;
 
-        // Seismic file names are checked for superelement formats other than FlexOTUResults, and
-        // for default formats in Ultimate runs with structural analysis.
-        bool checkSeismicFiles = formatType != SuperelementFormatType.FlexOTUResults && !isDefaultFormat;
-        bool multipleTowersNoSeismicFiles = model.ProjectSettings.WorkflowType == WorkflowType.IntegratedDirectResults &&
+        // Seismic file names are checked for superelement formats other than SpectralConvergence,
+        // and for default formats in superelement-sequential runs with structural analysis.
+        bool checkSeismicFiles = formatType != SuperelementFormatType.SpectralConvergence && !isDefaultFormat;
+        bool multipleTowersNoSeismicFiles = model.ProjectSettings.WorkflowType == WorkflowType.SuperelementSequential &&
                                             model.General.ShallRunStructuralAnalysis && isDefaultFormat;
         if (checkSeismicFiles || multipleTowersNoSeismicFiles)
         {
@@ -567,8 +567,8 @@ public static class FixedCheckAndUpdateInputFiles
         // Interface displacements or loads
         if (!isSuperelementAnalysis)
         {
-            if (model.ProjectSettings.WorkflowType != WorkflowType.SuperelementSequential &&
-                model.General.ShallAddInterfaceLoads && formatType != SuperelementFormatType.FlexOTUResults)
+            if (model.ProjectSettings.WorkflowType != WorkflowType.IntegratedDirectResults &&
+                model.General.ShallAddInterfaceLoads && formatType != SuperelementFormatType.SpectralConvergence)
             {
                 // Only one of the two file sets is checked, chosen by displacement control.
                 if (model.ProjectSettings.DisplacementControlledAnalysis)
@@ -583,9 +583,9 @@ public static class FixedCheckAndUpdateInputFiles
                 }
             }
 
-            // Direct result files matter only for Integrated or Fatigue runs with post-processing.
+            // Direct result files matter only for integrated runs with post-processing.
             if (model.General.ShallRunPostProcessing && 
-                model.ProjectSettings.WorkflowType is WorkflowType.IntegratedDirectResults or WorkflowType.SuperelementSequential)
+                model.ProjectSettings.WorkflowType is WorkflowType.IntegratedDirectResults)
             {
                 inputFileChecks.DirectResultsFilesAreOk = ResultsInputFile.AreFileNamesOk(
                     projectFolderPath, combinations, inputFileChecks.DirectResultFiles);
@@ -629,9 +629,9 @@ public static class FixedCheckAndUpdateInputFiles
         return !noNeedToCheckThatFrspScorrIsOne &&
                (model.General.ShallRunStructuralAnalysis || formatType == SuperelementFormatType.SpatialConvergence) &&
                (model.ProjectSettings.DoDynamicAnalysisModalSuperposition || formatType == SuperelementFormatType.SpatialConvergence) &&
-               !(formatType is SuperelementFormatType.FlexMultipleTowersResults
-                                  or SuperelementFormatType.FlexExactResults
-                                  or SuperelementFormatType.FlexOTUResults
+               !(formatType is SuperelementFormatType.BHawC
+                                  or SuperelementFormatType.Bladed
+                                  or SuperelementFormatType.SpectralConvergence
                                   or SuperelementFormatType.VTS_FLEX5) &&
                (checkSeismicFiles || model.ProjectSettings.DisplacementControlledAnalysis && 
                (model.General.ShallAddInterfaceLoads || formatType == SuperelementFormatType.SpatialConvergence));
@@ -658,8 +658,8 @@ public static class FixedCheckAndUpdateInputFiles
             }
 
             // Gravity and buoyancy factors count only when there is no result input file, or in
-            // Ultimate runs.
-            if (string.IsNullOrEmpty(lc.ResultInputFile) || workflowType == WorkflowType.IntegratedDirectResults)
+            // superelement-sequential runs.
+            if (string.IsNullOrEmpty(lc.ResultInputFile) || workflowType == WorkflowType.SuperelementSequential)
             {
                 if (lc.LoadFactorGravity.GetListOfEntriesAsDouble().Any(
                         fGrav => fGrav.NotEqual(1)
@@ -724,9 +724,9 @@ public static class FixedCheckAndUpdateInputFiles
         IEnumerable<SesamWindExtensionSetUpWaveWindCombination> waveWindCombinations, SuperelementFormatType superelementFormatType,
         WorkflowType workflowType)
     {
-        // OTU results and Fatigue runs have no variable time-step check and never report impact
-        // loads.
-        if (superelementFormatType == SuperelementFormatType.FlexOTUResults || workflowType == WorkflowType.SuperelementSequential)
+        // Spectral convergence and integrated direct-results runs have no variable time-step check
+        // and never report impact loads.
+        if (superelementFormatType == SuperelementFormatType.SpectralConvergence || workflowType == WorkflowType.IntegratedDirectResults)
         {
             return (continueChecking: true, anyImpactLoadsCombinations: false);
         }

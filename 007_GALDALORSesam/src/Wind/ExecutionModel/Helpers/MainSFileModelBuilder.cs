@@ -30,15 +30,15 @@ namespace GALDALOR.Sesam.Wind.ExecutionModel.Helpers
         }
 
         /// <summary>
-        /// Sesam and WindManager output always uses the post-processing time increment; other
-        /// formats use the superelement step when enabled, else the S-file calculation time
-        /// command.
+        /// Plain runs (no conversion format) always use the post-processing time increment;
+        /// conversion formats use the superelement step when enabled, else the S-file calculation
+        /// time command.
         /// </summary>
         internal static TimeSpecification ResolveTimeSpecification(SesamWindLoadcase lc, string wajacSFilePath)
         {
             TimeSpecification timeSpecification;
 
-            if (lc.ConvertFormat is not (SuperelementFormatType.Sesam or SuperelementFormatType.WindManager))
+            if (lc.ConvertFormat is not SuperelementFormatType.None)
             {
                 var start = lc.GetFirstPointInTimeForWaveSimulation();
 

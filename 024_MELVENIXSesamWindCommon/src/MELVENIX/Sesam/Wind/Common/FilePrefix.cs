@@ -3,14 +3,14 @@ using System.ComponentModel;
 namespace MELVENIX.Sesam.Wind.Common
 {
     /// <summary>
-    /// The prefix of a Sesam file name; the default has no prefix.
+    /// The prefix of a Sesam file name; the default is the gravity loads prefix.
     /// </summary>
     public enum FilePrefix
     {
-        [Description("")]
-        None,
         [Description("AG")]
         AG,
+        [Description("")]
+        None,
         [Description("M")]
         M,
         [Description("Main")]

@@ -2,21 +2,24 @@ namespace MELVENIX.Sesam.Wind.Common
 {
     /// <summary>
     /// The format of a superelement or structure file conversion, and the analysis variant it stands for.
+    /// The order counts: 016's timing check takes the values up to and including ExcelFile for
+    /// plain runs and the later ones for conversion formats.
     /// </summary>
     public enum SuperelementFormatType
     {
         None,
         Autosim,
+        FixedVHub,
+        Sesam,
+        ExcelFile,
         BHawC,
         BHawCSimultaneous,
         Bladed,
         CalmSeaGravity,
-        ExcelFile,
         FOSA,
         FawdaNew,
         FixedIACS,
         FixedOWT,
-        FixedVHub,
         FlexExactResults,
         FlexMultipleTowersResults,
         FlexOTUResults,
@@ -25,7 +28,6 @@ namespace MELVENIX.Sesam.Wind.Common
         Melvenix,
         NormalStaar,
         NormalStaarIndividualNodes,
-        Sesam,
         SesamComplete,
         Sestra,
         SpatialConvergence,
