@@ -74,6 +74,15 @@ namespace SesamWindManager.Tests.GALDALORSesam
         }
 
         /// <summary>
+        /// The fatigue damage of element 1 in Framework's damage listing of the load case.
+        /// </summary>
+        private static double LowestElementDamage(SesamWindLoadcase lc)
+        {
+            var damage = File.ReadLines(Path.Combine(lc.WorkingDirectory, "Framework0", "FATDAM.TXT")).Single(l => l.StartsWith("E1 "));
+            return double.Parse(damage.Split(' ')[5], CultureInfo.InvariantCulture);
+        }
+
+        /// <summary>
         /// Runs the job to its end; a failed job fails the test with the job's error.
         /// </summary>
         private static TaskExecutionEvent Run(WindAnalysisJob job)
@@ -216,8 +225,7 @@ namespace SesamWindManager.Tests.GALDALORSesam
             Assert.True(File.Exists(Path.Combine(lc.WorkingDirectory, "jacket_R1.SIN")));
             Assert.True(File.Exists(Path.Combine(lc.WorkingDirectory, "Framework0", $"{combination.UniqueId}_0.fatdam.zip")));
             // The Bladed sea state moves the floater, so the lowest element takes fatigue damage.
-            var damage = File.ReadLines(Path.Combine(lc.WorkingDirectory, "Framework0", "FATDAM.TXT")).Single(l => l.StartsWith("E1 "));
-            Assert.True(double.Parse(damage.Split(' ')[5], CultureInfo.InvariantCulture) > 0);
+            Assert.True(LowestElementDamage(lc) > 0);
             var applications = File.ReadAllText(Path.Combine(lc.InitialWorkingDirectory, "ApplicationsUsed.xml"));
             foreach (var program in new[] { "Wasim_Setup", "Wasim_Solve", "Wasim_Snapshots", "Wasim_Stru", "Sestra", "Framework" })
             {
@@ -409,8 +417,7 @@ namespace SesamWindManager.Tests.GALDALORSesam
 
             Assert.Equal(TaskExecutionJobState.Completed, last.JobState);
             // Framework read the journal in the combination's folder: the waves bend the lowest element.
-            var damage = File.ReadLines(Path.Combine(lc.WorkingDirectory, "Framework0", "FATDAM.TXT")).Single(l => l.StartsWith("E1 "));
-            Assert.True(double.Parse(damage.Split(' ')[5], CultureInfo.InvariantCulture) > 0);
+            Assert.True(LowestElementDamage(lc) > 0);
         }
 
         [Fact]
@@ -428,8 +435,7 @@ namespace SesamWindManager.Tests.GALDALORSesam
 
             Assert.Equal(TaskExecutionJobState.Completed, last.JobState);
             // Moments of 0, 100, -100 and 0 kNm give stress ranges of 10, 20 and 10 MPa: 0.5 (10^3 + 20^3 + 10^3) / 1e12.
-            var damage = File.ReadLines(Path.Combine(lc.WorkingDirectory, "Framework0", "FATDAM.TXT")).Single(l => l.StartsWith("E1 "));
-            Assert.Equal(5e-9, double.Parse(damage.Split(' ')[5], CultureInfo.InvariantCulture), 15);
+            Assert.Equal(5e-9, LowestElementDamage(lc), 15);
         }
     }
 }

@@ -7,22 +7,16 @@ namespace SesamWindManager.Tests.SesamWindCommon
     {
         /// <summary>
         /// The program's timing check takes the formats up to and including ExcelFile for plain
-        /// runs and the later ones for conversions (016 MainWindowViewModel.21.cs): the formats
-        /// that plain runs pass, and those of the superelement jobs.
+        /// runs and the later ones for conversions (016 MainWindowViewModel.21.cs).
         /// </summary>
-        [Theory]
-        [InlineData(SuperelementFormatType.None, false)]
-        [InlineData(SuperelementFormatType.Sesam, false)]
-        [InlineData(SuperelementFormatType.FixedVHub, false)]
-        [InlineData(SuperelementFormatType.BHawC, true)]
-        [InlineData(SuperelementFormatType.BHawCSimultaneous, true)]
-        [InlineData(SuperelementFormatType.Bladed, true)]
-        [InlineData(SuperelementFormatType.VTS_FLEX5, true)]
-        [InlineData(SuperelementFormatType.SpatialConvergence, true)]
-        [InlineData(SuperelementFormatType.SpectralConvergence, true)]
-        public void ConversionFormatsComeAfterExcelFile(SuperelementFormatType format, bool conversion)
+        [Fact]
+        public void ConversionFormatsComeAfterExcelFile()
         {
-            Assert.Equal(conversion, format > SuperelementFormatType.ExcelFile);
+            Assert.All(new[] { SuperelementFormatType.None, SuperelementFormatType.Sesam, SuperelementFormatType.FixedVHub },
+                plain => Assert.True(plain <= SuperelementFormatType.ExcelFile));
+            Assert.All(new[] { SuperelementFormatType.BHawC, SuperelementFormatType.BHawCSimultaneous, SuperelementFormatType.Bladed, SuperelementFormatType.VTS_FLEX5,
+                    SuperelementFormatType.SpatialConvergence, SuperelementFormatType.SpectralConvergence },
+                conversion => Assert.True(conversion > SuperelementFormatType.ExcelFile));
         }
     }
 }
