@@ -35,7 +35,7 @@ namespace SesamWindManager.Tests.GALDALORSesam
         /// A vertical monopile of five elements from 30 m below to 10 m above the sea surface, its
         /// base fixed (1) or prescribed (2).
         /// </summary>
-        private static void WriteStructureFile(string path, int baseFixCode = 1)
+        internal static void WriteStructureFile(string path, int baseFixCode = 1)
         {
             var cards = new List<string> { Card("IDENT", 1, 1, 3) };
             for (var node = 1; node <= 6; node++)
@@ -85,7 +85,7 @@ namespace SesamWindManager.Tests.GALDALORSesam
         /// <summary>
         /// Runs the job to its end; a failed job fails the test with the job's error.
         /// </summary>
-        private static TaskExecutionEvent Run(WindAnalysisJob job)
+        internal static TaskExecutionEvent Run(WindAnalysisJob job)
         {
             job.RunLoadCaseAnalysis();
             try

@@ -1,5 +1,4 @@
 using System;
-using System.Collections.Generic;
 using System.Globalization;
 using System.IO;
 using System.Linq;
@@ -34,19 +33,7 @@ namespace SesamWindManager.Tests.GALDALORSesam
             TaskProcessor.Start();
             SesamProgramsFolder.Install();
             var project = Directory.CreateTempSubdirectory("superelement").FullName;
-            string Card(string ident, params double[] values) => string.Join("\n", values.Chunk(4).Select((row, i) =>
-                (i == 0 ? ident : string.Empty).PadRight(8) + string.Concat(row.Select(v => v.ToString("0.00000000E+00", CultureInfo.InvariantCulture).PadLeft(16)))));
-            var cards = new List<string> { Card("IDENT", 1, 1, 3, 0) };
-            for (var node = 1; node <= 6; node++)
-            {
-                cards.Add(Card("GCOORD", node, 0, 0, -30 + (node - 1) * 8));
-                cards.Add(Card("GNODE", node, node, 6, 123456));
-                cards.Add(node < 6 ? Card("GELMNT1", node, node, 15, 0, node, node + 1) : Card("BNBCD", 6, 6, 4, 4, 4, 4, 4, 4));
-            }
-
-            cards.Add(Card("BNBCD", 1, 6, baseFixCode, baseFixCode, baseFixCode, baseFixCode, baseFixCode, baseFixCode));
-            cards.Add(Card("IEND", 0, 0, 0, 0));
-            File.WriteAllText(Path.Combine(project, "mono_T1.FEM"), string.Join("\n", cards) + "\n");
+            EndToEndTests.WriteStructureFile(Path.Combine(project, "mono_T1.FEM"), baseFixCode);
             WajacInputFile.CopyTemplateWajacInpToFolder(project, "WAJAC.INP", WajacWaveSpecification.Regular);
             var combination = new SesamWindExtensionSetUpWaveWindCombination
             {
@@ -77,19 +64,8 @@ namespace SesamWindManager.Tests.GALDALORSesam
         /// <summary>
         /// Runs the job to its end; a failed job fails the test with the job's error.
         /// </summary>
-        private static void Run(string definition, SesamWindLoadcase lc)
-        {
-            var job = new WindAnalysisJob(TaskRepository.GetTaskDefinition(definition), lc.Combination, lc);
-            job.RunLoadCaseAnalysis();
-            try
-            {
-                Assert.Equal(TaskExecutionJobState.Completed, job.WaitForJobToComplete().JobState);
-            }
-            catch (TaskExecutionException e)
-            {
-                throw new Xunit.Sdk.XunitException($"The job failed: {e.ExecutionEvent?.ErrorInfo?.Message} {e.ExecutionEvent?.Message} {job.StatusMessage}");
-            }
-        }
+        private static void Run(string definition, SesamWindLoadcase lc) =>
+            Assert.Equal(TaskExecutionJobState.Completed, EndToEndTests.Run(new WindAnalysisJob(TaskRepository.GetTaskDefinition(definition), lc.Combination, lc)).JobState);
 
         /// <summary>
         /// The superelement job of a combination, with the formats the menu and the command line
