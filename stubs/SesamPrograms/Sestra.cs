@@ -13,11 +13,15 @@ namespace SesamPrograms
     /// loads file (loads prefix L n .FEM, when there is one) in the working directory, and solves
     /// the structure as a cantilever clamped at its lowest node: for every element and load case
     /// the shear and the bending moment from the loads on the nodes above the element's lower end.
+    /// With multiple loads files the LOAD prefix names the main S-file (loads prefix S n, no
+    /// extension), and the loads files of its LOAD lines are added up load case by load case.
     /// Writes the results file (results prefix R n .SIN) with the model cards and one RVFORCES card
     /// per element and load case, and the listing SESTRA.LIS (SPLICE.LIS); an input with SEPO
     /// (superelement points) also gets the superelement reduction (structure prefix SESTRA n
-    /// .LOG). An input without MODEL and RESU falls back to the structure file and the newest
-    /// loads file of the folder.
+    /// .LOG; from a main S-file, the superelement S-file structure prefix S n, and for each loads
+    /// file the time axis of its S-file as WAVE start step end in its prefix S n, no extension).
+    /// An input without MODEL and RESU falls back to the structure file and the newest loads file
+    /// of the folder.
     /// </summary>
     public static class Sestra
     {
@@ -36,28 +40,42 @@ namespace SesamPrograms
                 : FemModel.FindStructureFile(run) ?? throw new ProgramFailure($"No structure file {modelPrefix}T{superelement}.FEM in the working directory");
             var model = FemModel.Read(structure.Path);
 
-            var loadsPath = loadsPrefix != null
-                ? (File.Exists(run.PathOf($"{loadsPrefix}L{superelement}.FEM")) ? run.PathOf($"{loadsPrefix}L{superelement}.FEM") : null)
-                : run.Files("*.FEM").FirstOrDefault(f => LoadsFileName.IsMatch(Path.GetFileName(f)));
+            var mainSFile = run.PathOf($"{loadsPrefix}S{superelement}");
+            var listedLoadsPaths = File.Exists(mainSFile)
+                ? new InputDeck(File.ReadAllText(mainSFile)).Lines("LOAD").Where(l => l.Length > 1).Select(l => run.PathOf(l[1])).Where(File.Exists).ToList()
+                : new System.Collections.Generic.List<string>();
+            var fromMainSFile = loadsPrefix != null && listedLoadsPaths.Count > 0;
+            var loadsPaths = loadsPrefix == null
+                ? run.Files("*.FEM").Where(f => LoadsFileName.IsMatch(Path.GetFileName(f))).Take(1).ToList()
+                : fromMainSFile ? listedLoadsPaths : new[] { run.PathOf($"{loadsPrefix}L{superelement}.FEM") }.Where(File.Exists).ToList();
             // The calm-sea gravity case's loads file holds only the load history (LOHI, LFAC
             // commands), no node loads: the structure is solved without loads.
-            if (loadsPath != null && new InputDeck(File.ReadAllText(loadsPath)).Has("LOHI"))
+            foreach (var history in loadsPaths.Where(p => new InputDeck(File.ReadAllText(p)).Has("LOHI")).ToList())
             {
-                listing.Line($"Loads file: {Path.GetFileName(loadsPath)}, a load history without node loads");
-                loadsPath = null;
+                listing.Line($"Loads file: {Path.GetFileName(history)}, a load history without node loads");
+                loadsPaths.Remove(history);
             }
 
             string resultsFile;
-            if (loadsPath != null)
+            if (loadsPaths.Count > 0)
             {
-                var match = LoadsFileName.Match(Path.GetFileName(loadsPath));
+                var match = LoadsFileName.Match(Path.GetFileName(loadsPaths[0]));
                 resultsFile = resultsPrefix != null ? $"{resultsPrefix}R{superelement}.SIN" : $"{match.Groups["prefix"].Value}R{match.Groups["number"].Value}.SIN";
-                foreach (var loadCase in FemModel.Read(loadsPath).Loads)
+                foreach (var loadsPath in loadsPaths)
                 {
-                    model.Loads[loadCase.Key] = loadCase.Value;
-                }
+                    var loadCases = FemModel.Read(loadsPath).Loads;
+                    foreach (var (loadCase, loads) in loadCases)
+                    {
+                        var sum = model.Loads.TryGetValue(loadCase, out var earlier) ? earlier : model.Loads[loadCase] = new System.Collections.Generic.Dictionary<int, (double, double, double)>();
+                        foreach (var (node, (fx, fy, fz)) in loads)
+                        {
+                            sum.TryGetValue(node, out var f);
+                            sum[node] = (f.Fx + fx, f.Fy + fy, f.Fz + fz);
+                        }
+                    }
 
-                listing.Line($"Loads file: {Path.GetFileName(loadsPath)}, {model.Loads.Count} load cases");
+                    listing.Line($"Loads file: {Path.GetFileName(loadsPath)}, {loadCases.Count} load cases");
+                }
             }
             else
             {
@@ -104,9 +122,18 @@ namespace SesamPrograms
             listing.Line($"Results file: {resultsFile}");
             if (deck.Number(0, "SEPO") > 0)
             {
-                var reduction = $"{structure.Prefix}SESTRA{structure.Number}.LOG";
+                var reduction = fromMainSFile ? $"{structure.Prefix}S{structure.Number}" : $"{structure.Prefix}SESTRA{structure.Number}.LOG";
                 WriteReduction(run.PathOf(reduction), model, deck.Numbers("RAYL"));
                 listing.Line($"Superelement reduced to {model.Supernodes.Count} supernodes: {reduction}");
+                foreach (var match in fromMainSFile ? loadsPaths.Select(p => LoadsFileName.Match(Path.GetFileName(p))) : Enumerable.Empty<Match>())
+                {
+                    var sFile = run.PathOf($"{match.Groups["prefix"].Value}S{match.Groups["number"].Value}");
+                    var time = File.Exists(sFile + ".FEM") ? new InputDeck(File.ReadAllText(sFile + ".FEM")).Numbers("TIME") : new System.Collections.Generic.List<double>();
+                    if (time.Count >= 3)
+                    {
+                        File.WriteAllText(sFile, FormattableString.Invariant($"WAVE    {time[0]} {time[1]} {time[2]}\n"));
+                    }
+                }
             }
         }
 

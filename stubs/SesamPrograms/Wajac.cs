@@ -13,8 +13,8 @@ namespace SesamPrograms
     /// the structure file (structure prefix T n .FEM) in the working directory, and writes the
     /// loads of a regular Airy wave (of height Hs and period Tz for an irregular sea) on the
     /// submerged nodes, one load case per time step: the loads file (loads prefix L n .FEM,
-    /// BNLOAD cards), the S-file (loads prefix S n .FEM, the EQDS time axis and one TDLOAD card
-    /// per load case) and WAJAC.LIS with the surface elevation per time step. A buoyancy run
+    /// BNLOAD cards), the S-file (loads prefix S n .FEM, the TIME and EQDS time axes and one
+    /// TDLOAD card per load case) and WAJAC.LIS with the surface elevation per time step. A buoyancy run
     /// writes the calm-sea buoyancy of the submerged nodes into the BL and BS files instead.
     /// </summary>
     public static class Wajac
@@ -71,7 +71,9 @@ namespace SesamPrograms
             {
                 FemModel.WriteIdent(loads);
                 FemModel.WriteIdent(timings);
-                // The equation solver output times (start, step, end): one per load case.
+                // The calculation and the equation solver output times (start, step, end): one per
+                // load case.
+                timings.WriteCard("TIME", 0, timeStep, (steps - 1) * timeStep);
                 timings.WriteCard("EQDS", 0, timeStep, (steps - 1) * timeStep);
                 for (var step = 0; step < steps; step++)
                 {

@@ -421,6 +421,24 @@ namespace SesamWindManager.Tests.GALDALORSesam
         }
 
         [Fact]
+        public void FixedFlsLoadCaseWithMultipleLoadsFiles_GivesTheDamageOfOneLoadsFile()
+        {
+            var single = FixedFlsLoadCase();
+            var multiple = FixedFlsLoadCase();
+            // Wajac's loads go to Sestra through the main S-file.
+            multiple.UseMultipleLoadsFiles = true;
+
+            foreach (var lc in new[] { single, multiple })
+            {
+                Assert.Equal(TaskExecutionJobState.Completed, Run(new WindAnalysisJob(TaskRepository.GetTaskDefinition("WaveWindLoadCaseAnalysisTask"), lc.Combination, lc)).JobState);
+            }
+
+            Assert.Contains("LOAD    Main", File.ReadAllLines(Path.Combine(multiple.WorkingDirectory, "SESTRA.INP")).Select(l => l.TrimEnd()));
+            Assert.True(LowestElementDamage(single) > 0);
+            Assert.Equal(LowestElementDamage(single), LowestElementDamage(multiple));
+        }
+
+        [Fact]
         public void IntegratedFlsLoadCase_ReachesFrameworksDamageFromItsDirectResultsFile()
         {
             var lc = FixedFlsLoadCase();

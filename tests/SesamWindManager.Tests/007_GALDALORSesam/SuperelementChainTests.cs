@@ -69,17 +69,19 @@ namespace SesamWindManager.Tests.GALDALORSesam
 
         /// <summary>
         /// The superelement job of a combination, with the formats the menu and the command line
-        /// pass: Wajac's wave loads reduced by Sestra and converted into the format's file in the
-        /// project's superelement folder.
+        /// pass, with one loads file or multiple: Wajac's wave loads reduced by Sestra and
+        /// converted into the format's file in the project's superelement folder.
         /// </summary>
         [Theory]
-        [InlineData(SuperelementFormatType.BHawC, "*.dat", "Converting to BHawC")]
-        [InlineData(SuperelementFormatType.VTS_FLEX5, "*.ses", "Converting to VTS/Flex5")]
-        [InlineData(SuperelementFormatType.Bladed, "*.dat", "Converting to Bladed")]
-        public void SuperelementJob_ConvertsTheWaveLoadsIntoTheFormatsFile(SuperelementFormatType format, string pattern, string status)
+        [InlineData(SuperelementFormatType.BHawC, "*.dat", "Converting to BHawC", false)]
+        [InlineData(SuperelementFormatType.VTS_FLEX5, "*.ses", "Converting to VTS/Flex5", false)]
+        [InlineData(SuperelementFormatType.Bladed, "*.dat", "Converting to Bladed", false)]
+        [InlineData(SuperelementFormatType.BHawC, "*.dat", "Converting to BHawC", true)]
+        public void SuperelementJob_ConvertsTheWaveLoadsIntoTheFormatsFile(SuperelementFormatType format, string pattern, string status, bool multipleLoadsFiles)
         {
             var lc = LoadCase();
             lc.ConvertFormat = format;
+            lc.UseMultipleLoadsFiles = multipleLoadsFiles;
             lc.CreateWaveHeightFileLoadCase = lc.RunWajac = lc.RunConversionToBHawC = lc.RunSestra = true;
 
             Run("SuperElementLoadCaseAnalysisTask", lc);
@@ -92,9 +94,8 @@ namespace SesamWindManager.Tests.GALDALORSesam
         }
 
         /// <summary>
-        /// The Sestra step of a superelement job with multiple loads files and self weight, after
-        /// Wajac: Sestra gets the gravity loads for VTS/Flex5 and not for Bladed, as with a single
-        /// loads file.
+        /// A superelement job with multiple loads files and self weight: Sestra gets the gravity
+        /// loads for VTS/Flex5 and not for Bladed, as with a single loads file.
         /// </summary>
         [Theory]
         [InlineData(SuperelementFormatType.VTS_FLEX5, true)]
@@ -104,20 +105,11 @@ namespace SesamWindManager.Tests.GALDALORSesam
             var lc = LoadCase();
             lc.ConvertFormat = format;
             lc.Model.ProjectSettings.IncludeSelfWeight = lc.Model.ProjectSettings.UseSuperelementOutputTimeStep = true;
-            lc.UseMultipleLoadsFiles = lc.CreateWaveHeightFileLoadCase = lc.RunWajac = true;
+            lc.UseMultipleLoadsFiles = lc.CreateWaveHeightFileLoadCase = lc.RunWajac = lc.RunConversionToBHawC = lc.RunSestra = true;
             Run("SuperElementLoadCaseAnalysisTask", lc);
-
-            // The stand-ins write no Sestra time definitions for the conversion after Sestra, so
-            // only the Sestra step's input is made.
-            new MultipleLoadsFilesSestraInput().Make(lc);
 
             // A loads file of the superelement with the gravity load, beside Wajac's wave loads.
             Assert.Equal(sestraGravity, Directory.GetFiles(lc.WorkingDirectory, "*L1.FEM").Any(f => File.ReadAllText(f).Contains("BGRAV")));
-        }
-
-        private class MultipleLoadsFilesSestraInput : MLFSestraForBHawCTask
-        {
-            public void Make(SesamWindLoadcase lc) => PreExecute(null, lc);
         }
 
         /// <summary>

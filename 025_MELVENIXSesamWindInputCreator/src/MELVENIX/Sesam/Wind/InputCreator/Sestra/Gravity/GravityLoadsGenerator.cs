@@ -1,7 +1,7 @@
 using System;
-using System.Collections.Generic;
 using System.IO;
 using MELVENIX.Sesam.Wind.Common;
+using MELVENIX.Sesam.Wind.Helpers.FEMFile;
 using MELVENIX.Sesam.Wind.InputCreator.Sestra.SFile;
 using MELVENIX.Sesam.Wind.Logger;
 
@@ -19,8 +19,8 @@ namespace MELVENIX.Sesam.Wind.InputCreator.Sestra.Gravity
         {
             try
             {
-                var lLines = new List<string>(GravityCards.Bgrav(1, model.GravityZ)) { "IEND                0.00000000E+00  0.00000000E+00  0.00000000E+00" };
-                System.IO.File.WriteAllLines(model.LFileOutputPath, lLines);
+                System.IO.File.WriteAllLines(model.LFileOutputPath, GravityCards.Bgrav(1, model.GravityZ));
+                FileModification.AppendIendCardToEndOfFile(model.LFileOutputPath);
 
                 double step = model.LastTimeStep - model.FirstTimeStep;
                 if (System.IO.File.Exists(model.SourceSFilePath))
