@@ -14,8 +14,9 @@ namespace SesamPrograms
     /// loads of a regular Airy wave (of height Hs and period Tz for an irregular sea) on the
     /// submerged nodes, one load case per time step: the loads file (loads prefix L n .FEM,
     /// BNLOAD cards), the S-file (loads prefix S n .FEM, the TIME and EQDS time axes and one
-    /// TDLOAD card per load case) and WAJAC.LIS with the surface elevation per time step. A buoyancy run
-    /// writes the calm-sea buoyancy of the submerged nodes into the BL and BS files instead.
+    /// TDLOAD card per load case) and WAJAC.LIS with the surface elevation per time step. A
+    /// buoyancy run writes the calm-sea buoyancy of the submerged nodes into the BL and BS files
+    /// instead.
     /// </summary>
     public static class Wajac
     {
