@@ -68,9 +68,9 @@ namespace SesamWindFatigueResultsModel
         public static void UpdateApplicationUsed(string file, string application, string version, string startDate, string startTime, string numberOfProcessors, string availableDiskSpaceInGb, string availableMemoryInGb, string machineName, string os, bool cloudRun = true)
         {
             // Every update reads the whole file, changes one part and writes it all back. An
-            // unreadable file is replaced by a fresh result through GetDeserialized, so its old
-            // content is lost on write.
-            var fatigueResults = File.Exists(file) ? GetDeserialized(file) : new SesamWindFatigueResults.SesamWindFatigueResults();
+            // unreadable or locked file makes the update throw, so its old content is not written
+            // over; a file that reads but does not parse is replaced by a fresh result.
+            var fatigueResults = File.Exists(file) ? DeserializeForUpdate(file) : new SesamWindFatigueResults.SesamWindFatigueResults();
             List<SesamWindFatigueResultsApplication> applications;
             if (fatigueResults.ApplicationsUsed == null)
             {
@@ -110,7 +110,7 @@ namespace SesamWindFatigueResultsModel
                 
         public static void UpdateModelData(string file, int numberOfNodes, int numberOfElements, int numberOfElementsBetweenSeaLevelAndMudline, string numberOfWaveComponents ,string numberOfScreenedElements, string numberOfHotspots)
         {
-            var fatigueResults = File.Exists(file) ? GetDeserialized(file) : new SesamWindFatigueResults.SesamWindFatigueResults();
+            var fatigueResults = File.Exists(file) ? DeserializeForUpdate(file) : new SesamWindFatigueResults.SesamWindFatigueResults();
             fatigueResults.AnalysisInformation ??= new SesamWindFatigueResultsAnalysisInformation();
             
             fatigueResults.AnalysisInformation.ModelData = new SesamWindFatigueResultsAnalysisInformationModelData { NumberOfNodes = numberOfNodes, NumberOfElements = numberOfElements, ElementsBetweenSeaLevelAndMudLine = numberOfElementsBetweenSeaLevelAndMudline, NumberOfWaveComponents = numberOfWaveComponents,NumberOfScreenedElements = numberOfScreenedElements, NumberOfHotspots = numberOfHotspots};
@@ -124,7 +124,7 @@ namespace SesamWindFatigueResultsModel
 
         public static void UpdateModelDataWithSesamCoreInformation(string file, int numberOfHotspots, int numberOfScreenedElements)
         {
-            var fatigueResults = File.Exists(file) ? GetDeserialized(file) : new SesamWindFatigueResults.SesamWindFatigueResults();
+            var fatigueResults = File.Exists(file) ? DeserializeForUpdate(file) : new SesamWindFatigueResults.SesamWindFatigueResults();
             fatigueResults.AnalysisInformation ??= new SesamWindFatigueResultsAnalysisInformation();
             fatigueResults.AnalysisInformation.ModelData ??= new SesamWindFatigueResultsAnalysisInformationModelData();
             // The existing node, element and wave counts are carried over, and only the hotspot
@@ -144,7 +144,7 @@ namespace SesamWindFatigueResultsModel
 
         public static void UpdateMetaData(SesamWindExtensionSetUp model, string file, bool waveWindAnalysis, bool superElementCreation, SuperelementFormatType formatType, bool dynamicDirectTimeIntegrationAnalysis, bool dynamicModalSuperpositionAnalysis, bool quasiStaticAnalysis, long diskSpace, double availableMemory, int processors, int processes, string machineName, string diskName, string daysLeft, string predictedRuntime, string lower, string upper)
         {
-            var fatigueResults = File.Exists(file) ? GetDeserialized(file) : new SesamWindFatigueResults.SesamWindFatigueResults();
+            var fatigueResults = File.Exists(file) ? DeserializeForUpdate(file) : new SesamWindFatigueResults.SesamWindFatigueResults();
             fatigueResults.AnalysisInformation ??= new SesamWindFatigueResultsAnalysisInformation();
             fatigueResults.AnalysisInformation.MetaData = new SesamWindFatigueResultsAnalysisInformationMetaData
             {
@@ -178,7 +178,7 @@ namespace SesamWindFatigueResultsModel
 
         public static void UpdateTiming(string file, double simulationLength, double waveTimeStep, double structuralAnalysisTimeStep, double finalTimeStep)
         {
-            var fatigueResults = File.Exists(file) ? GetDeserialized(file) : new SesamWindFatigueResults.SesamWindFatigueResults();
+            var fatigueResults = File.Exists(file) ? DeserializeForUpdate(file) : new SesamWindFatigueResults.SesamWindFatigueResults();
             fatigueResults.AnalysisInformation ??= new SesamWindFatigueResultsAnalysisInformation();
             fatigueResults.AnalysisInformation.Timing = new SesamWindFatigueResultsAnalysisInformationTiming { SimulationLength = simulationLength, WaveTimeStep = waveTimeStep, StructuralAnalysisTimeStep = structuralAnalysisTimeStep, FinalTimeStep = finalTimeStep };
 
@@ -190,7 +190,7 @@ namespace SesamWindFatigueResultsModel
             // These updates only change an existing entry. With no file or no application list,
             // nothing is written.
             if (!File.Exists(file)) return;
-            var fatigueResults = GetDeserialized(file);
+            var fatigueResults = DeserializeForUpdate(file);
             if (fatigueResults.ApplicationsUsed == null) return;
 
             var applications = fatigueResults.ApplicationsUsed.ToList();
@@ -218,7 +218,7 @@ namespace SesamWindFatigueResultsModel
 
         public static void UpdateSelectedAnalysisStepsForTheRun(string file, SesamWindFatigueResultsAnalysisInformationSelectedAnalysisStepsForTheRun analysisSteps)
         {
-            var fatigueResults = File.Exists(file) ? GetDeserialized(file) : new SesamWindFatigueResults.SesamWindFatigueResults();
+            var fatigueResults = File.Exists(file) ? DeserializeForUpdate(file) : new SesamWindFatigueResults.SesamWindFatigueResults();
             fatigueResults.AnalysisInformation ??= new SesamWindFatigueResultsAnalysisInformation();
 
             fatigueResults.AnalysisInformation.SelectedAnalysisStepsForTheRun = analysisSteps;
@@ -228,7 +228,7 @@ namespace SesamWindFatigueResultsModel
         public static void UpdateApplicationUsedMessage(string file, string application, string message)
         {
             if (!File.Exists(file)) return;
-            var fatigueResults = GetDeserialized(file);
+            var fatigueResults = DeserializeForUpdate(file);
             if (fatigueResults.ApplicationsUsed == null) return;
 
             var applications = fatigueResults.ApplicationsUsed.ToList();
@@ -251,7 +251,7 @@ namespace SesamWindFatigueResultsModel
         public static void RemoveApplicationReference(string applicationUsedXmlFilePath, string applicationName)
         {
             if (!File.Exists(applicationUsedXmlFilePath)) return;
-            var fatigueResults = GetDeserialized(applicationUsedXmlFilePath);
+            var fatigueResults = DeserializeForUpdate(applicationUsedXmlFilePath);
             if (fatigueResults.ApplicationsUsed == null) return;
 
             fatigueResults.ApplicationsUsed = fatigueResults.ApplicationsUsed.Where(x => !string.Equals(x.Name, applicationName, StringComparison.InvariantCultureIgnoreCase)).ToArray();
@@ -424,6 +424,20 @@ namespace SesamWindFatigueResultsModel
             catch (Exception)
             {
                 // Ignore problems with the serialization of the file
+                return new SesamWindFatigueResults.SesamWindFatigueResults();
+            }
+        }
+
+        private static SesamWindFatigueResults.SesamWindFatigueResults DeserializeForUpdate(string resultFile)
+        {
+            try
+            {
+                return XmlSerialization<SesamWindFatigueResults.SesamWindFatigueResults>.Deserialize(resultFile);
+            }
+            catch (Exception exception) when (exception is not IOException and not UnauthorizedAccessException)
+            {
+                // Only parse errors give an empty result; read errors are passed on, so an update
+                // never writes over a file it could not read.
                 return new SesamWindFatigueResults.SesamWindFatigueResults();
             }
         }
