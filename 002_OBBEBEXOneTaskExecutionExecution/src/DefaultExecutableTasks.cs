@@ -194,9 +194,9 @@ namespace OBBEBEX.One.TaskExecution.ExecutionModel
                 {
                     SendOrPostCallback act = o =>
                     {
-                        // A null context fails this type check, so a null context with a captured
-                        // sync context doesn't run the action.
-                        if (o is TData)
+                        // A null context is passed through as well, so the action also runs for a
+                        // null context with a captured sync context.
+                        if (o is TData || o == null)
                         {
                             ActionToExecute((TData)o);
                         }
@@ -353,6 +353,8 @@ namespace OBBEBEX.One.TaskExecution.ExecutionModel
                     }
                     reader.ReadToFollowing("Task");
                 }
+                if (reader.NodeType == XmlNodeType.EndElement && reader.Name == "Tasks")
+                    reader.ReadEndElement();
             }
 
             reader.ReadEndElement();
