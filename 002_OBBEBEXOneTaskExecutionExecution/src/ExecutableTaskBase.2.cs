@@ -94,9 +94,12 @@ namespace OBBEBEX.One.TaskExecution.ExecutionModel
                 scope.Update();
                 throw new TaskException(this, scope, "Task faulted during execution", e);
             }
+            finally
+            {
+                // Restore execution context
+                Scope.Current = oldScope;
+            }
 
-            // Restore execution context
-            Scope.Current = oldScope;
             PostExecute(scope, context);
 
             scope.State = TaskProgressEventType.TaskCompleted;
