@@ -406,9 +406,12 @@ namespace OBBEBEX.One.TaskExecution.ExecutionModel
                     scope.Update();
                     throw new TaskException(this, scope, "Task faulted during execution", e);
                 }
+                finally
+                {
+                    // Restore execution context
+                    Scope.Current = oldScope;
+                }
 
-                // Restore execution context
-                Scope.Current = oldScope;
                 // PostExecute runs only on success, and it can still suspend or abort after the
                 // work is done.
                 PostExecute(scope, context);
