@@ -32,10 +32,8 @@ namespace OBBEBEX.One.TaskExecution.ExecutionModel
             // A builder that returns null makes the run an empty success.
             if (_task != null)
             {
-                // The inner task runs in this builder's scope. That scope is already bound to the
-                // builder, so the inner task's scope check rejects it unless the two are the same
-                // instance.
-                _task.Execute(scope, context);
+                // The inner task runs in a nested scope, so the scope check passes.
+                _task.Execute(scope.NestScope(_task, context), context);
             }
         }
 
