@@ -69,7 +69,7 @@ public static class Parallel
         }
     }
     /// <summary>
-    /// Splits the indices 0 to n-1 the same way; each chunk signals its own event, and the caller
+    /// Splits the indices i0 to n-1 the same way; each chunk signals its own event, and the caller
     /// waits on all of them in turn.
     /// </summary>
     public static void For(int i0, int n, Action<int> body)
@@ -77,9 +77,9 @@ public static class Parallel
         var c = ProcessorCount;
         int threadCompletionCount = 0;
 
-        var nDataPerThread = n / c;
+        var nDataPerThread = (n - i0) / c;
 
-        if (n % c != 0)
+        if ((n - i0) % c != 0)
         {
             nDataPerThread += 1;
         }
@@ -93,7 +93,7 @@ public static class Parallel
         WaitCallback wc = delegate(object d)
         {
             int o = (int)d;
-            int start = o * nDataPerThread;
+            int start = i0 + o * nDataPerThread;
             for (int i = start; i < start + nDataPerThread; i++)
             {
                 if (i >= n) { break; }
