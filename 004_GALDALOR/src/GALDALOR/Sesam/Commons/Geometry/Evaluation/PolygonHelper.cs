@@ -51,7 +51,7 @@ namespace GALDALOR.Sesam.Commons.Geometry.Evaluation
 
             // A zero-area or degenerate polygon divides by zero here, which gives NaN or infinite
             // coordinates rather than an exception.
-            return new Point(cx / 6 / areaNot2, cy / 6 / areaNot2);
+            return new Point(cx / 3 / areaNot2, cy / 3 / areaNot2);
         }
 
         /// <summary>
