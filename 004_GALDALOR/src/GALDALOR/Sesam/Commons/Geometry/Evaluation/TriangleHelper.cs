@@ -73,6 +73,7 @@ namespace GALDALOR.Sesam.Commons.Geometry.Evaluation
                 return; // xx, xy, yy are all 0
             }
 
+            var flip = Vector3D.DotProduct(normal, Vector3D.CrossProduct(xAxis, yAxis)) < 0;
             for (int i = 0; i < 3; i++)
             {
                 var v = p[i] - center;
@@ -85,10 +86,9 @@ namespace GALDALOR.Sesam.Commons.Geometry.Evaluation
                 // Twice the signed area that this edge sweeps about center, measured in the
                 // xAxis/yAxis frame.
                 var area = x * yp1 - xp1 * y;
-                // Each edge term is flipped to match the sign of check, so the result does not
-                // depend on which way xAxis and yAxis are oriented relative to normal. When area
-                // is 0, Math.Sign gives 0 and nothing changes.
-                if (Math.Sign(area) != Math.Sign(check))
+                // Every edge term is flipped together when xAxis and yAxis are oriented against
+                // normal, so the result does not depend on that orientation.
+                if (flip)
                     area = -area; // adjust sign
                 iyy += (y * y + y * yp1 + yp1 * yp1) * area;
                 ixx += (x * x + x * xp1 + xp1 * xp1) * area;
@@ -289,7 +289,7 @@ namespace GALDALOR.Sesam.Commons.Geometry.Evaluation
             {
                 result.triangleFractions = new double[][] { w1, w2, w3 };
                 result.isAbove = new bool[] { d2 > 0 };
-                result.segmentFractions = (d2 > 0) ? null : new double[][] { w3, w1 };
+                result.segmentFractions = (d2 > 0) ? null : new double[][] { w1, w3 };
                 result.didSplit = true;
             }
             else if (d2 == 0 && d3 == 0)
