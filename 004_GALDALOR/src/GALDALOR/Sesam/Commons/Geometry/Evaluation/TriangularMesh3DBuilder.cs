@@ -107,9 +107,9 @@ namespace GALDALOR.Sesam.Commons.Geometry.Evaluation
 				nodeThickness?.Add(0.0);
 			}
 
-			// Loop runs to Length inclusive, so i % Length wraps the last triangle back to corner
-			// 1. With 5 points this gives (0,1,2), (0,2,3), (0,3,4), (0,4,0).
-			for (int i = 2; i <= points.Length; i++)
+			// Each triangle joins corner 0 with two neighbouring corners.
+			// With 5 points this gives (0,1,2), (0,2,3), (0,3,4).
+			for (int i = 2; i < points.Length; i++)
 			{
 				triangleIndices.Add(originalPosCount + 0);
 				triangleIndices.Add(originalPosCount + i - 1);
