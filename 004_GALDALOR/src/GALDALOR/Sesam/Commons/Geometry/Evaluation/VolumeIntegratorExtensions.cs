@@ -57,9 +57,8 @@ namespace GALDALOR.Sesam.Commons.Geometry.Evaluation {
                 // The trimming plane determines the center of rotation, everything else is trivial.
 
                 VolumeIntegrationOptions op = options.Clone();
-                // For non-parallel planes the moment centre is moved onto their line of
-                // intersection.
-                op.CenterOfIntegration = partIntegratorPlane.GetPlaneIntersectionPoint(plane.Plane);
+                // For non-parallel planes the moment centre is the trimming plane position.
+                op.CenterOfIntegration = plane.Position;
                 return partIntegrator.Integrate(plane, op);
             }
         }
