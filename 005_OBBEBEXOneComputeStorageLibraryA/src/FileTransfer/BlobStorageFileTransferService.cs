@@ -434,7 +434,7 @@ namespace OBBEBEX.One.Compute.StorageLibrary.Azure.FileTransfer
             }
 
             // We only do the file-based retry for those files that failed due to blob directory transfer or if we didn't get a single retry success for any of the transfers.
-            if (SingleFileTransfersToRetry.IsEmpty)
+            if (SingleFileTransfersToRetry.IsEmpty && transferStatus != null)
             {
                 // No need for further actions, so return success result. Failures is indicated by failed transfers to retry.
                 return new FileTransferResult(blobDirectoryRef.Uri.AbsolutePath, $"{GetLogPrefix()}BLOB directory '{blobDirectoryRef.Uri.AbsolutePath}' transferred. {transferStatus.NumberOfFilesTransferred} files transferred.", WorkStatus.CompletedSuccessfully);
@@ -477,6 +477,7 @@ namespace OBBEBEX.One.Compute.StorageLibrary.Azure.FileTransfer
                         catch (Exception e) // Exceptions in one or more file copy tasks, which will be caught by default single file transfer handling.
                         {
                             Log(e);
+                            SingleFileTransfersToRetry[destPath] = sourceBlob;
                             // Retries after an exception resume from the last checkpoint of the
                             // failed context.
                             singleFileContext = CreateSingleTransferContext(FileDownloadedCallback, FileFailedDownloadCallback, singleFileContext.LastCheckpoint);
@@ -484,12 +485,17 @@ namespace OBBEBEX.One.Compute.StorageLibrary.Azure.FileTransfer
                         }
                     }
 
+                    if (FailedFileTransfers.TryRemove(destPath, out var failedBlob))
+                    {
+                        SingleFileTransfersToRetry[destPath] = failedBlob;
+                    }
+
                     // Success is returned as soon as the retry set becomes empty, even partway
                     // through the outer loops.
                     if (SingleFileTransfersToRetry.IsEmpty)
                     {
                         // No need for further actions, so return success result. Failures is indicated by failed transfers to retry.
-                        return new FileTransferResult(blobDirectoryRef.Uri.AbsolutePath, $"{GetLogPrefix()}BLOB directory '{blobDirectoryRef.Uri.AbsolutePath}' transferred. {transferStatus.NumberOfFilesTransferred} files transferred.", WorkStatus.CompletedSuccessfully);
+                        return new FileTransferResult(blobDirectoryRef.Uri.AbsolutePath, $"{GetLogPrefix()}BLOB directory '{blobDirectoryRef.Uri.AbsolutePath}' transferred. {transferStatus?.NumberOfFilesTransferred ?? 0} files transferred.", WorkStatus.CompletedSuccessfully);
                     }
                 }
             }
@@ -501,6 +507,7 @@ namespace OBBEBEX.One.Compute.StorageLibrary.Azure.FileTransfer
                 string destPath = failedTransfer.Key;
                 var blob = failedTransfer.Value;
                 Log($"Failed to download single file '{blob.Uri.AbsolutePath}' -> '{destPath}' after {MaxNumberOfUploadRetries} tries.");
+                SingleFileTransfersToRetry.TryRemove(destPath, out _);
                 var transferEventArgs = new TransferEventArgs(blob, destPath);
                 InvokeThreadSafeEvent(null, transferEventArgs, FileFailed);
             }
@@ -607,7 +614,7 @@ namespace OBBEBEX.One.Compute.StorageLibrary.Azure.FileTransfer
             }
 
             // Re-upload each file that failed, until max. retries is exceeded.
-            if (SingleFileTransfersToRetry.IsEmpty)
+            if (!SingleFileTransfersToRetry.ContainsKey(filePath))
             {
                 return new FileTransferResult(filePath, $"{GetLogPrefix()}File '{filePath}' transferred.", WorkStatus.CompletedSuccessfully);
             }
@@ -646,7 +653,12 @@ namespace OBBEBEX.One.Compute.StorageLibrary.Azure.FileTransfer
                         }
                     }
 
-                    if (SingleFileTransfersToRetry.IsEmpty)
+                    if (FailedFileTransfers.TryRemove(filePath, out var failedBlob))
+                    {
+                        SingleFileTransfersToRetry[filePath] = failedBlob;
+                    }
+
+                    if (!SingleFileTransfersToRetry.ContainsKey(filePath))
                     {
                         return new FileTransferResult(filePath, $"{GetLogPrefix()}File '{filePath}' transferred.", WorkStatus.CompletedSuccessfully);
                     }
