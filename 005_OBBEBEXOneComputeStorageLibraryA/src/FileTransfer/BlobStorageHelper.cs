@@ -76,7 +76,7 @@ namespace OBBEBEX.One.Compute.StorageLibrary.Azure.FileTransfer
             // The trailing slash makes MakeRelativeUri yield the blob name, for example
             // "dir/a.txt", rather than a path that begins with the container name.
             Uri relativeUri = blobContainer.Uri.Append("/").MakeRelativeUri(fileUri);
-            var fileBlob = blobContainer.GetBlockBlobReference(relativeUri.ToString());
+            var fileBlob = blobContainer.GetBlockBlobReference(Uri.UnescapeDataString(relativeUri.OriginalString));
             await fileBlob.DeleteIfExistsAsync();
         }
 
@@ -203,7 +203,11 @@ namespace OBBEBEX.One.Compute.StorageLibrary.Azure.FileTransfer
                         blob,
                         new UploadOptions { DestinationAccessCondition = AccessCondition.GenerateIfModifiedSinceCondition(DateTimeOffset.MinValue) },
                         context)
-                    .ContinueWith(ct => progressCallback(Interlocked.Increment(ref fileCount)));
+                    .ContinueWith(ct =>
+                    {
+                        ct.GetAwaiter().GetResult();
+                        progressCallback(Interlocked.Increment(ref fileCount));
+                    });
 
                 yield return task;
             }
