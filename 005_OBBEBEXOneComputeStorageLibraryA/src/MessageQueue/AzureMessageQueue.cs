@@ -188,7 +188,7 @@ namespace OBBEBEX.One.Compute.StorageLibrary.Azure.MessageQueue
                 }
 
                 var loggingTask = this.Logger.LogErrorAsync(LoggingSource, exception.Message);
-                var errorTask = this.ErrorQueue?.SendMessageAsync(receivedMessage.MessageText);
+                var errorTask = this.ErrorQueue?.SendMessageAsync(receivedMessage.MessageText) ?? Task.CompletedTask;
                 var deleteTask = DeleteMessageAsync(receivedMessage);
 
                 await Task.WhenAll(loggingTask, errorTask, deleteTask);
@@ -240,7 +240,7 @@ namespace OBBEBEX.One.Compute.StorageLibrary.Azure.MessageQueue
                 }
             }
 
-            var fatalTask = this.ErrorQueue?.SendMessageAsync(message.MessageText);
+            var fatalTask = this.ErrorQueue?.SendMessageAsync(message.MessageText) ?? Task.CompletedTask;
             var deleteTask = DeleteMessageAsync(message);
 
             await Task.WhenAll(loggingTask, fatalTask, deleteTask);
@@ -374,7 +374,13 @@ namespace OBBEBEX.One.Compute.StorageLibrary.Azure.MessageQueue
 
                 var tasks = new List<Task>();
 
-                foreach (var message in this.CurrentMessages)
+                List<QueueMessage> currentMessages;
+                lock (this.CurrentMessages)
+                {
+                    currentMessages = this.CurrentMessages.ToList();
+                }
+
+                foreach (var message in currentMessages)
                 {
                     try
                     {
@@ -389,7 +395,15 @@ namespace OBBEBEX.One.Compute.StorageLibrary.Azure.MessageQueue
                     }
                 }
 
-                await Task.WhenAll(tasks);
+                try
+                {
+                    await Task.WhenAll(tasks);
+                }
+                catch (System.Exception exception)
+                {
+                    Trace.WriteLine("**** Failed to update the message visibility time for one or more messages.");
+                    Trace.WriteLine(exception);
+                }
             }
         }
 
