@@ -214,9 +214,13 @@ namespace GALDALOR.Sesam.Commons.IO
       {
         return false;
       }
-      // The comparison is a case-insensitive prefix test on the file's directory, so a file
-      // directly inside directory also counts.
-      return fileDirectory.ToUpper(CultureInfo.CurrentCulture).StartsWith(directory.ToUpper(CultureInfo.CurrentCulture));
+      // The comparison is a case-insensitive prefix test on the file's directory that must end at
+      // a separator, so a file directly inside directory also counts.
+      string upperDirectory = directory.TrimEnd(Path.DirectorySeparatorChar, Path.AltDirectorySeparatorChar).ToUpper(CultureInfo.CurrentCulture);
+      string upperFileDirectory = fileDirectory.ToUpper(CultureInfo.CurrentCulture);
+      return upperFileDirectory == upperDirectory ||
+             upperFileDirectory.StartsWith(upperDirectory + Path.DirectorySeparatorChar) ||
+             upperFileDirectory.StartsWith(upperDirectory + Path.AltDirectorySeparatorChar);
     }
   }
 }
