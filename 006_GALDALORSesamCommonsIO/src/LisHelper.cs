@@ -13,9 +13,9 @@ namespace GALDALOR.Sesam.Commons.IO
     /// <returns>The input file declared in the specified arguments.</returns>
     public static string GetInputFile(string args)
     {
-      // Both the leading .* and the (.*) are greedy. The group takes everything after the last
-      // "/input=" to the end of the string, so any arguments after it are included too.
-      var regexFindInput = new Regex(@".*/input=(.*)\s*");
+      // The leading .* is greedy, so the last "/input=" is used. The group stops before the next
+      // "/" argument or any trailing whitespace, so later arguments are not included.
+      var regexFindInput = new Regex(@".*/input=(.*?)(?=\s+/|\s*$)");
 
       Match match = regexFindInput.Match(args);
       if (!match.Success)
