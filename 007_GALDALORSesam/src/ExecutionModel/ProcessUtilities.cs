@@ -20,6 +20,9 @@ namespace GALDALOR.Sesam.ExecutionModel
         [DllImport("kernel32.dll")]
         private static extern bool Process32Next(IntPtr hSnapshot, ref PROCESSENTRY32 lppe);
 
+        [DllImport("kernel32.dll", SetLastError = true)]
+        private static extern bool CloseHandle(IntPtr hObject);
+
         /// <summary>
         /// Field order and the 260-character name buffer must match the native layout, or the
         /// snapshot walk reads garbage.
@@ -84,7 +87,7 @@ namespace GALDALOR.Sesam.ExecutionModel
 
         /// <summary>
         /// Returns 0 when the snapshot fails, the id is absent or the parent id is 0; the snapshot
-        /// handle is never closed here.
+        /// handle is closed before returning.
         /// </summary>
         private static int GetParentProcess(int currentProcessId)
         {
@@ -104,6 +107,7 @@ namespace GALDALOR.Sesam.ExecutionModel
 
             if (!Process32First(handle, ref pEntry))
             {
+                CloseHandle(handle);
                 return 0;
             }
 
@@ -117,6 +121,7 @@ namespace GALDALOR.Sesam.ExecutionModel
                 }
             } while (ret == 0 && Process32Next(handle, ref pEntry));
 
+            CloseHandle(handle);
             return ret;
         }
     }
