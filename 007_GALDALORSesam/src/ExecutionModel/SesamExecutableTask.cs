@@ -800,6 +800,9 @@ namespace GALDALOR.Sesam.ExecutionModel
 
             var process = System.Diagnostics.Process.Start(processStartInfo);
 
+            // Standard error is drained while the process runs, so a full pipe cannot block it.
+            var errorReadTask = ApplicationHasNoStandardErrorStream ? null : process?.StandardError.ReadToEndAsync();
+
             // Both trackers are reset for each run, so values from a previous run on this instance
             // do not carry over.
             MinDiskSpaceDuringProcessing = long.MaxValue;
@@ -855,9 +858,9 @@ namespace GALDALOR.Sesam.ExecutionModel
                 return;
             }
             
-            // Standard error is read only after exit. For a null process, or when the stream is
-            // not redirected, the error text is empty.
-            var error = ApplicationHasNoStandardErrorStream ? string.Empty : process?.StandardError.ReadToEnd();
+            // Standard error is collected while the process runs. For a null process, or when the
+            // stream is not redirected, the error text is empty.
+            var error = ApplicationHasNoStandardErrorStream ? string.Empty : errorReadTask?.Result;
             var message2 = $"{Application} {exePath} terminated with exit code {process?.ExitCode}. {error}";
             // Newlines are removed so the message stays on one line in the status and the XML
             // record.
