@@ -68,9 +68,10 @@ namespace GALDALOR.Sesam.Wind.ExecutionModel
 
         protected override void PostExecute(IScope scope, object context)
         {
+            SesamWindLoadcase lc = null;
             try
             {
-                var lc = ExecutionFileHelper.GetLc(context);
+                lc = ExecutionFileHelper.GetLc(context);
 
                 Log.Info((object)$"PostExecute FrameworkTask: {lc.WorkingDirectory}. Initial Working folder: {lc.InitialWorkingDirectory}.");
 
@@ -91,17 +92,21 @@ namespace GALDALOR.Sesam.Wind.ExecutionModel
                             Log.Error((object)message);
                 }
 
-                // This throws when the log reports errors. The outer catch logs it, so PostExecute
-                // itself does not fail.
+                // This throws when the log reports errors. The outer catch logs it and passes it
+                // on, so the task fails.
                 CheckFolderForErrorsInMlgFile(lc);
-
-                // The working folder is restored to the initial folder so later tasks do not
-                // inherit the Framework subfolder.
-                lc.WorkingDirectory = lc.InitialWorkingDirectory;
             }
             catch (Exception e)
             {
                 Log.Error((object)"PostExecute ", e);
+                throw;
+            }
+            finally
+            {
+                // The working folder is restored to the initial folder so later tasks do not
+                // inherit the Framework subfolder.
+                if (lc != null)
+                    lc.WorkingDirectory = lc.InitialWorkingDirectory;
             }
         }
 
