@@ -744,6 +744,12 @@ namespace GALDALOR.Sesam.Wind.ExecutionModel.Helpers
             try
             {
                 FileUtils.EnsureDirectoryExists(destinationDirectory);
+                if (destinationFileWithPath != null && string.Equals(Path.GetFullPath(originFileWithPath),
+                        Path.GetFullPath(destinationFileWithPath), StringComparison.OrdinalIgnoreCase))
+                {
+                    SetFileAttributeToNormal(destinationFileWithPath);
+                    return true;
+                }
                 // A leftover read-only copy must be made writable before it can be deleted.
                 if (File.Exists(destinationFileWithPath)) // Have to remove file attributes if it might exist from the past
                 {
