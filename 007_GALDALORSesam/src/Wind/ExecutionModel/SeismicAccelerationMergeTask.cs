@@ -125,7 +125,7 @@ public class SeismicAccelerationMergeTask : SesamExecutableTask<SesamWindLoadcas
         // displacement-controlled runs that use the merger and give a seismic type per node.
         if (lc.Model.ProjectSettings.DisplacementControlledAnalysis && lc.RunMerger && lc.Model.ProjectSettings.UseDifferentSeismicTypePerPrescribedNode)
         {
-            CheckThatSeismicDataIsNotAppliedToDisplacementNodes(lc, seismicAccelerationFilePath);
+            CheckThatSeismicDataIsNotAppliedToDisplacementNodes(lc, seismicAccelerationFilePath, seismicDisplacementFilePath);
         }
 
         string lFilePath = "";
@@ -268,7 +268,7 @@ public class SeismicAccelerationMergeTask : SesamExecutableTask<SesamWindLoadcas
                 loadCase.ConvertFormat != SuperelementFormatType.None;
     }
 
-    private static void CheckThatSeismicDataIsNotAppliedToDisplacementNodes(SesamWindLoadcase lc, string seismicAccFilePath)
+    private static void CheckThatSeismicDataIsNotAppliedToDisplacementNodes(SesamWindLoadcase lc, string seismicAccFilePath, string seismicDisplFilePath)
     {
         var wind_interfaceNodeId = lc.WindMergeData.InterfaceNodeInternalNodeNumber;
         var isMultipleWindPoints = lc.Model.ProjectSettings.UseWindMultipleLoadPoints;
@@ -297,7 +297,6 @@ public class SeismicAccelerationMergeTask : SesamExecutableTask<SesamWindLoadcas
         }
 
         var useDifferentSeismicTypePerPrescribedNode = lc.Model.ProjectSettings.UseDifferentSeismicTypePerPrescribedNode;
-        var seismicDisplFilePath = lc.Combination.SeismicDisplacementInputFile;
 
         //Checking wind file for nodes
         var errors = new List<LoadsValidationError>();
