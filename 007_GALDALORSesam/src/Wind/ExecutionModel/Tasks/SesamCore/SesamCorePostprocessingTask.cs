@@ -107,7 +107,7 @@ public class SesamCorePostprocessingTask : SesamCoreBaseTask
         SesamCoreContext input, SesamWindLoadcase loadcase = null)
     {
         // The -p flag selects post-processing; the other flags match the full analysis task.
-        return $"fatigue -p -i {jsonFilePath} -wd {loadcaseDirectory}"
+        return $"fatigue -p -i \"{jsonFilePath}\" -wd \"{loadcaseDirectory}\""
                + (input.RunHotSpotsCheck ? " -hs" : string.Empty)
                + (input.RunScreeningCheck ? " -s" : string.Empty)
                + (input.Debug ? " -dbg" : string.Empty)
