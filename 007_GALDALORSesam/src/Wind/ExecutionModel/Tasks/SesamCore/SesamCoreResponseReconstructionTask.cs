@@ -98,10 +98,10 @@ public sealed class SesamCoreResponseReconstructionTask : SesamCoreBaseTask
             LogAndThrowException(errorMessage, loadcase.WorkingDirectory, GetDisplayApplicationName(), nameof(PreExecute));
         }
 
-        // The SIMA folder must be set and exist. The existence check is made with the path as
-        // stored, before it is joined to the project directory.
+        // The SIMA folder must be set and exist. The existence check is made with the path
+        // joined to the project directory.
         if (string.IsNullOrEmpty(loadcase.Combination.SimaOutputFilesFolder) ||
-            !Directory.Exists(loadcase.Combination.SimaOutputFilesFolder))
+            !Directory.Exists(Path.Combine(loadcase.ProjectDirectory, loadcase.Combination.SimaOutputFilesFolder)))
         {
             LogAndThrowException("Sima output files folder is missing.",
                 loadcase.WorkingDirectory,
