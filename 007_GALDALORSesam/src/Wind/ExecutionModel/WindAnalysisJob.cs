@@ -167,7 +167,7 @@ public class WindAnalysisJob : INotifyPropertyChanged
                 EventType = TaskExecutionEventType.Progress,
                 Progress = progress,
                 JobState = JobState,
-                JobId = Guid.Parse(JobId)
+                JobId = ParseJobId()
             };
             RaisePropertyChanged("Progress", e);
         }
@@ -189,7 +189,7 @@ public class WindAnalysisJob : INotifyPropertyChanged
             {
                 EventType = TaskExecutionEventType.Message,
                 Message = statusMessage,
-                JobId = Guid.Parse(JobId)
+                JobId = ParseJobId()
             };
 
             RaisePropertyChanged("StatusMessage", e);
@@ -230,11 +230,16 @@ public class WindAnalysisJob : INotifyPropertyChanged
                     JobState = jobState,
                     Time = DateTime.UtcNow,
                     Progress = progress,
-                    JobId = Guid.Parse(JobId)
+                    JobId = ParseJobId()
                 };
             }
             RaisePropertyChanged("JobState", e, oldValue);
         }
+    }
+
+    private Guid ParseJobId()
+    {
+        return Guid.TryParse(JobId, out var id) ? id : Guid.Empty;
     }
 
     public bool CanRun
@@ -253,6 +258,7 @@ public class WindAnalysisJob : INotifyPropertyChanged
         // e.g. "C:\work\LC1" gives "C:\work\LC1\PermanentLoads".
         Loadcase.StaticLoadCaseWorkingDirectory = Path.Combine(Loadcase.InitialWorkingDirectory, "PermanentLoads");
         Loadcase.FrameworkWorkingDirectories ??= new List<string>();
+        Loadcase.FrameworkWorkingDirectories.Clear();
         var i = 0;
         // Covers indices 0 to NumberOfAdditionalFrameworkFiles inclusive, e.g. 2 gives 0, 1, 2. A
         // null Model or ProjectSettings makes the lifted comparison false, so no folders are
