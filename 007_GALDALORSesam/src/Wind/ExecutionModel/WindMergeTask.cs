@@ -211,7 +211,7 @@ namespace GALDALOR.Sesam.Wind.ExecutionModel
             {
                 // SingleOrDefault throws when more than one file name contains the prefix; that
                 // lands in the catch and yields false.
-                bool wajacLOutputFilesExist = string.IsNullOrEmpty(Directory.GetFiles(dlcDirectory).SingleOrDefault(f => Path.GetFileName(f).Contains(mergedPrefix)));
+                bool wajacLOutputFilesExist = !string.IsNullOrEmpty(Directory.GetFiles(dlcDirectory).SingleOrDefault(f => Path.GetFileName(f).Contains(mergedPrefix)));
                 return wajacLOutputFilesExist;
             }
             catch (Exception e)
