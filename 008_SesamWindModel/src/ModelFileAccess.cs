@@ -145,7 +145,7 @@ namespace SesamWindModel
                 // NumberStyles.Any accepts surrounding white space, so entries after the split
                 // need no trimming. An entry that does not parse becomes the default instead of
                 // being dropped, so the entry count matches the input.
-                if (Double.TryParse(entry, NumberStyles.Any, CultureInfo.InvariantCulture, out double value))
+                if (Double.TryParse(entry.Replace(',', '.'), NumberStyles.Any & ~NumberStyles.AllowThousands, CultureInfo.InvariantCulture, out double value))
                 {
                     doubles.Add(value);
                 }
