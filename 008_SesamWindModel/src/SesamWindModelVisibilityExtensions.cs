@@ -32,8 +32,13 @@ public static class SesamWindModelVisibilityExtensions
 	/// </summary>
 	public static bool CoupledAnalysisBladedVisible(this SesamWindExtensionSetUp model)
 	{
-		// The floating check returns true when settings are absent. Those cases then fall through
-		// to the software check, so the null-settings case is not guarded here.
+		// The floating check returns true when settings are absent, and those cases show this
+		// section as well.
+		if (model?.ProjectSettings == null)
+		{
+			return true;
+		}
+
 		if (!FloatingOwtVisible(model))
 		{
 			return false;
@@ -53,6 +58,11 @@ public static class SesamWindModelVisibilityExtensions
 	/// </summary>
 	public static bool CoupledAnalysisSimaVisible(this SesamWindExtensionSetUp model)
 	{
+		if (model?.ProjectSettings == null)
+		{
+			return true;
+		}
+
 		if (!FloatingOwtVisible(model))
 		{
 			return false;
@@ -150,8 +160,12 @@ public static class SesamWindModelVisibilityExtensions
 	/// </summary>
 	public static bool FixedSequentialConstrainedVisible(this SesamWindExtensionSetUp model)
 	{
-		// Both model and ProjectSettings must be non-null, because there is no fallback for
-		// missing settings here.
+		// The model must be non-null. Missing settings hide this section.
+		if (model.ProjectSettings == null)
+		{
+			return false;
+		}
+
 		if (model.ProjectSettings.WorkspaceType == WorkspaceType.FLS)
 		{
 			return false;
