@@ -206,10 +206,14 @@ namespace GALDALOR.Commons.Mathematics
             for (var i = 0; i < NumberOfBracketingSteps; i++)
             {
                 var f1 = f(x1);
-                // A NaN at x1 skips the step without advancing x2, so the next pass evaluates the
-                // same points again and the scan stops short of b.
-                if (double.IsNaN(f1)) continue;
                 x2 += dx;
+                // A NaN at x1 skips the step and moves x1 up to x2, so the scan continues from
+                // the next point towards b.
+                if (double.IsNaN(f1))
+                {
+                    x1 = x2;
+                    continue;
+                }
                 var f2 = f(x2);
                 if (double.IsNaN(f2)) continue;
                 // Math.Sign returns 0 for an exact zero, so a zero endpoint counts as a sign
