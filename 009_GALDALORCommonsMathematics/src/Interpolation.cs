@@ -414,6 +414,11 @@ namespace GALDALOR.Commons.Mathematics
             var v1 = GetValueAt(x1);
             var yres = _yValues[imin];
             var xres = _xValues[imin];
+            if (xres < x0 || xres > x1)
+            {
+                yres = v0;
+                xres = x0;
+            }
             if (v0 < yres)
             {
                 yres = v0;
@@ -468,6 +473,11 @@ namespace GALDALOR.Commons.Mathematics
             var v1 = GetValueAt(x1);
             var yres = _yValues[imax];
             var xres = _xValues[imax];
+            if (xres < x0 || xres > x1)
+            {
+                yres = v0;
+                xres = x0;
+            }
             if (v0 > yres)
             {
                 yres = v0;
