@@ -269,7 +269,11 @@ namespace GALDALOR.Commons.Mathematics
 			if (v == null)
 				return 0;
 	        
-			return v.GetHashCode();
+			// Equals tolerates tiny differences and NaN entries, so only the shape is hashed.
+			unchecked
+			{
+				return (Rows * 397) ^ Columns;
+			}
 		}
 	    
 	    /// <summary>
