@@ -138,10 +138,10 @@ namespace GALDALOR.Commons.Mathematics
 
 		public static Matrix OuterProduct(Vector v1, Vector v2)
 		{
-			double[,] values = new double[3, 3];
-			for (int i = 0; i < 3; i++)
+			double[,] values = new double[v1.Dimension, v2.Dimension];
+			for (int i = 0; i < v1.Dimension; i++)
 			{
-				for (int j = 0; j < 3; j++)
+				for (int j = 0; j < v2.Dimension; j++)
 				{
 					values[i, j] = v1[i] * v2[j];
 				}
