@@ -513,9 +513,12 @@ namespace OBBEBEX.Belvara.ValviVex.BladedProjectFile
                                     _tdiam.Add(tdiamList[pileTopElement - 1]);
                                     _tzornt.Add(_tzornt[pileTopElement - 1]);
                                     _wallthick.Add(_wallthick[pileTopElement - 1]);
-                                    _flooded.Add(_flooded[pileTopElement - 1]);
-                                    _cdtowst.Add(_cdtowst[pileTopElement - 1]);
-                                    _cmtowst.Add(_cmtowst[pileTopElement - 1]);
+                                    if (_flooded.Any())
+                                        _flooded.Add(_flooded[pileTopElement - 1]);
+                                    if (_cdtowst.Any())
+                                        _cdtowst.Add(_cdtowst[pileTopElement - 1]);
+                                    if (_cmtowst.Any())
+                                        _cmtowst.Add(_cmtowst[pileTopElement - 1]);
                                     // MATERIAL holds two entries per element, one for each end, so
                                     // element k uses indices 2(k-1) and 2(k-1)+1.
                                     _material.Add(_material[(pileTopElement - 1) * 2]);
@@ -523,7 +526,8 @@ namespace OBBEBEX.Belvara.ValviVex.BladedProjectFile
                                     _towmgtList.Add(_towmgtList[pileTopElement - 1]);
                                     // The new element gets zero offsets so that MEMBEROFFSETS
                                     // keeps one line per element.
-                                    _memberOffsets.Add($"0 0 0 0 0 0");
+                                    if (_memberOffsets.Any())
+                                        _memberOffsets.Add($"0 0 0 0 0 0");
                                 }
                             }
                         }
