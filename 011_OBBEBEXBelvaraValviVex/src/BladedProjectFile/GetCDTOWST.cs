@@ -88,7 +88,8 @@ namespace OBBEBEX.Belvara.ValviVex.BladedProjectFile
                         }
                         foreach (var id in conceptId)
                         {
-                            dict.Add(id, c_drag.Value);
+                            if (!dict.ContainsKey(id))
+                                dict.Add(id, c_drag.Value);
                         }
                     }
                     catch (Exception)
@@ -121,7 +122,8 @@ namespace OBBEBEX.Belvara.ValviVex.BladedProjectFile
                         }
                         foreach (var id in conceptId)
                         {
-                            dict.Add(id, c_drag.Value);
+                            if (!dict.ContainsKey(id))
+                                dict.Add(id, c_drag.Value);
                         }
                     }
                     catch (Exception)
