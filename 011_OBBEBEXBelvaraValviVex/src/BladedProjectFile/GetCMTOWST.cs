@@ -81,7 +81,7 @@ namespace OBBEBEX.Belvara.ValviVex.BladedProjectFile
                         }
                         foreach (var id in conceptId)
                         {
-                            dict.Add(id, inertiaCoefficientZ.Value);
+                            if (!dict.ContainsKey(id)) dict.Add(id, inertiaCoefficientZ.Value);
                         }
                     }
                     catch (Exception)
@@ -114,7 +114,7 @@ namespace OBBEBEX.Belvara.ValviVex.BladedProjectFile
                         }
                         foreach (var id in conceptId)
                         {
-                            dict.Add(id, c_drag.Value);
+                            if (!dict.ContainsKey(id)) dict.Add(id, c_drag.Value);
                         }
                     }
                     catch (Exception)
