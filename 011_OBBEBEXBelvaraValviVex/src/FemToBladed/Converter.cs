@@ -97,7 +97,10 @@ namespace OBBEBEX.Belvara.ValviVex.FemToBladed
             }
             // The old output is removed first, so a failed conversion leaves no file rather than a
             // stale one.
-            File.Delete(bladedFile);
+            if (bladedFile != null)
+            {
+                File.Delete(bladedFile);
+            }
             ConvertToBladedProjectFile(model, environment);
         }
 
