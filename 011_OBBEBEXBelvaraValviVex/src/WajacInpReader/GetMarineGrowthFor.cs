@@ -74,7 +74,7 @@ namespace OBBEBEX.Belvara.ValviVex.WajacInpReader
                         }
 
                     }
-                    else if (memInc >= 0)
+                    else if (memInc > 0)
                     {
 
                         // A MemInc of 0 never advances this loop; the step must be positive for
