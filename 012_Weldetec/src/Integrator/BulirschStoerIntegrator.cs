@@ -113,14 +113,17 @@ namespace Weldetec.Integrator
                         _alf[k, iq] = Math.Pow(eps1, ((_a[k + 1] - _a[iq + 1]) / ((_a[iq + 1] - _a[1] + 1.0) * (2 * k + 1))));
                 }
                 _epsold = accuracy;
-                // Selects the largest column worth its work at this accuracy; _kmax ends one below
-                // the first column that fails the test.
+                // Selects the largest column worth its work at this accuracy; _kmax ends at
+                // the first column that fails the test, or at KMAXX if none fails.
+                _kmax = KMAXX;
                 for (int kopt = 2; kopt < KMAXX; kopt++)
                 {
                     _kopt = kopt;
                     if (_a[kopt + 1] > _a[kopt] * _alf[kopt - 1, kopt])
+                    {
+                        _kmax = kopt;
                         break;
-                    _kmax = kopt;
+                    }
                 }
             }
 
@@ -147,9 +150,9 @@ namespace Weldetec.Integrator
                     if (_xnew == xx)
                         ErrorHandler.Error("Stepsize underflow in BulirschStoerIntegrator.Integrate", true);
                     _ModifiedMidPointMethod(_ysav, _dydx, _n, xx, h, _nseq[k], ref _yseq, derivs, values);
-                    // Extrapolates in h/n with exponent 1/2; _PolynomialExtrapolation uses xest as
+                    // Extrapolates in h/n with exponent 2; _PolynomialExtrapolation uses xest as
                     // its abscissa.
-                    xest = Math.Sqrt(h / _nseq[k]);
+                    xest = (h / _nseq[k]) * (h / _nseq[k]);
                     _PolynomialExtrapolation(k, xest, _yseq, ref y, ref _yerr);
                     if (k != 1)
                     {
