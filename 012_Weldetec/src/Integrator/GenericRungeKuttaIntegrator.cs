@@ -212,10 +212,10 @@ namespace Weldetec.Integrator
                     yout[i] = y[i] + h * sum;
                 }
             }
-            // Outputs that are not integrated are written straight into yout from the last stage
+            // Outputs that are not integrated are written straight into yout from the end of step
             // state.
             if (!derivativesComputed && computedValues != null)
-                derivativesComputed = computedValues(x_a, _ytemp, ref yout, _integrated, ref _computed);
+                derivativesComputed = computedValues(x + h, yout, ref yout, _integrated, ref _computed);
 
             for (int i = 0; i < _n; ++i)
             {
