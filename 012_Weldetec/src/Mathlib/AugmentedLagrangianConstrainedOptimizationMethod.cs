@@ -110,13 +110,13 @@ namespace Weldetec.Mathlib
             if(PenaltyCoefficients == null)
             {
                 // Default penalty scales with how badly the start point violates each constraint,
-                // e.g. c = 0.02 gives 200. A constraint already met at the start gets a
-                // coefficient of zero, and its quadratic term stays zero because zero times 1.5 is
-                // still zero.
+                // e.g. c = 0.02 gives 200. A constraint already met at the start gets the
+                // coefficient of a unit violation, so it is never left without a penalty.
                 PenaltyCoefficients = new double[nConstraints];
                 for(int i=0; i<nConstraints; i++)
                 {
-                    PenaltyCoefficients[i] = 10000 * Math.Abs(Constraints[i].Invoke(values));
+                    double startViolation = Math.Abs(Constraints[i].Invoke(values));
+                    PenaltyCoefficients[i] = 10000 * (startViolation > 0 ? startViolation : 1);
                 }
             }
             else if(PenaltyCoefficients.Length != nConstraints)
