@@ -214,6 +214,9 @@ namespace Weldetec.Mathlib
             double fx = f(x);
             double fv = fx;
             double fw = fx;
+            dx = df(x);
+            dv = dx;
+            dw = dx;
             for (iter = 1; iter <= ITMAX; iter++)
             {
                 xm = 0.5 * (a + b);
