@@ -27,7 +27,7 @@ namespace Weldetec.Mathlib
                 throw new WeldetecException("FunctionSerializer error: No function to serialize");
       
             // write the function as 2-column array (x f(x))
-            double dx = (x1 - x0) / nSamples;
+            double dx = (x1 - x0) / (nSamples > 1 ? nSamples - 1 : 1);
             for (int i = 0; i < nSamples; i++)
             {
                 double x = x0 + dx * i;
@@ -51,7 +51,7 @@ namespace Weldetec.Mathlib
                 throw new WeldetecException("FunctionSerializer error: No function to serialize");
 
             // write the function as 2-column array (x f(x))
-            double dx = (x1 - x0) / nSamples;
+            double dx = (x1 - x0) / (nSamples > 1 ? nSamples - 1 : 1);
             // The count is written first so the reader can size its arrays before reading pairs.
             writer.Write(nSamples);
             for (int i = 0; i < nSamples; i++)
