@@ -114,6 +114,8 @@ namespace Weldetec.Mathlib.Functions
                 }
                 else if (x == 0.0)
                 {
+                    // sphjo no longer holds for (sphno, xo), so the cache is marked invalid.
+                    sphno = -9999;
                     // The limits at the origin: j0(0) = 1 and jn(0) = 0 for n > 0.
                     if (n == 0)
                     {
