@@ -89,6 +89,7 @@ namespace Weldetec.Mathlib
                 savex = x[j];
                 // The projection writes into this same array, so x is modified during
                 // differentiation.
+                _projections[j] = new ProjectedVectorFunction(Func, j);
                 _projections[j].Vector = x;
                 DifferentiationMethod.StepSize = StepSizes[j];
                 // The shared method object is retargeted on each pass, so Df is not reentrant
