@@ -67,6 +67,7 @@ namespace Weldetec.Mathlib
                 {
                     _a = value;
                     _Reinitialize(value);
+                    _inverseA = null;
                 }
             }
         }
@@ -90,7 +91,7 @@ namespace Weldetec.Mathlib
         {
             get
             {
-                // The inverse is computed once and cached. Setting A does not clear the cache.
+                // The inverse is computed once and cached. Setting A clears the cache.
                 if (_inverseA == null)
                 {
                     _inverseA = new double[_n, _n];
