@@ -170,7 +170,7 @@ namespace Weldetec.Mathlib
             //All these are important tunable parameters of the minimization algorithm
             bool[] acceptedWindow = new bool[AcceptanceRateWindow];
 
-            _maxPos = initialPos;
+            Array.Copy(initialPos, _maxPos, _dimension);
             _SetCurrentPos(initialPos);
             double funcValue = _maxValue = Func.Invoke(_pos);
 
@@ -259,9 +259,12 @@ namespace Weldetec.Mathlib
             //All these are important tunable parameters of the minimization algorithm
             bool[] acceptedWindow = new bool[AcceptanceRateWindow];
 
-            // FindMinimum seeds _maxPos, not _minPos. _minPos keeps its earlier contents and only
+            // FindMinimum seeds _minPos with a copy of the starting position; it then only
             // changes on an improvement.
-            _maxPos = initialPos;
+            lock (_minPos)
+            {
+                Array.Copy(initialPos, _minPos, _dimension);
+            }
             _SetCurrentPos(initialPos);
             double funcValue = _minValue = Func.Invoke(_pos);
 
