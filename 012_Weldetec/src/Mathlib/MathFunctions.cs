@@ -18,6 +18,7 @@ namespace Weldetec.Mathlib
         public int lMax;
         public double xMax;
         public int nPeriodSamples;
+        public Exception Error;
         public Spline BesselSpline;              
 
         public BesselFunctionLibraryContext()
@@ -172,7 +173,9 @@ namespace Weldetec.Mathlib
                 // Waiting in list order means each spline is added only after its own file has
                 // been read.
                 lContext.Wait();
-                // If a job throws, Complete is never called and this Wait blocks forever.
+                // A job that throws still calls Complete; its exception is rethrown here.
+                if (lContext.Error != null)
+                    throw lContext.Error;
                 _besselLibrary.AddSplineData(lContext.l.ToString(), lContext.BesselSpline);
             }
         }
@@ -211,6 +214,8 @@ namespace Weldetec.Mathlib
             {
                 // Returns only after every file has been written.
                 lContext.Wait();                
+                if (lContext.Error != null)
+                    throw lContext.Error;
             }
         }
 
@@ -223,11 +228,18 @@ namespace Weldetec.Mathlib
             BesselFunctionLibraryContext loadContext = context as BesselFunctionLibraryContext;                        
             // BesselFileLocation here is the directory; the file name is added from l.
             string fname = string.Format("{0}\\{1}.bdat", loadContext.BesselFileLocation, loadContext.l);
-            if (Instance.FileStreamProvider == null)
-                throw new InvalidOperationException(string.Format("Unable to access file {0} because no file provider is given", fname));
-            // Here we may not just open the file. Another process may be writing to it while reading.
-            var fileStream = Instance.FileStreamProvider.OpenReadableFile(fname);
-            loadContext.BesselSpline = FunctionSerializer.Deserialize(fileStream, true);
+            try
+            {
+                if (Instance.FileStreamProvider == null)
+                    throw new InvalidOperationException(string.Format("Unable to access file {0} because no file provider is given", fname));
+                // Here we may not just open the file. Another process may be writing to it while reading.
+                var fileStream = Instance.FileStreamProvider.OpenReadableFile(fname);
+                loadContext.BesselSpline = FunctionSerializer.Deserialize(fileStream, true);
+            }
+            catch (Exception ex)
+            {
+                loadContext.Error = ex;
+            }
             loadContext.Complete();            
         }
 
@@ -245,13 +257,20 @@ namespace Weldetec.Mathlib
                     x => {
                         return genContext.BesselFunction.jl(l, x);
                     };
-            if (Instance.FileStreamProvider == null)
-                throw new InvalidOperationException(string.Format("Unable to access file {0} because no file provider is given", root));
+            try
+            {
+                if (Instance.FileStreamProvider == null)
+                    throw new InvalidOperationException(string.Format("Unable to access file {0} because no file provider is given", root));
 
-            // Serialize disposes its writer, which closes this stream when writing ends.
-            var fileStream = Instance.FileStreamProvider.OpenWritableFile(root, true);
-            // Sampling starts at x = 0, so jl must handle zero.
-            FunctionSerializer.Serialize(f, fileStream, x0, xm, dx, true);
+                // Serialize disposes its writer, which closes this stream when writing ends.
+                var fileStream = Instance.FileStreamProvider.OpenWritableFile(root, true);
+                // Sampling starts at x = 0, so jl must handle zero.
+                FunctionSerializer.Serialize(f, fileStream, x0, xm, dx, true);
+            }
+            catch (Exception ex)
+            {
+                genContext.Error = ex;
+            }
             genContext.Complete();           
         }
 
