@@ -95,12 +95,12 @@ namespace Weldetec.Mathlib
                 {
                     _equationSolver.FindRoot(_function, xStart, _steps, ref root);
 
-                    // Duplicates are judged by the start point xStart, not by the returned root. A
-                    // duplicate ends the whole search call.
-                    if (_RootAlreadyFound(xStart))
+                    // Duplicates are judged by the returned root. A
+                    // duplicate counts as a failed trial.
+                    if (_RootAlreadyFound((double[])root.Clone()))
                     {
                         foundAnotherRoot = false;
-                        break;
+                        continue;
                     }
 
                     foundAnotherRoot = true;
