@@ -126,7 +126,8 @@ namespace Weldetec.Mathlib
         /// <returns>Spline associated with the key given</returns>
         public Spline Checkout(string key)
         {
-            // The existence test and the reads below run outside the pool lock.
+            // The existence test and the reads below run under the pool lock.
+            lock (_xDataDictionary)
             if (_xDataDictionary.ContainsKey(key))
             {
                 Spline spline = null;
@@ -156,8 +157,8 @@ namespace Weldetec.Mathlib
                         // The first build of a key's spline runs the natural cubic setup and
                         // records its arrays for later builds.
                         spline = new Spline(_xDataDictionary[key], _yDataDictionary[key]);
-                        // These Adds are not locked; two concurrent first checkouts of one key can
-                        // both reach this point, and the second Add throws on the duplicate key.
+                        // These Adds run under the pool lock, so only one first checkout of a key
+                        // reaches this point.
                         _uDataDictionary.Add(key,spline.u);
                         _dy2DataDictionary.Add(key,spline.dy2);
                     }
@@ -173,6 +174,7 @@ namespace Weldetec.Mathlib
         public void Checkin(string key, Spline spline)
         {
             // A null spline is silently ignored.
+            lock (_xDataDictionary)
             if (_xDataDictionary.ContainsKey(key) && spline != null)
             {
                 Monitor.Enter(_xDataDictionary[key]);
