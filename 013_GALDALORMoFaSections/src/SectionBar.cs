@@ -41,9 +41,9 @@ namespace GALDALOR.MoFa.Sections
                 if (derivedHandle != 0)
                 {
                     var result = CppClassHandler<SectionBar>.TryDowncast(derivedHandle, false);
-                    // When no wrapper exists for the derived handle yet, a new one is built, but
-                    // from the base handle that was passed in.
-                    if (result == null) result = new SectionBar(new CppHandle(handle));
+                    // When no wrapper exists for the derived handle yet, a new one is built from
+                    // the derived handle.
+                    if (result == null) result = new SectionBar(new CppHandle(derivedHandle));
                     return result;
                 }
                 else return null;
