@@ -41,9 +41,8 @@ namespace GALDALOR.MoFa.Sections
                 if (derivedHandle != 0)
                 {
                     var result = CppClassHandler<SectionBox>.TryDowncast(derivedHandle, false);
-                    // A missing wrapper is built from the base handle passed in, not from the
-                    // derived handle.
-                    if (result == null) result = new SectionBox(new CppHandle(handle));
+                    // A missing wrapper is built from the derived handle.
+                    if (result == null) result = new SectionBox(new CppHandle(derivedHandle));
                     return result;
                 }
                 else return null;
