@@ -45,9 +45,9 @@ namespace GALDALOR.MoFa.Sections
                 if (derivedHandle != 0)
                 {
                     var result = CppClassHandler<SectionBoxedPlateGirder>.TryDowncast(derivedHandle, false);
-                    // When no wrapper is cached for the derived handle, a new one is built, but
-                    // from the incoming base handle.
-                    if (result == null) result = new SectionBoxedPlateGirder(new CppHandle(handle));
+                    // When no wrapper is cached for the derived handle, a new one is built from
+                    // the derived handle.
+                    if (result == null) result = new SectionBoxedPlateGirder(new CppHandle(derivedHandle));
                     return result;
                 }
                 else return null;
