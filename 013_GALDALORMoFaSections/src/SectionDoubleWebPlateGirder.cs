@@ -46,7 +46,7 @@ namespace GALDALOR.MoFa.Sections
             CppInvokableMethod converterFromSectionDoubleWebPlateGirderToSection = typeSectionDoubleWebPlateGirder.CreateUpCastConversion(typeSection);
             // Tries to view a native Section as a double-web plate girder; a zero handle from the
             // native cast means it is another type, and null lets other registrations answer.
-            CppClassHandler<Section>.AddDowncasting((handle, performUpcast) => { long castHandle = converterFromSectionToSectionDoubleWebPlateGirder.Invoke(handle); if (castHandle != 0) { var value = CppClassHandler<SectionDoubleWebPlateGirder>.TryDowncast(castHandle, performUpcast:false); if (value == null) { value = new SectionDoubleWebPlateGirder(new CppHandle( handle)); } return value; } return null; });
+            CppClassHandler<Section>.AddDowncasting((handle, performUpcast) => { long castHandle = converterFromSectionToSectionDoubleWebPlateGirder.Invoke(handle); if (castHandle != 0) { var value = CppClassHandler<SectionDoubleWebPlateGirder>.TryDowncast(castHandle, performUpcast:false); if (value == null) { value = new SectionDoubleWebPlateGirder(new CppHandle(castHandle)); } return value; } return null; });
             CppClassHandler<SectionDoubleWebPlateGirder>.SetUpcasting((value, handle) =>
             {
                 // The base handle is taken from the native upcast because the Section part may not
