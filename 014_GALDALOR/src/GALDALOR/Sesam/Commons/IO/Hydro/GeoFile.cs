@@ -43,7 +43,7 @@ namespace GALDALOR.Sesam.Commons.IO.Hydro
                     var z = reader.ReadDouble();
                     this.Nodes.Add(new Point3D(x, y, z));
                 }
-                // A panel belongs to the current part until its index passes that part's start
+                // A panel belongs to the current part until its index reaches the next part's start
                 // index, so parts must be listed in ascending panel order. With no parts, Parts[0]
                 // throws.
                 int partNumber = 0;
@@ -52,7 +52,7 @@ namespace GALDALOR.Sesam.Commons.IO.Hydro
                 {
                     // Moves forward at most one part per panel, so a part with no panels is never
                     // skipped past.
-                    if (i > startPanelIndex[partNumber])
+                    if (partNumber + 1 < numPart && i >= startPanelIndex[partNumber + 1])
                     {
                         partNumber++;
                         part = this.Parts[partNumber];
