@@ -240,6 +240,7 @@ namespace GALDALOR.Sesam.Commons.IO
 		public void Load(Stream stream)
 		{
 			this.values.Clear();
+			this.Name = null;
 
 			using (var reader = new StreamReader(stream))
 			{
