@@ -145,7 +145,12 @@ namespace GALDALOR.Sesam.Commons.IO
 			// empty.
 			if (this.buffer == string.Empty || this.bufferPos == this.buffer.Length)
 			{
-				this.buffer = this.EndOfStream ? string.Empty : this.ReadLine().Trim();
+				do
+				{
+					this.buffer = this.EndOfStream ? string.Empty : this.ReadLine().Trim();
+				}
+				while (this.buffer == string.Empty && !this.EndOfStream);
+
 				this.bufferPos = 0;
 			}
 		}
