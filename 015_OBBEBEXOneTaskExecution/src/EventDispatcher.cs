@@ -54,14 +54,15 @@ namespace OBBEBEX.One.TaskExecution
         }
 
         /// <summary>
-        /// Only the delegate is compared, so any two dispatchers built from handlers have null
-        /// callbacks and count as equal. GetHashCode is not overridden.
+        /// The delegate and the handler are both compared, so dispatchers built from different
+        /// handlers are not equal. GetHashCode is not overridden.
         /// </summary>
         public override bool Equals(object obj)
         {
             if (obj is EventDispatcher)
             {
-                if ((obj as EventDispatcher)._callback == _callback)
+                if ((obj as EventDispatcher)._callback == _callback
+                    && object.Equals((obj as EventDispatcher)._eventHandler, _eventHandler))
                     return true;
             }
             return false;
