@@ -555,6 +555,12 @@ namespace OBBEBEX.One.TaskExecution
             {
                 EventCallback.Callbacks.Remove(callback);
             }
+            else if (EventCallback != null)
+            {
+                // A callback added through the interface overload is held in a dispatcher, which
+                // equals a new dispatcher made from the same callback.
+                EventCallback.Callbacks.Remove(new EventDispatcher(callback));
+            }
         }
 
         public void ProgressUpdate(ITask task, IExecutionContext context, Weldetec.TaskExecution.ProgressEventType eventType, double progress, string message)
