@@ -76,6 +76,11 @@ namespace OBBEBEX.One.TaskExecution
                             System.Threading.Thread.Sleep(300);
                             state = c.GetJobState(job.JobId);
                         }
+                        if ((state == TaskExecutionJobState.Aborted) || (state == TaskExecutionJobState.Aborting))
+                        {
+                            AbortTaskExecution();
+                            ExitIfJobIsAborted();
+                        }
                     }
                 }
             }
