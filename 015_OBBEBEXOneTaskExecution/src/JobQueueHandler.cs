@@ -67,8 +67,16 @@ namespace OBBEBEX.One.TaskExecution
             Monitor.Enter(_queueLock);
             if (!_jobTable.ContainsKey(job.JobId))
             {
-                _pendingJobQueue.AddMessage(job.Priority, job.JobId, job);
-                _jobTable.Add(job.JobId, job);
+                try
+                {
+                    _pendingJobQueue.AddMessage(job.Priority, job.JobId, job);
+                    _jobTable.Add(job.JobId, job);
+                }
+                catch
+                {
+                    Monitor.Exit(_queueLock);
+                    throw;
+                }
             }
             else
             {
@@ -81,9 +89,14 @@ namespace OBBEBEX.One.TaskExecution
 
             // job.Start runs while the lock is still held, so other callers see the job queued and
             // started together.
-            job.Start();
-
-            Monitor.Exit(_queueLock);
+            try
+            {
+                job.Start();
+            }
+            finally
+            {
+                Monitor.Exit(_queueLock);
+            }
         }
 
         /// <summary>
@@ -96,21 +109,26 @@ namespace OBBEBEX.One.TaskExecution
         {
             Monitor.Enter(_queueLock);
             
-            // For a known job, the job is added to the queue again with its current priority;
-            // whether that replaces the earlier entry depends on MessageQueue.
-            if (_jobTable.ContainsKey(job.JobId))
+            try
             {
-                _pendingJobQueue.AddMessage(job.Priority, job.JobId, job);
+                // For a known job, the job is added to the queue again with its current priority;
+                // whether that replaces the earlier entry depends on MessageQueue.
+                if (_jobTable.ContainsKey(job.JobId))
+                {
+                    _pendingJobQueue.AddMessage(job.Priority, job.JobId, job);
+                }
+                else
+                {
+                    _pendingJobQueue.AddMessage(job.Priority, job.JobId, job);
+                    _jobTable.Add(job.JobId, job);
+                }
+
+                job.Start();
             }
-            else
+            finally
             {
-                _pendingJobQueue.AddMessage(job.Priority, job.JobId, job);
-                _jobTable.Add(job.JobId, job);
+                Monitor.Exit(_queueLock);
             }
-
-            job.Start();
-
-            Monitor.Exit(_queueLock);
         }
 
         public static void RemoveJob(Guid jobId)
