@@ -15,15 +15,14 @@ namespace OBBEBEX.One.TaskExecution
     public class JobSerializationHelper
     {
         /// <summary>
-        /// Static, so the first constructed instance fixes the list for every later instance,
-        /// whichever constructor it used.
+        /// Static, so every instance shares the list; a constructor given a context base type
+        /// widens it with that type's subclasses.
         /// </summary>
         private static IEnumerable<Type> _knownTypes;
 
         public JobSerializationHelper(Type contextBaseType)
         {
-            // A second constructor call, even with a different context base type, keeps the list
-            // already built and never widens it.
+            // A later constructor call with a context base type widens the list already built.
             if (_knownTypes == null)
             {
                 var serializableTypes = GetKnownSerializableTypes(contextBaseType);
@@ -32,6 +31,8 @@ namespace OBBEBEX.One.TaskExecution
                 if (_knownTypes == null)
                     _knownTypes = serializableTypes;
             }
+            else
+                _knownTypes = _knownTypes.Union(GetKnownSerializableTypes(contextBaseType)).ToList();
         }
 
         public JobSerializationHelper()
@@ -93,8 +94,8 @@ namespace OBBEBEX.One.TaskExecution
                     knownTypes = knownTypes == null ? types : knownTypes.Union(types);
                 }
             }
-            // Assemblies loaded after this scan are not seen, because the static list is filled
-            // only once.
+            // Assemblies loaded after this scan are not seen until a later constructor given a
+            // context base type scans again.
             return knownTypes;
         }
 
