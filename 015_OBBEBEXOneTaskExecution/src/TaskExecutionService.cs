@@ -168,9 +168,10 @@ namespace OBBEBEX.One.TaskExecution
             {
               // There is nothing more we can do...
               Checkin(job, TaskExecutionJobState.Aborted, string.Format("Job aborted by the client at {0}", DateTime.Now));
+              break;
             }
-            // GotoAborting runs after the nested Aborted check-in as well, so the hosted job's
-            // state ends up set by GotoAborting.
+            // GotoAborting is skipped after the nested Aborted check-in, so the hosted job's
+            // state stays Aborted.
             job.GotoAborting();
             break;
           case TaskExecutionJobState.Aborted:
