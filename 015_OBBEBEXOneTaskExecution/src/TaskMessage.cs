@@ -208,6 +208,8 @@ namespace OBBEBEX.One.TaskExecution
           }
         }
       }
+      if (taskType != null && !typeof(ITask).IsAssignableFrom(taskType) && !typeof(IExecutableTask).IsAssignableFrom(taskType))
+        taskType = null;
       return taskType;
     }
   }
