@@ -493,10 +493,10 @@ namespace OBBEBEX.One.TaskExecution
                             job.Connection = conn;
                             IScope scope;
                             
-                            // This test looks at JobData, but the cast below uses JobContext.
+                            // This test and the cast below both look at JobData.
                             if (job.Breakpoints != null && job.JobData is ITaskExecutionControl)
                             {
-                                ITaskExecutionControl taskControl = job.JobContext as ITaskExecutionControl;
+                                ITaskExecutionControl taskControl = job.JobData as ITaskExecutionControl;
                                 foreach (TaskExecutionBreakpoint breakpoint in job.Breakpoints)
                                     taskControl.AddBreakpoint(breakpoint.TaskId.ToString(), breakpoint.Id);
                             }
@@ -584,7 +584,15 @@ namespace OBBEBEX.One.TaskExecution
                             new ErrorInformation {Message = "Job faulted because no task was provided in the job. Check whether task assembly has been deployed to the task processing service"};
                         // A job with neither kind of task is checked in as Faulted without being
                         // executed.
-                        conn.Checkin(job, checkinState, m);
+                        try
+                        {
+                            conn.Checkin(job, checkinState, m);
+                        }
+                        catch (Exception ex)
+                        {
+                            string cm = string.Format("Checkin of job {0} failed: {1}. Details: {2}", job.JobId, ex.Message, ex.StackTrace);
+                            Log.Error(cm, job, LogEventTypes.ComputeTask);
+                        }
                         Log.Error(m, job, LogEventTypes.ComputeTask);
                     }
 
