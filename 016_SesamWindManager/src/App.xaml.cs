@@ -332,6 +332,7 @@ namespace SesamWindManager
             catch (Exception ex)
             {
                 Log.Error($"----> Exception in:{nameof(AppStartUpInCmdMode)} => {Log.Debug(ex)}. Args = {e.Args}");
+                Environment.Exit(1);
             }
         }
 
@@ -1134,11 +1135,11 @@ namespace SesamWindManager
                 Log.Info("+------------------------+");
                 Log.Error("----> Exception in:ProduceFlsResultReport => ", ex);
 
-                // On failure every argument is logged, including any cloud client or secret
-                // values, unlike LogArgs.
+                // On failure every argument is logged, with cloud client or secret values
+                // masked as in LogArgs.
                 foreach (var arg in e.Args)
                 {
-                    Log.Error("----> Arg: '" + arg + "'");
+                    Log.Error("----> Arg: '" + (arg.Contains("Client") || arg.Contains("Secret") ? arg.Substring(0, arg.IndexOf('=') + 1) + "***" : arg) + "'");
                 }
             }
         }
