@@ -13,7 +13,7 @@ namespace SesamWindManager.Controls
         /// <summary>
         /// Value binds two way, so changes typed or clicked reach the source.
         /// </summary>
-        public static readonly DependencyProperty ValueProperty = DependencyProperty.Register(nameof(Value), typeof(int), typeof(IntegerUpDown), new FrameworkPropertyMetadata(default(int), FrameworkPropertyMetadataOptions.BindsTwoWayByDefault));
+        public static readonly DependencyProperty ValueProperty = DependencyProperty.Register(nameof(Value), typeof(int), typeof(IntegerUpDown), new FrameworkPropertyMetadata(default(int), FrameworkPropertyMetadataOptions.BindsTwoWayByDefault, OnValueChanged, CoerceValue));
 
         public static readonly DependencyProperty MinValueProperty = DependencyProperty.Register(nameof(MinValue), typeof(int), typeof(IntegerUpDown), new PropertyMetadata(default(int)));
 
@@ -22,6 +22,21 @@ namespace SesamWindManager.Controls
         /// box.
         /// </summary>
         private static Regex numbersRegex = new Regex("[^0-9]+");
+
+        private static void OnValueChanged(DependencyObject d, DependencyPropertyChangedEventArgs e)
+        {
+            var control = (IntegerUpDown)d;
+            if (control.TxtNum != null)
+            {
+                control.TxtNum.Text = ((int)e.NewValue).ToString();
+            }
+        }
+
+        private static object CoerceValue(DependencyObject d, object baseValue)
+        {
+            int minValue = ((IntegerUpDown)d).MinValue;
+            return (int)baseValue < minValue ? minValue : baseValue;
+        }
 
         public int Value
         {
