@@ -100,7 +100,11 @@ public partial class WorkspaceTypeSelector : UserControl, INotifyPropertyChanged
         }
     }
 
-    public WorkspaceTypeVisibleSelectors VisibleWorkspaceTypeSelectors { get; set; }
+    public WorkspaceTypeVisibleSelectors VisibleWorkspaceTypeSelectors
+    {
+        get => (WorkspaceTypeVisibleSelectors)GetValue(VisibleWorkspaceTypeSelectorsProperty);
+        set => SetValue(VisibleWorkspaceTypeSelectorsProperty, value);
+    }
 
     public Visibility DefaultCheckedVisible { get; set; }
     public Visibility FlsCheckedVisible { get; set; }
