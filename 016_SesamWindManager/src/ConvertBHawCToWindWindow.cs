@@ -109,5 +109,6 @@ public partial class ConvertBHawCToWindWindow : Window
         // Saving on Closing keeps converter settings changed in this dialog, even when the window
         // is closed through the title bar.
         Properties.ConverterSettings.Default.Save();
+        viewModel.CancelConversions();
     }
 }
