@@ -92,9 +92,9 @@ namespace SesamWindManager.Helpers
 
         public static bool IsDegree(string inputString)
         {
-            // "0" is not accepted as positive, so it fails here even though the range below allows
-            // 0.
-            if (IsPositiveNumber(inputString))
+            // "0" is not accepted as positive, so it is allowed separately, matching the range
+            // below.
+            if (IsPositiveNumber(inputString) || inputString == "0")
             {
                 double angle = Convert.ToDouble(inputString);
                 if (angle >= 0 && angle < 360)
