@@ -344,6 +344,7 @@ namespace SesamWindManager
                     }
                     else if (dgSender.SelectedCells.Count > 0)
                     {
+                        e.Handled = true;
                         string pasteFileResult = await viewModel.PasteFromClipboardToSingleCells(dgSender.SelectedCells);
                         // A non-empty result means the paste was refused because a file already
                         // exists; the dialog reports it.
@@ -1109,7 +1110,7 @@ namespace SesamWindManager
 
         public void UpdateFlsResultColumns()
         {
-            // The first ten columns are fixed; only the per-framework damage columns after them
+            // The first nine columns are fixed; only the per-framework damage columns after them
             // are removed and rebuilt.
             while (dataGridHandle.Columns.Count >= 10)
             {
