@@ -411,10 +411,13 @@ namespace SesamWindManager.Models
         {
             //Recalc the old state
             var oldFilterKey = oldState is not null ? MapStateToFilterKey((AnalysisState)oldState) : MapStateToFilterKey(null);
-            // The shown counter only moves when the key's filter is checked, because
-            // UpdateNoOfItemsShownForState returns early otherwise. The total counter always
-            // moves.
-            UpdateNoOfItemsShownForState(oldFilterKey, -1);
+            // The shown counter only moves when FilterSelected and the key's filter are checked,
+            // because UpdateNoOfItemsShownForState returns early for an unchecked key. The total
+            // counter always moves.
+            if (FilterSelected)
+            {
+                UpdateNoOfItemsShownForState(oldFilterKey, -1);
+            }
             UpdateTotalNoOfItemsForState(oldFilterKey, -1);
 
             // Recalc the new state
@@ -475,10 +478,8 @@ namespace SesamWindManager.Models
                     if ((!loadCase.Selected && FilterSelected && !FilterNotSelected) ||
                         (loadCase.Selected && !FilterSelected && FilterNotSelected))
                     {
-                        // Moving to not selected while only Selected is shown gives +1, otherwise
-                        // the value is -1.
-                        var stockDirection = !loadCase.Selected && FilterSelected && !FilterNotSelected ? 1 : -1;
-                        UpdateNoOfItemsShownForState(stateKey, stockDirection);
+                        // Either move hides the case, so its state shows one case less.
+                        UpdateNoOfItemsShownForState(stateKey, -1);
 
                         noOfItems = IsChecked(stateKey) ? NoOfItemsShownPerState[stateKey] : 0;
                         totalNoOfItemsForFilter = TotalNoOfItemsPerState[stateKey];
