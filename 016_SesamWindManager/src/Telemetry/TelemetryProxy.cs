@@ -106,7 +106,13 @@ public class TelemetryProxy
         };
 
         var additionalMetrics = new Dictionary<string, double>();
-        // Bypasses the opt-in check in LogEvent, so this event goes out whenever a client exists.
+        // Bypasses LogEvent so only AppVersion is attached; the opt-in check is repeated here.
+        if (!Settings.Default.OptedInOnTelemetry)
+        {
+            Log.Debug("Telemetry is disabled. 'Workspace Opened' NOT emitted.");
+            return;
+        }
+
         await LogEventInternal("Workspace Opened", additionalProperties, additionalMetrics).ConfigureAwait(false);
     }
 
