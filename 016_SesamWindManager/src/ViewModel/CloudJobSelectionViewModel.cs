@@ -148,7 +148,7 @@ public class CloudJobSelectionViewModel : ScalableBaseViewModel
             // is shown.
             var ws = new List<CloudWorkspace>
             {
-                new(string.Empty, msg, new JobInfo())
+                new(string.Empty, msg, null!)
             };
 
             var jvm = new JobViewModel(new JobInfo())
