@@ -160,7 +160,7 @@ public class CloudWorkspaceSelectionViewModel : ScalableBaseViewModel
             this.directResultsNewRun = value;
             this.directResultsReRun = !value;
             // Assigning null still goes through the SelectedWorkspace setter, which sets
-            // isWorkspaceSelected to true. That flag is never reset to false in the shown code.
+            // isWorkspaceSelected to false.
             this.SelectedWorkspace = null;
             OnPropertyChanged(() => this.DirectResultsNewRun);
             OnPropertyChanged(() => this.DirectResultsReRun);
@@ -198,7 +198,7 @@ public class CloudWorkspaceSelectionViewModel : ScalableBaseViewModel
         set
         {
             this.selectedWorkspace = value;
-            this.isWorkspaceSelected = true;
+            this.isWorkspaceSelected = value != null;
             OnPropertyChanged(() => this.SelectedWorkspace);
             OnPropertyChanged(() => this.CanRun);
         }
