@@ -443,12 +443,12 @@ namespace SesamWindManager.ViewModel
             {
               FileToConvert = fileToConvert,
               ManualChannelInput = ManualChannelInput,
-              UserDefinedFx = SesamWindManager.Properties.Settings.Default.VtsUserDefinedFx,
-              UserDefinedFy = SesamWindManager.Properties.Settings.Default.VtsUserDefinedFy,
-              UserDefinedFz = SesamWindManager.Properties.Settings.Default.VtsUserDefinedFz,
-              UserDefinedMx = SesamWindManager.Properties.Settings.Default.VtsUserDefinedMx,
-              UserDefinedMy = SesamWindManager.Properties.Settings.Default.VtsUserDefinedMy,
-              UserDefinedMz = SesamWindManager.Properties.Settings.Default.VtsUserDefinedMz
+              UserDefinedFx = UserDefinedFx,
+              UserDefinedFy = UserDefinedFy,
+              UserDefinedFz = UserDefinedFz,
+              UserDefinedMx = UserDefinedMx,
+              UserDefinedMy = UserDefinedMy,
+              UserDefinedMz = UserDefinedMz
             }
           };
 
