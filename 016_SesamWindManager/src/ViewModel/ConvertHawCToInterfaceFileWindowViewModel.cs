@@ -107,12 +107,14 @@ namespace SesamWindManager.ViewModel
         }
 
         /// <summary>
-        /// IsConverting blocks both commands for the whole run and is cleared only at the end; an
-        /// exception from the converter would leave it true.
+        /// IsConverting blocks both commands for the whole run and is cleared at the end, also
+        /// when the converter throws.
         /// </summary>
         private async void ConvertAsync()
         {
             IsConverting = true;
+            try
+            {
             // This logs the fixed flags as the negation of the checkboxes, matching what is passed
             // below, but it leaves out OnlyTakeEverytNthTimestep.
             ActualStatus = $@"Calling ConvertToInterfaceFile({
@@ -197,8 +199,15 @@ namespace SesamWindManager.ViewModel
             }
 
             ActualStatus = strFinished + @".";// add the . at the end because we like it
-
-            IsConverting = false;
+            }
+            catch (Exception ex)
+            {
+                ActualStatus = $"Conversion failed: {ex.Message}";
+            }
+            finally
+            {
+                IsConverting = false;
+            }
 
             View?.RefreshFocus();
         }
