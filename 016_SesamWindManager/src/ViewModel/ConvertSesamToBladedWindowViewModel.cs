@@ -143,9 +143,9 @@ public class ConvertSesamToBladedWindowViewModel : ScalableBaseViewModel
             convertToBladed412 = value;
             if (convertToBladed412)
             {
-                // Only convertToBladed413 is assigned through its field here, so no change
-                // notification is raised for ConvertToBladed413.
-                ConvertToBladed47 = convertToBladed413 = false;
+                // Both other flags are assigned through their properties, so change
+                // notifications are raised for them.
+                ConvertToBladed47 = ConvertToBladed413 = false;
             }
             OnPropertyChanged(() => ConvertToBladed412);
         }
@@ -160,7 +160,7 @@ public class ConvertSesamToBladedWindowViewModel : ScalableBaseViewModel
             convertToBladed413 = value;
             if (convertToBladed413)
             {
-                ConvertToBladed47 = convertToBladed412 = false;
+                ConvertToBladed47 = ConvertToBladed412 = false;
             }
             OnPropertyChanged(() => ConvertToBladed413);
         }
@@ -283,11 +283,11 @@ public class ConvertSesamToBladedWindowViewModel : ScalableBaseViewModel
         => ValidateStructureModelFile(Path.GetDirectoryName(SesamFemFile), Path.GetFileName(SesamFemFile), StructureType.Fixed, WorkflowType.SuperelementSequential);
 
     /// <summary>
-    /// An invalid model uses Hidden instead of Collapsed, so the box keeps its layout space.
+    /// An invalid model shows the box; a valid model collapses it.
     /// </summary>
     public Visibility StructureFileErrorBoxVisible =>
         StructureModelFileValidationResult.IsValid ?
-            Visibility.Collapsed : Visibility.Hidden;
+            Visibility.Collapsed : Visibility.Visible;
 
     public string? ProjectFolderPath
     {
