@@ -985,7 +985,10 @@ namespace SesamWindManager.ViewModel
 
             // Folders of combinations no longer in the model are removed only after saving, so a
             // failed save still leaves them on disk.
-            DeleteUnusedWaveWindFolders();
+            if (isSerializationSuccessful)
+            {
+                DeleteUnusedWaveWindFolders();
+            }
 
             //If .mod-file (Sesam model) of static analysis is changed after FLS results are calculated, there is a risk of a crash
             ClearFloatingFlsResults();
