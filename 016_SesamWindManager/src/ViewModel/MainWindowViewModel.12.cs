@@ -668,9 +668,8 @@ namespace SesamWindManager.ViewModel
                 loadCase.ResultSetsTableUri = resultsTableUri;
                 loadCase.StructuralPartitionsTableUri = partitionsTableUri;
 
-                // Uses the fixed-structure definition directly, which returns null for floating
-                // structures.
-                var job = new WindAnalysisJob(GetCorrectWindAnalysisTaskDefinitionForThisFixedCombination(combination, loadCase), combination, loadCase)
+                // Uses the definition that matches the structure type, fixed or floating.
+                var job = new WindAnalysisJob(GetCorrectWindAnalysisTaskDefinitionForThisCombination(combination, loadCase), combination, loadCase)
                 {
                     ProjectFolderPath = ProjectFolderPath
                 };
