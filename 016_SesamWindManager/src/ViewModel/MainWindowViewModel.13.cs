@@ -512,6 +512,7 @@ namespace SesamWindManager.ViewModel
                 loadCaseTemp.RunFramework = false;
                 loadCaseTemp.RunUlsStaticLoadCase = false;
                 loadCaseTemp.RunCleanUp = ShouldCleanupFiles(cleanupLocation);
+                loadCaseTemp.CleanUpData = CreateCleanUpContext(cleanupLocation);
                 loadCaseTemp.ConvertFormat = SuperelementFormatType.SpectralConvergence;
                 loadCaseTemp.UpdateBnbcdForSuperElement = UseSeismic && ChangeBoundaryConditionsIntoSupernodes;
                 loadCaseTemp.RunFloatingWasimSetup = false;
