@@ -487,11 +487,10 @@ public partial class MainWindowViewModel : ScalableBaseViewModel
                 // files) followed by the three FloatingWasim requirement lists in that order; the
                 // offsets in the Array.Copy calls below depend on this layout.
                 var alwaysRequiredFilesAlso = new string[23 + FloatingWasim.RequirementDataCommonInputFiles.Length + FloatingWasim.RequirementDataWasimStruInputFiles.Length + FloatingWasim.RequirementDataWasimStruTemplateFiles.Length];
-                // The copied list starts at index 18, so the structure-type assignments below
-                // overwrite its first entries, and any entries beyond index 22 are overwritten by
-                // the FloatingWasim copies. Slots that no branch assigns and no copy reaches stay
-                // null.
-                requiredInputFile.CopyTo(0, alwaysRequiredFilesAlso, 18, requiredInputFile.Count);
+                // The gathered list is kept aside and appended after the fixed entries when the
+                // request list is rebuilt for a selection. Slots that no branch assigns and no copy
+                // reaches stay null.
+                var gatheredInputFiles = new List<string>(requiredInputFile);
                 alwaysRequiredFilesAlso[0] = FloatingWasim.WasimBjrExe;
                 alwaysRequiredFilesAlso[1] = FloatingWasim.WasimSetupExe;
                 alwaysRequiredFilesAlso[2] = FloatingWasim.WasimSolveExe;
@@ -513,8 +512,7 @@ public partial class MainWindowViewModel : ScalableBaseViewModel
                 alwaysRequiredFilesAlso[17] = "BSD21UMB.DLL";
 
                 // Semi-submersible and TLP fill slots 18-20, spar types fill only 18-19, and the
-                // standard branch fills 18-22; anything not assigned keeps whatever the copy at
-                // index 18 put there.
+                // standard branch fills 18-22; anything not assigned stays null.
                 if (Model?.ProjectSettings?.StructureType == StructureType.SemiSubmersible || Model?.ProjectSettings?.StructureType == StructureType.TLP)
                 {
                     alwaysRequiredFilesAlso[18] = "BSD15_GENSOD.BAT";
@@ -541,9 +539,9 @@ public partial class MainWindowViewModel : ScalableBaseViewModel
                 Array.Copy(FloatingWasim.RequirementDataWasimStruInputFiles, 0, alwaysRequiredFilesAlso, 23 + FloatingWasim.RequirementDataCommonInputFiles.Length, FloatingWasim.RequirementDataWasimStruInputFiles.Length);
                 Array.Copy(FloatingWasim.RequirementDataWasimStruTemplateFiles, 0, alwaysRequiredFilesAlso, 23 + FloatingWasim.RequirementDataCommonInputFiles.Length + FloatingWasim.RequirementDataWasimStruInputFiles.Length, FloatingWasim.RequirementDataWasimStruTemplateFiles.Length);
 
-                // With a selection, the request list is rebuilt from the fixed array only. The
-                // SesamRequirementData files and the ReconstructionInput.json paths gathered above
-                // are then present only where they landed in the array.
+                // With a selection, the request list is rebuilt from the fixed array, followed by
+                // the SesamRequirementData files and the ReconstructionInput.json paths gathered
+                // above.
                 if (selectedOnly)
                 {
                     if (SelectedWaveWindCombinations.Any(c => c.WindInputFile.EndsWith("_ReconstructionOutput.SIN", StringComparison.OrdinalIgnoreCase)))
@@ -555,6 +553,8 @@ public partial class MainWindowViewModel : ScalableBaseViewModel
                         requiredInputFile = new List<string>();
                         requiredInputFile.AddRange(alwaysRequiredFilesAlso);
                     }
+
+                    requiredInputFile.AddRange(gatheredInputFiles);
                 }
                 // Wave elevation, spectra and extraction files are added unless a selected
                 // combination already reads a reconstruction output time series.
@@ -709,7 +709,7 @@ public partial class MainWindowViewModel : ScalableBaseViewModel
         ActualStatus = message;
         // Returns true meaning "do not start": always false in the DOS modes, otherwise true when
         // the user cancels.
-        return IsDosMode || IsDosAndCloudMode || !MessagePresenter.AskQuestion(message + "\r\n\r\nPress OK to proceed or press CANCEL to not start the analysis.", "File(s) missing");
+        return !IsDosMode && !IsDosAndCloudMode && !MessagePresenter.AskQuestion(message + "\r\n\r\nPress OK to proceed or press CANCEL to not start the analysis.", "File(s) missing");
     }
 
     private void AddAdditionalSesamCoreInputFilesFromDlcSpecificFolders(List<string> requiredInputFiles)
