@@ -553,7 +553,7 @@ namespace SesamWindManager.ViewModel
             // BHawCSimultaneous checks the wave time step and the structural increment; every
             // other conversion format checks only the wave time step. The step-to-step flags 4 and
             // 5 are ignored on this path.
-            var (isSimulationLengthNotAMultipleOfTimeStep1, _, _, isSimulationLengthNotAMultipleOfTimeStep2, _, isSimulationLengthZeroOrNegative) =
+            var (isSimulationLengthNotAMultipleOfTimeStep1, isSimulationLengthNotAMultipleOfTimeStep2, _, _, _, isSimulationLengthZeroOrNegative) =
                 TimingInformationForThisDlc(lc, model);
 
             if (superelementFormatType != SuperelementFormatType.BHawCSimultaneous)
