@@ -60,11 +60,11 @@ public partial class MainWindowViewModel : ScalableBaseViewModel
                     //first we wait for the end of a running Member Check
                     while (UlsMemberResultReadingInProgress)
                     {
-                        Thread.SpinWait(1000);
+                        await Task.Delay(1);
                     }
 
                     // Raised before the first await and lowered only in finally, so a second
-                    // member check spins until this one ends.
+                    // member check waits until this one ends.
                     UlsMemberResultReadingInProgress = true;
                     ActualStatus = $"Aggregating ULS Member Check Results.";
 
@@ -128,7 +128,7 @@ public partial class MainWindowViewModel : ScalableBaseViewModel
                     //first we wait for the end of a running Punch Check
                     while (UlsPunchResultReadingInProgress)
                     {
-                        Thread.SpinWait(1000);
+                        await Task.Delay(1);
                     }
 
                     // Punch check has its own flag, so a punch check and a member check do not
