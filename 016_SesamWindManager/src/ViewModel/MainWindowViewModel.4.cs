@@ -296,9 +296,9 @@ public partial class MainWindowViewModel : ScalableBaseViewModel
             return;
         }
 
-        // The destination is built from the currently set file name before it changes, and the
+        // The destination is built from the chosen file name, and the
         // model is updated only after the copy succeeds.
-        var destinationFile = Path.Combine(ProjectFolderPath, BladedPjFile);
+        var destinationFile = Path.Combine(ProjectFolderPath, Path.GetFileName(openFileDialog.FileName));
         if (!CopyAndReplaceFile(destinationFile, openFileDialog.FileName))
         {
             return;
