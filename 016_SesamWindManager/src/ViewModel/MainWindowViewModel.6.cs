@@ -502,16 +502,16 @@ namespace SesamWindManager.ViewModel
                 return;
             }
 
-            // Note the pairing: the "based on file name" option tests the folder part, and the
-            // "based on folder name" option tests the file part. All three tests ignore case, and
+            // Note the pairing: the "based on file name" option tests the file part, and the
+            // "based on folder name" option tests the folder part. All three tests ignore case, and
             // only the file-column option needs an exact name match. For example, with load case
             // "DLC12", the file "dlc12" matches exactly, and the folder "run_DLC12_a" matches by
             // containment.
             Func<(string fileName, string folderName), SesamWindExtensionSetUpWaveWindCombination, bool> filesFilter = autofillOption switch
             {
                 AutofillCoupledAnalysisOption.FileColumnBasedOnMatchingLoadCaseFileName => (file, loadCase) => file.fileName.Equals(loadCase.Name, StringComparison.OrdinalIgnoreCase),
-                AutofillCoupledAnalysisOption.FileAndFolderColumnsBasedOnMatchingLoadCaseFileName => (file, loadCase) => file.folderName.Contains(loadCase.Name, StringComparison.OrdinalIgnoreCase),
-                AutofillCoupledAnalysisOption.FileAndFolderColumnsBasedOnMatchingLoadCaseFolderName => (file, loadCase) => file.fileName.Contains(loadCase.Name, StringComparison.OrdinalIgnoreCase),
+                AutofillCoupledAnalysisOption.FileAndFolderColumnsBasedOnMatchingLoadCaseFileName => (file, loadCase) => file.fileName.Contains(loadCase.Name, StringComparison.OrdinalIgnoreCase),
+                AutofillCoupledAnalysisOption.FileAndFolderColumnsBasedOnMatchingLoadCaseFolderName => (file, loadCase) => file.folderName.Contains(loadCase.Name, StringComparison.OrdinalIgnoreCase),
                 _ => throw new ArgumentOutOfRangeException(nameof(autofillOption), autofillOption, null)
             };
 
