@@ -494,8 +494,8 @@ namespace SesamWindManager.ViewModel
 
                 // A missing combination array is replaced by an empty one, so the length
                 // calculation below and the workflow detection done earlier see no combinations
-                // instead of null. Structure-type validation runs before this line, so it can
-                // still meet a null array.
+                // instead of null. Structure-type validation runs before this line and applies
+                // the same replacement itself.
                 Model.WaveWindCombination ??= Array.Empty<SesamWindExtensionSetUpWaveWindCombination>();
 
                 // This is the number of combinations that are not yet shown and will be added. It
@@ -595,10 +595,9 @@ namespace SesamWindManager.ViewModel
             
             FileUtils.EnsureDirectoryExists(Path.Combine(projectDirectory, originalPath));
 
-            // This existence check uses the path without the project directory, so it is resolved
-            // against the process working directory. A relative path that was just created under
-            // the project directory can fail it and fall back to the default path.
-            if (Directory.Exists(originalPath))
+            // This existence check resolves a relative path against the project directory, in the
+            // same way as the creation above.
+            if (Directory.Exists(Path.Combine(projectDirectory, originalPath)))
             {
                 return originalPath;
             }
@@ -681,6 +680,7 @@ namespace SesamWindManager.ViewModel
                         }
 
                         var workflowTypeDetected = false;
+                        Model.WaveWindCombination ??= Array.Empty<SesamWindExtensionSetUpWaveWindCombination>();
 
                         // When there are no wave-wind combinations, both All checks are true. The
                         // second assignment then wins and the workflow becomes Superelement.
@@ -699,13 +699,15 @@ namespace SesamWindManager.ViewModel
                             workflowTypeDetected = true;
                         }
 
-                        // In batch mode a detected workflow falls through to the selection view
-                        // model below. Its default selection then replaces the workflow that was
-                        // just detected.
-                        if (workflowTypeDetected && !IsDosMode)
+                        // A detected workflow is kept. Outside batch mode the user is told which
+                        // workflow was detected.
+                        if (workflowTypeDetected)
                         {
-                            new WorkflowTypeDetectedWindow(new WorkflowTypeDetectedWindowViewModel(
-                                Model.ProjectSettings.WorkflowType)).ShowDialog();
+                            if (!IsDosMode)
+                            {
+                                new WorkflowTypeDetectedWindow(new WorkflowTypeDetectedWindowViewModel(
+                                    Model.ProjectSettings.WorkflowType)).ShowDialog();
+                            }
                             break;
                         }
 
