@@ -334,9 +334,8 @@ namespace SesamWindManager.ViewModel
                 var excWithTag = Log.Debug(exc);
                 // The directory suffix is stripped again for the per-combination status, so only
                 // ActualStatus carries it. When the suffix is empty, Replace with an empty old
-                // value throws, so this relies on that path being reached only after the suffix
-                // was set.
-                var excWithTagRemoved = excWithTag.Replace(expectedWorkItemNotFoundErrorMessage, string.Empty);
+                // value throws, so the text is then kept as it is.
+                var excWithTagRemoved = string.IsNullOrEmpty(expectedWorkItemNotFoundErrorMessage) ? excWithTag : excWithTag.Replace(expectedWorkItemNotFoundErrorMessage, string.Empty);
                 combination.JobStatus = excWithTagRemoved;
                 if (initState != (AnalysisState)(-1))
                 {
