@@ -352,6 +352,7 @@ namespace SesamWindManager.ViewModel
 
         private void SelectFolder(CoupledAnalysisType context)
         {
+            if (SelectedWaveWindCombination == null) return;
             // With no valid project folder the initial directory stays empty, which makes every
             // chosen folder count as an invalid input path.
             string initialDirectory = string.Empty;
