@@ -441,15 +441,15 @@ namespace SesamWindManager.ViewModel
             {
                 JobInfo job = workspace.Job;
 
-                // The task starts here but its Result is read only for succeeded jobs; reading
-                // Result blocks this thread until the job properties arrive.
+                // The task starts here but its result is awaited only for succeeded jobs; awaiting
+                // it does not block this thread while the job properties arrive.
                 var isFullAnalysisJob = IsFullAnalysisJobAsync(job, client);
 
                 if (job.Status != WorkStatus.Completed)
                 {
                     ActualStatus = "Workspace with ID: " + Model.WorkspaceId + " found, but not completed. Continue search.";
                 }
-                else if (!isFullAnalysisJob.Result)
+                else if (!await isFullAnalysisJob)
                 {
                     ActualStatus = "Completed workspace with ID: " + Model.WorkspaceId + " found, but is not a full analysis. Continue search.";
                 }
