@@ -505,10 +505,13 @@ namespace SesamWindManager.ViewModel
         // Update the results
         foreach (FatDam item in this.FatDamResults)
         {
-          // DamSum is reset because this scaling runs again after a scaling update; without the
-          // reset sums would pile up. RunSum is not cleared here, so a repeat run adds onto its
-          // earlier values.
+          // DamSum and RunSum are reset because this scaling runs again after a scaling update;
+          // without the reset sums would pile up.
           item.DamSum = 0;
+          for (int i = 0; i < item.RunSum.Count; i++)
+          {
+            item.RunSum[i] = 0;
+          }
 
           foreach (Damage damage in item.Damages)
           {
