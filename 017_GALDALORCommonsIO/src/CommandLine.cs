@@ -20,7 +20,9 @@ namespace GALDALOR.Commons.IO
 			{
 				// One part is a bare value, two a switch name alone, three a name followed by its
 				// value.
-				var parts = splitter.Split(txt, 3);
+				var parts = (parameter != null && !txt.StartsWith("-") && !txt.StartsWith("/"))
+					? new[] { txt }
+					: splitter.Split(txt, 3);
 				switch (parts.Length)
 				{
 					// Found a value (for the last parameter found (space separator))
