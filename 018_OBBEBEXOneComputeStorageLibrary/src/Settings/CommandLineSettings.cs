@@ -127,7 +127,7 @@ namespace OBBEBEX.One.Compute.StorageLibrary.Settings
                             value = $"'{value}'";
                         }
 
-                        commandLine.Append($" /{property.Name}={value}");
+                        commandLine.Append($" /{(string.IsNullOrEmpty(attribute.VariableName) ? property.Name : attribute.VariableName)}={value}");
                     }
                 }
             }
@@ -146,7 +146,7 @@ namespace OBBEBEX.One.Compute.StorageLibrary.Settings
                     var value = property.GetValue(settings);
                     if (value != null)
                     {
-                        argList.Add($"/{property.Name}={value}");
+                        argList.Add($"/{(string.IsNullOrEmpty(attribute.VariableName) ? property.Name : attribute.VariableName)}={value}");
                     }
                 }
             }
