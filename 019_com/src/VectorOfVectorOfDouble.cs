@@ -317,7 +317,7 @@ public class VectorOfVectorOfDouble : IDisposable, IEnumerable
   }
 
   private VectorOfDouble getitem(int index) {
-    VectorOfDouble ret = new VectorOfDouble(GHSwigDllWrapperPINVOKE.VectorOfVectorOfDouble_getitem(swigCPtr, index), true);
+    VectorOfDouble ret = new VectorOfDouble(GHSwigDllWrapperPINVOKE.VectorOfVectorOfDouble_getitem(swigCPtr, index), false);
     if (GHSwigDllWrapperPINVOKE.SWIGPendingException.Pending) throw GHSwigDllWrapperPINVOKE.SWIGPendingException.Retrieve();
     return ret;
   }
