@@ -322,9 +322,9 @@ public class VectorOfVectorOfVectorOfDouble : IDisposable, System.Collections.IE
   }
 
   private VectorOfVectorOfDouble getitem(int index) {
-    // The returned wrapper is marked as owning its pointer, so disposing or finalizing it deletes
-    // whatever the native getitem returns.
-    VectorOfVectorOfDouble ret = new VectorOfVectorOfDouble(GHSwigDllWrapperPINVOKE.VectorOfVectorOfVectorOfDouble_getitem(swigCPtr, index), true);
+    // The returned wrapper does not own its pointer, so disposing or finalizing it leaves the
+    // element to the parent vector.
+    VectorOfVectorOfDouble ret = new VectorOfVectorOfDouble(GHSwigDllWrapperPINVOKE.VectorOfVectorOfVectorOfDouble_getitem(swigCPtr, index), false);
     if (GHSwigDllWrapperPINVOKE.SWIGPendingException.Pending) throw GHSwigDllWrapperPINVOKE.SWIGPendingException.Retrieve();
     return ret;
   }
