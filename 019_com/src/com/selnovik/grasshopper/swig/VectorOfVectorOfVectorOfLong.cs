@@ -316,7 +316,7 @@ public class VectorOfVectorOfVectorOfLong : IDisposable, IEnumerable, IEnumerabl
   }
 
   private VectorOfVectorOfLong getitem(int index) {
-    VectorOfVectorOfLong ret = new VectorOfVectorOfLong(GHSwigDllWrapperPINVOKE.VectorOfVectorOfVectorOfLong_getitem(swigCPtr, index), true);
+    VectorOfVectorOfLong ret = new VectorOfVectorOfLong(GHSwigDllWrapperPINVOKE.VectorOfVectorOfVectorOfLong_getitem(swigCPtr, index), false);
     if (GHSwigDllWrapperPINVOKE.SWIGPendingException.Pending) throw GHSwigDllWrapperPINVOKE.SWIGPendingException.Retrieve();
     return ret;
   }
