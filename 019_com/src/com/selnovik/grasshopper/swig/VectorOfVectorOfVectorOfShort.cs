@@ -316,7 +316,7 @@ public class VectorOfVectorOfVectorOfShort : IDisposable, IEnumerable, IEnumerab
   }
 
   private VectorOfVectorOfShort getitem(int index) {
-    VectorOfVectorOfShort ret = new VectorOfVectorOfShort(GHSwigDllWrapperPINVOKE.VectorOfVectorOfVectorOfShort_getitem(swigCPtr, index), true);
+    VectorOfVectorOfShort ret = new VectorOfVectorOfShort(GHSwigDllWrapperPINVOKE.VectorOfVectorOfVectorOfShort_getitem(swigCPtr, index), false);
     if (GHSwigDllWrapperPINVOKE.SWIGPendingException.Pending) throw GHSwigDllWrapperPINVOKE.SWIGPendingException.Retrieve();
     return ret;
   }
