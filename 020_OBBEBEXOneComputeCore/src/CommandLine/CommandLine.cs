@@ -27,7 +27,12 @@ namespace OBBEBEX.One.Compute.Core.CommandLine
       foreach (var argument in arguments)
       {
         // A limit of 3 keeps later ':' or '=' inside the value, as in URLs.
-        var parts = splitter.Split(argument, 3);
+        // Only an argument that starts with a dash or slash is split into a name; a dash before a
+        // digit, or a path with a second slash before any '=' or ':', while a name is waiting is a
+        // value. Anything else is a value.
+        var parts = (argument.StartsWith("-", StringComparison.Ordinal) || argument.StartsWith("/", StringComparison.Ordinal)) && !(currentName != null && Regex.IsMatch(argument, @"^-\d|^/[^=:]*/"))
+          ? splitter.Split(argument, 3)
+          : new[] { argument };
 
         switch (parts.Length)
         {
