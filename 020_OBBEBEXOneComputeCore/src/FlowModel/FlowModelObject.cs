@@ -46,7 +46,7 @@ namespace OBBEBEX.One.Compute.Core.FlowModel
                     return null;
                 return properties[property]?.ToString();
             }
-            set => properties[property] = value;
+            set { properties[property] = value; propertiesContent = null; }
         }
 
         [OnDeserialized]
@@ -73,6 +73,7 @@ namespace OBBEBEX.One.Compute.Core.FlowModel
 
         protected void UpdateProperties(FlowModelObject flowModelObject)
         {
+            this.properties = flowModelObject.properties;
             this.Properties = flowModelObject.Properties;
             this.propertiesContent = flowModelObject.PropertiesContent;
         }
