@@ -28,7 +28,7 @@ namespace OBBEBEX.One.Compute.Core.FlowModel
     /// </summary>
     /// <param name="workItems">The executable work units.</param>
     public SequentialWork(IEnumerable<WorkItem> workItems)
-      : base(true, workItems)
+      : base(false, workItems)
     {
       this.DataFlowOptions = ExecutableWorkDataFlowOptions.SameInput;
     }
@@ -38,7 +38,7 @@ namespace OBBEBEX.One.Compute.Core.FlowModel
     /// </summary>
     /// <param name="workItems">The individual tasks of the work.</param>
     public SequentialWork(params WorkItem[] workItems)
-      : base(true, workItems)
+      : base(false, workItems)
     {
       this.DataFlowOptions = ExecutableWorkDataFlowOptions.SameInput;
     }
