@@ -134,12 +134,17 @@ namespace OBBEBEX.One.Compute.Core.PlatformClient
                 catch (Exception ex)
                 {
                     Trace.WriteLine(ex);
-                    // Any other failure stops monitoring, so the waiter may block until it is
-                    // cancelled.
-                    break;
+                    // Any other failure is logged and polling goes on after the usual interval.
                 }
 
-                await Task.Delay(PollingIntervalSeconds * 1000, cancellationToken);
+                try
+                {
+                    await Task.Delay(PollingIntervalSeconds * 1000, cancellationToken);
+                }
+                catch (OperationCanceledException)
+                {
+                    break;
+                }
             }
         }
 
