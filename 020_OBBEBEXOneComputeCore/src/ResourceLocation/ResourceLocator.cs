@@ -33,9 +33,8 @@ namespace OBBEBEX.One.Compute.Core.ResourceLocation
 
             if (string.IsNullOrEmpty(repoId))
             {
-                // Uses Uri combining, so a home URI without a trailing slash loses its last path
-                // segment.
-                return new Uri(homeUri, resource);
+                // Append adds the path under the home URI without dropping any segment.
+                return homeUri.Append(resource);
             }
 
             string repoKey = repoId.ToLower();
