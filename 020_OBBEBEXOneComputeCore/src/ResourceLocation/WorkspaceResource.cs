@@ -66,7 +66,7 @@ namespace OBBEBEX.One.Compute.Core.ResourceLocation
         /// <returns>True if the Uri could be parsed as a Workspace resource.</returns>
         public static bool TryParse(this Uri workspaceResourceUri, out string repositoryId, out string relativePath)
         {
-            return TryParse(workspaceResourceUri.ToString(), out repositoryId, out relativePath);
+            return TryParse(workspaceResourceUri.IsAbsoluteUri ? workspaceResourceUri.AbsoluteUri : workspaceResourceUri.OriginalString, out repositoryId, out relativePath);
         }
 
         /// <summary>
