@@ -14,9 +14,9 @@ namespace OBBEBEX.One.Compute.Core.Utilities
                 throw new ArgumentNullException(nameof(blobContainerUrl));
             }
 
-            // Keeps "&sig=" and the next four characters and drops everything after them; a
-            // signature that is first in the query, after "?", is not matched.
-            var re = new Regex(@"(\&sig=.{4}).*$");
+            // Keeps "?sig=" or "&sig=" (in any case) and the next four characters and drops
+            // everything after them.
+            var re = new Regex(@"([?&]sig=.{4}).*$", RegexOptions.IgnoreCase);
             // Only the first match is replaced.
             blobContainerUrl = re.Replace(blobContainerUrl, @"$1" + RedactedStringIndicator, 1);
             return blobContainerUrl;
