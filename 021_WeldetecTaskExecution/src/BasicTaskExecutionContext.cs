@@ -150,7 +150,8 @@ namespace Weldetec.TaskExecution
 
     public void SetProgressAndCompute(ITask task, double progress, string msg)
     {
-      ProgressAggregator.UpdateProgress(task, progress, msg);
+      if (ProgressAggregator != null)
+        ProgressAggregator.UpdateProgress(task, progress, msg);
       if (task is ITaskControl)
         ((ITaskControl) task).ComputeProgress(this);
     }
