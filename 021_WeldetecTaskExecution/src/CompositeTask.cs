@@ -387,8 +387,8 @@ namespace Weldetec.TaskExecution
                     {
                         reader.Skip();
                     }
-                    more = reader.Read();
                     reader.ReadEndElement();
+                    more = reader.MoveToContent() != System.Xml.XmlNodeType.EndElement;
                 }
                 reader.ReadEndElement();
             }
