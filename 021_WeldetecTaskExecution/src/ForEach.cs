@@ -159,6 +159,7 @@ namespace Weldetec.TaskExecution
                 Dictionary<object, IExecutionContext> childContexts = new Dictionary<object, IExecutionContext>();
                 if (!OptimizeWorkload)
                 {
+                    List<ManualResetEvent> itemCompletionEvents = new List<ManualResetEvent>();
                     foreach (object item in items)
                     {
                         IExecutionContext childContext = derivation != null ? derivation.New(item, Do) : context;
@@ -186,13 +187,26 @@ namespace Weldetec.TaskExecution
                             coordination.RegisterTaskInContext(Do);
                         }
 
+                        TaskExecutionRecord executionRecord = new TaskExecutionRecord() { Context = childContext, Task = Do };
+                        if (derivation == null)
+                        {
+                            // Items share one context here, so each runs before Var is set for the next.
+                            Task.RunTask(executionRecord);
+                            continue;
+                        }
+
                         // The item is queued on the thread pool, and this loop continues without
                         // waiting for it.
-                        ThreadPool.QueueUserWorkItem(new WaitCallback(Task.RunTask), new TaskExecutionRecord() { Context = childContext, Task = Do });
+                        ManualResetEvent itemCompletionEvent = new ManualResetEvent(false);
+                        itemCompletionEvents.Add(itemCompletionEvent);
+                        ThreadPool.QueueUserWorkItem(delegate(object state)
+                        {
+                            try { Task.RunTask(state); } finally { itemCompletionEvent.Set(); }
+                        }, executionRecord);
                     }
 
-                    // The wait happens only when the outer context supports coordination;
-                    // otherwise this task returns while work items may still be running.
+                    // The coordinated wait happens only when the outer context supports coordination;
+                    // every queued work item is awaited afterwards in either case.
                     if (context is ITaskContextCoordination)
                     {
                         ICompositeTaskActivity compositeActivity = Activity as ICompositeTaskActivity;
@@ -207,6 +221,12 @@ namespace Weldetec.TaskExecution
                                 compositeActivity.PostProcessChildTask(this, Do, context, coordination);
                             }
                         }
+                    }
+
+                    foreach (ManualResetEvent itemCompletionEvent in itemCompletionEvents)
+                    {
+                        itemCompletionEvent.WaitOne();
+                        itemCompletionEvent.Close();
                     }
                 }
                 else
