@@ -70,8 +70,14 @@ namespace Weldetec.TaskExecution
     {
       newContext.This = self;
       Monitor.Enter(_derivedContexts);
-      _derivedContexts.Add(index, newContext);
-      Monitor.Exit(_derivedContexts);
+      try
+      {
+        _derivedContexts.Add(index, newContext);
+      }
+      finally
+      {
+        Monitor.Exit(_derivedContexts);
+      }
     }
 
     [XmlIgnore]
