@@ -93,6 +93,7 @@ namespace Weldetec.TaskExecution
 
                 Trace.WriteLine(exceptionMessage);
 				Log.Error(exceptionMessage, taskControl, LogEventTypes.TaskEvent );
+				context.Complete(task);
 			}
 		}
 
