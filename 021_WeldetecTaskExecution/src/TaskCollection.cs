@@ -42,7 +42,7 @@ namespace Weldetec.TaskExecution
 				// No parent is set in this constructor, so InsertItem sets each copied task's
 				// ParentTask to null.
 				base.Add(t);
-				_weights.Add(t, collection.GetEstimatedDuration(t));
+				_weights[t] = collection.GetEstimatedDuration(t);
 			}
 		}
 
