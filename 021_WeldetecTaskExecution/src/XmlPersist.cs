@@ -282,15 +282,15 @@ namespace Weldetec.TaskExecution
         {
             var list = new List<object>();
 
-            // An empty collection element gives an empty list. The navigator is left on the last
-            // child, not on the collection.
+            // An empty collection element gives an empty list. The navigator is moved back to the
+            // collection once its children are read.
             if (navigator.MoveToFirstChild())
             {
                 // fill the list
                 do
                 {
                     // get current element
-                    var xmlElementName = navigator.Name;
+                    var xmlElementName = navigator.LocalName;
                     var value = navigator.Value;
 
                     switch (xmlElementName)
@@ -313,13 +313,28 @@ namespace Weldetec.TaskExecution
                             break;
 
                         default:
-                            // an object
-                            object o = LoadObject<object>(navigator, persistenceContext);
+                            // an object, possibly wrapped in a Value element
+                            object o = null;
+                            if (xmlElementName == XmlDefinition.Value)
+                            {
+                                if (navigator.MoveToChild(XPathNodeType.Element))
+                                {
+                                    o = LoadObject<object>(navigator, persistenceContext);
+                                    navigator.MoveToParent();
+                                }
+                            }
+                            else
+                            {
+                                o = LoadObject<object>(navigator, persistenceContext);
+                            }
                             list.Add(o);
                             break;
                     }
 
                 } while (navigator.MoveToNext());
+
+                // back to the collection element
+                navigator.MoveToParent();
             }
 
             return list;
