@@ -396,13 +396,16 @@ namespace GALDALOR.Sesam.Commons
                 return new AxisAngle(Vector3D.UnitX, 0);
 
             // The axis comes from the antisymmetric part. At exactly 180 degrees that part
-            // vanishes, so the throw below is reached even though sinAngle may not be exactly
-            // zero.
+            // vanishes, so the axis is then taken from the symmetric part instead, even though
+            // sinAngle may not be exactly zero.
             var x = m.M23 - m.M32;
             var y = m.M31 - m.M13;
             var z = m.M12 - m.M21;
 
             var normFactor = System.Math.Sqrt(System.Math.Pow(x, 2) + System.Math.Pow(y, 2) + System.Math.Pow(z, 2));
+
+            if (normFactor.Equals(0) && cosAngle < 0)
+                return new AxisAngle(GetHalfTurnAxis(m), angle * 180 / System.Math.PI);
 
             if (normFactor.Equals(0))
                 throw new System.ArgumentException(
@@ -411,6 +414,28 @@ namespace GALDALOR.Sesam.Commons
             var axis = new Vector3D(x / normFactor, y / normFactor, z / normFactor);
 
             return new AxisAngle(axis, angle * 180 / System.Math.PI);
+        }
+
+        private static Vector3D GetHalfTurnAxis(Matrix3D m)
+        {
+            // For a half turn the matrix is 2*n*n^T - I, so the axis follows from the symmetric part.
+            var xx = System.Math.Max(0.0, (m.M11 + 1) / 2);
+            var yy = System.Math.Max(0.0, (m.M22 + 1) / 2);
+            var zz = System.Math.Max(0.0, (m.M33 + 1) / 2);
+            if (xx >= yy && xx >= zz)
+            {
+                var ax = System.Math.Sqrt(xx);
+                return new Vector3D(ax, (m.M12 + m.M21) / (4 * ax), (m.M13 + m.M31) / (4 * ax)).Normalized();
+            }
+
+            if (yy >= zz)
+            {
+                var ay = System.Math.Sqrt(yy);
+                return new Vector3D((m.M12 + m.M21) / (4 * ay), ay, (m.M23 + m.M32) / (4 * ay)).Normalized();
+            }
+
+            var az = System.Math.Sqrt(zz);
+            return new Vector3D((m.M13 + m.M31) / (4 * az), (m.M23 + m.M32) / (4 * az), az).Normalized();
         }
 
         private static double CalculateDraft(Point3D point, Matrix3D inputToGlobalTransform)
