@@ -52,7 +52,7 @@ namespace GALDALOR.Sesam.Commons.ElementModel
 			{
 				var main = new MassMatrix(
 					mass: globalMassMatrix.Mass / 2, 
-					centerOfGravity: result.CenterOfGravity, 
+					centerOfGravity: globalMassMatrix.CenterOfGravity, 
 					radiusOfGyrationX: globalMassMatrix.RadiusOfGyrationX, 
 					radiusOfGyrationY: globalMassMatrix.RadiusOfGyrationY, 
 					radiusOfGyrationZ: globalMassMatrix.RadiusOfGyrationZ, 
