@@ -394,7 +394,11 @@ namespace GALDALOR.Sesam.Commons.ElementModel
             }
             else if (gn == -1)
             {
-                Thicknesses = elref.GeoNos.Select(geoNo => temporaryData.GetThickness(geoNo)).ToArray();
+                var nodeThicknesses = elref.GeoNos.Select(geoNo => temporaryData.GetThickness(geoNo)).ToArray();
+                if (nodeThicknesses.All(t => t != null))
+                {
+                    Thicknesses = nodeThicknesses;
+                }
             }
         }
 
