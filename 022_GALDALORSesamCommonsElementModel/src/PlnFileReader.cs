@@ -117,6 +117,8 @@ namespace GALDALOR.Sesam.Commons.ElementModel
                 string[] plArray = Regex.Split(line.Trim(), separator);
                 foreach (string obj in plArray)
                 {
+                    if (obj.Length == 0)
+                        continue;
                     yield return int.Parse(obj, NumberStyles.Integer,
                         CultureInfo.InvariantCulture);
                 }
