@@ -386,7 +386,7 @@ namespace GALDALOR.Sesam.Commons.ElementModel
                     double pointSide = transformedPlane.Value.GetPointSide(nodeCoordinates[i]);
                     // Only nodes on the negative side of the plane, or within 1e-6 of it,
                     // contribute mass; nodes on the positive side are left out.
-                    if (pointSide < 0.0)
+                    if (pointSide <= -1e-6)
                     {
                         massMatrix.AddPointMass(nodeCoordinates[i], nodeMass);
                     }
