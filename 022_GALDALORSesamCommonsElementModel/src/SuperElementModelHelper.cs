@@ -88,9 +88,9 @@ namespace GALDALOR.Sesam.Commons.ElementModel
                     // Process super element translation
                     Matrix3D m = CreateTransform(card);
 
-                    // The given transform is applied on the left, composing it with the stored one
-                    // in this order.
-                    m = transform * m;
+                    // The stored matrix maps parent to local coordinates, so the parent side is
+                    // first moved back with the inverse of the given transform.
+                    m = transform.Inverse() * m;
 
                     // Write back fields
                     card[2] = m.M11;
