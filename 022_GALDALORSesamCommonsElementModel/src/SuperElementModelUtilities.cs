@@ -67,9 +67,9 @@ namespace GALDALOR.Sesam.Commons.ElementModel
 				return null;
 			}
 			var meshComponents = new List<Tuple<TriangularMesh3D, Matrix3D, bool>>();
-			// For load case 1 or lower nothing is collected, so the result is an empty mesh from
+			// For load case 0 or lower nothing is collected, so the result is an empty mesh from
 			// the builder.
-			if (loadcase > 1)
+			if (loadcase >= 1)
 			{
 				// The super elements crossing the bodies have extra plates that are not enclosed by any body and it results in a ghost plate mes between neighbor sections.
 				// hence, only the super elemnets that are enclosed by body are considered  
