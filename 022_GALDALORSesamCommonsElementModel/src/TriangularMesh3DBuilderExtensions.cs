@@ -55,7 +55,7 @@ namespace GALDALOR.Sesam.Commons.ElementModel
 
                 if (!shareSideVertices)
                 {
-                    int count = 0;
+                    int count = builder.Positions.Count;
 
                     // Each outline pair (k, l) is one edge of the section. Here it gets four
                     // private vertices and two triangles, so neighbouring side faces do not share
@@ -70,8 +70,8 @@ namespace GALDALOR.Sesam.Commons.ElementModel
                         builder.Positions.Add(p2 + sectionPoints[k].X * ex2 + sectionPoints[k].Y * ey2);
                         builder.Positions.Add(p2 + sectionPoints[l].X * ex2 + sectionPoints[l].Y * ey2);
 
-                        // The indices restart at 0 for every segment and outline edge. They are
-                        // not offset by the vertices already in the builder.
+                        // The indices start after the vertices already in the builder and advance
+                        // by four for every outline edge.
                         builder.Add(count + 1, count + 0, count + 3);
                         builder.Add(count + 3, count + 0, count + 2);
                         count += 4;
@@ -79,8 +79,9 @@ namespace GALDALOR.Sesam.Commons.ElementModel
                 }
                 else
                 {
-                    // Vertices are interleaved per section point: index 2j lies at p1 and 2j+1 at
-                    // p2. For example, section point 3 gives vertices 6 and 7.
+                    // Vertices are interleaved per section point after the existing ones: offset 2j
+                    // lies at p1 and 2j+1 at p2. For example, section point 3 gives offsets 6 and 7.
+                    var baseIndex = builder.Positions.Count;
                     for (int j = 0; j < nsp; ++j)
                     {
                         builder.Positions.Add(p1 + sectionPoints[j].X * ex1 + sectionPoints[j].Y * ey1);
@@ -88,10 +89,10 @@ namespace GALDALOR.Sesam.Commons.ElementModel
                     }
                     for (int j = 0; j < outline.Length; j += 2)
                     {
-                        // Outline entries are section point numbers, so doubling one gives its p1
-                        // vertex. Adding 1 gives the matching p2 vertex.
-                        var k = outline[j] * 2;
-                        var l = outline[j + 1] * 2;
+                        // Outline entries are section point numbers, so doubling one and adding the
+                        // base gives its p1 vertex. Adding 1 gives the matching p2 vertex.
+                        var k = baseIndex + outline[j] * 2;
+                        var l = baseIndex + outline[j + 1] * 2;
 
                         builder.Add(l, k, l + 1);
                         builder.Add(l + 1, k, k + 1);
@@ -122,9 +123,9 @@ namespace GALDALOR.Sesam.Commons.ElementModel
                 }
                 else
                 {
-                    // With shared side vertices the cap reuses the interleaved vertices at index
-                    // 0. Otherwise it first adds its own interleaved copy.
-                    var sideOffset = 0;
+                    // With shared side vertices the cap reuses this segment's interleaved side
+                    // vertices. Otherwise it first adds its own interleaved copy.
+                    var sideOffset = builder.Positions.Count - 2 * nsp;
                     if (!shareSideVertices)
                     {
                         sideOffset = builder.Positions.Count;
