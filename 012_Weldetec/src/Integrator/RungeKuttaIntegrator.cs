@@ -312,7 +312,7 @@ namespace Weldetec.Integrator
                     yout[i] = y[i] + h * (c1 * dydx[i] + c3 * _ak3[i] + c4 * _ak4[i] + c6 * _ak6[i]);
             }
             if(!done && values != null)
-            done = values(xa, _ytemp, ref yout, _integrated, ref _computed);
+            done = values(x + h, yout, ref yout, _integrated, ref _computed);
 
             for (int i = 0; i < _n; i++)
             {
