@@ -193,6 +193,7 @@ namespace Weldetec.Mathlib
         public bool HasSpline(string key)
         {
             // A key counts as present once it has x data, even before any spline exists for it.
+            lock (_xDataDictionary)
             return _xDataDictionary.ContainsKey(key);
         }
     }
