@@ -49,6 +49,25 @@ namespace SesamWindManager.Tests.CommonsMathematics
         }
 
         [Fact]
+        public void EquationSolver_FindsRootsBeyondANaNAtTheLowerEnd()
+        {
+            var roots = new EquationSolver().FindRoots(v => v <= 0.5 ? double.NaN : Math.Sin(v), 0, 10, 1e-4, 1e-10);
+            Assert.Equal(new[] { Math.PI, 2 * Math.PI, 3 * Math.PI }.Select(r => Math.Round(r, 6)), roots.Select(r => Math.Round(r, 6)));
+        }
+
+        [Fact]
+        public void Interpolation_GlobalExtremaBetweenTwoSamplesStayInTheInterval()
+        {
+            var ip = new Interpolation(new[] { 0.0, 1, 2, 3 }, new[] { 0.0, 10, -5, 20 }, InterpolationMethod.Linear);
+            var min = ip.FindGlobalMinimum(1.2, 1.8);
+            Assert.Equal(1.8, min.X, 10);
+            Assert.Equal(-2.0, min.Y, 10);
+            var max = ip.FindGlobalMaximum(2.2, 2.8);
+            Assert.Equal(2.8, max.X, 10);
+            Assert.Equal(15.0, max.Y, 10);
+        }
+
+        [Fact]
         public void FunctionIntegratorAndOptimization_Work()
         {
             Assert.Equal(2.0, new FunctionIntegrator().Integrate(Math.Sin, 0, Math.PI), 6);
