@@ -47,6 +47,17 @@ namespace SesamWindManager.Tests.Weldetec
         }
 
         [Fact]
+        public void AugmentedLagrangian_KeepsAConstraintMetAtTheStart()
+        {
+            // minimise (x-2)^2 + (y-2)^2 with x + y = 1, starting on the constraint -> (0.5, 0.5)
+            var m = new AugmentedLagrangianConstrainedOptimizationMethod(p => (p[0] - 2) * (p[0] - 2) + (p[1] - 2) * (p[1] - 2),
+                new Func<double[], double>[] { p => p[0] + p[1] - 1 }, new[] { 1e-4, 1e-4 });
+            var r = m.Minimize(new[] { 1.0, 0.0 });
+            Assert.Equal(0.5, r[0], 2);
+            Assert.Equal(0.5, r[1], 2);
+        }
+
+        [Fact]
         public void Spline_InterpolatesDifferentiatesAndIntegrates()
         {
             var x = Enumerable.Range(0, 41).Select(i => i * Math.PI / 40).ToArray();
@@ -171,6 +182,17 @@ namespace SesamWindManager.Tests.Weldetec
                 Assert.Equal(1.0, xEnd, 10);
                 Assert.Equal(Math.E, yEnd, 6);
             }
+        }
+
+        [Fact]
+        public void BulirschStoer_MeetsALooseAccuracy()
+        {
+            Derivative derivs = (double x, double[] y, ref double[] dydx, ref bool[] completed) => { dydx[0] = y[0]; completed[0] = true; return false; };
+            ComputeValues values = (double x, double[] y, ref double[] yOut, bool[] integrated, ref bool[] completed) => { return false; };
+            double yEnd = 0;
+            new BasicODESolver().Solve(new BulirschStoerIntegrator(1), null, null, (x, y) => { yEnd = y[0]; }, derivs, values,
+                new[] { 1.0 }, 0, 1, 1e-2, 0.5, 1e-12, out int nok, out int nbad);
+            Assert.Equal(Math.E, yEnd, 2);
         }
 
         [Fact]
