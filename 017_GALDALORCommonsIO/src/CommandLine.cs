@@ -20,7 +20,7 @@ namespace GALDALOR.Commons.IO
 			{
 				// One part is a bare value, two a switch name alone, three a name followed by its
 				// value.
-				var parts = (parameter != null && !txt.StartsWith("-") && !txt.StartsWith("/"))
+				var parts = (parameter != null && (!txt.StartsWith("-") && !txt.StartsWith("/") || Regex.IsMatch(txt, @"^-\d|^/[^=:]*/")))
 					? new[] { txt }
 					: splitter.Split(txt, 3);
 				switch (parts.Length)
