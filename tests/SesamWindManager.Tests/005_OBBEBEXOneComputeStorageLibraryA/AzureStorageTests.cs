@@ -217,5 +217,36 @@ namespace SesamWindManager.Tests.ComputeStorage
 			await blobs.DeleteContainerAsync();
 			Directory.Delete(root, true);
 		}
+
+		[Fact]
+		public async Task BlobFileTransferReportsTransfersWithAMissingContainerAsFailed()
+		{
+			var containerUrl = new BlobContainerClient(StorageAccount.ConnectionString, StorageAccount.NewId("c")).GenerateSasUri(BlobContainerSasPermissions.All, DateTimeOffset.UtcNow.AddHours(1)).ToString();
+			var root = Path.Combine(Path.GetTempPath(), StorageAccount.NewId("oc005"));
+			Directory.CreateDirectory(root);
+			File.WriteAllText(Path.Combine(root, "a.txt"), "alpha");
+			var transfer = new BlobStorageFileTransferService(false) { MaxNumberOfUploadRetries = 2, InitialRequestRetryIntervalSeconds = 1 };
+
+			var uploaded = await transfer.UploadFilesAsync(new[]
+			{
+				new FileTransferSpecification
+				{
+					SourceSpecification = new FileSystemDirectorySpecification { Directory = root },
+					DestinationSpecification = new BlobDirectorySpecification { ContainerUrl = containerUrl, Directory = "job" }
+				}
+			});
+			Assert.Equal(WorkStatus.CompletedWithErrors, uploaded.Single().TransferStatus);
+
+			var downloaded = await transfer.DownloadFilesAsync(new[]
+			{
+				new FileTransferSpecification
+				{
+					SourceSpecification = new BlobDirectorySpecification { ContainerUrl = containerUrl, Directory = "job" },
+					DestinationSpecification = new FileSystemDirectorySpecification { Directory = Path.Combine(root, "out") }
+				}
+			});
+			Assert.Equal(WorkStatus.CompletedWithErrors, downloaded.Single().TransferStatus);
+			Directory.Delete(root, true);
+		}
 	}
 }
