@@ -248,6 +248,18 @@ namespace SesamWindManager.Tests.ComputeCore
 		}
 
 		[Fact]
+		public void CommandLineTakesPathsAndNegativeNumbersAfterANameAsItsValue()
+		{
+			var line = new CommandLine(new[] { "-in", @"C:\data\run", "/offset", "-5", "-out", "/tmp/run/out", "-debug" });
+
+			Assert.Equal(@"C:\data\run", line["in"]);
+			Assert.Equal(-5, line.GetValue("offset", 0));
+			Assert.Equal("/tmp/run/out", line["out"]);
+			Assert.True(line.GetValue("debug", false));
+			Assert.Equal(4, line.Parameters.Count);
+		}
+
+		[Fact]
 		public void FileHelperChecksumsDeletesAndCreatesFolders()
 		{
 			var dir = Path.Combine(Path.GetTempPath(), "oc020-" + Guid.NewGuid().ToString("N"));
