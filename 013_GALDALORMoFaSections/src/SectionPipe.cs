@@ -41,9 +41,8 @@ namespace GALDALOR.MoFa.Sections
                     var ptr = converterFromSectionToSectionPipe.Invoke(handle);
                     if (ptr != 0)
                     {
-                        // Reuses a wrapper already tied to ptr, else wraps the original Section
-                        // handle.
-                        return (CppClassHandler<SectionPipe>.TryDowncast(ptr, false) ?? new SectionPipe(new CppHandle(handle)));
+                        // Reuses a wrapper already tied to ptr, else wraps ptr.
+                        return (CppClassHandler<SectionPipe>.TryDowncast(ptr, false) ?? new SectionPipe(new CppHandle(ptr)));
                     }
                     return null;
                 }
