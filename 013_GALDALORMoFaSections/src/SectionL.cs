@@ -54,8 +54,8 @@ namespace GALDALOR.MoFa.Sections
                     if (ptr != 0)
                     {
                         // An existing wrapper for the converted pointer is reused; otherwise the
-                        // new wrapper is built from the original Section handle, not from ptr.
-                        return (CppClassHandler<SectionL>.TryDowncast(ptr, false) ?? new SectionL(new CppHandle(handle)));
+                        // new wrapper is built from ptr.
+                        return (CppClassHandler<SectionL>.TryDowncast(ptr, false) ?? new SectionL(new CppHandle(ptr)));
                     }
                     return null;
                 }
