@@ -54,8 +54,8 @@ namespace GALDALOR.MoFa.Sections
                     if (ptr != 0)
                     {
                         // Prefers a wrapper already registered for ptr; a new one is built from
-                        // the original Section handle.
-                        return (CppClassHandler<SectionUnsymmetricalIorH>.TryDowncast(ptr, false) ?? new SectionUnsymmetricalIorH(new CppHandle(handle)));
+                        // ptr.
+                        return (CppClassHandler<SectionUnsymmetricalIorH>.TryDowncast(ptr, false) ?? new SectionUnsymmetricalIorH(new CppHandle(ptr)));
                     }
                     return null;
                 }
