@@ -47,7 +47,7 @@ namespace GALDALOR.MoFa.Sections
             // Registered on the base wrapper so a native Section handle can be turned into a
             // SectionChannel; a zero result from the native downcast means the object is some
             // other section, and null is returned so another registered type can try.
-            CppClassHandler<Section>.AddDowncasting((handle, performUpcast) => { long castHandle = converterFromSectionToSectionChannel.Invoke(handle); if (castHandle != 0) { var value = CppClassHandler<SectionChannel>.TryDowncast(castHandle, performUpcast:false); if (value == null) { value = new SectionChannel(new CppHandle( handle)); } return value; } return null; });
+            CppClassHandler<Section>.AddDowncasting((handle, performUpcast) => { long castHandle = converterFromSectionToSectionChannel.Invoke(handle); if (castHandle != 0) { var value = CppClassHandler<SectionChannel>.TryDowncast(castHandle, performUpcast:false); if (value == null) { value = new SectionChannel(new CppHandle(castHandle)); } return value; } return null; });
             CppClassHandler<SectionChannel>.SetUpcasting((value, handle) =>
             {
                 // The base handle is recomputed through the native upcast instead of reusing the
