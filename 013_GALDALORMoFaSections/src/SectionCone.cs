@@ -34,7 +34,7 @@ namespace GALDALOR.MoFa.Sections
             CppInvokableMethod converterFromSectionConeToSection = typeSectionCone.CreateUpCastConversion(typeSection);
             // Returns null when the native downcast yields zero, meaning the Section is not a
             // cone, so other registered types can be tried.
-            CppClassHandler<Section>.AddDowncasting((handle, performUpcast) => { long castHandle = converterFromSectionToSectionCone.Invoke(handle); if (castHandle != 0) { var value = CppClassHandler<SectionCone>.TryDowncast(castHandle, performUpcast:false); if (value == null) { value = new SectionCone(new CppHandle( handle)); } return value; } return null; });
+            CppClassHandler<Section>.AddDowncasting((handle, performUpcast) => { long castHandle = converterFromSectionToSectionCone.Invoke(handle); if (castHandle != 0) { var value = CppClassHandler<SectionCone>.TryDowncast(castHandle, performUpcast:false); if (value == null) { value = new SectionCone(new CppHandle(castHandle)); } return value; } return null; });
             CppClassHandler<SectionCone>.SetUpcasting((value, handle) =>
             {
                 // The Section-level handle comes from the native upcast, since it need not equal
