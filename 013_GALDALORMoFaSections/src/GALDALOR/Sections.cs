@@ -88,9 +88,8 @@ namespace GALDALOR
                             // A zero result from the native down-cast means the handle is not a
                             // SectionGeneral, so null is returned and the next registered
                             // downcaster can try. A wrapper already registered for the converted
-                            // handle is reused before a new one is built around the original
-                            // handle.
-                            return upcastHandle!=0?(CppClassHandler<SectionGeneral>.TryDowncast(upcastHandle, false)??new SectionGeneral(new CppHandle(handle))):null;;
+                            // handle is reused before a new one is built around it.
+                            return upcastHandle!=0?(CppClassHandler<SectionGeneral>.TryDowncast(upcastHandle, false)??new SectionGeneral(new CppHandle(upcastHandle))):null;;
                         }
                     );
 
@@ -596,8 +595,8 @@ namespace GALDALOR
                             // A zero result from the native down-cast means the handle is not a
                             // SectionIorH, so null is returned and the next registered downcaster
                             // can try. A wrapper already registered for the converted handle is
-                            // reused before a new one is built around the original handle.
-                            return upcastHandle!=0?(CppClassHandler<SectionIorH>.TryDowncast(upcastHandle, false)??new SectionIorH(new CppHandle(handle))):null;;
+                            // reused before a new one is built around it.
+                            return upcastHandle!=0?(CppClassHandler<SectionIorH>.TryDowncast(upcastHandle, false)??new SectionIorH(new CppHandle(upcastHandle))):null;;
                         }
                     );
 
