@@ -97,5 +97,15 @@ namespace SesamWindManager.Tests.SesamCommonsIO
 				Assert.Contains("line 3", error.Message);
 			}
 		}
+
+		[Fact]
+		public void ParsingReaderSkipsBlankLinesBetweenFields()
+		{
+			using (var reader = new ParsingReader(Text("1 2\n\n   \n3\n")))
+			{
+				Assert.Equal((1, 2, 3), (reader.ReadInt(), reader.ReadInt(), reader.ReadInt()));
+				Assert.Equal(4, reader.LineNumber);
+			}
+		}
 	}
 }
