@@ -153,6 +153,16 @@ namespace SesamWindManager.Tests.SesamCommonsIO
 		}
 
 		[Fact]
+		public void NamelistLoadedAgainTakesTheNewNameAndValues()
+		{
+			var namelist = new Namelist();
+			namelist.Load(new MemoryStream(System.Text.Encoding.ASCII.GetBytes("&RUN\nDEPTH = 30.5\n/\n")));
+			namelist.Load(new MemoryStream(System.Text.Encoding.ASCII.GetBytes("&WAMIT\nCOUNT = 3\n/\n")));
+			Assert.Equal("WAMIT", namelist.Name);
+			Assert.Equal(new[] { "count" }, namelist.Content.Select(pair => pair.Key));
+		}
+
+		[Fact]
 		public void PanelOrientationFollowsTheWindingInXY()
 		{
 			var nodes = new Dictionary<int, Point3D> { [1] = new Point3D(0, 0, 0), [2] = new Point3D(1, 0, 0), [3] = new Point3D(1, 1, 0) };
