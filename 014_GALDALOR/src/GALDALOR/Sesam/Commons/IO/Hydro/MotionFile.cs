@@ -52,10 +52,10 @@ namespace GALDALOR.Sesam.Commons.IO.Hydro
                 while (!reader.EndOfStream)
                 {
                     var data = reader.ReadLine();
-                    if (data != null)
+                    if (!string.IsNullOrWhiteSpace(data))
                     {
-                        // Trimming first avoids empty leading or trailing tokens from Split. An
-                        // empty line still yields a single empty token, and Convert throws on it.
+                        // Trimming first avoids empty leading or trailing tokens from Split. Blank
+                        // lines are skipped.
                         data = data.Trim();
                         var doubles = SplitDoubles(data);
                         this.Records.Add(new TimeRecord(doubles));
