@@ -124,8 +124,8 @@ namespace SesamWindManager.ViewModel
                         }
                         if (!isSuperelementAnalysis)
                         {
-                            // Fixed bottom case
-                            var windAnalysisJob = new WindAnalysisJob(GetCorrectWindAnalysisTaskDefinitionForThisFixedCombination(combination, sesamWindLoadcase), combination, sesamWindLoadcase) {ProjectFolderPath = ProjectFolderPath, SuppressEvents = false};
+                            // Load case analysis, with the definition for the structure type
+                            var windAnalysisJob = new WindAnalysisJob(GetCorrectWindAnalysisTaskDefinitionForThisCombination(combination, sesamWindLoadcase), combination, sesamWindLoadcase) {ProjectFolderPath = ProjectFolderPath, SuppressEvents = false};
                             windAnalysisJob.PropertyChanged += AnalysisJobPropertyChanged;
                             TasksInExecution.Add(windAnalysisJob);
                         }
