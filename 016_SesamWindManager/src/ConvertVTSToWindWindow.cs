@@ -98,5 +98,6 @@ public partial class ConvertVTSToWindWindow : Window
     {
         // Saves settings on every close, including through the title bar.
         Properties.ConverterSettings.Default.Save();
+        viewModel.CancelConversions();
     }
 }
