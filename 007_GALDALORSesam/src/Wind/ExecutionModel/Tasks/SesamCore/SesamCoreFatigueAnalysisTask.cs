@@ -185,7 +185,7 @@ public sealed class SesamCoreFatigueAnalysisTask : SesamCoreBaseTask
         SesamCoreContext input, SesamWindLoadcase loadcase = null)
     {
         return new StringBuilder()
-            .Append($"fatigue -i {jsonFilePath} -wd {loadcaseDirectory}")
+            .Append($"fatigue -i \"{jsonFilePath}\" -wd \"{loadcaseDirectory}\"")
             .Append(input.RunHotSpotsCheck ? " -hs" : string.Empty)
             .Append(input.RunScreeningCheck ? " -s" : string.Empty)
             .Append(input.Debug ? " -dbg" : string.Empty)
