@@ -276,7 +276,7 @@ public sealed class SesamCoreResponseReconstructionTask : SesamCoreBaseTask
     protected internal override string PrepareArgsForLocal(string jsonFilePath, string loadcaseDirectory, SesamCoreContext input, SesamWindLoadcase? loadcase = null)
     {
         return new StringBuilder()
-            .Append($"fatigue -i {jsonFilePath}")
+            .Append($"fatigue -i \"{jsonFilePath}\"")
             .Append(" -rec")
             .Append(input.RunHotSpotsCheck ? " -hs" : string.Empty)
             .Append(input.RunScreeningCheck ? " -s" : string.Empty)
