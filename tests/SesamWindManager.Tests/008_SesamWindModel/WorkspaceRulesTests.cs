@@ -27,6 +27,7 @@ namespace SesamWindManager.Tests.SesamWindModelNames
         {
             Assert.Equal(new[] { 1.0, 1.0, 2.0 }, ModelFileAccess.GetListOfEntriesAsDouble("x;1;;2"));
             Assert.Equal(new[] { 1.0 }, ModelFileAccess.GetListOfEntriesAsDouble(null));
+            Assert.Equal(new[] { 1.35, 0.9 }, ModelFileAccess.GetListOfEntriesAsDouble("1,35;0,9"));
             var dlc = new SesamWindExtensionSetUpWaveWindCombination { LoadFactorBuoyancy = "0.9;1.1", LoadFactorGravity = "1.35" };
             Assert.Equal(0.9, ModelFileAccess.GetBuoyancyForThisRun(false, dlc));
             Assert.Equal(1.1, ModelFileAccess.GetBuoyancyForThisRun(true, dlc));
