@@ -91,6 +91,10 @@ namespace SesamWindManager.Tests.BelvaraValviVex
 
             // The range maps 10, 15 and 20; the later single entry for 15 does not override it.
             Assert.Equal(new Dictionary<int, int> { { 10, 1 }, { 15, 1 }, { 20, 1 }, { 30, 2 } }, GetMarineGrowthFor.CreateBeamImemDictionary(memgrw));
+            // A range with MemInc 0 is left out instead of looping for ever.
+            var zeroIncrement = System.Threading.Tasks.Task.Run(() => GetMarineGrowthFor.CreateBeamImemDictionary(new List<(int, int, int, int, int, int)> { (40, 50, 0, 0, 0, 3) }));
+            Assert.True(zeroIncrement.Wait(TimeSpan.FromSeconds(10)));
+            Assert.Empty(zeroIncrement.Result);
             Assert.Equal(0.075, GetMarineGrowthFor.GetGrowthForImemAtCoordinate(2, -15, mgrw), 10);
             Assert.Equal(0, GetMarineGrowthFor.GetGrowthForImemAtCoordinate(2, -5, mgrw));
 
