@@ -270,6 +270,19 @@ namespace SesamWindManager.Tests.GALDALORSesam
         }
 
         [Fact]
+        public void FloatingLoadCaseWithSesamCore_InAFolderWhoseNameHasASpace_RunsThroughSesamCore()
+        {
+            var lc = FloatingLoadCase();
+            lc.WorkingDirectory = Directory.CreateDirectory(Path.Combine(lc.ProjectDirectory, "DLC1 Hs4")).FullName;
+            lc.SesamCoreInput = HotSpotCheck(lc.ProjectDirectory);
+
+            var last = Run(new WindAnalysisJob(TaskRepository.GetTaskDefinition("FloatingAnalysisTask"), lc.Combination, lc));
+
+            Assert.Equal(TaskExecutionJobState.Completed, last.JobState);
+            Assert.Contains(Moments(Path.Combine(lc.WorkingDirectory, "jacket_R1.SIU"), 1), m => m > 0);
+        }
+
+        [Fact]
         public void FloatingPrecompute_WritesTheUnitResponsesIntoThePrecomputeFolder()
         {
             var lc = FloatingLoadCase();
