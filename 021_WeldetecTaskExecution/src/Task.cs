@@ -135,6 +135,7 @@ namespace Weldetec.TaskExecution
 
                 Trace.WriteLine(exceptionMessage);
                 Log.Error(exceptionMessage, taskControl, LogEventTypes.TaskEvent);
+                context.Complete(task);
             }
 			ter.BatchCompletionEvent.Set();
 		}
