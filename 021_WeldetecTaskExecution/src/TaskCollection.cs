@@ -70,9 +70,8 @@ namespace Weldetec.TaskExecution
 				foreach (ITask t in tasksAsTaskCollection)
 				{
 					// Weights are copied before the tasks are added, since adding a task does not
-					// record a weight. A source that lists the same task twice makes the
-					// dictionary Add throw.
-					_weights.Add(t, tasksAsTaskCollection.GetEstimatedDuration(t));
+					// record a weight.
+					_weights[t] = tasksAsTaskCollection.GetEstimatedDuration(t);
 				}
 			}
 			foreach (ITask t in tasks)
