@@ -21,6 +21,12 @@ namespace SesamWindManager.Tests.TaskExecutionExecution
         protected override IExecutableTask<Counter> BuildTask(Counter data) => new ExecuteActionTask<Counter>(c => c.Value *= c.Value);
     }
 
+    public class CountingBuilder : ExecutableTaskBuilder
+    {
+        public int Runs;
+        protected override IExecutableTask BuildTask(object data) => new ExecuteActionTask(() => Runs++);
+    }
+
     [RequiredLicense("SesamWind")]
     public class LicensedTask : ExecuteActionTask
     {
@@ -62,6 +68,15 @@ namespace SesamWindManager.Tests.TaskExecutionExecution
             Assert.Equal(new[] { 1, 2, 3, 4 }, data.Items);
             Assert.Equal(TaskProgressEventType.TaskStarted, events.First());
             Assert.Equal(TaskProgressEventType.TaskCompleted, events.Last());
+        }
+
+        [Fact]
+        public void UntypedBuilder_RunsTheTaskItBuilds()
+        {
+            var builder = new CountingBuilder();
+            builder.Execute(new object());
+            builder.Execute(new object());
+            Assert.Equal(2, builder.Runs);
         }
 
         [Fact]
