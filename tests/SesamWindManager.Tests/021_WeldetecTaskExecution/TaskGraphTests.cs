@@ -45,6 +45,17 @@ namespace SesamWindManager.Tests.WeldetecTaskExecution
         }
 
         [Fact]
+        public void ParallelForEachInBasicContext_GivesEveryRunItsOwnItem()
+        {
+            var seen = new ConcurrentBag<int>();
+            var loop = new ForEach { InSequence = false, Var = "i", In = new[] { 1, 2, 3, 4 }, Do = new RunDelegate(c => { System.Threading.Thread.Sleep(50); seen.Add((int)c["i"]); }) };
+
+            loop.Execute(new BasicTaskExecutionContext());
+
+            Assert.Equal(new[] { 1, 2, 3, 4 }, seen.OrderBy(i => i));
+        }
+
+        [Fact]
         public void AbortedContext_StopsTheGraph_AndBreakpointsAreKept()
         {
             var ran = false;
@@ -101,6 +112,26 @@ namespace SesamWindManager.Tests.WeldetecTaskExecution
             var loop = Assert.IsType<ForEach>(loaded.Items.Single());
             Assert.Equal("loop", loop.Name);
             Assert.Equal("v", loop.Var);
+        }
+
+        [Fact]
+        public void XmlPersist_LoadsNestedAndPrefixedCollections()
+        {
+            var sw = new StringWriter();
+            using (var w = XmlWriter.Create(sw))
+            {
+                XmlPersist.SaveObject(w, new object[] { 1, new object[] { 2.5, "x" } }, new XmlPersistenceContext());
+            }
+            var nav = new XPathDocument(new StringReader(sw.ToString())).CreateNavigator();
+            nav.MoveToFirstChild();
+            var loaded = ((IEnumerable<object>)XmlPersist.LoadObject<object>(nav)).ToList();
+            Assert.Equal(1, loaded[0]);
+            Assert.Equal(new object[] { 2.5, "x" }, (IEnumerable<object>)loaded[1]);
+
+            var prefixed = "<al:Collection xmlns:al=\"clr-namespace:Weldetec.TaskExecution\"><al:int>7</al:int><al:string>s</al:string></al:Collection>";
+            nav = new XPathDocument(new StringReader(prefixed)).CreateNavigator();
+            nav.MoveToFirstChild();
+            Assert.Equal(new object[] { 7, "s" }, (IEnumerable<object>)XmlPersist.LoadObject<object>(nav));
         }
     }
 }
