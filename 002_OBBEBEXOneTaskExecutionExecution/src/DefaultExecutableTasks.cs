@@ -323,8 +323,8 @@ namespace OBBEBEX.One.TaskExecution.ExecutionModel
         }
 
         /// <summary>
-        /// Expects the Tasks element written by WriteXml. A Task whose Type doesn't resolve is
-        /// skipped, and any other element is passed over.
+        /// Expects the Tasks element written by WriteXml. A Task whose Type doesn't resolve to an
+        /// executable task is skipped, and any other element is passed over.
         /// </summary>
         public void ReadXml(XmlReader reader)
         {
@@ -338,7 +338,7 @@ namespace OBBEBEX.One.TaskExecution.ExecutionModel
                     {
                         var type = TypeLookup.GetType(reader.GetAttribute("Type"));
                         reader.Read();
-                        if (type != null)
+                        if (type != null && typeof(IExecutableTask).IsAssignableFrom(type))
                         {
                             var t = new XmlSerializer(type).Deserialize(reader) as IExecutableTask;
                             if (t != null)
