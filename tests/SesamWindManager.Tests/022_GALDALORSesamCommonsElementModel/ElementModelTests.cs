@@ -202,6 +202,94 @@ namespace SesamWindManager.Tests.ElementModel
 		}
 
 		[Fact]
+		public void BeamOfThreeNodesMeshesBothSegments()
+		{
+			string dir = Directory.CreateTempSubdirectory().FullName;
+			try
+			{
+				// The pipe of WritePipeModel as one three-noded beam, segments z 0..2 and 2..10.
+				string path = FemHelper.CreatePath(dir, "Pile", 1);
+				using (var writer = new SifWriter(File.Create(path)))
+				{
+					writer.WriteCard(Card("IDENT", 1, 1, 3));
+					for (int i = 1; i <= 3; i++)
+						writer.WriteCard(Card("GNODE", i, i, 6, 123456));
+					writer.WriteCard(Card("GCOORD", 1, 0, 0, 0));
+					writer.WriteCard(Card("GCOORD", 2, 0, 0, 2));
+					writer.WriteCard(Card("GCOORD", 3, 0, 0, 10));
+					writer.WriteCard(Card("GELMNT1", 1, 1, 23, 0, 1, 2, 3));
+					writer.WriteCard(Card("GELREF1", 1, 1, 0, 0, 0, 0, 0, 0, 1, 0, 0, 1));
+					writer.WriteCard(Card("GPIPE", 1, 0.8, 1.0, 0.1, 1, 1));
+					writer.WriteCard(Card("GBEAMG", 1, 0, 0.09 * System.Math.PI, 1, 1, 1, 0, 1, 1, 1, 1, 1, 0, 0, 0, 0));
+					writer.WriteCard(Card("GUNIVEC", 1, 1, 0, 0));
+					writer.WriteCard(Card("MISOSEL", 1, 2.1e11, 0.3, 7850, 0, 0));
+					writer.WriteCard(Card("IEND", 0));
+				}
+
+				// Square prism of area 0.5 over the whole length 10.
+				SuperElementModel pipe = SuperElementModel.Load(new SuperElementProvider(path), throwExceptionOnError: true);
+				TriangularMesh3D beams = SuperElementModelUtilities.GetBeamMesh(pipe, new SuperElementModelUtilities.ModelOptions { NumberOfDivisions = 4 });
+				Assert.Equal(5, beams.GetVolume(), 9);
+			}
+			finally
+			{
+				Directory.Delete(dir, true);
+			}
+		}
+
+		[Fact]
+		public void TransformModelMovesRotatedSubElementsWithTheNodes()
+		{
+			string dir = Directory.CreateTempSubdirectory().FullName;
+			try
+			{
+				// Top level 2 has a node at the origin and places the pipe, super element 1, turned
+				// 90 degrees round z and shifted by 5 along x.
+				WritePipeModel(dir);
+				Matrix3D h = Matrix3D.Rotation(new Quaternion(Vector3D.UnitZ, 90)) * Matrix3D.Translation(5, 0, 0);
+				string top = FemHelper.CreatePath(dir, "Pile", 2);
+				using (var writer = new SifWriter(File.Create(top)))
+				{
+					writer.WriteCard(Card("IDENT", 1, 2, 3));
+					writer.WriteCard(Card("HSUPTRAN", 1, 1, h.M11, h.M12, h.M13, h.M14, h.M21, h.M22, h.M23, h.M24, h.M31, h.M32, h.M33, h.M34, h.OffsetX, h.OffsetY, h.OffsetZ, h.M44));
+					writer.WriteCard(Card("HIERARCH", 1, 1, 2, 0, 0, 0, 0));
+					writer.WriteCard(Card("HIERARCH", 1, 2, 1, 0, 0, 1, 1));
+					writer.WriteCard(Card("GNODE", 1, 1, 6, 123456));
+					writer.WriteCard(Card("GCOORD", 1, 0, 0, 0));
+					writer.WriteCard(Card("IEND", 0));
+				}
+
+				// The transformed top level is written next to a copy of the pipe under prefix "Moved".
+				Matrix3D t = Matrix3D.Rotation(new Quaternion(Vector3D.UnitX, 90)) * Matrix3D.Translation(0, 0, 10);
+				File.Copy(FemHelper.CreatePath(dir, "Pile", 1), FemHelper.CreatePath(dir, "Moved", 1));
+				SuperElementModelHelper.TransformModel(File.OpenRead(top), 2, t, File.Create(FemHelper.CreatePath(dir, "Moved", 2)));
+
+				Point3D Round(Point3D p) => new Point3D(System.Math.Round(p.X, 9), System.Math.Round(p.Y, 9), System.Math.Round(p.Z, 9));
+				Point3D[] Points(string prefix, Matrix3D move) => SuperElementModel.Load(new SuperElementProvider(FemHelper.CreatePath(dir, prefix, 2)), throwExceptionOnError: true)
+					.GetAllPoints().Select(p => Round(move.Transform(p))).ToArray();
+				Assert.Equal(Points("Pile", t), Points("Moved", Matrix3D.Identity));
+			}
+			finally
+			{
+				Directory.Delete(dir, true);
+			}
+		}
+
+		[Fact]
+		public void PlnSectionModelWithoutPatchesRoundTrips()
+		{
+			// No patches: the writer leaves the orientation line empty.
+			var model = new SectionModel("Hull", -5, 5, true);
+			var stream = new MemoryStream();
+			using (var writer = new PlnFileWriter(stream))
+			{
+				writer.WritePln(model);
+			}
+
+			Assert.Equal(model, SectionModel.Load(new MemoryStream(stream.ToArray())));
+		}
+
+		[Fact]
 		public void PlnSectionModelRoundTrips()
 		{
 			var model = new SectionModel("Hull", -5, 5, false);
