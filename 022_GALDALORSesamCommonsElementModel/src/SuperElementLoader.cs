@@ -1152,7 +1152,7 @@ namespace GALDALOR.Sesam.Commons.ElementModel
             for (int j = 0; j < numProperties; j++)
             {
                 int propIdentNumber = (int)card[c++];
-                double propValue = (double)card[c++];
+                double propValue = card[c++];
                 attr.SetProperty(propIdentNumber, propValue);
             }
 
