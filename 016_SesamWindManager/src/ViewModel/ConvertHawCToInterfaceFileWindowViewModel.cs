@@ -115,90 +115,90 @@ namespace SesamWindManager.ViewModel
             IsConverting = true;
             try
             {
-            // This logs the fixed flags as the negation of the checkboxes, matching what is passed
-            // below, but it leaves out OnlyTakeEverytNthTimestep.
-            ActualStatus = $@"Calling ConvertToInterfaceFile({
-                SourceFolderPath}, {
-                ProjectFolderPath}, {
-                "*.dat"}, {
-                timeColumn}, {
-                windDirectionColumn}, {
-                windForceColumn}, FX: {
-                !fxChecked}, {
-                fxFactor}, {
-                fxColumn}, FY: {
-                !fyChecked}, {
-                fyFactor}, {
-                fyColumn}, FZ: {
-                !fzChecked}, {
-                fzFactor}, {
-                fzColumn}, MX: {
-                !mxChecked}, {
-                mxFactor}, {
-                mxColumn}, MY: {
-                !myChecked}, {
-                myFactor}, {
-                myColumn}, MZ: {
-                !mzChecked}, {
-                mzFactor}, {
-                mzColumn}, '{
-                GetSeparators()[0]}')";
+                // This logs the fixed flags as the negation of the checkboxes, matching what is passed
+                // below, but it leaves out OnlyTakeEverytNthTimestep.
+                ActualStatus = $@"Calling ConvertToInterfaceFile({
+                    SourceFolderPath}, {
+                    ProjectFolderPath}, {
+                    "*.dat"}, {
+                    timeColumn}, {
+                    windDirectionColumn}, {
+                    windForceColumn}, FX: {
+                    !fxChecked}, {
+                    fxFactor}, {
+                    fxColumn}, FY: {
+                    !fyChecked}, {
+                    fyFactor}, {
+                    fyColumn}, FZ: {
+                    !fzChecked}, {
+                    fzFactor}, {
+                    fzColumn}, MX: {
+                    !mxChecked}, {
+                    mxFactor}, {
+                    mxColumn}, MY: {
+                    !myChecked}, {
+                    myFactor}, {
+                    myColumn}, MZ: {
+                    !mzChecked}, {
+                    mzFactor}, {
+                    mzColumn}, '{
+                    GetSeparators()[0]}')";
 
-            telemetryProxy?.LogEvent("Converting HawC To Sesam");
+                telemetryProxy?.LogEvent("Converting HawC To Sesam");
             
-            var conversionResult = await HawCToInterfaceFileConverter.ConvertToInterfaceFile(
-                SourceFolderPath,
-                ProjectFolderPath,
-                "*.dat",
-                OnlyTakeEverytNthTimestep,
-                timeColumn,
-                windDirectionColumn,
-                windForceColumn,
-                fxIsFixed: !fxChecked,
-                fxFactor,
-                fxColumn,
-                fyIsFixed: !fyChecked,
-                fyFactor,
-                fyColumn,
-                fzIsFixed: !fzChecked,
-                fzFactor,
-                fzColumn,
-                mxIsFixed: !mxChecked,
-                mxFactor,
-                mxColumn,
-                myIsFixed: !myChecked,
-                myFactor,
-                myColumn,
-                mzIsFixed: !mzChecked,
-                mzFactor,
-                mzColumn,
-                GetSeparators());
+                var conversionResult = await HawCToInterfaceFileConverter.ConvertToInterfaceFile(
+                    SourceFolderPath,
+                    ProjectFolderPath,
+                    "*.dat",
+                    OnlyTakeEverytNthTimestep,
+                    timeColumn,
+                    windDirectionColumn,
+                    windForceColumn,
+                    fxIsFixed: !fxChecked,
+                    fxFactor,
+                    fxColumn,
+                    fyIsFixed: !fyChecked,
+                    fyFactor,
+                    fyColumn,
+                    fzIsFixed: !fzChecked,
+                    fzFactor,
+                    fzColumn,
+                    mxIsFixed: !mxChecked,
+                    mxFactor,
+                    mxColumn,
+                    myIsFixed: !myChecked,
+                    myFactor,
+                    myColumn,
+                    mzIsFixed: !mzChecked,
+                    mzFactor,
+                    mzColumn,
+                    GetSeparators());
 
-            // Each message is set separately so that every one is timestamped, logged and pushed
-            // onto the history list.
-            foreach (var convertionMessage in conversionResult.messages)
-            {
-                ActualStatus = convertionMessage;
-            }
+                // Each message is set separately so that every one is timestamped, logged and pushed
+                // onto the history list.
+                foreach (var convertionMessage in conversionResult.messages)
+                {
+                    ActualStatus = convertionMessage;
+                }
 
-            string strFinished = "Finished converting";
-            // For example, 3 converted and 1 failed gives "Finished converting 3 files
-            // successfully, conversion failed for 1 file."
-            if (conversionResult.numberOfConvertedFiles > 0)
-            {
-                strFinished += $" {conversionResult.numberOfConvertedFiles} file{(conversionResult.numberOfConvertedFiles == 1 ? "" : "s")} successfully";
-            }
-            else if (conversionResult.numberOfConvertedFiles == 0)
-            {
-                strFinished += @". No files could be successfully converted";
-            }
+                string strFinished = "Finished converting";
+                // For example, 3 converted and 1 failed gives "Finished converting 3 files
+                // successfully, conversion failed for 1 file."
+                if (conversionResult.numberOfConvertedFiles > 0)
+                {
+                    strFinished += $" {conversionResult.numberOfConvertedFiles} file{(conversionResult.numberOfConvertedFiles == 1 ? "" : "s")} successfully";
+                }
+                else if (conversionResult.numberOfConvertedFiles == 0)
+                {
+                    strFinished += @". No files could be successfully converted";
+                }
 
-            if (conversionResult.numberOfNotConvertedFiles > 0)
-            {
-                strFinished += $", conversion failed for {conversionResult.numberOfNotConvertedFiles} file{(conversionResult.numberOfNotConvertedFiles == 1 ? "" : "s")}";
-            }
+                if (conversionResult.numberOfNotConvertedFiles > 0)
+                {
+                    strFinished += $", conversion failed for {conversionResult.numberOfNotConvertedFiles} file{(conversionResult.numberOfNotConvertedFiles == 1 ? "" : "s")}";
+                }
 
-            ActualStatus = strFinished + @".";// add the . at the end because we like it
+                ActualStatus = strFinished + @".";// add the . at the end because we like it
             }
             catch (Exception ex)
             {
