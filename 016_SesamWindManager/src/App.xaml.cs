@@ -69,8 +69,8 @@ namespace SesamWindManager
 
                 // The value is the negation of ShallRunSilent. The console is shown, and the
                 // closing prompts are used, only when it is true.
-                var isShallRunSilent = !CmdLineParse.ShallRunSilent(e.Args);
-                if (isShallRunSilent)
+                var shallShowConsole = !CmdLineParse.ShallRunSilent(e.Args);
+                if (shallShowConsole)
                 {
                     ConsoleManager.ShowConsole();
                 }
@@ -101,7 +101,7 @@ namespace SesamWindManager
                 } 
                 else if (OnlySomeCloudInputParametersDefined(authClient, authSecret, apiAddress, azurePool)) 
                 {
-                    if (isShallRunSilent)
+                    if (shallShowConsole)
                     {
                         // The message and timed keypress prompt appear only when the console was
                         // shown above. Otherwise the process exits at once without output.
@@ -314,7 +314,7 @@ namespace SesamWindManager
                     task.Wait();
                 }
 
-                if (isShallRunSilent)
+                if (shallShowConsole)
                 {
                     HideConsoleWindow("Terminating...");
                 }
