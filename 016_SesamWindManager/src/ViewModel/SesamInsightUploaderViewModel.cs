@@ -253,7 +253,7 @@ public class SesamInsightUploaderViewModel : ScalableBaseViewModel
         // failure status instead of throwing.
         bool isAzureUploadSuccessful = await UploadFilesToWorkspaceAsync(packageToUpload);
 
-        ProgressValue = 5;
+        ProgressValue = ProgressMaxValue;
         ActualStatus = isAzureUploadSuccessful ? "File Upload to Workspace succeeded." : "File Upload to Workspace failed.";
     }
 
@@ -276,7 +276,7 @@ public class SesamInsightUploaderViewModel : ScalableBaseViewModel
 
         bool isAzureUploadSuccessful = await UploadFilesToWorkspaceAsync(packageToUpload);
 
-        ProgressValue = 5;
+        ProgressValue = ProgressMaxValue;
         ActualStatus = isAzureUploadSuccessful ? "File Upload to Workspace succeeded." : "File Upload to Workspace failed.";
     }
 
