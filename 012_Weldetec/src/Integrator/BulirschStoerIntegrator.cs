@@ -163,7 +163,7 @@ namespace Weldetec.Integrator
                         kk = k - 1;
                         // Column error turned into the step-size factor needed to reach tolerance
                         // at order 2kk+1.
-                        _err[kk] = Math.Pow((fractionError / SAFE1), (double)(1.0 / (2 * kk + 1)));
+                        _err[kk] = Math.Pow((fractionError / SAFE1), 1.0 / (2 * kk + 1));
                     }
                     // Convergence is checked only near the expected order, or on the first step.
                     if (k != 1 && (k >= _kopt - 1 || _first))

@@ -72,12 +72,12 @@ namespace Weldetec.Mathlib {
                 double gamser;
                 gser(a, x, out gamser, out gln);
                 // Returns the regularized P(a, x) directly, with no Γ(a) factor.
-                return (double)(gamser);
+                return gamser;
             } else {
                 /* Use the continued fractions */
                 double gammcf;
                 gcf(a, x, out gammcf, out gln);
-                return (double)(1-gammcf);
+                return 1-gammcf;
             }
         }
 
@@ -92,13 +92,13 @@ namespace Weldetec.Mathlib {
                 /* Use the series representation */
                 double gamser;
                 gser(a, x, out gamser, out gln);
-                return (double)(1 - gamser);
+                return 1 - gamser;
             } else {
                 /* Use the continued fractions */
                 double gammcf;
                 gcf(a, x, out gammcf, out gln);
                 // Returns the regularized Q(a, x) directly.
-                return (double)(gammcf);
+                return gammcf;
             }
         }
 

@@ -375,7 +375,7 @@ namespace Weldetec.Mathlib.Functions
 
             // j_n(x) = sqrt(pi / (2x)) * J_{n+1/2}(x); the same holds for y_n with Y.
             order = n + 0.5;
-            besseljy((double)order, (double)x);
+            besseljy(order, x);
             factor = Math.Sqrt(Math.PI / 2.0) / Math.Sqrt(x);
             sphjo = factor * jo; // compute spherical values
             sphyo = factor * yo;
