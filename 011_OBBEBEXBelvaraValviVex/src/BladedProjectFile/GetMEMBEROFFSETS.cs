@@ -32,7 +32,7 @@ namespace OBBEBEX.Belvara.ValviVex.BladedProjectFile
 
                 foreach (var beam in this.superElement.Beams.Where(x => x.Section.GetType() == typeof(PipeSection)))
                 {
-                    var eccentricityIndices = (beam as Beam).EccentricityIndices;
+                    var eccentricityIndices = beam.EccentricityIndices;
                     var nodeIndices = beam.NodeIndices;
 
                     var stringa = string.Empty;
