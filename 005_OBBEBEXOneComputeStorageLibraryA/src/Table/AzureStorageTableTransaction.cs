@@ -124,7 +124,7 @@ namespace OBBEBEX.One.Compute.StorageLibrary.Azure.Table
 
             // 100 is the most actions one table transaction accepts; the full batch is parked and
             // a new one started for this partition.
-            if (batch.Count == 100)
+            if (batch.Count == Constants.MaxTableSaveBatchSize)
             {
                 fullBatches.Add(batch);
                 // The same entity appearing twice in one batch makes that transaction fail on the
