@@ -195,8 +195,8 @@ namespace OBBEBEX.One.Compute.StorageLibrary.Azure.Utilities
                 var blobClientOptions = new BlobClientOptions(BlobClientOptions.ServiceVersion.V2023_11_03);
                 // Exponential backoff starting at 500 ms with up to 20 retries can stretch a
                 // failing call over a long time before the exception surfaces.
-                blobClientOptions.Retry.Delay = TimeSpan.FromMilliseconds(500);
-                blobClientOptions.Retry.MaxRetries = 20;
+                blobClientOptions.Retry.Delay = TimeSpan.FromMilliseconds(Constants.DefaultRetryInterval);
+                blobClientOptions.Retry.MaxRetries = Constants.DefaultRetryCount;
                 blobClientOptions.Retry.Mode = global::Azure.Core.RetryMode.Exponential;
                 return blobClientOptions;
             }
