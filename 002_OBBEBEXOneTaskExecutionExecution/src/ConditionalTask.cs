@@ -16,7 +16,7 @@ namespace OBBEBEX.One.TaskExecution.ExecutionModel
         public Func<TData, bool> If { get; set; }
         public IExecutableTask<TData> Then { get; set; }
         public IExecutableTask<TData>? Else { get; set; }
-        protected override void ExecuteTask(IScope data, TData context)
+        protected override void ExecuteTask(IScope scope, TData context)
         {
             // A null If runs neither branch. The default If always returns true, so Then runs.
             if (If == null)
@@ -28,14 +28,14 @@ namespace OBBEBEX.One.TaskExecution.ExecutionModel
             {
                 if (Then != null)
                 {
-                    Then.Execute(data.NestScope(Then, context), context);
+                    Then.Execute(scope.NestScope(Then, context), context);
                 }
             }
             else
             {
                 if (Else != default)
                 {
-                    Else.Execute(data.NestScope(Else, context), context);
+                    Else.Execute(scope.NestScope(Else, context), context);
                 }
             }
 
