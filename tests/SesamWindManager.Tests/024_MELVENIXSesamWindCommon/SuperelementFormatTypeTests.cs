@@ -7,7 +7,7 @@ namespace SesamWindManager.Tests.SesamWindCommon
     {
         /// <summary>
         /// The program's timing check takes the formats up to and including ExcelFile for plain
-        /// runs and the later ones for conversions (016 MainWindowViewModel.21.cs).
+        /// runs and the later ones for conversions (016 MainWindowViewModel.SeismicControlPropertiesAndRunProgress.cs).
         /// </summary>
         [Fact]
         public void ConversionFormatsComeAfterExcelFile()
