@@ -155,7 +155,7 @@ public partial class MainWindowViewModel : ScalableBaseViewModel
                 // Precompute mode submits a single load case and job in place of the selected
                 // combinations. Creation can fail, so each returned part is null-checked before
                 // use.
-                var (precomputeCombination, precomputeLoadCase, precomputeRunJob) = CreateExecutionModelCombinationForPrecomputeUnitResponseCreateCombinationForResponseReconstructionPrecomputeCreateJobAndAddEvent(CleanUpLocation.Cloud);
+                var (precomputeCombination, precomputeLoadCase, precomputeRunJob) = CreatePrecomputeUnitResponseJob(CleanUpLocation.Cloud);
 
                 if (precomputeCombination == null)
                 {

@@ -77,14 +77,13 @@ public partial class MainWindowViewModel : ScalableBaseViewModel
                 return (null, false, null);
             }
         
-            // The flag is named for a complete file but is used as FileIsCorrupt. A true result
-            // from FileDoesNotHaveIdentInLastTwoLines is reported as corrupt, and the file name is
-            // added to the list.
-            var completesSifckFile = CorruptFiles.FileDoesNotHaveIdentInLastTwoLines(f1SumFile);
+            // A true result from FileDoesNotHaveIdentInLastTwoLines is reported as corrupt, and the
+            // file name is added to the list.
+            var fileIsCorrupt = CorruptFiles.FileDoesNotHaveIdentInLastTwoLines(f1SumFile);
 
             // The list always has one entry when a file exists. A healthy file gives [""], not an
             // empty list, so consumers that join or count names must skip empty strings.
-            return (File.GetLastWriteTime(f1SumFile), completesSifckFile, new() { completesSifckFile ? Path.GetFileName(f1SumFile) : "" });
+            return (File.GetLastWriteTime(f1SumFile), fileIsCorrupt, new() { fileIsCorrupt ? Path.GetFileName(f1SumFile) : "" });
         }
         catch (Exception)
         {

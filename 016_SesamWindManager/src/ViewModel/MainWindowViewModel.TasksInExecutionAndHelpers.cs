@@ -65,7 +65,7 @@ namespace SesamWindManager.ViewModel
             EnsureResponseReconstructionInputFolders(folderPath);
         }
 
-  internal static string PathWithoutQuotes(string cmdlineArgs)
+  internal static string RemoveHelpOptions(string cmdlineArgs)
   {
    // Removes every occurrence of each option anywhere in the text, not only whole arguments. Order
    // matters: "-h" is removed after "--help", so "--help" is removed whole instead of leaving
@@ -75,12 +75,12 @@ namespace SesamWindManager.ViewModel
    return cmdlineArgs;
   }
 
-        private List<SesamWindLoadcase> CollectLoadcasesForFind1()
+        private List<SesamWindLoadcase> CollectFloatingLoadcasesForAnalysis()
         {
             return GetCollectionOfFloatingLoadCasesAndAddTasksInExecutionForOneCompute(SesamWindManager.Properties.Resources.Uploading);
         }
 
-  internal static bool ShouldBlockFind1Upload(ProjectFile file)
+  internal static bool HasFileName(ProjectFile file)
   {
    // True for any file with a non-empty name; null or an empty name gives false.
    return file is { FileName: { Length: > 0 } };

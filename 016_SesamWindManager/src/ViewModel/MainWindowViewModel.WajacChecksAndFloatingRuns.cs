@@ -117,22 +117,22 @@ public partial class MainWindowViewModel : ScalableBaseViewModel
             {
                 var tempHeightVariableExists = false;
                 var tempPeriodVariableExists = false;
-                var tempTempPeakShapeVariableExists = false;
+                var tempPeakShapeVariableExists = false;
 
                 // Regular waves have no spectrum or peak shape placeholders; only HS/TZ in the sea
                 // record count.
                 if (waveType == WajacWaveType.Regular)
                 {
-                    CellVisibilitiesForRegularWaves(waveType, wajacFilePath, ref tempHeightVariableExists, ref tempPeriodVariableExists, ref tempTempPeakShapeVariableExists);
+                    CellVisibilitiesForRegularWaves(waveType, wajacFilePath, ref tempHeightVariableExists, ref tempPeriodVariableExists, ref tempPeakShapeVariableExists);
                 }
                 else
                 {
-                    CellVisibilitiesForAllOtherWaveTypes(wajacFilePath, dlc, out tempHeightVariableExists, out tempPeriodVariableExists, out tempTempPeakShapeVariableExists, out ispectUserDefinedInFileHasBeenFound, out ispectUserDefinedInFile);
+                    CellVisibilitiesForAllOtherWaveTypes(wajacFilePath, dlc, out tempHeightVariableExists, out tempPeriodVariableExists, out tempPeakShapeVariableExists, out ispectUserDefinedInFileHasBeenFound, out ispectUserDefinedInFile);
                 }
 
                 // For regular waves the spectrum flag stays false because the other-wave-type
                 // branch never runs.
-                mainSpectrumInformation.TryAdd(dlc.WaveSpectrum, new WaveSpectrumData(ispectUserDefinedInFileHasBeenFound, tempHeightVariableExists, tempPeriodVariableExists, tempTempPeakShapeVariableExists));
+                mainSpectrumInformation.TryAdd(dlc.WaveSpectrum, new WaveSpectrumData(ispectUserDefinedInFileHasBeenFound, tempHeightVariableExists, tempPeriodVariableExists, tempPeakShapeVariableExists));
             }
 
             if (!secondarySpectrumInformation.ContainsKey(dlc.WaveSpectrum2))
@@ -819,7 +819,7 @@ public partial class MainWindowViewModel : ScalableBaseViewModel
             // Precompute unit response always runs locally, whatever the cloud setting was.
             Model.General.ShallRunInCloud = false;
 
-            var (_, _, job) = CreateExecutionModelCombinationForPrecomputeUnitResponseCreateCombinationForResponseReconstructionPrecomputeCreateJobAndAddEvent(cleanupLocation);
+            var (_, _, job) = CreatePrecomputeUnitResponseJob(cleanupLocation);
             // A null job means no solver model could be created. The error is logged and nothing
             // is queued.
             if (job == null)
@@ -845,7 +845,7 @@ public partial class MainWindowViewModel : ScalableBaseViewModel
         }
     }
 
-    private (SesamWindExtensionSetUpWaveWindCombination, SesamWindLoadcase, WindAnalysisJob) CreateExecutionModelCombinationForPrecomputeUnitResponseCreateCombinationForResponseReconstructionPrecomputeCreateJobAndAddEvent(CleanUpLocation cleanupLocation)
+    private (SesamWindExtensionSetUpWaveWindCombination, SesamWindLoadcase, WindAnalysisJob) CreatePrecomputeUnitResponseJob(CleanUpLocation cleanupLocation)
     {
         //Create combination and load case
         var (pruCombination, solverModel) = CreateExecutionModelCombinationForPrecomputeUnitResponse(cleanupLocation);

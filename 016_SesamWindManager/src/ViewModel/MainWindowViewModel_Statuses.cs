@@ -442,8 +442,8 @@ namespace SesamWindManager.ViewModel
                 MovePrecomputedFilesToInputPrecomputeFolder(folder);
             }
 
-            string processingTime = Utils.GetProcessingTimeText(folder, out var aoResults, out var postProcessingResults, false);
-            ActualStatus = GetTextToDisplayBasedOnApplicationsUsed(jobEvent.Job.Combination, aoResults, processingTime, false);
+            string processingTime = Utils.GetProcessingTimeText(folder, out var applicationsUsedData, out var postProcessingResults, false);
+            ActualStatus = GetTextToDisplayBasedOnApplicationsUsed(jobEvent.Job.Combination, applicationsUsedData, processingTime, false);
 
             // This replaces the processing-time text set just above, so only the success message
             // stays visible.
