@@ -683,8 +683,7 @@ public partial class MainWindowViewModel : ScalableBaseViewModel
             var counter = 0;
             foreach (var combinationFromModel in combinationsFromModel)
             {
-                var combinationStatus = string.Empty;
-                combinationFromModel.JobStatus = combinationStatus;
+                combinationFromModel.JobStatus = string.Empty;
                 combinationFromModel.EnsureUniqueId();
 
                 if (withStatusUpdate)

@@ -360,8 +360,7 @@ namespace SesamWindManager.ViewModel
 
         private Dictionary<string, double> CalculateFLSScalingResults(ref ConcurrentBag<string> messages)
         {
-            Dictionary<string, double> fatigueScalingFactors = GetListOfFatigueScalingPerLoadCase(ref messages);
-            return fatigueScalingFactors;
+            return GetListOfFatigueScalingPerLoadCase(ref messages);
         }
 
         private bool ShouldUploadPostProcessingFile(ProjectFile file, bool resultFilesAreUsed, SuperelementFormatType superelementFormatType)

@@ -116,8 +116,7 @@ namespace SesamWindManager.ViewModel
             }
             catch (Exception e)
             {
-                ISWiMLog log = Log;
-                log.Error($"Error in {nameof(GetFileNameInsideZipArchive)} File: {file ?? "null"} FileType: {fileType}. Exception: ", e);
+                Log.Error($"Error in {nameof(GetFileNameInsideZipArchive)} File: {file ?? "null"} FileType: {fileType}. Exception: ", e);
                 return null;
             }
         }

@@ -500,8 +500,7 @@ namespace SesamWindManager.ViewModel
                                     }
                                     else if (jobEvent.Job.Combination.Name == "CalmSeaGravity" && jobEvent.Job.Combination.UniqueId == "00000000-0000-0000-0000-000000000000")
                                     {
-                                        var sgxJob = jobEvent.Job;
-                                        var folder = Path.Combine(ProjectFolderPath, FileUtils.GenerateDirectoryNameForWaveWindCombination(sgxJob.Combination));
+                                        var folder = Path.Combine(ProjectFolderPath, FileUtils.GenerateDirectoryNameForWaveWindCombination(jobEvent.Job.Combination));
                                         Prefix.CopyYoungestDatFileToSuperelementFolder(ProjectFolderPath, folder, ConvertFormatSetByDownloadTask);
                                     }
                                 }
