@@ -73,7 +73,7 @@ namespace GALDALOR.Sesam.Wind.ExecutionModel
             {
                 lc = ExecutionFileHelper.GetLc(context);
 
-                Log.Info((object)$"PostExecute FrameworkTask: {lc.WorkingDirectory}. Initial Working folder: {lc.InitialWorkingDirectory}.");
+                Log.Info($"PostExecute FrameworkTask: {lc.WorkingDirectory}. Initial Working folder: {lc.InitialWorkingDirectory}.");
 
                 SetJobStatus(lc);
 
@@ -85,11 +85,11 @@ namespace GALDALOR.Sesam.Wind.ExecutionModel
                 {
                     var messages = new ConcurrentBag<string>();
 
-                    Log.Info((object)$"Creating fatdam.zip in folder: {lc.WorkingDirectory}");
+                    Log.Info($"Creating fatdam.zip in folder: {lc.WorkingDirectory}");
                     FatDam.CreateFatDamZipFileFromFrameworkOutput(lc.WorkingDirectory, lc.UniqueId, this.NumberOfFrameworkJnlFileToUse, messages);
                     if (messages.Count > 0)
                         foreach (string message in messages)
-                            Log.Error((object)message);
+                            Log.Error(message);
                 }
 
                 // This throws when the log reports errors. The outer catch logs it and passes it
@@ -98,7 +98,7 @@ namespace GALDALOR.Sesam.Wind.ExecutionModel
             }
             catch (Exception e)
             {
-                Log.Error((object)"PostExecute ", e);
+                Log.Error("PostExecute ", e);
                 throw;
             }
             finally
@@ -149,8 +149,8 @@ namespace GALDALOR.Sesam.Wind.ExecutionModel
             SesamWindLoadcase lc = ExecutionFileHelper.GetLc(context);
             try
             {
-                if (Log.IsDebugEnabled) Log.Debug((object)nameof(PreExecute));
-                Log.Info((object)FormattableString.Invariant($"Start FrameworkTask in folder: {lc.WorkingDirectory}. Initial Working folder: {lc.InitialWorkingDirectory}, fEnv: {lc.Combination.LoadFactorEnvironment}, fGrav: {lc.Combination.LoadFactorGravity}, fBuo: {lc.Combination.LoadFactorBuoyancy}"));
+                if (Log.IsDebugEnabled) Log.Debug(nameof(PreExecute));
+                Log.Info(FormattableString.Invariant($"Start FrameworkTask in folder: {lc.WorkingDirectory}. Initial Working folder: {lc.InitialWorkingDirectory}, fEnv: {lc.Combination.LoadFactorEnvironment}, fGrav: {lc.Combination.LoadFactorGravity}, fBuo: {lc.Combination.LoadFactorBuoyancy}"));
 
                 CheckUpdateInputData(lc);
 
@@ -193,7 +193,7 @@ namespace GALDALOR.Sesam.Wind.ExecutionModel
                 }
 
                 lc.SestraInputFile = FileNames.FindWaveLoadsFile(lc.StructureFilePath, lc.WindMergeData.FemFileNumber, lc.InitialWorkingDirectory);
-                Log.Info((object)$"Start FrameworkTask in folder: {lc.WorkingDirectory}. Initial Working folder: {lc.InitialWorkingDirectory}. SestraInputFile: {lc.SestraInputFile}");
+                Log.Info($"Start FrameworkTask in folder: {lc.WorkingDirectory}. Initial Working folder: {lc.InitialWorkingDirectory}. SestraInputFile: {lc.SestraInputFile}");
 
                 SetJobStatus(lc);
 
@@ -253,7 +253,7 @@ namespace GALDALOR.Sesam.Wind.ExecutionModel
                 lc.Arguments = "/status=new /interface=line /command=" + frameworkJnl + " /forced-exit";
 
                 if (Log.IsDebugEnabled)
-                    Log.Debug((object)$"PreExecute Arguments: {lc?.Arguments}");
+                    Log.Debug($"PreExecute Arguments: {lc?.Arguments}");
             }
             catch (Exception e) { LogAndThrowException(e, lc.InitialWorkingDirectory, this.Application, nameof(PreExecute)); }
         }
@@ -288,14 +288,14 @@ namespace GALDALOR.Sesam.Wind.ExecutionModel
 
         internal string GetFrameworkJnl(SesamWindLoadcase lc)
         {
-            if (Log.IsDebugEnabled) Log.Debug((object)nameof(CopySinFileToWorkspaceFolder));
+            if (Log.IsDebugEnabled) Log.Debug(nameof(CopySinFileToWorkspaceFolder));
             // Number 0 uses Framework_const.jnl and number 2 uses Framework_const2.jnl.
             lc.FrameworkJournalFile = this.NumberOfFrameworkJnlFileToUse is 0
                     ? "Framework_const.jnl"
                     : $"{Path.GetFileNameWithoutExtension("Framework_const.jnl")}{this.NumberOfFrameworkJnlFileToUse}.jnl";
             ExecutionFileHelper.CopyTemplateFrameworkJnlToProjectFolderIfNotAlreadyExists(lc);
             CreateFrameworkInput(lc);
-            if (Log.IsDebugEnabled) Log.Debug((object)($"{nameof(CopySinFileToWorkspaceFolder)} returning: {Path.Combine(lc.ProjectDirectory, lc.FrameworkJournalFile)}"));
+            if (Log.IsDebugEnabled) Log.Debug($"{nameof(CopySinFileToWorkspaceFolder)} returning: {Path.Combine(lc.ProjectDirectory, lc.FrameworkJournalFile)}");
 
             // We return this so that we can execute the Framework from the LC-subfolder and not the project folder.
             return Path.Combine(lc.WorkingDirectory, lc.FrameworkJournalFile);
@@ -308,7 +308,7 @@ namespace GALDALOR.Sesam.Wind.ExecutionModel
         /// </summary>
         internal static string GetPrefix(SesamWindLoadcase lc, string application = "")
         {
-            if (Log.IsDebugEnabled) Log.Debug((object)nameof(GetPrefix));
+            if (Log.IsDebugEnabled) Log.Debug(nameof(GetPrefix));
             string resultInputFile;
             if (lc.RunWillNotUseDirectResultInputFile())
             {
@@ -613,7 +613,7 @@ namespace GALDALOR.Sesam.Wind.ExecutionModel
                         //end load comb
                         stringBuilder.Append(FormattableString.Invariant($"){Environment.NewLine}"));
                         if (Log.IsDebugEnabled)
-                            Log.Debug((object)stringBuilder);
+                            Log.Debug(stringBuilder);
                         lfrsString.Append(stringBuilder);
                     }                        
                 }
@@ -671,7 +671,7 @@ namespace GALDALOR.Sesam.Wind.ExecutionModel
                         stringBuilder.Append(FormattableString.Invariant($"){Environment.NewLine}"));
 
                         if (Log.IsDebugEnabled)
-                            Log.Debug((object)stringBuilder);
+                            Log.Debug(stringBuilder);
                         lfrsString.Append(stringBuilder);
                     }                        
                 }
@@ -684,7 +684,7 @@ namespace GALDALOR.Sesam.Wind.ExecutionModel
             }
 
             if (Log.IsDebugEnabled)
-                Log.Debug((object)$"LcStart: {fatigueLcStart}, LcEnd: {fatigueLcEnd}");
+                Log.Debug($"LcStart: {fatigueLcStart}, LcEnd: {fatigueLcEnd}");
 
             return lfrsString.ToString();
         }
@@ -748,7 +748,7 @@ namespace GALDALOR.Sesam.Wind.ExecutionModel
 
         internal static void DeletePreviouslyGeneratedOutputIfExists(SesamWindLoadcase lc)
         {
-            if (Log.IsDebugEnabled) Log.Debug((object)nameof(DeletePreviouslyGeneratedOutputIfExists));
+            if (Log.IsDebugEnabled) Log.Debug(nameof(DeletePreviouslyGeneratedOutputIfExists));
             // Up to ten tries, one second apart. GC is run to release handles still held by
             // finalizable streams. After ten failures the method returns with no exception.
             int numberOfRetries = 0;
