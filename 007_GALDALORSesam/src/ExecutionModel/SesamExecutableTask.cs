@@ -970,7 +970,7 @@ namespace GALDALOR.Sesam.ExecutionModel
             // A negative output increment, or one within 1e-13 of zero, is replaced by
             // TimeIncrement. This keeps step counts derived from it finite.
             if (loadCase.Model.ProjectSettings.OutputPostProcessingTimeIncrement < 0 ||
-                Basics.IsZero(loadCase.Model.ProjectSettings.OutputPostProcessingTimeIncrement, 1e-13))
+                Basics.IsZero(loadCase.Model.ProjectSettings.OutputPostProcessingTimeIncrement, Basics.DefaultTolerance))
             {
                 loadCase.Model.ProjectSettings.OutputPostProcessingTimeIncrement =
                     loadCase.Model.ProjectSettings.TimeIncrement;

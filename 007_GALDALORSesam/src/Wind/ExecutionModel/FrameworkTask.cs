@@ -179,7 +179,7 @@ namespace GALDALOR.Sesam.Wind.ExecutionModel
                 WriteSelectedAnalysisStepForTheRunToDisk(lc);
 
                 // Check simulation length
-                if (lc.GetSimulationLength() < 1e-13)
+                if (lc.GetSimulationLength() < Basics.DefaultTolerance)
                 {
                     LogAndThrowException("The simulation length must be greater than zero.", lc?.InitialWorkingDirectory, this.DefaultExecutableName ?? this.Application);
                 }
