@@ -78,11 +78,11 @@ namespace GALDALOR.Sesam.Wind.ExecutionModel
                 // is treated as success.
                 var ret = fatigueResultMerger.Merge(dynLoadFileName, permLoadFileName, outFileName);
 
-                if(ret == -2)
+                if(ret == FatigueResultMerger.InvalidInput)
                 {
                     LogAndThrowException("Message from SinMerge: One or both input files contain errors. File 1: " + dynLoadFileName + ", Files 2: " + permLoadFileName, lc.WorkingDirectory, ExplicitlyGivenApplicationName);
                 }
-                else if (ret == -1)
+                else if (ret == FatigueResultMerger.MissingInput)
                 {
                     LogAndThrowException("Message from SinMerge: One or both input files are missing. File 1: " + dynLoadFileName + ", Files 2: " + permLoadFileName, lc.WorkingDirectory, ExplicitlyGivenApplicationName);
                 }
