@@ -123,7 +123,7 @@ namespace GALDALOR.Sesam.ExecutionModel
         /// <summary>
         /// Set job status, when processing over different superelements, to show current activity.
         /// This feature was getting broken when running this integrated with TaskExecutionService ("runinstance") as it removed
-        /// custom properties in Combination object. Discovered during testing WASP-5324
+        /// custom properties in Combination object.
         /// </summary>
         private void SetJobStatus(SesamWindLoadcase lc)
         {

@@ -131,7 +131,7 @@ namespace GALDALOR.Sesam.ExecutionModel
                     // passes.
                     lc.Arguments = "/interface=line";
 
-                    //WASP-4544 e.g. If the model is bi-directional we need Wajac 7.10.
+                    //If the model is bi-directional we need Wajac 7.10.
                     if (!AppVersionExists(Application, MinimumVersionForBiSea, lc))
                     {
                         //Lets look for "BISEA" keyword in WAJAC.INP file
