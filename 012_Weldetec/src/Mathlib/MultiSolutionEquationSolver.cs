@@ -95,8 +95,7 @@ namespace Weldetec.Mathlib
                 {
                     _equationSolver.FindRoot(_function, xStart, _steps, ref root);
 
-                    // Duplicates are judged by the returned root. A
-                    // duplicate counts as a failed trial.
+                    // Duplicates are judged by the returned root. A duplicate counts as a failed trial.
                     if (_RootAlreadyFound((double[])root.Clone()))
                     {
                         foundAnotherRoot = false;

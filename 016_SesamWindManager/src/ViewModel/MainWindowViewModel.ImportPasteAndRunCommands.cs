@@ -296,8 +296,8 @@ public partial class MainWindowViewModel : ScalableBaseViewModel
             return;
         }
 
-        // The destination is built from the chosen file name, and the
-        // model is updated only after the copy succeeds.
+        // The destination is built from the chosen file name, and the model is updated only after
+        // the copy succeeds.
         var destinationFile = Path.Combine(ProjectFolderPath, Path.GetFileName(openFileDialog.FileName));
         if (!CopyAndReplaceFile(destinationFile, openFileDialog.FileName))
         {
