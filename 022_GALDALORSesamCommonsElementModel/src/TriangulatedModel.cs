@@ -63,17 +63,18 @@ namespace GALDALOR.Sesam.Commons.ElementModel
             Model.TraverseSuperElements(
                 (shn, se, transform) =>
                     {
-                        // The result for each occurrence is computed in local coordinates, using
-                        // the same global plane for each one; the transform is applied only to the
-                        // resulting centres.
+                        // The result for each occurrence is computed in local coordinates: the
+                        // transform maps global to local, so the plane is moved in with it and the
+                        // resulting centres are moved back with its inverse.
                         var v = Triangulations[se.SuperElementTypeNumber].GetPartVolumeAndArea(
-                            plane, out var lc, out var a, out var o);
+                            new Plane(transform.Transform(plane.Position), transform.Transform(plane.Normal)), out var lc, out var a, out var o);
+                        var localToGlobal = transform.Inverse();
                         totalVolume += v;
                         totalArea += a;
 
                         if (!Point3D.IsUndefined(lc))
                         {
-                            var c = transform.Transform(lc);
+                            var c = localToGlobal.Transform(lc);
                             // Each centre is weighted by volume, e.g. volumes 2 and 6 at x of 0
                             // and 4 give a centre at x = 3.
                             cx += c.X * v;
@@ -83,7 +84,7 @@ namespace GALDALOR.Sesam.Commons.ElementModel
 
                         if (!Point3D.IsUndefined(o))
                         {
-                            var c = transform.Transform(o);
+                            var c = localToGlobal.Transform(o);
                             cax += c.X * a;
                             cay += c.Y * a;
                             caz += c.Z * a;

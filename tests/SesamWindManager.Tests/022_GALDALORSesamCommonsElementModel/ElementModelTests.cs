@@ -104,6 +104,39 @@ namespace SesamWindManager.Tests.ElementModel
 		}
 
 		[Fact]
+		public void TriangulatedModelCutsAPlacedSuperElementWhereItStands()
+		{
+			string dir = Directory.CreateTempSubdirectory().FullName;
+			try
+			{
+				// Top level 2 places the box, super element 1, one up (parent z = local z + 1), so it spans z -1..3.
+				WriteBoxModel(dir);
+				Matrix3D h = Matrix3D.Translation(0, 0, -1);
+				string top = FemHelper.CreatePath(dir, "Box", 2);
+				using (var writer = new SifWriter(File.Create(top)))
+				{
+					writer.WriteCard(Card("IDENT", 1, 2, 3));
+					writer.WriteCard(Card("HSUPTRAN", 1, 1, h.M11, h.M12, h.M13, h.M14, h.M21, h.M22, h.M23, h.M24, h.M31, h.M32, h.M33, h.M34, h.OffsetX, h.OffsetY, h.OffsetZ, h.M44));
+					writer.WriteCard(Card("HIERARCH", 1, 1, 2, 0, 0, 0, 0));
+					writer.WriteCard(Card("HIERARCH", 1, 2, 1, 0, 0, 1, 1));
+					writer.WriteCard(Card("IEND", 0));
+				}
+
+				// Below z = 0: 2 x 3 x 1 = 6 centred at z = -0.5; the waterplane 2 x 3 lies at z = 0.
+				TriangulatedModel triangulated = SuperElementModel.Load(new SuperElementProvider(top), throwExceptionOnError: true).Triangulate();
+				double volume = triangulated.GetPartVolumeAndArea(new Plane(new Point3D(0, 0, 0), Vector3D.UnitZ), out Point3D centre, out double area, out Point3D centreOfArea);
+				Assert.Equal(6, volume, 9);
+				Assert.Equal(6, area, 9);
+				Assert.Equal(-0.5, centre.Z, 9);
+				Assert.Equal(0, centreOfArea.Z, 9);
+			}
+			finally
+			{
+				Directory.Delete(dir, true);
+			}
+		}
+
+		[Fact]
 		public void UtilitiesMeshBoxPanelsPipeBeamsCompartmentsAndSphere()
 		{
 			string dir = Directory.CreateTempSubdirectory().FullName;
