@@ -49,13 +49,12 @@ namespace GALDALOR.Sesam.Commons.ElementModel
         }
 
         /// <summary>
-        /// Section names are not written, so after a round trip the names are null and Equals no
-        /// longer matches the original.
+        /// The header holds the point count, then the section name when there is one.
         /// </summary>
         private void WriteSectionBlock(Section section)
         {
             int pointsCount = section.Points.Count;
-            WriteLine(pointsCount);
+            WriteLine(string.Format(CultureInfo.InvariantCulture, "{0} {1}", pointsCount, section.Name).TrimEnd());
             foreach (var point in section.Points)
             {
                 // The point coordinates are rounded to three decimals.

@@ -331,6 +331,9 @@ namespace SesamWindManager.Tests.ElementModel
 			section.AddPoint(new Point3D(1, 0, -2));
 			section.AddPoint(new Point3D(1, 3, 4));
 			patch.AddSection(section);
+			var named = new Section("Frame12");
+			named.AddPoint(new Point3D(1, 1, 0));
+			patch.AddSection(named);
 			model.AddSectionPatch(patch);
 
 			var stream = new MemoryStream();
@@ -341,6 +344,8 @@ namespace SesamWindManager.Tests.ElementModel
 
 			SectionModel loaded = SectionModel.Load(new MemoryStream(stream.ToArray()));
 			Assert.Equal(model, loaded);
+			// Assert.Equal goes by CompareTo, which looks at the name alone; Equals compares the sections too.
+			Assert.True(model.Equals(loaded));
 			Rect3D box = loaded.GetBoundingBox();
 			Assert.Equal(new Point3D(1, 0, -2), box.P1);
 			Assert.Equal(new Point3D(1, 3, 4), box.P2);
