@@ -462,6 +462,7 @@ namespace GALDALOR.Sesam.Commons.ElementModel
         {
             // The top level loads first so its hierarchy can name the children to fetch.
             int seltyp = provider.TopLevelSuperElementNumber;
+            Stream stream = null;
 
             if (options.ElementLoading != null)
             {
@@ -470,12 +471,13 @@ namespace GALDALOR.Sesam.Commons.ElementModel
                     SuperElementType = seltyp,
                     Path = provider.GetLocation(seltyp)
                 };
-                // The handler may change the event arguments, but the path and type are not read
-                // back afterwards.
+                // The handler may change the event arguments: a changed path is opened as a
+                // file, otherwise the provider opens the type the handler leaves.
                 options.ElementLoading?.Invoke(this, loadingArgs);
+                stream = loadingArgs.Path != provider.GetLocation(seltyp) ? File.OpenRead(loadingArgs.Path) : provider.OpenElement(loadingArgs.SuperElementType);
             }
 
-            var superElement = SuperElement.Load(provider.OpenElement(seltyp), options);
+            var superElement = SuperElement.Load(stream ?? provider.OpenElement(seltyp), options);
             SuperElements.Add(superElement.SuperElementTypeNumber, superElement);
             TopLevelSuperElement = superElement;
             Root = superElement.HierarchyRoot;
@@ -489,6 +491,7 @@ namespace GALDALOR.Sesam.Commons.ElementModel
                 // one.
                 if (superElementType > 0 && !SuperElements.ContainsKey(superElementType))
                 {
+                    stream = null;
                     if (options.ElementLoading != null)
                     {
                         var loadingArgs = new ElementLoadingEventArgs
@@ -497,9 +500,10 @@ namespace GALDALOR.Sesam.Commons.ElementModel
                             Path = provider.GetLocation(superElementType)
                         };
                         options.ElementLoading?.Invoke(this, loadingArgs);
+                        stream = loadingArgs.Path != provider.GetLocation(superElementType) ? File.OpenRead(loadingArgs.Path) : provider.OpenElement(loadingArgs.SuperElementType);
                     }
 
-                    var se = SuperElement.Load(provider.OpenElement(superElementType), options);
+                    var se = SuperElement.Load(stream ?? provider.OpenElement(superElementType), options);
                     SuperElements.Add(superElementType, se);
                 }
             }

@@ -215,6 +215,23 @@ namespace SesamWindManager.Tests.ElementModel
 		}
 
 		[Fact]
+		public void ElementLoadingHandlerRedirectsThePath()
+		{
+			string dir = Directory.CreateTempSubdirectory().FullName;
+			try
+			{
+				// The provider names the pipe; the handler sends the load to the box file instead.
+				string box = WriteBoxModel(dir);
+				SuperElementModel model = SuperElementModel.Load(new SuperElementProvider(WritePipeModel(dir)), elementLoading: (s, e) => e.Path = box, throwExceptionOnError: true);
+				Assert.Equal(8, model.TopLevelSuperElement.Nodes.Count());
+			}
+			finally
+			{
+				Directory.Delete(dir, true);
+			}
+		}
+
+		[Fact]
 		public void TransformModelMovesNodesAndRenumbers()
 		{
 			string dir = Directory.CreateTempSubdirectory().FullName;
