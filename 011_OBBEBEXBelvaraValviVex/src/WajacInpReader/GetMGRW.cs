@@ -42,7 +42,10 @@ namespace OBBEBEX.Belvara.ValviVex.WajacInpReader
                     while (!sr.EndOfStream)
                     {
                         line = sr.ReadLine();
+                        // A line that cannot be read is logged and skipped, and the rows after it
+                        // are still read.
                         if (line != null && line.StartsWith("MGRW"))
+                        try
                         {
                             // Ten-character fields from column 10, imem in 5 characters from
                             // column 60. Spaces and a trailing '.' are removed before parsing.
@@ -54,7 +57,7 @@ namespace OBBEBEX.Belvara.ValviVex.WajacInpReader
                             string imemString = line.Substring(60, 5).Trim().TrimEnd('.');
                             // The last field runs to the end of the line, up to 10 characters,
                             // because lines may be shorter than 75 characters. A line shorter than
-                            // 65 characters throws and ends the read.
+                            // 65 characters throws and is skipped.
                             int lengthOfGrwfString = line.Length-65 > 10 ? 10 : line.Length - 65;
                             string grwfString = line.Substring(65, lengthOfGrwfString).Trim().TrimEnd('.');
                             Console.WriteLine($"z1 = [{zone1NodeString}], z2 = [{zone2NodeString}], hmgrw = [{hmgrwString}], hrough = [{hroughString}], opt = [{optString}], imem = [{imemString}], length = [{lengthOfGrwfString}], grwf = [{grwfString}]");
@@ -71,10 +74,14 @@ namespace OBBEBEX.Belvara.ValviVex.WajacInpReader
                                     grwf: Convert.ToDouble(grwfString, CultureInfo.InvariantCulture))
                                 );
                         }
+                        catch (Exception exception)
+                        {
+                            Console.WriteLine("GetMGRW Exception for this line " + line + ": " + CallStack.Remove(exception));
+                        }
                     }
                 }
 
-                // On an exception, the rows gathered so far are returned.
+                // If the file cannot be read, the rows gathered so far are returned.
                 return projectInfo;
             }
             catch (Exception exception)

@@ -78,6 +78,20 @@ namespace SesamWindManager.Tests.BelvaraValviVex
         }
 
         [Fact]
+        public void ALineThatCannotBeReadIsSkipped()
+        {
+            string file = Write(
+                $"{"MGRW",-10}{"0.",10}{"25.",10}",
+                $"{"MGRW",-10}{"25.",10}{"40.",10}{"0.3",10}{"0.",10}{"0.",10}{"2",5}{"1.",10}");
+            List<(double z1, double z2, double hmgrw, double hrough, double opt, int imem, double grwf)> mgrw = null;
+            var getMgrw = new GetMGRW(file);
+            getMgrw.NotifyCompleteEvent += m => mgrw = m;
+            getMgrw.Start().Wait();
+
+            Assert.Equal((25, 40, 0.3, 0, 0, 2, 1), Assert.Single(mgrw));
+        }
+
+        [Fact]
         public void MarineGrowthIsLookedUpByZoneOrInterpolated()
         {
             var mgrw = new List<(double z1, double z2, double hmgrw, double hrough, double opt, int imem, double grwf)>
