@@ -41,7 +41,10 @@ namespace OBBEBEX.Belvara.ValviVex.WajacInpReader
                     while (!sr.EndOfStream)
                     {
                         line = sr.ReadLine();
+                        // A line that cannot be read is logged and skipped, and the rows after it
+                        // are still read.
                         if (line != null && line.StartsWith("MEMGRW"))
+                        try
                         {
                             // Fixed-width fields: three 10-character ones from column 10, then
                             // three 5-character ones from column 40. A trailing '.' is cut before
@@ -67,10 +70,14 @@ namespace OBBEBEX.Belvara.ValviVex.WajacInpReader
                                         imem: Convert.ToInt32(imemString.TrimEnd('.'), CultureInfo.InvariantCulture))
                                 );
                         }
+                        catch (Exception exception)
+                        {
+                            Console.WriteLine("GetMEMGRW Exception for this line " + line + ": " + CallStack.Remove(exception));
+                        }
                     }
                 }
 
-                // A failing line stops the read; the rows parsed before it are still returned.
+                // If the file cannot be read, the rows parsed so far are returned.
                 return memgrw;
             }
             catch (Exception exception)

@@ -82,13 +82,19 @@ namespace SesamWindManager.Tests.BelvaraValviVex
         {
             string file = Write(
                 $"{"MGRW",-10}{"0.",10}{"25.",10}",
-                $"{"MGRW",-10}{"25.",10}{"40.",10}{"0.3",10}{"0.",10}{"0.",10}{"2",5}{"1.",10}");
+                $"{"MGRW",-10}{"25.",10}{"40.",10}{"0.3",10}{"0.",10}{"0.",10}{"2",5}{"1.",10}",
+                $"{"MEMGRW",-10}{"10.",10}",
+                $"{"MEMGRW",-10}{"30.",10}{"0.",10}{"0.",10}{"0",5}{"0",5}{"2",5}");
             List<(double z1, double z2, double hmgrw, double hrough, double opt, int imem, double grwf)> mgrw = null;
+            List<(int MemNr, int MemoNr, int MemInc, int Ninc1, int Ninc2, int Imem)> memgrw = null;
             var getMgrw = new GetMGRW(file);
             getMgrw.NotifyCompleteEvent += m => mgrw = m;
-            getMgrw.Start().Wait();
+            var getMemgrw = new GetMEMGRW(file);
+            getMemgrw.NotifyCompleteEvent += m => memgrw = m;
+            System.Threading.Tasks.Task.WaitAll(getMgrw.Start(), getMemgrw.Start());
 
             Assert.Equal((25, 40, 0.3, 0, 0, 2, 1), Assert.Single(mgrw));
+            Assert.Equal((30, 0, 0, 0, 0, 2), Assert.Single(memgrw));
         }
 
         [Fact]
