@@ -132,7 +132,7 @@ namespace Weldetec.Mathlib
         }
 
         ///<summary> Interpolation method (Cubic or Linear)</summary>
-        public InterpolationMethod Method { get; private set; }
+        public InterpolationMethod Method { get; internal set; }
 
         /// <summary>
         /// Copy constructor for Spline class

@@ -26,7 +26,7 @@ namespace Weldetec.Mathlib
     public class SplinePool
     {
         /// <summary>
-        /// All five dictionaries share keys; _xDataDictionary is the registry of which keys exist,
+        /// All six dictionaries share keys; _xDataDictionary is the registry of which keys exist,
         /// and its lock guards additions.
         /// </summary>
         private string _poolName;
@@ -38,6 +38,7 @@ namespace Weldetec.Mathlib
         private Dictionary<string, double[]> _uDataDictionary;
         private Dictionary<string, double[]> _dy2DataDictionary;
         private Dictionary<string, Stack<Spline>> _splinePools;
+        private Dictionary<string, InterpolationMethod> _methodDictionary;
 
         /// <summary>
         /// Creates a pool manager for splines
@@ -51,6 +52,7 @@ namespace Weldetec.Mathlib
             _uDataDictionary = new Dictionary<string, double[]>();
             _dy2DataDictionary = new Dictionary<string, double[]>();
             _splinePools = new Dictionary<string, Stack<Spline>>();
+            _methodDictionary = new Dictionary<string, InterpolationMethod>();
         }
 
         /// <summary> Name of object</summary>
@@ -113,6 +115,7 @@ namespace Weldetec.Mathlib
                 _uDataDictionary.Add(key, uvalues);
                 _dy2DataDictionary.Add(key, dy2values);
                 _splinePools.Add(key, splines);
+                _methodDictionary.Add(key, spline.Method);
                 Monitor.Exit(_xDataDictionary[key]);
             }
             Monitor.Exit(_xDataDictionary);
@@ -148,9 +151,10 @@ namespace Weldetec.Mathlib
                     // setup.
                     if (u != null && dy2 != null)
                     {
-                        // The four-array constructor never sets Method, so the spline comes out
-                        // cubic.
+                        // The four-array constructor never sets Method, so the stored spline's
+                        // method is set here.
                         spline = new Spline(_xDataDictionary[key],_yDataDictionary[key],_uDataDictionary[key],_dy2DataDictionary[key]);
+                        if (_methodDictionary.ContainsKey(key)) spline.Method = _methodDictionary[key];
                     }
                     else
                     {

@@ -67,6 +67,11 @@ namespace SesamWindManager.Tests.Weldetec
             Assert.Equal(2.0, cubic.Integrate(0, Math.PI), 6);
             var linear = new Spline(new[] { 0.0, 1, 2 }, new[] { 0.0, 10, 0 }, InterpolationMethod.Linear);
             Assert.Equal(5.0, linear.Value(0.5), 10);
+            // A pool builds further instances of a stored linear spline as linear ones.
+            var pool = new SplinePool("splines");
+            pool.AddSplineData("linear", linear);
+            pool.Checkout("linear");
+            Assert.Equal(5.0, pool.Checkout("linear").Value(0.5), 10);
         }
 
         [Fact]
