@@ -62,8 +62,8 @@ namespace OBBEBEX.One.Compute.StorageLibrary.Azure.TableServices
             if (tableEntity == null)
                 return null;
 
-            // The stored JSON is turned back into T with the serialization binder given to the
-            // base class.
+            // The stored JSON is turned back into T with the flow model serialization binder, so
+            // only flow model types are bound.
             return StorageFlowModelService.DeserializeObjectFromJson<T>(tableEntity.ExtractWorkItemContentAsJson());
         }
 

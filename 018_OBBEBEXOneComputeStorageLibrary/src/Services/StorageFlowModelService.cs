@@ -16,7 +16,7 @@ namespace OBBEBEX.One.Compute.StorageLibrary.Services
 
         protected static TFlowModelItem DeserializeObjectFromJson<TFlowModelItem>(string workItemJson, JsonSerializerSettings serializerSettings = null)
         {
-            JsonSerializerSettings CreateDefaultSerializerSettings() => new JsonSerializerSettings { TypeNameHandling = TypeNameHandling.Objects, DefaultValueHandling = DefaultValueHandling.IgnoreAndPopulate };
+            JsonSerializerSettings CreateDefaultSerializerSettings() => new JsonSerializerSettings { TypeNameHandling = TypeNameHandling.Objects, DefaultValueHandling = DefaultValueHandling.IgnoreAndPopulate, SerializationBinder = new FlowModelSerializationBinder() };
 
             return JsonConvert.DeserializeObject<TFlowModelItem>(workItemJson, serializerSettings ?? CreateDefaultSerializerSettings());
         }

@@ -9,9 +9,12 @@ namespace SesamWindManager.Tests.ComputeStorage
 	using OBBEBEX.One.Compute.Core.Messages;
 	using OBBEBEX.One.Compute.StorageLibrary.Azure.Factory;
 	using OBBEBEX.One.Compute.StorageLibrary.ConnectionResolver;
+	using OBBEBEX.One.Compute.StorageLibrary.Entities;
 	using OBBEBEX.One.Compute.StorageLibrary.Logging;
 	using OBBEBEX.One.Compute.StorageLibrary.MessageQueue;
+	using OBBEBEX.One.Compute.StorageLibrary.Services;
 	using OBBEBEX.One.Compute.StorageLibrary.Settings;
+	using Newtonsoft.Json;
 	using Xunit;
 
 	public class ComputeStorageLibraryTests
@@ -108,6 +111,23 @@ namespace SesamWindManager.Tests.ComputeStorage
 					Environment.SetEnvironmentVariable(name, null);
 				}
 			}
+		}
+
+		[Fact]
+		public void StoredWorkItemJsonBindsOnlyFlowModelTypes()
+		{
+			var json = new FlowModelItemEntity(new WorkUnit(new Wave { Height = 2 }) { Tag = "w2" }).ExtractWorkItemContentAsJson();
+			var unit = Assert.IsType<WorkUnit>(FlowModelReader.Read<WorkItem>(json));
+			Assert.Equal("w2", unit.Tag);
+			Assert.Equal(2, unit.GetInput<Wave>().Height);
+
+			var other = "{\"$type\":\"" + typeof(Wave).FullName + ", SesamWindManager.Tests\",\"Height\":1}";
+			Assert.Throws<JsonSerializationException>(() => FlowModelReader.Read<object>(other));
+		}
+
+		private class FlowModelReader : StorageFlowModelService
+		{
+			public static T Read<T>(string json) => DeserializeObjectFromJson<T>(json);
 		}
 	}
 }
