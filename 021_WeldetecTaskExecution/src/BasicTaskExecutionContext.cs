@@ -467,7 +467,9 @@ namespace Weldetec.TaskExecution
           var varName = reader.GetAttribute("Name");
           var varType = System.Type.GetType(reader.GetAttribute("Type"));
           reader.Read();
-          if (varType != null)
+          // Only primitive, enum, string and persistable values are created; other types are skipped.
+          if (varType != null && (varType.IsPrimitive || varType.IsEnum || varType == typeof(string)
+                                  || typeof(IXmlPersist).IsAssignableFrom(varType)))
             this[varName] = new XmlSerializer(varType).Deserialize(reader);
           else
             reader.Skip();

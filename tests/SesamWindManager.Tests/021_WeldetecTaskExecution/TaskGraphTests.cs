@@ -80,6 +80,24 @@ namespace SesamWindManager.Tests.WeldetecTaskExecution
         }
 
         [Fact]
+        public void ContextXml_ReadsBackValuesButCreatesNoOtherType()
+        {
+            var context = new BasicTaskExecutionContext();
+            context["n"] = 3;
+            context["s"] = "wave";
+            context["v"] = new System.Version();
+            var serializer = new System.Xml.Serialization.XmlSerializer(typeof(BasicTaskExecutionContext));
+            var sw = new StringWriter();
+            serializer.Serialize(sw, context);
+
+            var loaded = (BasicTaskExecutionContext)serializer.Deserialize(new StringReader(sw.ToString()));
+
+            Assert.Equal(3, loaded["n"]);
+            Assert.Equal("wave", loaded["s"]);
+            Assert.False(loaded.HasVariable("v"));
+        }
+
+        [Fact]
         public void ProgressAggregator_KeepsProgressAndStatusPerItem()
         {
             var agg = new ProgressAggregator();
