@@ -1199,7 +1199,9 @@ namespace OBBEBEX.One.TaskExecution
             if (_attachmentElement != null)
             {
                 Type type = _GetAttachmentType();
-                if (type != null)
+                // Only primitive, enum, string and persistable attachments are created; others stay null.
+                if (type != null && (type.IsPrimitive || type.IsEnum || type == typeof(string)
+                                     || typeof(IXmlPersist).IsAssignableFrom(type)))
                 {
                     System.IO.Stream stream = new System.IO.MemoryStream();
                     System.Xml.XmlWriter writer = System.Xml.XmlWriter.Create(stream);

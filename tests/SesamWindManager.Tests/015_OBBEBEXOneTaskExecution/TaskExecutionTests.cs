@@ -91,5 +91,18 @@ namespace SesamWindManager.Tests.TaskExecution
             Assert.Equal(TaskExecutionJobState.Executing, back.JobState);
             Assert.Equal("running", back.Message);
         }
+
+        [Fact]
+        public void JobSerializationHelper_ReadsAValueAttachmentButCreatesNoOtherType()
+        {
+            var helper = new JobSerializationHelper();
+            var ms = new MemoryStream();
+            helper.Serialize(new TaskExecutionEvent { Message = "running", Attachment = "wave 3" }, ms);
+            Assert.Equal("wave 3", helper.Deserialize<TaskExecutionEvent>(ms).Attachment);
+
+            ms = new MemoryStream();
+            helper.Serialize(new TaskExecutionEvent { Message = "running", Attachment = new Version() }, ms);
+            Assert.Null(helper.Deserialize<TaskExecutionEvent>(ms).Attachment);
+        }
     }
 }
