@@ -11,5 +11,7 @@ namespace OBBEBEX.One.Compute.Core.Scheduling
         Task<IJobMonitor> SubmitJobAsync(Job job);
 
         Task<IJobMonitor> BeginMonitorJobAsync(string jobId);
+
+        Task CancelJobAsync(string jobId);
     }
 }

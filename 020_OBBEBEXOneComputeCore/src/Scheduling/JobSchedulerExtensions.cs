@@ -25,7 +25,8 @@ namespace OBBEBEX.One.Compute.Core.Scheduling
 
         public static async Task<WorkStatus> CancelJobAndWaitForTerminationAsync(this IJobScheduler jobScheduler, string jobId, CancellationToken cancellationToken)
         {
-            // Only starts monitoring and waits; no cancel request is sent here.
+            // Sends the cancel request, then monitors the job and waits until it ends.
+            await jobScheduler.CancelJobAsync(jobId);
             return await (await jobScheduler.BeginMonitorJobAsync(jobId)).AwaitJobTerminationAsync(cancellationToken);
         }
     }

@@ -186,6 +186,14 @@ namespace SesamWindManager.Tests.ComputeCore
 				this.Monitor.BeginMonitorJob(jobId, CancellationToken.None);
 				return Task.FromResult<IJobMonitor>(this.Monitor);
 			}
+
+			public List<string> Cancelled { get; } = new List<string>();
+
+			public Task CancelJobAsync(string jobId)
+			{
+				this.Cancelled.Add(jobId);
+				return Task.CompletedTask;
+			}
 		}
 
 		[Fact]
@@ -205,6 +213,15 @@ namespace SesamWindManager.Tests.ComputeCore
 			Assert.Equal(new[] { 0.5, 1.0 }, progress);
 			Assert.Equal(new[] { "w", "w" }, failedItems);
 			Assert.Equal(WorkStatus.Completed, await scheduler.Monitor.AwaitJobTerminationAsync());
+		}
+
+		[Fact]
+		public async Task CancelJobAndWaitSendsTheCancelRequestThenWaits()
+		{
+			var scheduler = new Scheduler();
+
+			Assert.Equal(WorkStatus.Completed, await scheduler.CancelJobAndWaitForTerminationAsync("job-3"));
+			Assert.Equal(new[] { "job-3" }, scheduler.Cancelled);
 		}
 
 		[Fact]
