@@ -38,15 +38,15 @@ namespace OBBEBEX.One.Compute.Core.DataTransfer
       }
 
       var pathUri = new Uri(basePath);
+      // A trailing slash on the base is needed so that IsBaseOf and MakeRelativeUri keep the last
+      // folder of the base.
+      if (!pathUri.ToString().EndsWith("/"))
+      {
+        pathUri = pathUri.Append("/");
+      }
+
       if (pathUri.IsBaseOf(uri))
       {
-        // A trailing slash on the base is needed so that MakeRelativeUri keeps the last folder of
-        // the base.
-        if (!pathUri.ToString().EndsWith("/"))
-        {
-          pathUri = pathUri.Append("/");
-        }
-
         relativePath = pathUri.MakeRelativeUri(uri).ToString();
 
         return true;

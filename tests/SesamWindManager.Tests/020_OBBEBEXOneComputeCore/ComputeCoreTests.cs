@@ -320,6 +320,7 @@ namespace SesamWindManager.Tests.ComputeCore
 			Assert.True(PathUtility.TryMakeRelativePath("file:///data/run", "/x\\y.txt", out relative));
 			Assert.Equal("x/y.txt", relative);
 			Assert.False(PathUtility.TryMakeRelativePath("file:///data/run/", "file:///data/other/a.txt", out _));
+			Assert.False(PathUtility.TryMakeRelativePath("file:///data/run", "file:///data/other/a.txt", out _));
 			Assert.True(PathUtility.IsAbsolutePath("file:///data/a.txt"));
 			Assert.Throws<ArgumentException>(() => PathUtility.NormalizePath("rel/a.txt"));
 		}
