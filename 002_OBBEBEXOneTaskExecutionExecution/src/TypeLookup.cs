@@ -87,6 +87,7 @@ public static class TypeLookup
     {
         IEnumerable<Type> types = null;
 
+        _cacheNeedsRefresh = false;
         Assembly[] assemblies = GetAssemblies();
 
         // Assemblies are read last to first, and Union drops repeated types, so a type from a
@@ -118,7 +119,6 @@ public static class TypeLookup
         // reflects again every time GetTypes is enumerated.
         _typeLookup = types.ToLookup<Type, string, Type>(t => t.FullName, t => t);
         _allTypes = types;
-        _cacheNeedsRefresh = false;
     }
 
     private static Assembly[] GetAssemblies()

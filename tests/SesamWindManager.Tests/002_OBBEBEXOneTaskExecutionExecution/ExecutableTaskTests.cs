@@ -3,6 +3,7 @@ using System.Collections.Concurrent;
 using System.Collections.Generic;
 using System.IO;
 using System.Linq;
+using System.Reflection;
 using System.Xml;
 using OBBEBEX.One.TaskExecution.ExecutionModel;
 using OBBEBEX.One.TaskExecution.ExecutionModel.Core;
@@ -155,6 +156,29 @@ namespace SesamWindManager.Tests.TaskExecutionExecution
             var t = Assert.IsType<NamedTask>(loaded.Tasks.Single());
             Assert.Equal("n1", t.Name);
             Assert.Equal("wave", t.Tag);
+        }
+
+        [Fact]
+        public void TypeLookup_RebuildsAfterAChangeReportedWhileTheAssembliesAreRead()
+        {
+            TypeLookup.Initialize(new ChangingAssemblyProvider());
+            Assert.Equal(typeof(NamedTask), TypeLookup.GetType(typeof(NamedTask).FullName));
+        }
+
+        class ChangingAssemblyProvider : AssemblyProvider
+        {
+            private readonly List<Assembly> assemblies = new List<Assembly> { typeof(TypeLookup).Assembly };
+
+            public override IEnumerable<Assembly> GetAssemblies()
+            {
+                var read = assemblies.ToArray();
+                if (assemblies.Count == 1)
+                {
+                    assemblies.Add(typeof(NamedTask).Assembly);
+                    OnAssembliesChanged(this, null);
+                }
+                return read;
+            }
         }
 
         class Capability : ITaskProcessingCapability
