@@ -252,21 +252,20 @@ public static class SesamWindModelVisibilityExtensions
 	}
 
 	/// <summary>
-	/// Return true if a floating OWT,
+	/// Return true if project settings have not been defined, or a floating OWT,
 	/// or fixed OWT, with SuperelementSequential workflow, and workspace type is not ULS,
 	/// or IntegratedDirectResults workflow, and the workspace type is not ULS
 	/// </summary>
 
 	public static bool FixedOccProbVisible(this SesamWindExtensionSetUp model)
 	{
-		if (FloatingOwtStructureType(model))
+		if (model?.ProjectSettings == null || FloatingOwtStructureType(model))
 		{
 			return true;
 		}
 
-		// ProjectSettings must be non-null here, since it is dereferenced without a null check. A
-		// floating model has already returned true above, so this rule applies only to fixed or
-		// unrecognised structures.
+		// Missing settings and floating models have already returned true above, so this rule
+		// applies only to fixed or unrecognised structures.
 		if (model.ProjectSettings.WorkspaceType == WorkspaceType.ULS)
 		{
 			return false;

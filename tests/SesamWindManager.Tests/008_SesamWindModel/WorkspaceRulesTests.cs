@@ -56,7 +56,7 @@ namespace SesamWindManager.Tests.SesamWindModelNames
         public void VisibilityFollowsStructureWorkflowAndWorkspaceType()
         {
             var model = new SesamWindExtensionSetUp();
-            Assert.True(model.FLSVisible() && model.FloatingOwtVisible() && model.DepthVisible());
+            Assert.True(model.FLSVisible() && model.FloatingOwtVisible() && model.DepthVisible() && model.FixedOccProbVisible());
             Assert.False(model.SimulationLengthPerLoadCaseVisible());
             model.ProjectSettings = new SesamWindExtensionSetUpProjectSettings
             {
