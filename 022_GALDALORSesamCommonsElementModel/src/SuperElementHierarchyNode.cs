@@ -141,8 +141,8 @@ namespace GALDALOR.Sesam.Commons.ElementModel
                     int htra;
                     hierarchy_map.TryGetValue(node, out htra);
 
-                    // The first value counts the entries that follow it in the record: seven fixed
-                    // values plus one per child link.
+                    // The first value counts the fields of the record, itself included: eight
+                    // fixed values plus one per child link.
                     var references = new List<double>
                     {
                         8 + ichild_child_links,
